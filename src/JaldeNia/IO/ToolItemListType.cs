@@ -1,0 +1,28 @@
+namespace JaldeNia.IO
+{
+    /// <summary>
+    /// The various types of lists for the items of a tool.
+    /// </summary>
+    internal enum ToolItemListType
+    {
+        /// <summary>
+        /// Item list type is undefined.
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// New list.
+        /// </summary>
+        NewList = 1,
+
+        /// <summary>
+        /// Predefined list.
+        /// </summary>
+        ConfigurationList = 2,
+
+        /// <summary>
+        /// Item list is in a file external to the configuration file.
+        /// </summary>
+        ExternalFile = 3
+    }
+}

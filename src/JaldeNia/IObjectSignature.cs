@@ -1,0 +1,10 @@
+namespace JaldeNia
+{
+    /// <summary>
+    /// Supplies a string that identifies an object by its content.
+    /// </summary>
+    internal interface IObjectSignature
+    {
+        string GetSignature();
+    }
+}

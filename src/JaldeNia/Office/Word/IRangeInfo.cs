@@ -1,0 +1,13 @@
+using Word = Microsoft.Office.Interop.Word;
+
+namespace JaldeNia.Office.Word
+{
+    /// <summary>
+    /// Word range paired with its text as it was before editing.
+    /// </summary>
+    internal interface IRangeInfo
+    {
+        Word.Range Range { get; set; }
+        string OriginalText { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Threading;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace JaldeNia.Office.Word
+{
+    /// <summary>
+    /// IsProtectedDocument marks a protected document, whose tracked changes cannot be updated
+    /// automatically.
+    /// </summary>
+    internal interface IWordRangeProcessor
+    {
+        bool Process(Word.Range range, WordDocumentSelection selection);
+        bool IsCancelled { get; }
+        CancellationToken CancellationToken { get; set; }
+        bool Validate();
+
+        bool IsProtectedDocument { get; set; }
+    }
+}

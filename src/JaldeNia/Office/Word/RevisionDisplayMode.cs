@@ -1,0 +1,11 @@
+namespace JaldeNia.Office.Word
+{
+    /// <summary>
+    /// How revisions are shown: as clouds or inline.
+    /// </summary>
+    internal enum RevisionDisplayMode
+    {
+        RevisionsAsClouds,
+        RevisionsInline
+    }
+}

@@ -1,0 +1,14 @@
+namespace MinoVel
+{
+    /// <summary>
+    /// Where a symbolizer rule inserts relative to a match.
+    /// </summary>
+    internal enum SymbolizerRuleMatchModificationSide
+    {
+        None,
+
+        InsertAfter,
+
+        InsertBefore
+    }
+}
