@@ -16,6 +16,7 @@ using System.Security.Permissions;
 [assembly: PermissionSet(SecurityAction.RequestMinimum, Name = "Nothing")]
 [assembly: PermissionSet(SecurityAction.RequestOptional, Unrestricted= true)]
 [assembly: CLSCompliant(false)]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MinoVel.Tests")]
 #if !USING_PACKAGING_ASSEMBLIES
 [assembly: NeutralResourcesLanguage("en-GB", UltimateResourceFallbackLocation.Satellite)]
 #endif

@@ -1,0 +1,1 @@
+// Stand-in placeholder: the AddinExpress library's types come in their own issue.

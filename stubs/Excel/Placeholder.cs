@@ -1,0 +1,1 @@
+// Stand-in placeholder: the Excel library's types come in their own issue.
