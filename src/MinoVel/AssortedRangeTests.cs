@@ -40,9 +40,9 @@ namespace MinoVel
                 // Releases the range before the selection it came from, so neither COM reference
                 // is left held if the check throws.
                 if (rng != null)
-                    Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 if (sel != null)
-                    Marshal.ReleaseComObject(sel);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(sel);
             }
         }
     }

@@ -422,10 +422,10 @@ namespace MinoVel
                     // This will also close the alternative Word document
 
                     if (document != null)
-                        Marshal.ReleaseComObject(document);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(document);
 
                     if (documents != null)
-                        Marshal.ReleaseComObject(documents);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
 
                     alternativeWordAppCreator.Release();
                 }
@@ -956,7 +956,7 @@ namespace MinoVel
                             }
                             else
                             {
-                                Marshal.ReleaseComObject(openDocument);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(openDocument);
                             }
                         }
 
@@ -966,7 +966,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
                 }
 
                 // Convert documents in other formats to Open XML, and close open Open XML documents
@@ -1019,7 +1019,7 @@ namespace MinoVel
                         // passed in, so this is its only release.
                         if (d.OpenDocument != null)
                         {
-                            Marshal.ReleaseComObject(d.OpenDocument);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(d.OpenDocument);
                             d.OpenDocument = null;
                         }
                     }
@@ -1113,7 +1113,7 @@ namespace MinoVel
                     // still hold their Word object. That object is released here.
                     if (docAfterProcessing.OpenDocument != null)
                     {
-                        Marshal.ReleaseComObject(docAfterProcessing.OpenDocument);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(docAfterProcessing.OpenDocument);
                         docAfterProcessing.OpenDocument = null;
                     }
 
@@ -1729,12 +1729,12 @@ namespace MinoVel
             {
                 if (loadedDocument != null)
                 {
-                    Marshal.ReleaseComObject(loadedDocument);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(loadedDocument);
                 }
 
                 if (documents != null)
                 {
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
                 }
             }
         }
@@ -1761,7 +1761,7 @@ namespace MinoVel
             {
                 if (documents != null)
                 {
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
                 }
             }
         }
@@ -1845,12 +1845,12 @@ namespace MinoVel
 
                 if (loadedDocument != null)
                 {
-                    Marshal.ReleaseComObject(loadedDocument);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(loadedDocument);
                 }
 
                 if (documents != null)
                 {
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
                 }
             }
         }
@@ -1942,12 +1942,12 @@ namespace MinoVel
 
                 if (createdNewDoc && document != null)
                 {
-                    Marshal.ReleaseComObject(document);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(document);
                 }
 
                 if (documents != null)
                 {
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
                 }
             }
         }
@@ -2235,7 +2235,7 @@ namespace MinoVel
                     // Only the path outlives this block. The Word object is released here.
                     if (activeDocument != null)
                     {
-                        Marshal.ReleaseComObject(activeDocument);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeDocument);
                     }
                 }
 

@@ -402,14 +402,14 @@ namespace MinoVel {
             if (unsavedDocuments != null) {
                 foreach (KeyValuePair<string, Microsoft.Office.Interop.Word.Document> entry in unsavedDocuments) {
                     if (entry.Value != null) {
-                        Marshal.ReleaseComObject(entry.Value);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(entry.Value);
                     }
                 }
             }
             if (savedDocuments != null) {
                 foreach (KeyValuePair<string, Microsoft.Office.Interop.Word.Document> entry in savedDocuments) {
                     if (entry.Value != null) {
-                        Marshal.ReleaseComObject(entry.Value);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(entry.Value);
                     }
                 }
             }
@@ -587,7 +587,7 @@ namespace MinoVel {
                 // those references are released later in ReleaseDocumentReferences. Only documents
                 // this method opened itself are released here.
                 if (doc != null && !isDocumentOpenAlready) {
-                    Marshal.ReleaseComObject(doc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                 }
             }
             return documentResults;
@@ -750,7 +750,7 @@ namespace MinoVel {
                 if (doc != null) {
                     // The ActiveDocument reference taken above is released here. This removes the
                     // RCW reference and does not close the document.
-                    Marshal.ReleaseComObject(doc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                 }
                StopLongOperation();
             }

@@ -288,15 +288,15 @@ namespace MinoVel
                 }
                 if (oldContext != null)
                 {
-                    Marshal.ReleaseComObject(oldContext);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(oldContext);
                 }
                 if (template != null)
                 {
-                    Marshal.ReleaseComObject(template);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(template);
                 }
                 if (binding != null)
                 {
-                    Marshal.ReleaseComObject(binding);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(binding);
                 }
             }
         }

@@ -901,9 +901,9 @@ namespace MinoVel
                 catch (Exception)
                 { }
 
-                if (prevContext != null) Marshal.ReleaseComObject(prevContext);
-                if (normal != null) Marshal.ReleaseComObject(normal);
-                if (foundKeyBinding != null) Marshal.ReleaseComObject(foundKeyBinding);
+                if (prevContext != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(prevContext);
+                if (normal != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(normal);
+                if (foundKeyBinding != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(foundKeyBinding);
             }
         }
 

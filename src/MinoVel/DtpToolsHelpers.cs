@@ -11,9 +11,6 @@ using TenTec.Windows.iGridLib;
 
 using JaldeNia.UI;
 
-using Ookii.Dialogs.WinForms;
-using Ookii.Dialogs;
-using Cyotek.Windows.Forms;
 
 namespace MinoVel
 {
@@ -88,7 +85,7 @@ namespace MinoVel
             {
                 // The selection COM object is released on every path, including exceptions, so
                 // Word is not left holding a reference.
-                if (sel != null) Marshal.ReleaseComObject(sel);
+                if (sel != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(sel);
                 // Disposing the undo record closes the undoable step. This happens even when the
                 // command throws, so partial edits are still grouped into one step.
                 if (undo != null) undo.Dispose();
@@ -984,7 +981,7 @@ namespace MinoVel
             finally
             {
                 // The Options COM object is released even if reading the unit throws.
-                if (options != null) Marshal.ReleaseComObject(options);
+                if (options != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
             }
         }
 

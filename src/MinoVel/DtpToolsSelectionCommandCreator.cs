@@ -209,19 +209,19 @@ namespace MinoVel {
                         // release order does not change the result, but each reference is released
                         // exactly once.
                         if (cachedFont != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(cachedFont);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(cachedFont);
                         }
                         if (selFont != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(selFont);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(selFont);
                         }
                         if (cachedFormat != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(cachedFormat);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(cachedFormat);
                         }
                         if (selFormat != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(selFormat);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(selFormat);
                         }
                         if (selection != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
                         }
                     }
 
@@ -322,7 +322,7 @@ namespace MinoVel {
                 }
             } finally {
                 if (rng != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             return null;
@@ -344,10 +344,10 @@ namespace MinoVel {
                 }
             } finally {
                 if (para != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(para);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
                 }
                 if (paras != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(paras);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
                 }
             }
             return null;
@@ -401,7 +401,7 @@ namespace MinoVel {
             } catch (System.Runtime.InteropServices.COMException) {
             } finally {
                 if (tabs != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(tabs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tabs);
                 }
             }
 
@@ -420,7 +420,7 @@ namespace MinoVel {
                 } catch (System.Runtime.InteropServices.COMException) {
                 } finally {
                     if (tabsFirstPara != null) {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(tabsFirstPara);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tabsFirstPara);
                     }
                 }
             }
@@ -445,7 +445,7 @@ namespace MinoVel {
             } catch (System.Runtime.InteropServices.COMException) {
             } finally {
                 if (doc != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                 }
             }
 

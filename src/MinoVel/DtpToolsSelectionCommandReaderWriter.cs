@@ -699,7 +699,7 @@ namespace MinoVel
                             // The document reference obtained from ActiveDocument is released in
                             // every case, including after a failure.
                             if (doc != null)
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                         }
                     }
                 }

@@ -230,9 +230,9 @@ namespace MinoVel
                 // Both COM objects are released in the finally block so they are freed even when
                 // applying an action throws.
                 if (paraFormat != null)
-                    Marshal.ReleaseComObject(paraFormat);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraFormat);
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
 
             // The custom command returns false whatever actions were applied.
@@ -735,7 +735,7 @@ namespace MinoVel
             {
                 if (tabStops != null)
                 {
-                    Marshal.ReleaseComObject(tabStops);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tabStops);
                 }
             }
         }
@@ -766,7 +766,7 @@ namespace MinoVel
             {
                 if (currentDoc != null)
                 {
-                    Marshal.ReleaseComObject(currentDoc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentDoc);
                 }
             }
         }

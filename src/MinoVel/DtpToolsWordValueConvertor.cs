@@ -973,7 +973,7 @@ namespace MinoVel
                     // The document reference is released here, on every path, once the colour has
                     // been read.
                     if (doc != null)
-                        Marshal.ReleaseComObject(doc);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                 }
             }
             //no colors

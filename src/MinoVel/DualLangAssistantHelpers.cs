@@ -294,7 +294,7 @@ namespace MinoVel
                 // The COM wrapper for the selection is released on every exit path, including
                 // early returns.
                 if (selection != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
         
@@ -342,7 +342,7 @@ namespace MinoVel
             finally
             {
                 if (selection != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
 

@@ -175,7 +175,7 @@ namespace MinoVel
 							// The caller only needs the side effects here, so the returned range
 							// is released at once.
 							if (newRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(newRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(newRange);
 						}
                         else if (options.Format == DualLangAssistantTextFormat.TextAfterEachPara)
                         {
@@ -204,7 +204,7 @@ namespace MinoVel
                             finally
                             {
                                 if (paras != null)
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(paras);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
                             }
                         }
 
@@ -239,13 +239,13 @@ namespace MinoVel
                             finally
                             {
                                 if (currentCell != null)
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(currentCell);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentCell);
                             }
                         }
                         finally
                         {
                             if (cells != null)
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
                         }
                     }
 
@@ -254,7 +254,7 @@ namespace MinoVel
                 finally
                 {
                     if (selRange != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(selRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
 
                     if (activeDocument != null)
                     {
@@ -270,14 +270,14 @@ namespace MinoVel
                             // Checked - Catching COMException OK in this case
                         }
 
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(activeDocument);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeDocument);
                     }
                 }
             }
             finally
             {
                 if (selection != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
 
@@ -314,13 +314,13 @@ namespace MinoVel
                 finally
                 {
                     if (selRange != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(selRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
                 }
             }
             finally
             {
                 if (selection != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
 
@@ -472,31 +472,31 @@ namespace MinoVel
 							finally
 							{
 								if (tableCellRange != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCellRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCellRange);
 
 								if (tableCell != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCell);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCell);
 
 								if (tableCells != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCells);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCells);
 
 								if (tableRange != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 							}
 						}
 						finally
 						{
 							if (textToInsertRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(textToInsertRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(textToInsertRange);
 
 							if (bookmarks != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(bookmarks);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
 
 							if (tables != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tables);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
 
 							if (translationRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(translationRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(translationRange);
 						}
 					}
 
@@ -518,7 +518,7 @@ namespace MinoVel
 						finally
 						{
 							if (tableRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 						}
 					}
 
@@ -603,10 +603,10 @@ namespace MinoVel
                 finally
                 {
                     if (table != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(table);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(table);
 
                     if (selRange != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(selRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
 
                     if (activeDocument != null)
                     {
@@ -619,14 +619,14 @@ namespace MinoVel
                             // Checked - Catching COMException OK in this case
                         }
 
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(activeDocument);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeDocument);
                     }
                 }
             }
             finally
             {
                 if (selection != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
 
@@ -721,10 +721,10 @@ namespace MinoVel
 			finally
 			{
 				if (modifyRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(modifyRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(modifyRange);
 
 				if (tempRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 		}
 
@@ -796,10 +796,10 @@ namespace MinoVel
 						finally
 						{
 							if (range != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
 
 							if (cell != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 						}
 					}
 				}
@@ -807,19 +807,19 @@ namespace MinoVel
 			finally
 			{
 				if (shapeCells != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(shapeCells);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapeCells);
 
 				if (selectionRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(selectionRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(selectionRange);
 
 				if (cellColumn != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellColumn);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellColumn);
 
 				if (columns != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(columns);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
 
 				if (selection != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
 			}
 		}
 
@@ -860,13 +860,13 @@ namespace MinoVel
 			finally
 			{
 				if (column2 != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(column2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(column2);
 
 				if (column1 != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(column1);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(column1);
 
 				if (columns != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(columns);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
 			}
 		}
 
@@ -973,7 +973,7 @@ namespace MinoVel
 			finally
 			{
 				if (wordAppOptions != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(wordAppOptions);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordAppOptions);
 			}
 
 			WordHelpers.ApplyTableBordersAll(table, borderLineStyle, borderLineWidth, borderColor);
@@ -1043,10 +1043,10 @@ namespace MinoVel
 						finally
 						{
 							if (range != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
 
 							if (cell != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 						}
 					}
 				}
@@ -1054,19 +1054,19 @@ namespace MinoVel
 			finally
 			{
 				if (shapeCells != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(shapeCells);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapeCells);
 
 				if (selectionRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(selectionRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(selectionRange);
 
 				if (cellColumn != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellColumn);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellColumn);
 
 				if (columns != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(columns);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
 
 				if (selection != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
 			}
 		}
 
@@ -1100,10 +1100,10 @@ namespace MinoVel
 			finally
 			{
 				if (thirdColumn != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(thirdColumn);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(thirdColumn);
 
 				if (columns != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(columns);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
 			}
 		}
 
@@ -1159,7 +1159,7 @@ namespace MinoVel
 						finally
 						{
 							if (lstFmt != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(lstFmt);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(lstFmt);
 						}
 					}
 
@@ -1183,29 +1183,29 @@ namespace MinoVel
 						finally
 						{
 							if (tableCell2 != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCell2);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCell2);
 
 							if (tableCell1 != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCell1);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCell1);
 
 							if (tableCells != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableCells);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCells);
 
 							if (tableRow != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRow);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRow);
 
 							if (tableRows != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRows);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRows);
 						}
 					}
 				}
 				finally
 				{
 					if (tableRange != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 
 					if (tableSelection != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tableSelection);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableSelection);
 				}
 			}
 
@@ -1248,7 +1248,7 @@ namespace MinoVel
 			finally
 			{
 				if (cellTextRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellTextRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellTextRange);
 			}
 
 			return false;
@@ -1311,7 +1311,7 @@ namespace MinoVel
 
 						col12Range.FormattedText = col11Range.FormattedText;
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(col12Range);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(col12Range);
 
 						// Get a new instance of col12Range covering the inserted text
 						col12Range = col12.Range;
@@ -1379,13 +1379,13 @@ namespace MinoVel
 								finally
 								{
 									if (paraRange != null)
-										System.Runtime.InteropServices.Marshal.ReleaseComObject(paraRange);
+										JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
 
 									if (para != null)
-										System.Runtime.InteropServices.Marshal.ReleaseComObject(para);
+										JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
 
 									if (paras != null)
-										System.Runtime.InteropServices.Marshal.ReleaseComObject(paras);
+										JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
 								}
 							}
 						}
@@ -1393,21 +1393,21 @@ namespace MinoVel
 					finally
 					{
 						if (col12Range != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(col12Range);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(col12Range);
 
 						if (col11Range != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(col11Range);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(col11Range);
 
 						if (col12 != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(col12);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(col12);
 
 						if (col11 != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(col11);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(col11);
 
 						if (cells != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(row);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(row);
 					}
 
 					if (_progress != null)
@@ -1417,7 +1417,7 @@ namespace MinoVel
 			finally
 			{
 				if (tableRows != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRows);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRows);
 
 				// The temporary bookmarks are cleared even on cancellation or error. A COM failure
 				// during cleanup is ignored.
@@ -1566,16 +1566,16 @@ namespace MinoVel
 					finally
 					{
 						if (lstFmt1 != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(lstFmt1);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(lstFmt1);
 
 						if (textRange != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(textRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(textRange);
 
 						if (col1Cell != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(col1Cell);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(col1Cell);
 
 						if (cells != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 					}
 				}
 
@@ -1586,16 +1586,16 @@ namespace MinoVel
 			finally
 			{
 				if (rows != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(rows);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
 
 				if (col1 != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(col1);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(col1);
 
 				if (col2 != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(col2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(col2);
 
 				if (columns != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(columns);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
 			}
 		}
 
@@ -1659,7 +1659,7 @@ namespace MinoVel
 						finally
 						{
 							if (lstFmt != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(lstFmt);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(lstFmt);
 						}
 					}
 				}
@@ -1667,16 +1667,16 @@ namespace MinoVel
 			finally
 			{
 				if (cellRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
 
 				if (cell != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 
 				if (cells != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 
 				if (tableRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 			}
 		}
 
@@ -1745,14 +1745,14 @@ namespace MinoVel
 			finally
 			{
 				if (tempPara != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempPara);
 
 				if (tempParas != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempParas);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempParas);
 
 				if (tempRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 					tempRange = null;
 				}
 			}
@@ -1796,7 +1796,7 @@ namespace MinoVel
 				{
 					if (tempRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 						tempRange = null;
 					}
 				}
@@ -1823,7 +1823,7 @@ namespace MinoVel
 				{
 					if (tempRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 						tempRange = null;
 					}
 				}
@@ -1863,7 +1863,7 @@ namespace MinoVel
 			{
 				if (tempRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 					tempRange = null;
 				}
 			}
@@ -1896,7 +1896,7 @@ namespace MinoVel
 			finally
 			{
 				if (tempRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 		}
 
@@ -1935,7 +1935,7 @@ namespace MinoVel
 					_progress?.Increment();
 
 					if (tempRange != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 					tempRange = newTempRange;
 
@@ -1956,11 +1956,11 @@ namespace MinoVel
 					// following cell.
 					if (!newCell.InRange(cellRange))
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(newCell);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(newCell);
 						break;
 					}
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 					tempRange = newCell;
 
@@ -1971,10 +1971,10 @@ namespace MinoVel
 			finally
 			{
 				if (tempRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 				if (cellRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
 			}
 		}
 
@@ -2059,7 +2059,7 @@ namespace MinoVel
 							out _);
 
 						if (tempRange != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 						tempRange = newTempRange;
 
@@ -2075,7 +2075,7 @@ namespace MinoVel
 						if (newParagraph == null)
 							break;
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 						tempRange = newParagraph;
 
@@ -2101,10 +2101,10 @@ namespace MinoVel
 				finally
 				{
 					if (tempRange != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 
 					if (selBookmarkRange != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(selBookmarkRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(selBookmarkRange);
 
 					if (selBookmark != null)
 					{
@@ -2118,11 +2118,11 @@ namespace MinoVel
 							//  - This can cause a COMException for some reason when the selection is changed during the processing above.
 						}
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(selBookmark);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(selBookmark);
 					}
 
 					if (bookmarks != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(bookmarks);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
 				}
         }
 
@@ -2217,7 +2217,7 @@ namespace MinoVel
 					finally
 					{
 						if (tempWhiteSpaceQualifyingRange != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(tempWhiteSpaceQualifyingRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempWhiteSpaceQualifyingRange);
 					}
 				}
 
@@ -2270,7 +2270,7 @@ namespace MinoVel
 					finally
 					{
 						if (tempWhiteSpaceQualifyingRange != null)
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(tempWhiteSpaceQualifyingRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempWhiteSpaceQualifyingRange);
 					}
 				}
 
@@ -2326,7 +2326,7 @@ namespace MinoVel
 						finally
 						{
 							if (tempRange2 != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange2);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange2);
 						}
 
 						// Sets up the dictionary <list paragraph number> , <target text for list number>
@@ -2392,7 +2392,7 @@ namespace MinoVel
 							finally
 							{
 								if (tempUnderlineRange != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tempUnderlineRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempUnderlineRange);
 							}
 						}
 						else if (options.TranslationSide == DualLangAssistantTranslationSide.Right)
@@ -2423,7 +2423,7 @@ namespace MinoVel
 							finally
 							{
 								if (tempUnderlineRange != null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tempUnderlineRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempUnderlineRange);
 							}
 						}
 					}
@@ -2442,7 +2442,7 @@ namespace MinoVel
 						finally
 						{
 							if (tempUnderlineRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(tempUnderlineRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempUnderlineRange);
 						}
 					}
 
@@ -2486,7 +2486,7 @@ namespace MinoVel
 				finally
 				{
 					if (tempRange != null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 				}
 		}
 
@@ -2505,7 +2505,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 
@@ -2524,7 +2524,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 
@@ -2551,7 +2551,7 @@ namespace MinoVel
 			finally
 			{
 				if (paragraphRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(paragraphRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
 			}
 
 			return string.Empty;
@@ -2626,7 +2626,7 @@ namespace MinoVel
 			finally
 			{
 				if (fmt != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(fmt);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(fmt);
 			}
 
 			return string.Empty;
@@ -2681,7 +2681,7 @@ namespace MinoVel
 						finally
 						{
 							if (listParagraphRange != null)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(listParagraphRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParagraphRange);
 						}
 					}
 
@@ -2693,17 +2693,17 @@ namespace MinoVel
 							output[i] = listString;
 					}
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParagraph);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParagraph);
 					listParagraph = null;
 				}
 			}
 			finally
 			{
 				if (listParagraph != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(listParagraph);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParagraph);
 
                 if (listParas != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParas);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
 			}
 
 			return output;
@@ -2727,7 +2727,7 @@ namespace MinoVel
 			finally
 			{
 				if (paraFormat != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(paraFormat);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraFormat);
 			}
 		}
 
@@ -2748,7 +2748,7 @@ namespace MinoVel
 			finally
 			{
 				if (paraFormat != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(paraFormat);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraFormat);
 			}
 		}
 
@@ -2775,7 +2775,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 
@@ -2849,19 +2849,19 @@ namespace MinoVel
 			finally
 			{
 				if (listFmt != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listFmt);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listFmt);
 
 				if (listParaRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParaRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParaRange);
 
 				if (listPara != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listPara);
 
 				if (listParas != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParas);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
 
 				if (tempRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 
 			switch (separator)
@@ -2965,27 +2965,27 @@ namespace MinoVel
 						bookmarks.Add(bookmarkName, ref tempRange);
 						result.Add(bookmarkName);
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(listParaRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParaRange);
 						listParaRange = null;
 					}
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listPara);
 					listPara = null;
 				}
 			}
 			finally
 			{
 				if (listParaRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParaRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParaRange);
 
 				if (listPara != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listPara);
 
 				if (listParas != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParas);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
 
 				if (bookmarks != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(bookmarks);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
 			}
 
 			// Sorting is by the number in the name, not by the string, so index 1000 comes after
@@ -3060,30 +3060,30 @@ namespace MinoVel
 							bookmarks.Add(bookmarkName, ref tempBookmarkRange);
 						}
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(listParaRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParaRange);
 						listParaRange = null;
 					}
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listPara);
 					listPara = null;
 				}
 			}
 			finally
 			{
 				if (listParaRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParaRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParaRange);
 
 				if (listPara != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listPara);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listPara);
 
 				if (listParas != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(listParas);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
 
 				if (bookmarks != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(bookmarks);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
 
 				if (tempRange != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 		}
 
@@ -3273,7 +3273,7 @@ namespace MinoVel
 			finally
 			{
 				if (lstFormat != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(lstFormat);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(lstFormat);
 			}
 		}
 

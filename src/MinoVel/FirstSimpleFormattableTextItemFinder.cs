@@ -243,7 +243,7 @@ namespace MinoVel
         {
           if (_firstMatchRange != null)
           {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(_firstMatchRange);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
             _firstMatchRange = null;
           }
         }
@@ -304,7 +304,7 @@ namespace MinoVel
             // not leaked.
             if (_firstMatchRange != null)
             {
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(_firstMatchRange);
+              JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
               _firstMatchRange = null;
             }
             _firstMatchTextItem = null;
@@ -325,7 +325,7 @@ namespace MinoVel
           {
             if (_firstMatchRange != null)
             {
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(_firstMatchRange);
+              JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
               _firstMatchRange = null;
             }
             _firstMatchTextItem = null;
@@ -382,7 +382,7 @@ namespace MinoVel
             }
           }
 
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(matchRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(matchRange);
           matchRange = null;
 
           if (IsProgressObjectEnabled())
@@ -392,7 +392,7 @@ namespace MinoVel
       finally
       {
         if (matchRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(matchRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(matchRange);
       }
 
       // Sorting matches.
@@ -422,7 +422,7 @@ namespace MinoVel
             rangeMatch = matches[i];
             if (rangeMatch.Range != null)
             {
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeMatch.Range);
+              JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeMatch.Range);
               rangeMatch.Range = null;
             }
           }
@@ -444,7 +444,7 @@ namespace MinoVel
       {
         if (match.Range != null)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(match.Range);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
           match.Range = null;
         }
       }
@@ -557,7 +557,7 @@ namespace MinoVel
       }
       finally
       {
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(find);
+        JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
       }
 
       return matchFound;
@@ -1037,7 +1037,7 @@ namespace MinoVel
             {
               // Each control is released right after use; the outer finally only covers a control
               // fetched just before an exception.
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(contentControl);
+              JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControl);
               contentControl = null;
             }
           }
@@ -1046,9 +1046,9 @@ namespace MinoVel
       finally
       {
         if (contentControl != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(contentControl);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControl);
         if (contentControls != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(contentControls);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControls);
       }
     }
 

@@ -178,7 +178,7 @@ namespace MinoVel
                 {
                     if (_firstMatchRange != null)
                     {
-                        Marshal.ReleaseComObject(_firstMatchRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                         _firstMatchRange = null;
                     }
                 }
@@ -227,7 +227,7 @@ namespace MinoVel
                         // Release resources if required.
                         if (_firstMatchRange != null)
                         {
-                            Marshal.ReleaseComObject(_firstMatchRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                             _firstMatchRange = null;
                         }
 
@@ -255,7 +255,7 @@ namespace MinoVel
                         // Release resources if required.
                         if (_firstMatchRange != null)
                         {
-                            Marshal.ReleaseComObject(_firstMatchRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                             _firstMatchRange = null;
                         }
 
@@ -321,7 +321,7 @@ namespace MinoVel
 
                     // Each item gets its own duplicate of the paragraph range because Find moves
                     // the range it runs on; the copy is released before the next item.
-                    Marshal.ReleaseComObject(findRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findRange);
                     findRange = null;
 
                     if (IsProgressObjectEnabled())
@@ -333,7 +333,7 @@ namespace MinoVel
                 // Reached only when an exception left a duplicate unreleased inside the loop.
                 if (findRange != null)
                 {
-                    Marshal.ReleaseComObject(findRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findRange);
                 }
             }
 
@@ -365,7 +365,7 @@ namespace MinoVel
 
                             if (match.Range != null)
                             {
-                                Marshal.ReleaseComObject(match.Range);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
                                 match.Range = null;
                             }
                         }
@@ -391,7 +391,7 @@ namespace MinoVel
             {
                 if (match.Range != null)
                 {
-                    Marshal.ReleaseComObject(match.Range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
                     match.Range = null;
                 }
             }
@@ -514,7 +514,7 @@ namespace MinoVel
             {
                 if (rangeFind != null)
                 {
-                    Marshal.ReleaseComObject(rangeFind);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeFind);
                 }
             }
 
@@ -717,7 +717,7 @@ namespace MinoVel
                                             }
                                             else
                                             {
-                                                Marshal.ReleaseComObject(matchRangeFont);
+                                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(matchRangeFont);
                                                 matchRangeFont = null;
                                             }
                                         }
@@ -737,7 +737,7 @@ namespace MinoVel
                             // of the chosen match is released here.
                             if (matchRangeFont != null)
                             {
-                                Marshal.ReleaseComObject(matchRangeFont);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(matchRangeFont);
                             }
                         }
                     }
@@ -750,7 +750,7 @@ namespace MinoVel
                             if (index != indexToReturn && matches[index].IsValid &&
                                 matches[index].Range != null)
                             {
-                                Marshal.ReleaseComObject(matches[index].Range);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(matches[index].Range);
                                 matches[index].Range = null;
                             }
                         }
@@ -820,7 +820,7 @@ namespace MinoVel
 
                 if (!match.IsValid && match.Range != null)
                 {
-                    Marshal.ReleaseComObject(match.Range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
                     match.Range = null;
                 }
             }
@@ -866,7 +866,7 @@ namespace MinoVel
                         // Release COM object
                         if (matches[lastValidMatchIndex].Range != null)
                         {
-                            Marshal.ReleaseComObject(matches[lastValidMatchIndex].Range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(matches[lastValidMatchIndex].Range);
                             matches[lastValidMatchIndex].Range = null;
                         }
 
@@ -886,7 +886,7 @@ namespace MinoVel
 
                 if (!isValid && matches[index].Range != null)
                 {
-                    Marshal.ReleaseComObject(matches[index].Range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(matches[index].Range);
                     matches[index].Range = null;
                 }
             }

@@ -178,7 +178,7 @@ namespace MinoVel
                     bookmarks.ShowHidden = bShowHiddenText;
                     // Released only after ShowHidden is put back, because that needs the same COM
                     // object.
-                    Marshal.ReleaseComObject(bookmarks);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
                 }
             }
 
@@ -252,7 +252,7 @@ namespace MinoVel
                 // Releases the Font wrapper even when setting a property throws, so the COM
                 // reference does not stay held until finalization.
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
         }
 

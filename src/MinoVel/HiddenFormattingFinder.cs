@@ -205,12 +205,12 @@ namespace MinoVel
             {
                 if (font != null)
                 {
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
 
                 if (find != null)
                 {
-                    Marshal.ReleaseComObject(find);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
                 }
             }
 

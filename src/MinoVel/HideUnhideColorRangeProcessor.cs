@@ -186,7 +186,7 @@ namespace MinoVel
 
                             if (color_range != null)
                             {
-                                Marshal.ReleaseComObject(color_range);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(color_range);
                                 color_range = null;
                             }
 
@@ -197,7 +197,7 @@ namespace MinoVel
                     finally
                     {
                         if (color_range != null)
-                            Marshal.ReleaseComObject(color_range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(color_range);
                     }
                 }
 				else	// Only one color is used, so process directly.
@@ -355,12 +355,12 @@ namespace MinoVel
             {
 				if (font != null)
 				{
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 				}
 
                 if (find != null)
                 {
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
                 }
 			}
 
@@ -485,7 +485,7 @@ namespace MinoVel
 										        resultValue = true;
 										        _processedCount++;
 										    }
-                                            Marshal.ReleaseComObject(highlight_range);
+                                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlight_range);
                                             highlight_range = null;
 										}
 									}
@@ -567,12 +567,12 @@ namespace MinoVel
             {
 				if (highlight_range != null)
 				{
-					Marshal.ReleaseComObject(highlight_range);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlight_range);
 				}
 
                 if (find != null)
                 {
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
                 }
 			}
 
@@ -625,7 +625,7 @@ namespace MinoVel
             finally
             {
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
         }
 

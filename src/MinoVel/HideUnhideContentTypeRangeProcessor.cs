@@ -401,7 +401,7 @@ namespace MinoVel
 							{
 								if (tableRange != null)
 								{
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 								}
 							}
 						}
@@ -413,7 +413,7 @@ namespace MinoVel
 							ProcessTable(table, selection, selOverlapType, null);
 						}
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(table);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(table);
 						table = null;
 						// When the selection overlap reports that processing should stop, the loop
 						// exits after this table, and any later tables in the story are skipped.
@@ -428,11 +428,11 @@ namespace MinoVel
 			{
 				if (table != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(table);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(table);
 				}
 				if (tables != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tables);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
 				}
 			}
 		}
@@ -483,7 +483,7 @@ namespace MinoVel
 				{
 					if (tableRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 						tableRange = null;
 					}
 				}
@@ -639,11 +639,11 @@ namespace MinoVel
 								// Each COM object is released inside the loop, so references do
 								// not pile up on large tables. It is then set to null so the
 								// finally block does not release it a second time.
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
 								cellRange = null;
 							}   // End: if (processCell)
 
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 							cell = null;
 							if (!continueTableCheck)
 							{
@@ -656,17 +656,17 @@ namespace MinoVel
 				{
 					if (cellRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
 					}
 
 					if (cell != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 					}
 
 					if (cells != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 					}
 				}
 			}
@@ -674,7 +674,7 @@ namespace MinoVel
 			{
 				if (tableRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 				}
 			}
 
@@ -714,7 +714,7 @@ namespace MinoVel
 									{
 										if (nestedTableRange != null)
 										{
-											System.Runtime.InteropServices.Marshal.ReleaseComObject(nestedTableRange);
+											JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTableRange);
 										}
 									}
 
@@ -727,7 +727,7 @@ namespace MinoVel
 									ProcessTable(nestedTable, selection, nestedTableSelOverlapType, processableChildTables);
 								}
 
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(nestedTable);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTable);
 								nestedTable = null;
 							}
 						}
@@ -737,12 +737,12 @@ namespace MinoVel
 				{
 					if (nestedTable != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(nestedTable);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTable);
 					}
 
 					if (nestedTables != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(nestedTables);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTables);
 					}
 				}
 
@@ -925,7 +925,7 @@ namespace MinoVel
 								}
 							}
 
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 							cell = null;
 						}
 					}
@@ -934,17 +934,17 @@ namespace MinoVel
 				{
 					if (cell != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 					}
 
 					if (cells != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 					}
 
 					if (tableRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 					}
 				}
 			}
@@ -984,7 +984,7 @@ namespace MinoVel
 			{
 				if (cellRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
 				}
 			}
 		}
@@ -1006,7 +1006,7 @@ namespace MinoVel
 			{
 				if (tables != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tables);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
 				}
 			}
 		}
@@ -1028,7 +1028,7 @@ namespace MinoVel
 			{
 				if (cols != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cols);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cols);
 				}
 			}
 		}
@@ -1077,7 +1077,7 @@ namespace MinoVel
 							colCount = index;
 						}
 
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 						cell = null;
 					}
 				}
@@ -1086,17 +1086,17 @@ namespace MinoVel
 			{
 				if (cell != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
 				}
 
 				if (cells != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 				}
 
 				if (tableRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(tableRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 				}
 			}
 
@@ -1221,7 +1221,7 @@ namespace MinoVel
 			{
 				if (rangeFont != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeFont);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeFont);
 				}
 			}
 

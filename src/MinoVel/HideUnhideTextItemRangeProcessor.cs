@@ -425,7 +425,7 @@ namespace MinoVel
 					{
 						if (current3.Range != null)
 						{
-							Marshal.ReleaseComObject(current3.Range);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(current3.Range);
 						}
 					}
 					catch (COMException)
@@ -532,7 +532,7 @@ namespace MinoVel
 												// COM ranges.
 												if (current.Range != null)
 												{
-													Marshal.ReleaseComObject(current.Range);
+													JaldeNia.Office.OfficeHelpers.ReleaseComObject(current.Range);
 													current.Range = null;
 												}
 											}
@@ -553,10 +553,10 @@ namespace MinoVel
 							// The paragraph's COM objects are released on every iteration. The
 							// finally block releases only what a break or an exception left
 							// behind.
-							Marshal.ReleaseComObject(range2);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
 							range2 = null;
 						}
-						Marshal.ReleaseComObject(paragraph);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
 						paragraph = null;
 						if (IsProgressObjectEnabled())
 						{
@@ -570,15 +570,15 @@ namespace MinoVel
 			{
 				if (range2 != null)
 				{
-					Marshal.ReleaseComObject(range2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
 				}
 				if (paragraph != null)
 				{
-					Marshal.ReleaseComObject(paragraph);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
 				}
 				if (paragraphs != null)
 				{
-					Marshal.ReleaseComObject(paragraphs);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
 				}
 			}
 		}
@@ -715,7 +715,7 @@ namespace MinoVel
 							throw;
 						}
 					}
-					Marshal.ReleaseComObject(range2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
 					range2 = null;
 					if (IsProgressObjectEnabled())
 					{
@@ -728,7 +728,7 @@ namespace MinoVel
 			{
 				if (range2 != null)
 				{
-					Marshal.ReleaseComObject(range2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
 				}
 			}
 		}
@@ -864,7 +864,7 @@ namespace MinoVel
 			{
 				if (find != null)
 				{
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
 				}
 			}
 		}
@@ -1019,7 +1019,7 @@ namespace MinoVel
 			{
 				if (font != null)
 				{
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 				}
 			}
 		}

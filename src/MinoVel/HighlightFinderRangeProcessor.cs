@@ -93,7 +93,7 @@ namespace MinoVel
                 {
                     if (_firstMatchRange != null)
                     {
-                        Marshal.ReleaseComObject(_firstMatchRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                         _firstMatchRange = null;
                     }
                 }
@@ -119,7 +119,7 @@ namespace MinoVel
             {
                 if (_firstMatchRange != null)
                 {
-                    Marshal.ReleaseComObject(_firstMatchRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                     _firstMatchRange = null;
                 }
                 _firstMatchRange = foundRange;
@@ -272,9 +272,9 @@ namespace MinoVel
             finally
             {
                 if (fontWithHighlight != null)
-                    Marshal.ReleaseComObject(fontWithHighlight);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fontWithHighlight);
                 if (currentFind != null)
-                    Marshal.ReleaseComObject(currentFind);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentFind);
             }
 
             return null;
@@ -310,7 +310,7 @@ namespace MinoVel
                 finally
                 {
                     if (firstChar != null)
-                        Marshal.ReleaseComObject(firstChar);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstChar);
                 }
             }
 
@@ -388,7 +388,7 @@ namespace MinoVel
                 finally
                 {
                     if (rng != null)
-                        Marshal.ReleaseComObject(rng);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             else

@@ -284,7 +284,7 @@ namespace MinoVel
                                                 removed = true;
                                                 _processedCount++;
                                             }
-                                            Marshal.ReleaseComObject(subRange);
+                                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(subRange);
                                             subRange = null;
                                         }
                                     }
@@ -344,11 +344,11 @@ namespace MinoVel
             finally
             {
                 if (fontWithHighlight != null)
-                    Marshal.ReleaseComObject(fontWithHighlight);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fontWithHighlight);
                 if (subRange != null)
-                    Marshal.ReleaseComObject(subRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subRange);
                 if (currentFind != null)
-                    Marshal.ReleaseComObject(currentFind);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentFind);
             }
             return removed;
         }
@@ -475,11 +475,11 @@ namespace MinoVel
             finally
             {
                 if (fontWithHighlight != null)
-                    Marshal.ReleaseComObject(fontWithHighlight);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fontWithHighlight);
                 if (subRange != null)
-                    Marshal.ReleaseComObject(subRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subRange);
                 if (currentFind != null)
-                    Marshal.ReleaseComObject(currentFind);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentFind);
             }
             return removed;
         }

@@ -519,7 +519,7 @@ namespace MinoVel
         try
         {
           if (item != null)
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(item);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(item);
         }
         // swallow; this should not happen
         catch (ArgumentException) { }
@@ -582,9 +582,9 @@ namespace MinoVel
               // Each COM wrapper is released as soon as it is used, so Word references do not pile
               // up over a long loop.
               if (range != null)
-                Marshal.ReleaseComObject(range);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
               if (toc != null)
-                Marshal.ReleaseComObject(toc);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(toc);
             }
             // The selection reports when later TOCs cannot fall inside it, which ends the loop
             // early.
@@ -596,7 +596,7 @@ namespace MinoVel
       finally
       {
         if (tocs != null)
-          Marshal.ReleaseComObject(tocs);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocs);
       }
       return retval;
     }
@@ -614,7 +614,7 @@ namespace MinoVel
       finally
       {
         if (tocs != null)
-          Marshal.ReleaseComObject(tocs);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocs);
       }
     }
 
@@ -631,7 +631,7 @@ namespace MinoVel
       finally
       {
         if (tocs != null)
-          Marshal.ReleaseComObject(tocs);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocs);
       }
     }
 
@@ -749,7 +749,7 @@ namespace MinoVel
         finally
         {
           if (fields != null)
-            Marshal.ReleaseComObject(fields);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
         }
         _storyMetrics.Add(
           new PfcRedundantBookmarkStoryProcessingMetrics(fieldCount, storyLength));

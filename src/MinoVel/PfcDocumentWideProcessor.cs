@@ -411,7 +411,7 @@ namespace MinoVel
 			finally
 			{
 				if (f != null)
-					Marshal.ReleaseComObject(f);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(f);
 			}
 		}
 
@@ -544,11 +544,11 @@ namespace MinoVel
 			finally
 			{
 				if (f != null)
-					Marshal.ReleaseComObject(f);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(f);
 				if (find != null)
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
 				if (analyzeRange != null)
-					Marshal.ReleaseComObject(analyzeRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(analyzeRange);
 			}
 
 			if (IsCancelled)
@@ -581,7 +581,7 @@ namespace MinoVel
 				finally
 				{
 					if (copyRange != null)
-						Marshal.ReleaseComObject(copyRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(copyRange);
 				}
 			}
 			return false;
@@ -709,11 +709,11 @@ namespace MinoVel
 			finally
 			{
 				if (replacement != null)
-					Marshal.ReleaseComObject(replacement);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(replacement);
 				if (find != null)
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
 				if (analyzeRange != null)
-					Marshal.ReleaseComObject(analyzeRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(analyzeRange);
 			}
 
 			// A cancelled run returns false earlier even if some hyphens were already removed.

@@ -241,7 +241,7 @@ namespace MinoVel
                 // The duplicate is a COM object and is released even when a COM call throws
                 // part-way through.
                 if (workingRange != null)
-                    Marshal.ReleaseComObject(workingRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
             }
 
             if (IsProgressObjectEnabled())
@@ -341,7 +341,7 @@ namespace MinoVel
                     leadingType = ExcessiveSpaceType.ParaStart;
 
                 //Release the test range
-                Marshal.ReleaseComObject(testRange);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
                 testRange = null;
 
                 trailingType = ExcessiveSpaceType.Normal;
@@ -395,7 +395,7 @@ namespace MinoVel
             finally
             {
                 if (testRange != null)
-                    Marshal.ReleaseComObject(testRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
             }
         }
 

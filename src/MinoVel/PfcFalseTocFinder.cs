@@ -193,12 +193,12 @@ namespace MinoVel
                         {
                             if (tocRange != null)
                             {
-                                Marshal.ReleaseComObject(tocRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocRange);
                             }
 
                             if (toc != null)
                             {
-                                Marshal.ReleaseComObject(toc);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(toc);
                             }
                         }
 
@@ -220,7 +220,7 @@ namespace MinoVel
             {
                 if (tocs != null)
                 {
-                    Marshal.ReleaseComObject(tocs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocs);
                 }
             }
 
@@ -293,7 +293,7 @@ namespace MinoVel
                         // one extra COM reference is held in the loop.
                         if (releaseSuspectField)
                         {
-                            Marshal.ReleaseComObject(currentField);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentField);
                             currentField = null;
                         }
 
@@ -312,12 +312,12 @@ namespace MinoVel
                 // kept.
                 if (releaseSuspectField && currentField != null)
                 {
-                    Marshal.ReleaseComObject(currentField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentField);
                 }
 
                 if (fields != null)
                 {
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
 
@@ -386,7 +386,7 @@ namespace MinoVel
             {
                 if (releaseTocField && tocField != null)
                 {
-                    Marshal.ReleaseComObject(tocField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                 }
             }
         }

@@ -269,7 +269,7 @@ namespace MinoVel
 								{
 									if (footnoteMarkRange != null)
 									{
-										Marshal.ReleaseComObject(footnoteMarkRange);
+										JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnoteMarkRange);
 									}
 								}
 							}
@@ -316,8 +316,8 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (find != null) Marshal.ReleaseComObject(find);
-				if (searchRange != null) Marshal.ReleaseComObject(searchRange);
+				if (find != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
+				if (searchRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 
 			if (IsProgressObjectEnabled()) 
@@ -348,7 +348,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchRange != null) Marshal.ReleaseComObject(searchRange);
+				if (searchRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 		}
 
@@ -372,7 +372,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchRange != null) Marshal.ReleaseComObject(searchRange);
+				if (searchRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 		}
 
@@ -415,8 +415,8 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
-				if (workingRange != null) Marshal.ReleaseComObject(workingRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
+				if (workingRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 			}
 		}
 
@@ -456,8 +456,8 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
-				if (workingRange != null) Marshal.ReleaseComObject(workingRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
+				if (workingRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 			}
 		}
 		#endregion
@@ -514,7 +514,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
 			}
 			#endregion
 		}
@@ -566,7 +566,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
 			}
 			#endregion
 		}
@@ -612,7 +612,7 @@ namespace MinoVel
 					{
 						if (searchInsertionRange != null)
 						{
-							Marshal.ReleaseComObject(searchInsertionRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchInsertionRange);
 							searchInsertionRange = null;
 						}
 					}
@@ -627,8 +627,8 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchInsertionRange != null) Marshal.ReleaseComObject(searchInsertionRange);
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
+				if (searchInsertionRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchInsertionRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
 			}
 		}
 
@@ -672,7 +672,7 @@ namespace MinoVel
 					{
 						if (searchInsertionRange != null)
 						{
-							Marshal.ReleaseComObject(searchInsertionRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchInsertionRange);
 							searchInsertionRange = null;
 						}
 					}
@@ -687,8 +687,8 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchInsertionRange != null) Marshal.ReleaseComObject(searchInsertionRange);
-				if (punctuationRange != null) Marshal.ReleaseComObject(punctuationRange);
+				if (searchInsertionRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchInsertionRange);
+				if (punctuationRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(punctuationRange);
 			}
 		}
 
@@ -741,7 +741,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (testRange != null) Marshal.ReleaseComObject(testRange);
+				if (testRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 			}
 			return false;
 		}
@@ -781,7 +781,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchRange != null) Marshal.ReleaseComObject(searchRange);
+				if (searchRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 		}
 
@@ -820,7 +820,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (searchRange != null) Marshal.ReleaseComObject(searchRange);
+				if (searchRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 		}
 
@@ -840,7 +840,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (r != null) Marshal.ReleaseComObject(r);
+				if (r != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
 			}
 		}
 
@@ -890,7 +890,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (tr != null) Marshal.ReleaseComObject(tr);
+				if (tr != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tr);
 			}
 		}
 
@@ -938,7 +938,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (tr != null) Marshal.ReleaseComObject(tr);
+				if (tr != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tr);
 			}
 		}
 
@@ -988,7 +988,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (tr != null) Marshal.ReleaseComObject(tr);
+				if (tr != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tr);
 			}
 		}
 
@@ -1015,7 +1015,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (testRange != null) Marshal.ReleaseComObject(testRange);
+				if (testRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 			}
 			return 0;
 		}
@@ -1066,7 +1066,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (tr != null) Marshal.ReleaseComObject(tr);
+				if (tr != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tr);
 			}
 		}
 
@@ -1215,7 +1215,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (testRange != null) Marshal.ReleaseComObject(testRange);
+				if (testRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 			}
 			return null;
 		}
@@ -1322,7 +1322,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (testRange != null) Marshal.ReleaseComObject(testRange);
+				if (testRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 			}
 
 			return null;
@@ -1345,7 +1345,7 @@ namespace MinoVel
 			}
 			finally
 			{
-				if (r != null) Marshal.ReleaseComObject(r);
+				if (r != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
 			}
 
 			r = baseRange.Duplicate;

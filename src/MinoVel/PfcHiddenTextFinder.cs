@@ -379,15 +379,15 @@ namespace MinoVel
                 // Find is null.
                 if (font != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
                 if (found != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(found);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(found);
                 }
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
             }
 

@@ -405,15 +405,15 @@ namespace MinoVel
                 // in the reverse order it was obtained.
                 if (font != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
                 if (found != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(found);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(found);
                 }
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
             }
 

@@ -74,7 +74,7 @@ namespace MinoVel {
             // is ignored and the field then stays set.
             if (this._workingRange != null) {
                 try {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this._workingRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._workingRange);
                     this._workingRange = null;
                 }
                 catch (ArgumentException) {
@@ -84,7 +84,7 @@ namespace MinoVel {
 
             if (this._contextRange != null) {
                 try {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this._contextRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._contextRange);
                     this._contextRange = null;
                 }
                 catch (ArgumentException) {
@@ -187,7 +187,7 @@ namespace MinoVel {
                 } while (nextStart < 0);
             }
             finally {
-                if (startRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(startRange); }
+                if (startRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(startRange); }
             }
 
             // Expand smallest printable char run containing range to printable chars surrounding it
@@ -223,7 +223,7 @@ namespace MinoVel {
                 } while (nextEnd > 0);
             }
             finally {
-                if (endRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(endRange); }
+                if (endRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(endRange); }
             }
 
             Range maxPrintableRange = origRange.Duplicate;

@@ -289,7 +289,7 @@ namespace MinoVel {
                         finally {
                             // Every Duplicate creates a separate COM object, so each one is
                             // released here so Word does not keep references.
-                            if (highlightRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange); }
+                            if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
                         }
                     }
                 }
@@ -305,7 +305,7 @@ namespace MinoVel {
                 return PfcMatchUpdateResponse.OK;
             }
             finally {
-                if (spaceRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(spaceRange); }
+                if (spaceRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(spaceRange); }
             }
         }
 
@@ -432,12 +432,12 @@ namespace MinoVel {
                 WordRangeReplacer.ReplaceRange(spaceRange, "");
             }
             finally {
-                if (paraFormat != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(paraFormat); }
-                if (firstPara != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(firstPara); }
-                if (paras != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(paras); }
+                if (paraFormat != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraFormat); }
+                if (firstPara != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstPara); }
+                if (paras != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras); }
 
-                if (startSpaceRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(startSpaceRange); }
-                if (endSpaceRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(endSpaceRange); }
+                if (startSpaceRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(startSpaceRange); }
+                if (endSpaceRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(endSpaceRange); }
             }
         }
     }

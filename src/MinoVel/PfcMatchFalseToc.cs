@@ -57,7 +57,7 @@ namespace MinoVel
             {
                 if (tocFieldResult != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(tocFieldResult);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocFieldResult);
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace MinoVel
                         {
                             if (tocFieldResult != null)
                             {
-                                Marshal.ReleaseComObject(tocFieldResult);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocFieldResult);
                             }
                         }
                     }
@@ -266,7 +266,7 @@ namespace MinoVel
             {
                 if (tocFieldResult != null)
                 {
-                    Marshal.ReleaseComObject(tocFieldResult);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocFieldResult);
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace MinoVel
             {
                 try
                 {
-                    Marshal.ReleaseComObject(this._tocField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._tocField);
                     this._tocField = null;
                 }
                 catch (System.ArgumentException)

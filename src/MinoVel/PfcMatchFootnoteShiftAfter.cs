@@ -115,7 +115,7 @@ namespace MinoVel
 				finally
 				{
 					if (workingRange != null)
-						Marshal.ReleaseComObject(workingRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
 		}
@@ -180,7 +180,7 @@ namespace MinoVel
 			finally
 			{
 				if (workingRange != null)
-					Marshal.ReleaseComObject(workingRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace MinoVel
 				finally
 				{
 					if (workingRange != null)
-						Marshal.ReleaseComObject(workingRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
 			else if (options.UpdateOption == 1002)
@@ -255,7 +255,7 @@ namespace MinoVel
 						finally
 						{
 							if (workingRange != null)
-								Marshal.ReleaseComObject(workingRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 						}
 					}
 				}

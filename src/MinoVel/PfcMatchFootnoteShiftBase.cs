@@ -79,15 +79,15 @@ namespace MinoVel
                 // not keep references alive after the check finishes.
                 if (footnotesRange != null)
                 {
-                    Marshal.ReleaseComObject(footnotesRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnotesRange);
                 }
                 if (footnote != null)
                 {
-                    Marshal.ReleaseComObject(footnote);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnote);
                 }
                 if (footnotes != null)
                 {
-                    Marshal.ReleaseComObject(footnotes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnotes);
                 }
             }
 
@@ -120,15 +120,15 @@ namespace MinoVel
             {
                 if (endnotesRange != null)
                 {
-                    Marshal.ReleaseComObject(endnotesRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotesRange);
                 }
                 if (endnote != null)
                 {
-                    Marshal.ReleaseComObject(endnote);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnote);
                 }
                 if (endnotes != null)
                 {
-                    Marshal.ReleaseComObject(endnotes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotes);
                 }
             }
 
@@ -187,11 +187,11 @@ namespace MinoVel
                 {
                     if (footnote != null)
                     {
-                        Marshal.ReleaseComObject(footnote);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnote);
                     }
                     if (footnotes != null)
                     {
-                        Marshal.ReleaseComObject(footnotes);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnotes);
                     }
                 }
             }
@@ -214,11 +214,11 @@ namespace MinoVel
             {
                 if (endnote != null)
                 {
-                    Marshal.ReleaseComObject(endnote);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnote);
                 }
                 if (endnotes != null)
                 {
-                    Marshal.ReleaseComObject(endnotes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotes);
                 }
             }
 
@@ -285,11 +285,11 @@ namespace MinoVel
                             {
                                 if (foonoteRange != null)
                                 {
-                                    Marshal.ReleaseComObject(foonoteRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(foonoteRange);
                                 }
                                 if (footnote != null)
                                 {
-                                    Marshal.ReleaseComObject(footnote);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnote);
                                 }
                             }
                         }
@@ -299,7 +299,7 @@ namespace MinoVel
                 {
                     if (footnotes != null)
                     {
-                        Marshal.ReleaseComObject(footnotes);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnotes);
                     }
                 }
             }
@@ -335,11 +335,11 @@ namespace MinoVel
                             {
                                 if (endnotesRange != null)
                                 {
-                                    Marshal.ReleaseComObject(endnotesRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotesRange);
                                 }
                                 if (endnote != null)
                                 {
-                                    Marshal.ReleaseComObject(endnote);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnote);
                                 }
                             }
                         }
@@ -349,7 +349,7 @@ namespace MinoVel
                 {
                     if (endnotes != null)
                     {
-                        Marshal.ReleaseComObject(endnotes);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotes);
                     }
                 }
             }
@@ -397,7 +397,7 @@ namespace MinoVel
             }
             finally
             {
-                if (tmp != null) Marshal.ReleaseComObject(tmp);
+                if (tmp != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tmp);
             }
 
             return sb.ToString();
@@ -463,11 +463,11 @@ namespace MinoVel
             {
                 if (options != null)
                 {
-                    Marshal.ReleaseComObject(options);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
                 }
                 if (fnRange != null)
                 {
-                    Marshal.ReleaseComObject(fnRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fnRange);
                 }
             }
         }
@@ -526,11 +526,11 @@ namespace MinoVel
             {
                 if (options != null)
                 {
-                    Marshal.ReleaseComObject(options);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
                 }
                 if (endnoteRange != null)
                 {
-                    Marshal.ReleaseComObject(endnoteRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnoteRange);
                 }
             }
         }

@@ -112,7 +112,7 @@ namespace MinoVel
 				finally
 				{
 					if (workingRange != null)
-						Marshal.ReleaseComObject(workingRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
 		}
@@ -177,7 +177,7 @@ namespace MinoVel
 			finally
 			{
 				if (workingRange != null)
-					Marshal.ReleaseComObject(workingRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace MinoVel
 				finally
 				{
 					if (workingRange != null)
-						Marshal.ReleaseComObject(workingRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
 			else if (options.UpdateOption == 1002)
@@ -252,7 +252,7 @@ namespace MinoVel
 						finally
 						{
 							if (workingRange != null)
-								Marshal.ReleaseComObject(workingRange);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 						}
 					}
 				}

@@ -50,7 +50,7 @@ namespace MinoVel
                 {
                     if (workingRangeFont != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(workingRangeFont);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRangeFont);
                     }
                 }
             }

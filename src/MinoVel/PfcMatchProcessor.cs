@@ -693,7 +693,7 @@ namespace MinoVel
                     {
                         // The COM range from the probe is released at once. Only its existence
                         // matters here, and the match is re-resolved when updated.
-                        Marshal.ReleaseComObject(updateRange.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(updateRange.Range);
                         // Now process the match
                         break;
                     }
@@ -725,7 +725,7 @@ namespace MinoVel
                     if (updRng != null)
                     {
                         nextIndex = i;
-                        Marshal.ReleaseComObject(updRng.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(updRng.Range);
                         break;
                     }
                 }

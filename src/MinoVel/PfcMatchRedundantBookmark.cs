@@ -137,9 +137,9 @@ namespace MinoVel
 				// Both COM objects are released on every path, including the early return from
 				// inside the inner try.
 				if (bkmks != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(bkmks);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(bkmks);
 				if (doc != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
 			}
 
 			return false;

@@ -580,11 +580,11 @@ namespace MinoVel
                 // this match.
                 if (rows != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
                 }
                 if (cellRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
         }
@@ -711,11 +711,11 @@ namespace MinoVel
             {
                 if (rows != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
                 }
                 if (cellRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
             
@@ -739,7 +739,7 @@ namespace MinoVel
             {
                 if (cellRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
         }
@@ -841,7 +841,7 @@ namespace MinoVel
                 {
                     return;
                 }
-                Marshal.ReleaseComObject(this.Cell);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(this.Cell);
                 
                 this.Cell = null;
             }
@@ -874,7 +874,7 @@ namespace MinoVel
                 {
                     return;
                 }
-                Marshal.ReleaseComObject(this.Cell);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(this.Cell);
                 
                 this.Cell = null;
             }

@@ -503,7 +503,7 @@ namespace MinoVel
                             // on every exit path.
                             if (paraRange != null)
                             {
-                                Marshal.ReleaseComObject(paraRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                             }
                         }
                     }
@@ -565,7 +565,7 @@ namespace MinoVel
                 // The duplicate is released even when NormalizeParagraph throws.
                 if (tempParaRange != null)
                 {
-                    Marshal.ReleaseComObject(tempParaRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempParaRange);
                 }
             }
         }
@@ -599,7 +599,7 @@ namespace MinoVel
                 {
                     // The field is cleared only if the release succeeds. An ArgumentException
                     // leaves the reference in place and is swallowed.
-                    Marshal.ReleaseComObject(_paragraphStartRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(_paragraphStartRange);
                     _paragraphStartRange = null;
                 }
                 catch (ArgumentException) 

@@ -170,7 +170,7 @@ namespace MinoVel
                         }
                         finally
                         {
-                            if (highlightedRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightedRange);
+                            if (highlightedRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightedRange);
                         }
                     }
                 }

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using Cyotek.Windows.Forms;
 using JaldeNia.Controls;
 
 namespace MinoVel

@@ -300,9 +300,9 @@ namespace MinoVel
 			finally
 			{
 				if (find != null)
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
 				if (analyzeRange != null)
-					Marshal.ReleaseComObject(analyzeRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(analyzeRange);
 			}
 
 			// A cancelled search leaves progress unfinished and keeps the partial count and

@@ -359,7 +359,7 @@ namespace MinoVel
                                     // Each COM object is released as soon as it has been used and
                                     // the local is cleared, so the finally block releases only an
                                     // object that was still held when an exception occurred.
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                                     field = null;
                                 }
                             }
@@ -368,17 +368,17 @@ namespace MinoVel
                         {
                             if (field != null)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                             }
 
                             if (fields != null)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                             }
 
                             if (textrange != null)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(textrange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(textrange);
                             }
                         }
 
@@ -389,7 +389,7 @@ namespace MinoVel
                             this._progressObject.Increment();
                         }
 
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(worddocTable);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(worddocTable);
                         worddocTable = null;
                     }
                 }
@@ -398,12 +398,12 @@ namespace MinoVel
             {
                 if (worddocTable != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(worddocTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(worddocTable);
                 }
 
                 if (worddocTables != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(worddocTables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(worddocTables);
                 }
             }
 
@@ -545,7 +545,7 @@ namespace MinoVel
                                 PfcHelpers.ExtractReferencedBookmarksFromParsedField(WordFieldParser.Parse(field), type, this._scopeBookmarks, this._referencedBookmarks);
                             }
 
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                             field = null;
 
                             if (this.IsProgressObjectEnabled())
@@ -562,11 +562,11 @@ namespace MinoVel
                 {
                     if (field != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                     }
                     if (fields != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                     }
                 }
 

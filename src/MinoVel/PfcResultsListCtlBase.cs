@@ -430,12 +430,12 @@ namespace MinoVel
 				// context range itself is not released here.
 				if (contextDifference is not null)
 				{
-					Marshal.ReleaseComObject(contextDifference);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(contextDifference);
 				}
 
 				if (update is not null)
 				{
-					Marshal.ReleaseComObject(update.Range);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(update.Range);
 				}
 			}
 		}

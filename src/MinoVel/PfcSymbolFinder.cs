@@ -210,7 +210,7 @@ namespace MinoVel
          {
             if (storyClone != null)
             {
-               Marshal.ReleaseComObject(storyClone);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyClone);
             }
          }
 

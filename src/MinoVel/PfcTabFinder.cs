@@ -243,7 +243,7 @@ namespace MinoVel
                               {
                                  // This range is created on every tab found, so release it right
                                  // away to avoid piling up COM references over a long story.
-                                 Marshal.ReleaseComObject(followingTextRange);
+                                 JaldeNia.Office.OfficeHelpers.ReleaseComObject(followingTextRange);
                               }
                            }
                         }
@@ -271,7 +271,7 @@ namespace MinoVel
          {
             if (storyClone != null)
             {
-               Marshal.ReleaseComObject(storyClone);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyClone);
             }
          }
 
@@ -377,7 +377,7 @@ namespace MinoVel
          {
             if (bullet != null)
             {
-               Marshal.ReleaseComObject(bullet);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(bullet);
             }
          }
          return false;
@@ -419,7 +419,7 @@ namespace MinoVel
          {
             if (parent != null)
             {
-               Marshal.ReleaseComObject(parent);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(parent);
             }
          }
       }
@@ -571,7 +571,7 @@ namespace MinoVel
          {
             if (expander != null)
             {
-               Marshal.ReleaseComObject(expander);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(expander);
             }
          }
 
@@ -658,7 +658,7 @@ namespace MinoVel
             {
                if (expander != null)
                {
-                  Marshal.ReleaseComObject(expander);
+                  JaldeNia.Office.OfficeHelpers.ReleaseComObject(expander);
                }
             }
          }

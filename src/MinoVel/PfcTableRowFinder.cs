@@ -473,7 +473,7 @@ namespace MinoVel
                         }
                         finally {
                             if (nativeTableRange != null) {
-                                Marshal.ReleaseComObject(nativeTableRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeTableRange);
                             }
                         }
                     }
@@ -504,7 +504,7 @@ namespace MinoVel
                     else if (tableProcessingProgressActive) {
                         _tableProcessingProgress.NextStep();
                     }
-                    Marshal.ReleaseComObject(nativeTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeTable);
                     nativeTable = null;
                     // A selection check on the table can stop the search of any further tables.
                     if (!canContinue) {
@@ -514,10 +514,10 @@ namespace MinoVel
             }
             finally {
                 if (nativeTable != null) {
-                    Marshal.ReleaseComObject(nativeTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeTable);
                 }
                 if (tables != null) {
-                    Marshal.ReleaseComObject(tables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
                 }
             }
         }
@@ -592,7 +592,7 @@ namespace MinoVel
                                 }
                                 finally {
                                     if (nativeRangeCurrent != null) {
-                                        Marshal.ReleaseComObject(nativeRangeCurrent);
+                                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRangeCurrent);
                                     }
                                 }
                             }
@@ -695,7 +695,7 @@ namespace MinoVel
                                 }
                                 finally {
                                     if (nativeRangeCurrent != null) {
-                                        Marshal.ReleaseComObject(nativeRangeCurrent);
+                                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRangeCurrent);
                                     }
                                 }
                             }
@@ -746,7 +746,7 @@ namespace MinoVel
                             }
                         }
                         if (wasProcessed) {
-                            Marshal.ReleaseComObject(nativeCellCurrent);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeCellCurrent);
                         }
                         nativeCellCurrent = null;
 
@@ -765,14 +765,14 @@ namespace MinoVel
             finally {
                 if (wasProcessed) {
                     if (nativeCellCurrent != null) {
-                        Marshal.ReleaseComObject(nativeCellCurrent);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeCellCurrent);
                     }
                 }
                 if (comCells != null) {
-                    Marshal.ReleaseComObject(comCells);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(comCells);
                 }
                 if (nativeRange != null) {
-                    Marshal.ReleaseComObject(nativeRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRange);
                 }
             }
             // Resetting the flag means a stop requested while processing this table's cells does
@@ -799,7 +799,7 @@ namespace MinoVel
                                     selection, ref canContinue, tableRangeInSelection,
                                     rowHeight);
                             }
-                            Marshal.ReleaseComObject(subTable);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                             subTable = null;
                             if (!canContinue) {
                                 break;
@@ -810,10 +810,10 @@ namespace MinoVel
             }
             finally {
                 if (subTable != null) {
-                    Marshal.ReleaseComObject(subTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                 }
                 if (tables != null) {
-                    Marshal.ReleaseComObject(tables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
                 }
             }
         }
@@ -867,7 +867,7 @@ namespace MinoVel
                             currMatchTableRow = null;
                             if (rowPriorInvisibleFirstLineCells != null) {
                                 rowPriorInvisibleFirstLineCells.ForEach(
-                                    c => Marshal.ReleaseComObject(c));
+                                    c => JaldeNia.Office.OfficeHelpers.ReleaseComObject(c));
                                 rowPriorInvisibleFirstLineCells = null;
                             }
                             tableFixedHeightRowCellCellIndexes = null;
@@ -900,7 +900,7 @@ namespace MinoVel
                                 }
                                 finally {
                                     if (nativeRangeCurrent != null) {
-                                        Marshal.ReleaseComObject(nativeRangeCurrent);
+                                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRangeCurrent);
                                     }
                                 }
                             }
@@ -1003,7 +1003,7 @@ namespace MinoVel
                             }
                         }
                         else {
-                            Marshal.ReleaseComObject(nativeCellCurrent);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeCellCurrent);
                             nativeCellCurrent = null;
                         }
                         if (_tableProcessingProgress != null) {
@@ -1016,7 +1016,7 @@ namespace MinoVel
                 }
                 // Pending cells of the last row never got a match and are released here.
                 if (rowPriorInvisibleFirstLineCells != null) {
-                    rowPriorInvisibleFirstLineCells.ForEach(c => Marshal.ReleaseComObject(c));
+                    rowPriorInvisibleFirstLineCells.ForEach(c => JaldeNia.Office.OfficeHelpers.ReleaseComObject(c));
                 }
                 if (_tableProcessingProgress != null) {
                     _tableProcessingProgress.NextStep();
@@ -1025,14 +1025,14 @@ namespace MinoVel
             finally {
                 if (wasProcessed) {
                     if (nativeCellCurrent != null) {
-                        Marshal.ReleaseComObject(nativeCellCurrent);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeCellCurrent);
                     }
                 }
                 if (comCells != null) {
-                    Marshal.ReleaseComObject(comCells);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(comCells);
                 }
                 if (nativeRange != null) {
-                    Marshal.ReleaseComObject(nativeRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRange);
                 }
             }
             canContinue = true; // Do not stop processing other tables if this table was interrupted at selection change.
@@ -1053,7 +1053,7 @@ namespace MinoVel
                                     subTable, tableIndex + "-" + i, storyIndex, foundRows,
                                     selection, ref canContinue, tableRangeInSelection);
                             }
-                            Marshal.ReleaseComObject(subTable);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                             subTable = null;
                             if (!canContinue) {
                                 break;
@@ -1064,10 +1064,10 @@ namespace MinoVel
             }
             finally {
                 if (subTable != null) {
-                    Marshal.ReleaseComObject(subTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                 }
                 if (tables != null) {
-                    Marshal.ReleaseComObject(tables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
                 }
             }
         }
@@ -1107,7 +1107,7 @@ namespace MinoVel
                 }
                 finally {
                     if (firstNativeRow != null) {
-                        Marshal.ReleaseComObject(firstNativeRow);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstNativeRow);
                     }
                 }
                 if (!isOldWord) {
@@ -1130,16 +1130,16 @@ namespace MinoVel
                 }
                 finally {
                     if (nativeRange != null) {
-                        Marshal.ReleaseComObject(nativeRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRange);
                     }
                 }
             }
             finally {
                 if (rows != null) {
-                    Marshal.ReleaseComObject(rows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
                 }
                 if (columns != null) {
-                    Marshal.ReleaseComObject(columns);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(columns);
                 }
             }
         }
@@ -1492,7 +1492,7 @@ namespace MinoVel
                     curTable = tables[i];
                     if (curTable != null) {
                         totalTableCount += CountNestedTables(curTable);
-                        Marshal.ReleaseComObject(curTable);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(curTable);
                         curTable = null;
                     }
                 }
@@ -1500,7 +1500,7 @@ namespace MinoVel
             }
             finally {
                 if (curTable != null) {
-                    Marshal.ReleaseComObject(curTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curTable);
                 }
             }
         }
@@ -1525,7 +1525,7 @@ namespace MinoVel
                         subTable = tables[i];
                         if (subTable != null) {
                             nestedTableCount += CountNestedTables(subTable);
-                            Marshal.ReleaseComObject(subTable);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                             subTable = null;
                         }
                     }
@@ -1533,10 +1533,10 @@ namespace MinoVel
             }
             finally {
                 if (subTable != null) {
-                    Marshal.ReleaseComObject(subTable);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subTable);
                 }
                 if (tables != null) {
-                    Marshal.ReleaseComObject(tables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
                 }
             }
             return nestedTableCount;
@@ -1574,10 +1574,10 @@ namespace MinoVel
             }
             finally {
                 if (rows != null) {
-                    Marshal.ReleaseComObject(rows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
                 }
                 if (nativeRange != null) {
-                    Marshal.ReleaseComObject(nativeRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nativeRange);
                 }
             }
         }
@@ -1594,7 +1594,7 @@ namespace MinoVel
             }
             finally {
                 if (rows != null) {
-                    Marshal.ReleaseComObject(rows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
                 }
             }
         }
@@ -1618,7 +1618,7 @@ namespace MinoVel
             }
             finally {
                 if (cellRange != null) {
-                    Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
             return true;
@@ -1641,7 +1641,7 @@ namespace MinoVel
             }
             finally {
                 if (lastVisibleChar != null) {
-                    Marshal.ReleaseComObject(lastVisibleChar);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastVisibleChar);
                 }
             }
         }
@@ -1724,13 +1724,13 @@ namespace MinoVel
             }
             finally {
                 if (lastCharParaFormat != null) {
-                    Marshal.ReleaseComObject(lastCharParaFormat);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastCharParaFormat);
                 }
                 if (expandedLastLine != null) {
-                    Marshal.ReleaseComObject(expandedLastLine);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(expandedLastLine);
                 }
                 if (cellRange != null) {
-                    Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
         }
@@ -1757,13 +1757,13 @@ namespace MinoVel
             }
             finally {
                 if (paraRange != null) {
-                    Marshal.ReleaseComObject(paraRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                 }
                 if (paragraph != null) {
-                    Marshal.ReleaseComObject(paragraph);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                 }
                 if (paragraphs != null) {
-                    Marshal.ReleaseComObject(paragraphs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
                 }
             }
             return 0;
@@ -1792,13 +1792,13 @@ namespace MinoVel
             }
             finally {
                 if (paraRange != null) {
-                    Marshal.ReleaseComObject(paraRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                 }
                 if (paragraph != null) {
-                    Marshal.ReleaseComObject(paragraph);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                 }
                 if (paragraphs != null) {
-                    Marshal.ReleaseComObject(paragraphs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
                 }
             }
             return false;
@@ -1846,10 +1846,10 @@ namespace MinoVel
             }
             finally {
                 if (topBorder != null) {
-                    Marshal.ReleaseComObject(topBorder);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(topBorder);
                 }
                 if (cellBorders != null) {
-                    Marshal.ReleaseComObject(cellBorders);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellBorders);
                 }
             }
             return 0;
@@ -1868,7 +1868,7 @@ namespace MinoVel
             }
             finally {
                 if (cellRange != null) {
-                    Marshal.ReleaseComObject(cellRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cellRange);
                 }
             }
         }

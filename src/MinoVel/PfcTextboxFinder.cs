@@ -123,7 +123,7 @@ namespace MinoVel
                {
                   if (pFormat != null)
                   {
-                     Marshal.ReleaseComObject(pFormat);
+                     JaldeNia.Office.OfficeHelpers.ReleaseComObject(pFormat);
                   }
                }
             }
@@ -150,13 +150,13 @@ namespace MinoVel
          finally
          {
             if (lastvisiblelinerange != null)
-               Marshal.ReleaseComObject(lastvisiblelinerange);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastvisiblelinerange);
             if (lastvisiblecharrange != null)
-               Marshal.ReleaseComObject(lastvisiblecharrange);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastvisiblecharrange);
             if (textrange != null)
-               Marshal.ReleaseComObject(textrange);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(textrange);
             if (textframe != null)
-               Marshal.ReleaseComObject(textframe);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(textframe);
          }
       }
 
@@ -172,7 +172,7 @@ namespace MinoVel
          {
             if (paragraphs != null)
             {
-               Marshal.ReleaseComObject(paragraphs);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
             }
          }
       }
@@ -208,19 +208,19 @@ namespace MinoVel
          {
             if (paraStart != null)
             {
-               Marshal.ReleaseComObject(paraStart);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraStart);
             }
             if (lastpara != null)
             {
-               Marshal.ReleaseComObject(lastpara);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastpara);
             }
             if (lastparas != null)
             {
-               Marshal.ReleaseComObject(lastparas);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastparas);
             }
             if (wholeRange != null)
             {
-               Marshal.ReleaseComObject(wholeRange);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(wholeRange);
             }
          }
       }

@@ -263,13 +263,13 @@ namespace MinoVel
                                 _progressObject.IncrementUpTo(paraRange.End);
                             }
 
-                            Marshal.ReleaseComObject(paraRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                             paraRange = null;
                         }
 
                         if (paraReleased)
                         {
-                            Marshal.ReleaseComObject(para);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
                         }
                         para = null;
                     }
@@ -279,15 +279,15 @@ namespace MinoVel
             {
                 if (paraRange != null)
                 {
-                    Marshal.ReleaseComObject(paraRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                 }
                 if (paraReleased && para != null)
                 {
-                    Marshal.ReleaseComObject(para);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
                 }
                 if (paras != null)
                 {
-                    Marshal.ReleaseComObject(paras);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
                 }
             }
 
@@ -799,7 +799,7 @@ namespace MinoVel
                     {
                         if (font != null)
                         {
-                            Marshal.ReleaseComObject(font);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                         }
                     }
                 }
@@ -1272,7 +1272,7 @@ namespace MinoVel
                 {
                     if (run.Range != null)
                     {
-                        Marshal.ReleaseComObject(run.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(run.Range);
                         run.Range = null;
                     }
                 }
@@ -1461,7 +1461,7 @@ namespace MinoVel
                 {
                     if (runRange != null)
                     {
-                        Marshal.ReleaseComObject(runRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(runRange);
                     }
                 }
             }
@@ -1890,7 +1890,7 @@ namespace MinoVel
                             results.Add(new TextBounds(bounds.ResultEnd, bounds.RealEnd));
                         }
 
-                        Marshal.ReleaseComObject(field);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                         field = null;
                     }
                 }
@@ -1899,12 +1899,12 @@ namespace MinoVel
             {
                 if (field != null)
                 {
-                    Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 }
 
                 if (fields != null)
                 {
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
 
@@ -1960,7 +1960,7 @@ namespace MinoVel
                             hyperlinkBounds.Add(new WordFieldBoundInfo(field));
                         }
 
-                        Marshal.ReleaseComObject(field);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                         field = null;
                     }
                 }
@@ -1968,12 +1968,12 @@ namespace MinoVel
                 {
                     if (field != null)
                     {
-                        Marshal.ReleaseComObject(field);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                     }
 
                     if (fields != null)
                     {
-                        Marshal.ReleaseComObject(fields);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                     }
                 }
 
@@ -1983,7 +1983,7 @@ namespace MinoVel
             {
                 if (links != null)
                 {
-                    Marshal.ReleaseComObject(links);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(links);
                 }
             }
         }
@@ -2283,7 +2283,7 @@ namespace MinoVel
                                 // one Font COM object per run would keep many references alive
                                 // until the paragraph is finished.
                                 AddRunsFromFormattingRuns(textRange, bounds, ref prevRun, ref runDifferences, isSymbolRun, hyperlinkIndex, fontFormatting);
-                                Marshal.ReleaseComObject(font);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                                 font = null;
                             }
                             else if (prevRun != null && prevRun.HyperlinkIndex == hyperlinkIndex &&
@@ -2299,7 +2299,7 @@ namespace MinoVel
                     // not used again.
                     rangeStart = duplicatedRange.Start;
 
-                    Marshal.ReleaseComObject(textRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(textRange);
                     textRange = null;
                 } while (!endReached);
             }
@@ -2307,17 +2307,17 @@ namespace MinoVel
             {
                 if (font != null)
                 {
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
 
                 if (textRange != null)
                 {
-                    Marshal.ReleaseComObject(textRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(textRange);
                 }
 
                 if (duplicatedRange != null)
                 {
-                    Marshal.ReleaseComObject(duplicatedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(duplicatedRange);
                 }
             }
 
@@ -2395,7 +2395,7 @@ namespace MinoVel
             {
                 if (font != null)
                 {
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
             }
 
@@ -2521,7 +2521,7 @@ namespace MinoVel
                                 }
                             }
 
-                            Marshal.ReleaseComObject(charFont);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(charFont);
                             charFont = null;
                         }
                         else if (prevRun != null &&
@@ -2532,7 +2532,7 @@ namespace MinoVel
                             prevRun.RangeEnd = range.End;
                         }
 
-                        Marshal.ReleaseComObject(range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                         range = null;
                     }
                 }
@@ -2659,17 +2659,17 @@ namespace MinoVel
             {
                 if (charFont != null)
                 {
-                    Marshal.ReleaseComObject(charFont);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charFont);
                 }
 
                 if (range != null)
                 {
-                    Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
 
                 if (chars != null)
                 {
-                    Marshal.ReleaseComObject(chars);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(chars);
                 }
             }
 
@@ -2739,12 +2739,12 @@ namespace MinoVel
                     {
                         if (range != null)
                         {
-                            Marshal.ReleaseComObject(range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                         }
 
                         if (chars != null)
                         {
-                            Marshal.ReleaseComObject(chars);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(chars);
                         }
                     }
                 }
@@ -2755,7 +2755,7 @@ namespace MinoVel
             {
                 if (font != null)
                 {
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
             }
         }
@@ -2790,7 +2790,7 @@ namespace MinoVel
             {
                 if (textRange != null)
                 {
-                    Marshal.ReleaseComObject(textRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(textRange);
                 }
             }
         }
@@ -2808,7 +2808,7 @@ namespace MinoVel
             {
                 if (textRange != null)
                 {
-                    Marshal.ReleaseComObject(textRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(textRange);
                 }
             }
         }

@@ -200,7 +200,7 @@ namespace MinoVel
                             JaldeNia.Office.Word.WordFieldBoundInfo fieldBoundInfo = new JaldeNia.Office.Word.WordFieldBoundInfo( field );
                             results.Add( new TextBounds( fieldBoundInfo.ResultStart, fieldBoundInfo.ResultEnd ) );
                         }
-                        Marshal.ReleaseComObject( field );
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject( field );
                         field = null;
                     }
                 }
@@ -209,9 +209,9 @@ namespace MinoVel
             {
                 // Reached when an exception is thrown between fetching a field and releasing it.
                 if (field != null)
-                    Marshal.ReleaseComObject( field );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( field );
                 if (fields != null)
-                    Marshal.ReleaseComObject( fields );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( fields );
             }
 
             // The tree must be rebuilt after adding items, before it is queried.
@@ -1029,7 +1029,7 @@ namespace MinoVel
                     if (table != null)
                     {
                         cellCount += DebugTableGetCellCount( table, rowHeightScope );
-                        Marshal.ReleaseComObject( table );
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject( table );
                         table = null;
                     }
                 }
@@ -1037,9 +1037,9 @@ namespace MinoVel
             finally
             {
                 if (table != null)
-                    Marshal.ReleaseComObject( table );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( table );
                 if (tables != null)
-                    Marshal.ReleaseComObject( tables );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( tables );
             }
 
             return cellCount;
@@ -1060,7 +1060,7 @@ namespace MinoVel
             finally
             {
                 if (rows != null)
-                    Marshal.ReleaseComObject( rows );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( rows );
             }
         }
 
@@ -1097,9 +1097,9 @@ namespace MinoVel
             finally
             {
                 if (cells != null)
-                    Marshal.ReleaseComObject( cells );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( cells );
                 if (tableRange != null)
-                    Marshal.ReleaseComObject( tableRange );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( tableRange );
             }
 
             Word.Tables nestedTables = null;
@@ -1116,7 +1116,7 @@ namespace MinoVel
                         if (nestedTable != null)
                         {
                             cellCount += DebugTableGetCellCount( nestedTable, rowHeightScope );
-                            Marshal.ReleaseComObject( nestedTable );
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject( nestedTable );
                             nestedTable = null;
                         }
                     }
@@ -1125,9 +1125,9 @@ namespace MinoVel
             finally
             {
                 if (nestedTable != null)
-                    Marshal.ReleaseComObject( nestedTable );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( nestedTable );
                 if (nestedTables != null)
-                    Marshal.ReleaseComObject( nestedTables );
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject( nestedTables );
             }
 
             return cellCount;

@@ -188,16 +188,16 @@ namespace MinoVel
 
                                         // Each COM object is released and nulled right away so the
                                         // finally block does not release it a second time.
-                                        Marshal.ReleaseComObject(listFormat);
+                                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(listFormat);
                                         listFormat = null;
                                     }
                                 }
 
-                                Marshal.ReleaseComObject(paraRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                                 paraRange = null;
                             }
 
-                            Marshal.ReleaseComObject(para);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
                             para = null;
                         }
                     
@@ -216,17 +216,17 @@ namespace MinoVel
                 // The finally block releases whatever was still held when an exception left the
                 // loop, in inner to outer order.
                 if (listFormat != null)
-                    Marshal.ReleaseComObject(listFormat);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(listFormat);
                 if (paraRange != null)
-                    Marshal.ReleaseComObject(paraRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
                 if (para != null)
-                    Marshal.ReleaseComObject(para);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
                 if (listParas != null)
-                    Marshal.ReleaseComObject(listParas);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
                 if (selRange != null)
-                    Marshal.ReleaseComObject(selRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
                 if (storyRange != null)
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                 if (disabler != null)
                     disabler.Dispose();
                 if (_statusBar != null)
@@ -356,7 +356,7 @@ namespace MinoVel
 
                             // This release also runs after Unlink; the field object is not used
                             // again.
-                            Marshal.ReleaseComObject(field);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                             field = null;
                         }
                     }
@@ -369,13 +369,13 @@ namespace MinoVel
             finally
             {
                 if (field != null)
-                    Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 if (fields != null)
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 if (selRange != null)
-                    Marshal.ReleaseComObject(selRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
                 if (storyRange != null)
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                 if (disabler != null)
                     disabler.Dispose();
                 if (_statusBar != null)
@@ -499,7 +499,7 @@ namespace MinoVel
                                     break;
                             }
 
-                            Marshal.ReleaseComObject(field);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                             field = null;
                         }
                     }
@@ -512,13 +512,13 @@ namespace MinoVel
             finally
             {
                 if (field != null)
-                    Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 if (fields != null)
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 if (selRange != null)
-                    Marshal.ReleaseComObject(selRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
                 if (storyRange != null)
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                 if (disabler != null)
                     disabler.Dispose();
                 if (_statusBar != null)
@@ -640,7 +640,7 @@ namespace MinoVel
                                     break;
                             }
 
-                            Marshal.ReleaseComObject(field);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                             field = null;
                         }
                     }
@@ -653,13 +653,13 @@ namespace MinoVel
             finally
             {
                 if (field != null)
-                    Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 if (fields != null)
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 if (selRange != null)
-                    Marshal.ReleaseComObject(selRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selRange);
                 if (storyRange != null)
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                 if (disabler != null)
                     disabler.Dispose();
                 if (_statusBar != null)
@@ -769,7 +769,7 @@ namespace MinoVel
                                 }
                             }
 
-                            Marshal.ReleaseComObject(bmk);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(bmk);
                             bmk = null;
                         }
                     }
@@ -787,9 +787,9 @@ namespace MinoVel
             finally
             {
                 if (bmk != null)
-                    Marshal.ReleaseComObject(bmk);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(bmk);
                 if (bmks != null)
-                    Marshal.ReleaseComObject(bmks);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(bmks);
                 if (disabler != null)
                     disabler.Dispose();
                 if (_statusBar != null)

@@ -157,9 +157,9 @@ namespace MinoVel
 				}
 
 				// These release the COM references taken in this method.
-				if (oldCustomizationContext != null) Marshal.ReleaseComObject(oldCustomizationContext);
-				if (normalTemplate != null) Marshal.ReleaseComObject(normalTemplate);
-				if (binding != null) Marshal.ReleaseComObject(binding);
+				if (oldCustomizationContext != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(oldCustomizationContext);
+				if (normalTemplate != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(normalTemplate);
+				if (binding != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(binding);
 			}
 		}
 

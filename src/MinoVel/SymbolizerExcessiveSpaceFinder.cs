@@ -371,7 +371,7 @@ namespace MinoVel
 				if (foundRange != null)
 				{
 					// This releases the Word COM range even when the scan breaks or throws.
-					Marshal.ReleaseComObject(foundRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(foundRange);
 				}
 			}
 
@@ -544,7 +544,7 @@ namespace MinoVel
 
 				// The first test range is released before being replaced, so the finally block
 				// releases only the second one.
-				Marshal.ReleaseComObject(testRange);
+				JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 				testRange = null;
 
 				// Check the following character.
@@ -632,7 +632,7 @@ namespace MinoVel
 			{
 				if (testRange != null)
 				{
-					Marshal.ReleaseComObject(testRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
 				}
 			}
 		}

@@ -198,11 +198,11 @@ namespace MinoVel
                     {
                         if (textMatch.MatchRange != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(textMatch.MatchRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(textMatch.MatchRange);
                         }
                         if (textMatch.ContextRange != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(textMatch.ContextRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(textMatch.ContextRange);
                         }
                     }
                     catch (System.Runtime.InteropServices.COMException)

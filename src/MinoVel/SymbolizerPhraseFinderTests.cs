@@ -93,8 +93,8 @@ namespace MinoVel
             }
             finally
             {
-                if (docRange != null) Marshal.ReleaseComObject(docRange);
-                if (doc != null) Marshal.ReleaseComObject(doc);
+                if (docRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(docRange);
+                if (doc != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
             }
         }
 
@@ -147,23 +147,23 @@ namespace MinoVel
                             // do not pile up over a long document.
                             if (paragraphRange != null)
                             {
-                                Marshal.ReleaseComObject(paragraphRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
                                 paragraphRange = null;
                             }
                         }
                         else break;
                         // Nulled after release so the finally block does not release it a second
                         // time.
-                        Marshal.ReleaseComObject(paragraph);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                         paragraph = null;
                     }
                 }
             }
             finally
             {
-                if (paragraphRange != null) Marshal.ReleaseComObject(paragraphRange);
-                if (paragraph != null) Marshal.ReleaseComObject(paragraph);
-                if (paragraphs != null) Marshal.ReleaseComObject(paragraphs);
+                if (paragraphRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
+                if (paragraph != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
+                if (paragraphs != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
             }
 
             // Shown after every call, even when no paragraph was processed.

@@ -162,7 +162,7 @@ namespace MinoVel
                 if(subjectRange != null)
                 {
                     // release RCW
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(subjectRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(subjectRange);
                 }
             }
         }
@@ -218,7 +218,7 @@ namespace MinoVel
                     }
 
                     // release RCW
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(findRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findRange);
                     // Nulling after release stops the finally block from releasing the same RCW
                     // twice.
                     findRange = null;
@@ -230,7 +230,7 @@ namespace MinoVel
                 if (findRange != null)
                 {
                     // release RCW
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(findRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findRange);
                 }
             }
 
@@ -388,7 +388,7 @@ namespace MinoVel
                 if (findObj != null)
                 {
                     // release RCW
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(findObj);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findObj);
                 }
             }
             // Closes out the phrase search; an empty list means the phrase was not found, unlike

@@ -383,11 +383,11 @@ namespace MinoVel
         // stays alive for later verification.
         if (null != hlRange)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(hlRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(hlRange);
         }
         if (null != modificationRange)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(modificationRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(modificationRange);
         }
       }
 

@@ -443,11 +443,11 @@ namespace MinoVel
       {
         if (null != hlRange)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(hlRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(hlRange);
         }
         if (null != replacementRange)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(replacementRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(replacementRange);
         }
       }
     }
@@ -588,23 +588,23 @@ namespace MinoVel
         // Child COM objects are released before the objects they were obtained from.
         if (null != subParaFormat)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(subParaFormat);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(subParaFormat);
         }
         if (null != subPara)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(subPara);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(subPara);
         }
         if (null != para)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(para);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
         }
         if (null != spaceBegin)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(spaceBegin);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(spaceBegin);
         }
         if (null != spaceEnd)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(spaceEnd);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(spaceEnd);
         }
       }
     }

@@ -270,12 +270,12 @@ namespace MinoVel
             {
                 if (highlightRange != null)
                 {
-                    Marshal.ReleaseComObject(highlightRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
                 }
 
                 if (nearbyRange != null)
                 {
-                    Marshal.ReleaseComObject(nearbyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(nearbyRange);
                 }
             }
 

@@ -173,11 +173,11 @@ namespace MinoVel {
 				}
 			} finally {
 				if (highlightRange != null) {
-					Marshal.ReleaseComObject(highlightRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
 				}
 
 				if (rangeWorking != null) {
-					Marshal.ReleaseComObject(rangeWorking);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeWorking);
 				}
 			}
 

@@ -275,15 +275,15 @@ namespace MinoVel {
 				return SymbolizerMatchCorrectionResponse.OK;
 			} finally {
 				if (highlightRange != null) {
-					Marshal.ReleaseComObject(highlightRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
 				}
 
 				if (rangeBefore != null) {
-					Marshal.ReleaseComObject(rangeBefore);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeBefore);
 				}
 
 				if (rangeAfter != null) {
-					Marshal.ReleaseComObject(rangeAfter);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeAfter);
 				}
 			}
 		}
@@ -391,7 +391,7 @@ namespace MinoVel {
 				}
 			} finally {
 				if (rngMarker != null) {
-					Marshal.ReleaseComObject(rngMarker);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rngMarker);
 					rngMarker = null;
 				}
 			}
@@ -465,7 +465,7 @@ namespace MinoVel {
 				}
 			} finally {
 				if (rngMarker != null) {
-					Marshal.ReleaseComObject(rngMarker);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rngMarker);
 					rngMarker = null;
 				}
 			}

@@ -156,7 +156,7 @@ namespace MinoVel
             {
                 if (highlightRange != null)
                 {
-                    Marshal.ReleaseComObject(highlightRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
                 }
             }
 
@@ -181,7 +181,7 @@ namespace MinoVel
             {
                 if (workingRangeDuplicate != null)
                 {
-                    Marshal.ReleaseComObject(workingRangeDuplicate);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRangeDuplicate);
                 }
             }
 

@@ -174,12 +174,12 @@ namespace MinoVel
             {
                 if (highlightRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
                 }
 
                 if (followingSpaceRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(followingSpaceRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(followingSpaceRange);
                 }
             }
 

@@ -61,7 +61,7 @@ namespace MinoVel
             {
                 if (rngFollowingSpace != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rngFollowingSpace);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rngFollowingSpace);
                 }
             }
 
@@ -322,11 +322,11 @@ namespace MinoVel
             {
                 if (highlightRng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRng);
                 }
                 if (rng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             return SymbolizerMatchCorrectionResponse.Fail;

@@ -67,7 +67,7 @@ namespace MinoVel
             {
                 if (rngFollowingSpace != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rngFollowingSpace);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rngFollowingSpace);
                 }
             }
 
@@ -338,11 +338,11 @@ namespace MinoVel
             {
                 if (highlightRng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRng);
                 }
                 if (rng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             return SymbolizerMatchCorrectionResponse.Fail;

@@ -45,7 +45,7 @@ namespace MinoVel
             {
                 // The preceding range is only needed for the offsets; releasing the COM object
                 // here keeps the Word reference count from growing per match.
-                if (precedingSpacesRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(precedingSpacesRange);
+                if (precedingSpacesRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingSpacesRange);
             }
 
             _phrase = phrase;
@@ -145,7 +145,7 @@ namespace MinoVel
             }
             finally
             {
-                if (decapitatedRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(decapitatedRange);
+                if (decapitatedRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(decapitatedRange);
             }
 
             // Only the sign is compared: two spaces found where three were recorded still
@@ -204,8 +204,8 @@ namespace MinoVel
             }
             finally
             {
-                if (highlightRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
-                if (precedingRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(precedingRange);
+                if (highlightRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
+                if (precedingRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingRange);
             }
 
             // Reached when no preceding spaces exist, even though verification passed.

@@ -62,7 +62,7 @@ namespace MinoVel
             {
                 if (rngFollowingSpace != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rngFollowingSpace);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rngFollowingSpace);
                 }
             }
 
@@ -363,11 +363,11 @@ namespace MinoVel
             {
                 if (highlightRng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRng);
                 }
                 if (rng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             return SymbolizerMatchCorrectionResponse.Fail;

@@ -37,7 +37,7 @@ namespace MinoVel
             }
             finally
             {
-                if (precedingSpacesRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(precedingSpacesRange);
+                if (precedingSpacesRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingSpacesRange);
             }
 
             _phrase = phrase;
@@ -136,7 +136,7 @@ namespace MinoVel
             }
             finally
             {
-                if (decapitatedRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(decapitatedRange);
+                if (decapitatedRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(decapitatedRange);
             }
 
             if (!haveFoundSomeNumerals) return SymbolizerMatchVerificationResult.RangeModified;
@@ -195,8 +195,8 @@ namespace MinoVel
             }
             finally
             {
-                if (highlightRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
-                if (precedingRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(precedingRange);
+                if (highlightRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
+                if (precedingRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingRange);
             }
 
             return SymbolizerMatchCorrectionResponse.Fail;
@@ -241,7 +241,7 @@ namespace MinoVel
             }
             finally
             {
-                if (precedingSpacesRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(precedingSpacesRange);
+                if (precedingSpacesRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingSpacesRange);
             }
         }
 

@@ -334,15 +334,15 @@ namespace MinoVel
                 // Word does not keep them alive.
                 if (highlightRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
                 }
                 if (cloneRng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cloneRng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cloneRng);
                 }
                 if (rng != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
         }

@@ -240,9 +240,9 @@ namespace MinoVel
       finally
       {
         if (highlightRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
         if (replRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(replRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(replRange);
       }
     }
 

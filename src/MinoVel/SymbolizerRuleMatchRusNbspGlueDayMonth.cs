@@ -239,10 +239,10 @@ namespace MinoVel
       finally
       {
         if (highlightRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
 
         if (spacesRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(spacesRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(spacesRange);
       }
     }
 

@@ -140,7 +140,7 @@ namespace MinoVel
       finally
       {
         if (currOriginalRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(currOriginalRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(currOriginalRange);
       }
     }
 
@@ -277,10 +277,10 @@ namespace MinoVel
       finally
       {
         if (highlightRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
 
         if (origRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(origRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(origRange);
       }
     }
 

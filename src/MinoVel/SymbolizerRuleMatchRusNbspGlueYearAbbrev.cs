@@ -65,7 +65,7 @@ namespace MinoVel
         finally
         {
           if (r != null)
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
         }
       }
 
@@ -266,10 +266,10 @@ namespace MinoVel
       finally
       {
         if (highlightRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(highlightRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange);
 
         if (spacesRange != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(spacesRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(spacesRange);
       }
     }
 

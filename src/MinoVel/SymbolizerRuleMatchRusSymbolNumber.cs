@@ -53,7 +53,7 @@ namespace MinoVel
             }
             finally // local cleanup
             {
-                if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
             }
 
             // set up options:
@@ -210,7 +210,7 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
                 }
 
                 // This replaces _workingRange directly instead of a duplicate, so the stored range
@@ -248,8 +248,8 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
-                    if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
+                    if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
                 }
             }
             else if (options.CorrectionOption == 0x00000004)
@@ -280,8 +280,8 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
-                    if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
+                    if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
                 }
             }
 

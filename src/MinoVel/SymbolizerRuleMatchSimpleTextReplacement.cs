@@ -131,7 +131,7 @@ namespace MinoVel
             }
             finally // local cleanup
             {
-                if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
+                if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
             }
 
             Word.Range currentRange = null;
@@ -159,7 +159,7 @@ namespace MinoVel
             }
             finally
             {
-                if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
             }
             return SymbolizerMatchCorrectionResponse.OK;
         }
@@ -214,7 +214,7 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (font != null) { Marshal.ReleaseComObject(font); }
+                    if (font != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(font); }
                 }
             }
         }

@@ -72,7 +72,7 @@ namespace MinoVel
             }
             finally // local cleanup
             {
-                if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
             }
 
             // set up options:
@@ -312,8 +312,8 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
-                    if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
+                    if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
                 }
             }
             else if (options.CorrectionOption == 0x00000002)
@@ -362,8 +362,8 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
-                    if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
+                    if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
                 }
             }
             else if (options.CorrectionOption == 0x00000004)
@@ -411,8 +411,8 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (highlightRange != null) { Marshal.ReleaseComObject(highlightRange); }
-                    if (currentRange != null) { Marshal.ReleaseComObject(currentRange); }
+                    if (highlightRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(highlightRange); }
+                    if (currentRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(currentRange); }
                 }
             }
 
@@ -488,7 +488,7 @@ namespace MinoVel
             }
             finally // local cleanup
             {
-                if (tmp != null) { Marshal.ReleaseComObject(tmp); }
+                if (tmp != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(tmp); }
             }
         }
 
@@ -511,7 +511,7 @@ namespace MinoVel
                 }
                 finally // local cleanup
                 {
-                    if (font != null) { Marshal.ReleaseComObject(font); }
+                    if (font != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(font); }
                 }
             }
         }

@@ -77,9 +77,9 @@ namespace MinoVel
             }
             finally
             {
-                if (workingRange != null) Marshal.ReleaseComObject(workingRange);
-                if (selectionRange != null) Marshal.ReleaseComObject(selectionRange);
-                if (selection != null) Marshal.ReleaseComObject(selection);
+                if (workingRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
+                if (selectionRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(selectionRange);
+                if (selection != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
             }
         }
 
@@ -125,7 +125,7 @@ namespace MinoVel
                                 RangeCorrectionInfo info = match.GetCorrectionInfo(app, op.Type);
                                 // Only the correction range is needed here; it is released at once
                                 // since the info is discarded.
-                                if (info != null) Marshal.ReleaseComObject(info.Range);
+                                if (info != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(info.Range);
                             }
                         }
                     }
@@ -150,7 +150,7 @@ namespace MinoVel
                             if (op != null)
                             {
                                 RangeCorrectionInfo info = match.GetCorrectionInfo(app, op.Type);
-                                if (info != null) Marshal.ReleaseComObject(info.Range);
+                                if (info != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(info.Range);
                             }
                         }
                     }
@@ -172,7 +172,7 @@ namespace MinoVel
                             if (op != null)
                             {
                                 RangeCorrectionInfo info = match.GetCorrectionInfo(app, op.Type);
-                                if (info != null) Marshal.ReleaseComObject(info.Range);
+                                if (info != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(info.Range);
                             }
                         }
                     }
@@ -185,8 +185,8 @@ namespace MinoVel
             {
                 // Releases matches left over when a search or correction call throws.
                 if (data != null) data.ForEach(m => m.ReleaseComObjects());
-                if (docRange != null) Marshal.ReleaseComObject(docRange);
-                if (doc != null) Marshal.ReleaseComObject(doc);
+                if (docRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(docRange);
+                if (doc != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Cyotek.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using JaldeNia.Office.Word;
 using JaldeNia.Progress;

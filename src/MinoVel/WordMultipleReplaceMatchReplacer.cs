@@ -276,7 +276,7 @@ namespace MinoVel {
             }
             // Only the duplicate made here is released; match.Range belongs to the caller.
             if ((rangeIsFieldResult) && (rangeForReplace != null)) {
-               System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeForReplace);
+               JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeForReplace);
             }
          }
          return replaceResult ? WordMultipleReplaceMatchReplacementResult.Success : WordMultipleReplaceMatchReplacementResult.Failure;

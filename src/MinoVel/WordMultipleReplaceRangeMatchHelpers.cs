@@ -235,7 +235,7 @@ namespace MinoVel {
                     if (match.MatchEnd > matches[firstValidMatchIndex].MatchEnd) {
                         matches[firstValidMatchIndex].IsValid = false;
                         if (matches[firstValidMatchIndex].Range != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(
                                 matches[firstValidMatchIndex].Range);
                             matches[firstValidMatchIndex].Range = null;
                         }
@@ -244,7 +244,7 @@ namespace MinoVel {
                     else {
                         match.IsValid = false;
                         if (match.Range != null) {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(match.Range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
                             match.Range = null;
                         }
                     }
@@ -256,7 +256,7 @@ namespace MinoVel {
                 if (match.MatchStart < matches[firstValidMatchIndex].MatchEnd) {
                     match.IsValid = false;
                     if (match.Range != null) {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(match.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
                         match.Range = null;
                     }
                 }

@@ -188,7 +188,7 @@ namespace MinoVel
 			{
 				if (match.Range != null)
 				{
-					Marshal.ReleaseComObject(match.Range);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
 					match.Range = null;
 				}
 			}
@@ -446,12 +446,12 @@ namespace MinoVel
 						{
 							// The paragraph range is released only when the loop goes on; on break
 							// the finally block releases it.
-							Marshal.ReleaseComObject(paraRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
 							paraRange = null;
 						}
 					}
 					
-					Marshal.ReleaseComObject(para);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
 					para = null;
 					
 					
@@ -465,13 +465,13 @@ namespace MinoVel
 			finally
 			{
 				if (paraRange != null)
-					Marshal.ReleaseComObject(paraRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
 				
 				if (para != null)
-					Marshal.ReleaseComObject(para);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(para);
 				
 				if (paragraphs != null)
-					Marshal.ReleaseComObject(paragraphs);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
 			}
 			
 			return result;
@@ -633,14 +633,14 @@ namespace MinoVel
 											// A rejected match gives up its range here; matches
 											// that were invalid or had no range are simply left
 											// out of the list.
-											Marshal.ReleaseComObject(match.Range);
+											JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
 											match.Range = null;
 										}
 										
 										// The Font wrapper is released for each match; the finally
 										// block covers an exception thrown between reading and
 										// releasing it.
-										Marshal.ReleaseComObject(font);
+										JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 										font = null;
 									}
 									else
@@ -656,7 +656,7 @@ namespace MinoVel
 					finally
 					{
 						if (font != null)
-							Marshal.ReleaseComObject(font);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 					}
 					
 				}
@@ -698,7 +698,7 @@ namespace MinoVel
 							throw;
 					}
 					
-					Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 					tempRange = null;
 					
 					//Progress
@@ -711,7 +711,7 @@ namespace MinoVel
 			finally
 			{
 				if (tempRange != null)
-					Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 			
 			return successfullyProcessedCount > 0;
@@ -828,7 +828,7 @@ namespace MinoVel
 			finally
 			{
 				if (find != null)
-					Marshal.ReleaseComObject(find);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(find);
 			}
 			
 			return result;

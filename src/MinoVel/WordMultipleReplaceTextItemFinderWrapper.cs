@@ -155,7 +155,7 @@ namespace MinoVel
                 // it.
                 if (_firstMatchRange != null)
                 {
-                    Marshal.ReleaseComObject(_firstMatchRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                     _firstMatchRange = null;
                 }
 
@@ -274,14 +274,14 @@ namespace MinoVel
                         // because only the kept one is stored and released later.
                         if (firstMatchNoRegexRange.Start <= firstMatchRegexRange.Start)
                         {
-                            Marshal.ReleaseComObject(firstMatchRegexRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstMatchRegexRange);
                             _firstMatchRange = firstMatchNoRegexRange;
                             _firstMatchTextItem = firstMatchNoRegexTextItem;
                             _firstMatchRegexReplacement = null;
                         }
                         else
                         {
-                            Marshal.ReleaseComObject(firstMatchNoRegexRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstMatchNoRegexRange);
                             _firstMatchRange = firstMatchRegexRange;
                             _firstMatchTextItem = firstMatchRegexTextItem;
                             _firstMatchRegexReplacement = firstMatchRegexReplacement;
@@ -384,7 +384,7 @@ namespace MinoVel
         {
             if (_firstMatchRange != null)
             {
-                Marshal.ReleaseComObject(_firstMatchRange);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(_firstMatchRange);
                 _firstMatchRange = null;
             }
             _firstMatchTextItem = null;

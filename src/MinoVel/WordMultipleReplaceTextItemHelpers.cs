@@ -65,7 +65,7 @@ namespace MinoVel
                 // path, including the early return and the swallowed exception.
                 if (options != null)
                 {
-                    Marshal.ReleaseComObject(options);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
                 }
             }
 
@@ -366,19 +366,19 @@ namespace MinoVel
             {
                 if (replaceObject != null)
                 {
-                    Marshal.ReleaseComObject(replaceObject);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(replaceObject);
                 }
 
                 if (findObject != null)
                 {
-                    Marshal.ReleaseComObject(findObject);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(findObject);
                 }
 
                 // Only the duplicate made above belongs to this method. When no field was found,
                 // fieldRange is the caller's range and must not be released here.
                 if (shrinkedFieldRange && fieldRange != null)
                 {
-                    Marshal.ReleaseComObject(fieldRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fieldRange);
                 }
             }
 
@@ -554,7 +554,7 @@ namespace MinoVel
             {
                 // The Font object is released on every path, including an exception thrown by a
                 // property set.
-                Marshal.ReleaseComObject(font);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
         }
 
@@ -723,7 +723,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 }
             }
             else

@@ -510,7 +510,7 @@ namespace MinoVel
           {
             if (rangeMatch.Range != null)
             {
-              Marshal.ReleaseComObject(rangeMatch.Range);
+              JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeMatch.Range);
             }
           }
           catch (System.Runtime.InteropServices.COMException) 
@@ -671,7 +671,7 @@ namespace MinoVel
                       // reference is never released twice.
                       if (rangeMatch.Range != null)
                       {
-                        Marshal.ReleaseComObject(rangeMatch.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeMatch.Range);
                         rangeMatch.Range = null;
                       }
                     }
@@ -702,14 +702,14 @@ namespace MinoVel
             // Marshalling required else we hit
             // COM object that has been separated from its underlying RCW cannot be used.
             // Trial and error showed that we need to release paragraph range before paraRangeMatches
-            Marshal.ReleaseComObject(paragraphRange);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
             paragraphRange = null;
           }
 
           // Paragraph objects are released on every pass so that long documents do not pile up COM
           // references. The finally block handles the one left over when a break or exception
           // leaves the loop.
-          Marshal.ReleaseComObject(paragraph);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
           paragraph = null;
 
           if (IsProgressObjectEnabled())
@@ -722,17 +722,17 @@ namespace MinoVel
       {
         if (paragraphRange != null)
         {
-          Marshal.ReleaseComObject(paragraphRange);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
         }
 
         if (paragraph != null)
         {
-          Marshal.ReleaseComObject(paragraph);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
         }
 
         if (paragraphs != null)
         {
-          Marshal.ReleaseComObject(paragraphs);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
         }
       }
 
@@ -890,7 +890,7 @@ namespace MinoVel
             }
           }
 
-          Marshal.ReleaseComObject(duplicate);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(duplicate);
           duplicate = null;
 
           if (IsProgressObjectEnabled())
@@ -904,7 +904,7 @@ namespace MinoVel
       {
         if (duplicate != null)
         {
-          Marshal.ReleaseComObject(duplicate);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(duplicate);
         }
       }
 
@@ -1018,7 +1018,7 @@ namespace MinoVel
       {
         if (findObject != null)
         {
-          Marshal.ReleaseComObject(findObject);
+          JaldeNia.Office.OfficeHelpers.ReleaseComObject(findObject);
         }
       }
 

@@ -1783,7 +1783,7 @@ namespace MinoVel
 				{
 					// Each COM object taken from Excel is released in finally so no reference
 					// stays held if a format call throws.
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
 				}
 			}
 
@@ -1809,11 +1809,11 @@ namespace MinoVel
 				{
 					if (typeRow != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(typeRow);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(typeRow);
 					}
 					if (cells != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
 					}
 				}
 			}
@@ -1840,11 +1840,11 @@ namespace MinoVel
 				{
 					if (revTypeRange != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(revTypeRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(revTypeRange);
 					}
 					if (revTypeOffset != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(revTypeOffset);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(revTypeOffset);
 					}
 				}
 			}
@@ -1876,11 +1876,11 @@ namespace MinoVel
 					{
 						if (revTypeFooter != null)
 						{
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(revTypeFooter);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(revTypeFooter);
 						}
 						if (revTypeFooterOffset != null)
 						{
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(revTypeFooterOffset);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(revTypeFooterOffset);
 						}
 					}
 				}
@@ -1906,11 +1906,11 @@ namespace MinoVel
 			{
 				if (percentRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(percentRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(percentRange);
 				}
 				if (percentOffset != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(percentOffset);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(percentOffset);
 				}
 			}
 
@@ -1945,7 +1945,7 @@ namespace MinoVel
 			{
 				if (rows != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(rows);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rows);
 				}
 			}
 		}
@@ -2011,12 +2011,12 @@ namespace MinoVel
 			{
 				if (b != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(b);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(b);
 				}
 
 				if (borders != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(borders);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(borders);
 				}
 			}
 		}
@@ -2115,11 +2115,11 @@ namespace MinoVel
 			{
 				if (colRng != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(colRng);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(colRng);
 				}
 				if (cols != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cols);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cols);
 				}
 			}
 		}
@@ -2159,7 +2159,7 @@ namespace MinoVel
 			{
 				if (font != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 				}
 			}
 		}

@@ -465,7 +465,7 @@ namespace MinoVel
                     {
                         if (range != null)
                         {
-                            Marshal.ReleaseComObject(range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                         }
                     });
 
@@ -621,7 +621,7 @@ namespace MinoVel
                             // Each revision is released as soon as it has been handled, because
                             // large documents can hold many thousands of them. The finally block
                             // only catches the one left over after a break or an exception.
-                            Marshal.ReleaseComObject(revision);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                             revision = null;
                         }
 
@@ -650,12 +650,12 @@ namespace MinoVel
             {
                 if (revision != null)
                 {
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                 }
 
                 if (revisions != null)
                 {
-                    Marshal.ReleaseComObject(revisions);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisions);
                 }
             }
 
@@ -797,7 +797,7 @@ namespace MinoVel
             {
                 if (revision != null)
                 {
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                 }
             }
         }
@@ -834,7 +834,7 @@ namespace MinoVel
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
 
                     selectionRange = new Tuple<int, int>(selection.Start, selection.End);
 
@@ -1102,7 +1102,7 @@ namespace MinoVel
                         {
                             if (revisionRange != null)
                             {
-                                Marshal.ReleaseComObject(revisionRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisionRange);
                             }
                         }
                     }
@@ -1152,7 +1152,7 @@ namespace MinoVel
                     // The revision is released before the next search, whatever branch was taken.
                     // The finally block releases it only when an exception or an early return
                     // interrupts this.
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                     revision = null;
 
                     if (IsProgressObjectEnabled())
@@ -1167,19 +1167,19 @@ namespace MinoVel
             {
                 if (revision != null)
                 {
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                 }
 
                 // The Selection obtained from AppObject is a separate COM reference and is
                 // released here too.
                 if (selection != null)
                 {
-                    Marshal.ReleaseComObject(selection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
                 }
 
                 if (tempRange != null)
                 {
-                    Marshal.ReleaseComObject(tempRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                 }
             }
         }
@@ -1206,7 +1206,7 @@ namespace MinoVel
             {
                 if (range != null)
                 {
-                    Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
             }
         }
@@ -1226,7 +1226,7 @@ namespace MinoVel
             {
                 if (range != null)
                 {
-                    Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
             }
         }
@@ -1256,7 +1256,7 @@ namespace MinoVel
             {
                 if (range != null)
                 {
-                    Marshal.ReleaseComObject(range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                 }
             }
         }
@@ -1614,7 +1614,7 @@ namespace MinoVel
                                     biggerRevDate = rev.Date;
                                 }
 
-                                Marshal.ReleaseComObject(revRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(revRange);
                                 revRange = null;
                             }
                             else if (revisionTypesToCheck.Contains(rev.Type))
@@ -1626,12 +1626,12 @@ namespace MinoVel
                                         revRange.End,
                                         rev.Date));
 
-                                Marshal.ReleaseComObject(revRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(revRange);
                                 revRange = null;
                             }
                         }
 
-                        Marshal.ReleaseComObject(rev);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rev);
                         rev = null;
                     }
                 }
@@ -1640,22 +1640,22 @@ namespace MinoVel
             {
                 if (revRange != null)
                 {
-                    Marshal.ReleaseComObject(revRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revRange);
                 }
 
                 if (rev != null)
                 {
-                    Marshal.ReleaseComObject(rev);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rev);
                 }
 
                 if (revisions != null)
                 {
-                    Marshal.ReleaseComObject(revisions);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisions);
                 }
 
                 if (storyRange != null)
                 {
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                 }
             }
 
@@ -1814,7 +1814,7 @@ namespace MinoVel
                 {
                     if (rev != null)
                     {
-                        Marshal.ReleaseComObject(rev);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rev);
                     }
                 }
             }
@@ -1896,7 +1896,7 @@ namespace MinoVel
                                         {
                                             if (testRange != null)
                                             {
-                                                Marshal.ReleaseComObject(testRange);
+                                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(testRange);
                                             }
                                         }
                                     }
@@ -2111,7 +2111,7 @@ namespace MinoVel
             {
                 if (revisionRange != null)
                 {
-                    Marshal.ReleaseComObject(revisionRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisionRange);
                 }
             }
         }
@@ -2155,7 +2155,7 @@ namespace MinoVel
             {
                 if (revisionRange != null)
                 {
-                    Marshal.ReleaseComObject(revisionRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisionRange);
                 }
             }
         }
@@ -2399,7 +2399,7 @@ namespace MinoVel
                             {
                                 if (trimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(trimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(trimmedRange);
                                 }
                             }
                         }
@@ -2465,18 +2465,18 @@ namespace MinoVel
                             {
                                 if (searchTrimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(searchTrimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchTrimmedRange);
                                 }
                             }
                         }
 
                         if (paragraphRange != null)
                         {
-                            Marshal.ReleaseComObject(paragraphRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
                             paragraphRange = null;
                         }
 
-                        Marshal.ReleaseComObject(paragraph);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                         paragraph = null;
                     }
                 }
@@ -2485,17 +2485,17 @@ namespace MinoVel
             {
                 if (paragraphRange != null)
                 {
-                    Marshal.ReleaseComObject(paragraphRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
                 }
 
                 if (paragraph != null)
                 {
-                    Marshal.ReleaseComObject(paragraph);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                 }
 
                 if (paragraphs != null)
                 {
-                    Marshal.ReleaseComObject(paragraphs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
                 }
             }
 
@@ -2522,12 +2522,12 @@ namespace MinoVel
                 {
                     if (partialRange1 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange1);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange1);
                     }
 
                     if (partialRange2 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange2);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange2);
                     }
                 }
             }
@@ -2636,7 +2636,7 @@ namespace MinoVel
                             {
                                 if (trimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(trimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(trimmedRange);
                                 }
                             }
                         }
@@ -2698,12 +2698,12 @@ namespace MinoVel
                             {
                                 if (searchTrimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(searchTrimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchTrimmedRange);
                                 }
                             }
                         }
 
-                        Marshal.ReleaseComObject(sentenceRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentenceRange);
                         sentenceRange = null;
                     }
                 }
@@ -2712,12 +2712,12 @@ namespace MinoVel
             {
                 if (sentenceRange != null)
                 {
-                    Marshal.ReleaseComObject(sentenceRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentenceRange);
                 }
 
                 if (sentences != null)
                 {
-                    Marshal.ReleaseComObject(sentences);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentences);
                 }
             }
 
@@ -2741,12 +2741,12 @@ namespace MinoVel
                 {
                     if (partialRange1 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange1);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange1);
                     }
 
                     if (partialRange2 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange2);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange2);
                     }
                 }
             }
@@ -2845,7 +2845,7 @@ namespace MinoVel
                             {
                                 if (trimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(trimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(trimmedRange);
                                 }
                             }
                         }
@@ -2902,12 +2902,12 @@ namespace MinoVel
                             {
                                 if (searchTrimmedRange != null)
                                 {
-                                    Marshal.ReleaseComObject(searchTrimmedRange);
+                                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchTrimmedRange);
                                 }
                             }
                         }
 
-                        Marshal.ReleaseComObject(wordRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordRange);
                         wordRange = null;
                     }
                 }
@@ -2916,12 +2916,12 @@ namespace MinoVel
             {
                 if (wordRange != null)
                 {
-                    Marshal.ReleaseComObject(wordRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordRange);
                 }
 
                 if (words != null)
                 {
-                    Marshal.ReleaseComObject(words);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(words);
                 }
             }
 
@@ -2964,12 +2964,12 @@ namespace MinoVel
                 {
                     if (partialRange1 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange1);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange1);
                     }
 
                     if (partialRange2 != null)
                     {
-                        Marshal.ReleaseComObject(partialRange2);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(partialRange2);
                     }
                 }
             }
@@ -3031,7 +3031,7 @@ namespace MinoVel
                 {
                     if (searchRange != null)
                     {
-                        Marshal.ReleaseComObject(searchRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
                     }
                 }
             }
@@ -3077,7 +3077,7 @@ namespace MinoVel
                 {
                     if (searchRange != null)
                     {
-                        Marshal.ReleaseComObject(searchRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
                     }
                 }
             }
@@ -3241,7 +3241,7 @@ namespace MinoVel
             {
                 if (revisionRange != null)
                 {
-                    Marshal.ReleaseComObject(revisionRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisionRange);
                 }
             }
 
@@ -3309,7 +3309,7 @@ namespace MinoVel
             {
                 if (revisionRange != null)
                 {
-                    Marshal.ReleaseComObject(revisionRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisionRange);
                 }
             }
 
@@ -3528,12 +3528,12 @@ namespace MinoVel
             {
                 if (wordRange != null)
                 {
-                    Marshal.ReleaseComObject(wordRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordRange);
                 }
 
                 if (words != null)
                 {
-                    Marshal.ReleaseComObject(words);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(words);
                 }
             }
 
@@ -3767,7 +3767,7 @@ namespace MinoVel
             {
                 if (secondRange != null)
                 {
-                    Marshal.ReleaseComObject(secondRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(secondRange);
                     secondRange = null;
                 }
             }
@@ -3814,7 +3814,7 @@ namespace MinoVel
                 {
                     if (secondRange != null)
                     {
-                        Marshal.ReleaseComObject(secondRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(secondRange);
                         secondRange = null;
                     }
                 }

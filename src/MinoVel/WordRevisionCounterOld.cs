@@ -386,7 +386,7 @@ namespace MinoVel
                             // Released inside the loop so that each COM wrapper is freed as soon
                             // as its item is done. It is nulled so the finally block does not
                             // release it twice.
-                            Marshal.ReleaseComObject(revision);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                             revision = null;
                         }
                         if (IsProgressObjectEnabled())
@@ -423,9 +423,9 @@ namespace MinoVel
             }
             finally
             {
-                if (revision != null) { Marshal.ReleaseComObject(revision); }
-                if (revisions != null) { Marshal.ReleaseComObject(revisions); }
-                if (rev_range != null) { Marshal.ReleaseComObject(rev_range); }
+                if (revision != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision); }
+                if (revisions != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisions); }
+                if (rev_range != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(rev_range); }
             }
 
             // Merging happens only once, at the top level, and it needs the items in document
@@ -509,7 +509,7 @@ namespace MinoVel
             }
             finally
             {
-                if (revision != null) { Marshal.ReleaseComObject(revision); }
+                if (revision != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision); }
             }
         }
         private void ProcessRangeWithInvalidRevs(Word.Range range)
@@ -639,7 +639,7 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (revRange != null) { Marshal.ReleaseComObject(revRange); }
+                                if (revRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revRange); }
                             }
                         }
                         else
@@ -681,7 +681,7 @@ namespace MinoVel
                         break;
                     }
 
-                    Marshal.ReleaseComObject(revision);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision);
                     revision = null;
 
                     if (IsProgressObjectEnabled())
@@ -692,9 +692,9 @@ namespace MinoVel
             }
             finally
             {
-                if (revision != null) { Marshal.ReleaseComObject(revision); }
-                if (selection != null) { Marshal.ReleaseComObject(selection); }
-                if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                if (revision != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revision); }
+                if (selection != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection); }
+                if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
             }
         }
         /// <summary>
@@ -772,7 +772,7 @@ namespace MinoVel
                 { }
                 finally
                 {
-                    if (revFirst != null) { Marshal.ReleaseComObject(revFirst); }
+                    if (revFirst != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(revFirst); }
                 }
             }
 
@@ -836,7 +836,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                    if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
                 }
             }
         }
@@ -941,7 +941,7 @@ namespace MinoVel
             }
             finally
             {
-                if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
             }
         }
         private List<WordRevisionStatsItem> ProcessRevision(Revision revision)
@@ -982,7 +982,7 @@ namespace MinoVel
             }
             finally
             {
-                if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
             }
         }
         /// <summary>
@@ -1018,7 +1018,7 @@ namespace MinoVel
             }
             finally
             {
-                if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
             }
         }
         /// <summary>
@@ -1087,7 +1087,7 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (paragraphCleanRange != null) { Marshal.ReleaseComObject(paragraphCleanRange); }
+                                if (paragraphCleanRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphCleanRange); }
                             }
                         }
                         else
@@ -1121,7 +1121,7 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (paragraphCleanRange2 != null) { Marshal.ReleaseComObject(paragraphCleanRange2); }
+                                if (paragraphCleanRange2 != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphCleanRange2); }
                             }
                         }
 
@@ -1129,19 +1129,19 @@ namespace MinoVel
                         // paragraph collections do not hold many COM references at once.
                         if (paragraph_range != null)
                         {
-                            Marshal.ReleaseComObject(paragraph_range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph_range);
                             paragraph_range = null;
                         }
-                        Marshal.ReleaseComObject(paragraph);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                         paragraph = null;
                     }
                 }
             }
             finally
             {
-                if (paragraph_range != null) { Marshal.ReleaseComObject(paragraph_range); }
-                if (paragraph != null) { Marshal.ReleaseComObject(paragraph); }
-                if (paragraphs != null) { Marshal.ReleaseComObject(paragraphs); }
+                if (paragraph_range != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph_range); }
+                if (paragraph != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph); }
+                if (paragraphs != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs); }
             }
 
             // Only the part of the range outside the span from the first counted paragraph to the
@@ -1162,8 +1162,8 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (beforeTheLastPara != null) { Marshal.ReleaseComObject(beforeTheLastPara); }
-                    if (fromTheLastPara != null) { Marshal.ReleaseComObject(fromTheLastPara); }
+                    if (beforeTheLastPara != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(beforeTheLastPara); }
+                    if (fromTheLastPara != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(fromTheLastPara); }
                 }
             }
             else
@@ -1232,7 +1232,7 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (sentenceCleanRange != null) { Marshal.ReleaseComObject(sentenceCleanRange); }
+                                if (sentenceCleanRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentenceCleanRange); }
                             }
                         }
                         else
@@ -1263,21 +1263,21 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (sentenceCleanRange2 != null) { Marshal.ReleaseComObject(sentenceCleanRange2); }
+                                if (sentenceCleanRange2 != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentenceCleanRange2); }
                             }
                         }
 
                         // Released per item for the same reason; the finally block covers an early
                         // exit.
-                        Marshal.ReleaseComObject(sentence);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentence);
                         sentence = null;
                     }
                 }
             }
             finally
             {
-                if (sentence != null) { Marshal.ReleaseComObject(sentence); }
-                if (sentences != null) { Marshal.ReleaseComObject(sentences); }
+                if (sentence != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentence); }
+                if (sentences != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(sentences); }
             }
 
             if (lastSentenceBeginning != -1)
@@ -1295,8 +1295,8 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (beforeTheLastSentence != null) { Marshal.ReleaseComObject(beforeTheLastSentence); }
-                    if (fromTheLastSentence != null) { Marshal.ReleaseComObject(fromTheLastSentence); }
+                    if (beforeTheLastSentence != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(beforeTheLastSentence); }
+                    if (fromTheLastSentence != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(fromTheLastSentence); }
                 }
             }
             else
@@ -1353,7 +1353,7 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (wordCleanRange != null) { Marshal.ReleaseComObject(wordCleanRange); }
+                                if (wordCleanRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordCleanRange); }
                             }
                         }
                         else
@@ -1379,19 +1379,19 @@ namespace MinoVel
                             }
                             finally
                             {
-                                if (wordCleanRange2 != null) { Marshal.ReleaseComObject(wordCleanRange2); }
+                                if (wordCleanRange2 != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordCleanRange2); }
                             }
                         }
 
-                        Marshal.ReleaseComObject(word);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(word);
                         word = null;
                     }
                 }
             }
             finally
             {
-                if (word != null) { Marshal.ReleaseComObject(word); }
-                if (words != null) { Marshal.ReleaseComObject(words); }
+                if (word != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(word); }
+                if (words != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(words); }
             }
 
             if (lastWordBeginning != -1)
@@ -1414,8 +1414,8 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (beforeTheLastWord != null) { Marshal.ReleaseComObject(beforeTheLastWord); }
-                    if (fromTheLastWord != null) { Marshal.ReleaseComObject(fromTheLastWord); }
+                    if (beforeTheLastWord != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(beforeTheLastWord); }
+                    if (fromTheLastWord != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(fromTheLastWord); }
                 }
             }
             else
@@ -1516,7 +1516,7 @@ namespace MinoVel
             }
             finally
             {
-                if (workingRange != null) { Marshal.ReleaseComObject(workingRange); }
+                if (workingRange != null) { JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange); }
             }
 
             return allStatsItems;
@@ -1824,7 +1824,7 @@ namespace MinoVel
             {
                 if (workingRange != null)
                 {
-                    Marshal.ReleaseComObject(workingRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
                     workingRange = null;
                 }
             }
@@ -1871,7 +1871,7 @@ namespace MinoVel
                 {
                     if (workingRange != null)
                     {
-                        Marshal.ReleaseComObject(workingRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
                         workingRange = null;
                     }
                 }

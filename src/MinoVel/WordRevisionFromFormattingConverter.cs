@@ -74,7 +74,7 @@ namespace MinoVel
 			{
 				if (Range != null)
 				{
-					Marshal.ReleaseComObject(Range);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(Range);
 				}
 			}
 		}
@@ -519,7 +519,7 @@ namespace MinoVel
 						finally
 						{
 							if (font != null)
-								Marshal.ReleaseComObject(font);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 						}
 					}
 
@@ -563,7 +563,7 @@ namespace MinoVel
 							finally
 							{
 								if (foundRange != null)
-									Marshal.ReleaseComObject(foundRange);
+									JaldeNia.Office.OfficeHelpers.ReleaseComObject(foundRange);
 							}
 						}
 
@@ -591,9 +591,9 @@ namespace MinoVel
 			finally
 			{
 				if (findObject != null)
-					Marshal.ReleaseComObject(findObject);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(findObject);
 				if (searchRange != null)
-					Marshal.ReleaseComObject(searchRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 			}
 
 			return foundRanges;
@@ -613,7 +613,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 	
@@ -631,7 +631,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 	
@@ -650,7 +650,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 	
@@ -668,7 +668,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 	
@@ -870,7 +870,7 @@ namespace MinoVel
 											_overlapCount++;
 									}
 								}
-								Marshal.ReleaseComObject(font);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 								font = null;
 							}
 
@@ -882,7 +882,7 @@ namespace MinoVel
 					runStart = enumRange.Start;
 					if (releaseRunRange)
 					{
-						Marshal.ReleaseComObject(runRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(runRange);
 						runRange = null;
 					}
 				} while (!lastRun);
@@ -890,11 +890,11 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 				if (releaseRunRange && runRange != null)
-					Marshal.ReleaseComObject(runRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(runRange);
 				if (enumRange != null)
-					Marshal.ReleaseComObject(enumRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(enumRange);
 			}
 
 			return foundRanges;
@@ -921,7 +921,7 @@ namespace MinoVel
 			finally
 			{
 				if (lastChar != null)
-					Marshal.ReleaseComObject(lastChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastChar);
 			}
 		}
 	
@@ -1100,7 +1100,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 		}
 		
@@ -1128,7 +1128,7 @@ namespace MinoVel
 			finally
 			{
 				if (precedingChar != null)
-					Marshal.ReleaseComObject(precedingChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingChar);
 			}
 		}
 		
@@ -1144,7 +1144,7 @@ namespace MinoVel
 			finally
 			{
 				if (font != null)
-					Marshal.ReleaseComObject(font);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
 			}
 			return FoundRange.AutomaticFontColorCode;
 		}
@@ -1167,7 +1167,7 @@ namespace MinoVel
 			finally
 			{
 				if (release)
-					Marshal.ReleaseComObject(precedingChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(precedingChar);
 			}
 		}
 		
@@ -1189,7 +1189,7 @@ namespace MinoVel
 			finally
 			{
 				if (release)
-					Marshal.ReleaseComObject(followingChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(followingChar);
 			}
 		}
 		
@@ -1233,7 +1233,7 @@ namespace MinoVel
 				finally
 				{
 					if (followingChar != null)
-						Marshal.ReleaseComObject(followingChar);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(followingChar);
 				}
 			}
 
@@ -1338,7 +1338,7 @@ namespace MinoVel
 				finally
 				{
 					if (options != null)
-						Marshal.ReleaseComObject(options);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
 				}
 			}
 
@@ -1422,7 +1422,7 @@ namespace MinoVel
 					finally
 					{
 						if (options != null)
-							Marshal.ReleaseComObject(options);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(options);
 					}
 				}
 
@@ -1492,17 +1492,17 @@ namespace MinoVel
 					finally
 					{
 						if (nextTableRange != null)
-							Marshal.ReleaseComObject(nextTableRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(nextTableRange);
 						if (tableRange != null)
-							Marshal.ReleaseComObject(tableRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 						if (nextTable != null)
-							Marshal.ReleaseComObject(nextTable);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(nextTable);
 						if (table != null)
-							Marshal.ReleaseComObject(table);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(table);
 						if (nextTables != null)
-							Marshal.ReleaseComObject(nextTables);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(nextTables);
 						if (tables != null)
-							Marshal.ReleaseComObject(tables);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
 					}
 				}
 
@@ -1521,7 +1521,7 @@ namespace MinoVel
 			finally
 			{
 				if (lastChar != null)
-					Marshal.ReleaseComObject(lastChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastChar);
 			}
 		}
 
@@ -1573,17 +1573,17 @@ namespace MinoVel
 					finally
 					{
 						if (firstTableRange != null)
-							Marshal.ReleaseComObject(firstTableRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstTableRange);
 						if (secondTableRange != null)
-							Marshal.ReleaseComObject(secondTableRange);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(secondTableRange);
 						if (firstTable != null)
-							Marshal.ReleaseComObject(firstTable);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstTable);
 						if (secondTable != null)
-							Marshal.ReleaseComObject(secondTable);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(secondTable);
 						if (firstTables != null)
-							Marshal.ReleaseComObject(firstTables);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstTables);
 						if (secondTables != null)
-							Marshal.ReleaseComObject(secondTables);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(secondTables);
 					}
 
 					int firstColumn = (int)lastChar.get_Information(WdInformation.wdEndOfRangeColumnNumber);
@@ -1600,9 +1600,9 @@ namespace MinoVel
 			finally
 			{
 				if (lastChar != null)
-					Marshal.ReleaseComObject(lastChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastChar);
 				if (firstChar != null)
-					Marshal.ReleaseComObject(firstChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstChar);
 			}
 
 			return true;
@@ -1630,7 +1630,7 @@ namespace MinoVel
 				finally
 				{
 					if (paragraphs != null)
-						Marshal.ReleaseComObject(paragraphs);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
 				}
 
 				string text = between.Text;
@@ -1645,7 +1645,7 @@ namespace MinoVel
 			finally
 			{
 				if (between != null)
-					Marshal.ReleaseComObject(between);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(between);
 			}
 		}
 

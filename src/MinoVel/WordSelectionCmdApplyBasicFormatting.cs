@@ -81,7 +81,7 @@ namespace MinoVel
                     }
                     finally
                     {
-                        if (paraFormat != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(paraFormat);
+                        if (paraFormat != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraFormat);
                     }
                 }
 
@@ -97,13 +97,13 @@ namespace MinoVel
                     }
                     finally
                     {
-                        if (font != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                        if (font != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                     }
                 }
             }
             finally
             {
-                if (range != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                if (range != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
             }
 
             // Restoring comes last, after the font reset, and each saved range is released once it
@@ -124,9 +124,9 @@ namespace MinoVel
                         }
                         finally
                         {
-                            if (font != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                            if (font != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(item.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(item.Range);
                     }
                 }
             }
@@ -184,7 +184,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (tabs != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tabs);
+                    if (tabs != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tabs);
                 }
             }
 
@@ -208,7 +208,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (shading != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(shading);
+                    if (shading != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(shading);
                 }
             }
         }
@@ -283,7 +283,7 @@ namespace MinoVel
                 }
                 finally
                 {
-                    if (shading != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(shading);
+                    if (shading != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(shading);
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace MinoVel
                                 };
                                 subSuperRanges.Add(item);
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(runFont);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(runFont);
                             runFont = null;
                         }
                     }
@@ -375,15 +375,15 @@ namespace MinoVel
                     // The next slice starts where this run began, so slices cover the selection
                     // without gaps or overlap.
                     rangeStart = runRange.Start;
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
                     r = null;
                 } while (!isDone);
             }
             finally
             {
-                if (runFont != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(runFont);
-                if (r != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
-                if (runRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(runRange);
+                if (runFont != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(runFont);
+                if (r != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
+                if (runRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(runRange);
             }
 
             return subSuperRanges;
@@ -430,19 +430,19 @@ namespace MinoVel
                                 };
                                 subSuperRanges.Add(item);
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                             font = null;
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
                         r = null;
                     }
                 }
             }
             finally
             {
-                if (font != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
-                if (r != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
-                if (chars != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(chars);
+                if (font != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
+                if (r != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
+                if (chars != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(chars);
             }
 
             return subSuperRanges;
@@ -476,7 +476,7 @@ namespace MinoVel
             }
             finally
             {
-                if (font != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+                if (font != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
             // COM errors and selections with no sub/superscript both return No, so nothing is
             // preserved.

@@ -136,13 +136,13 @@ namespace MinoVel
                 // Everything obtained from COM is released in reverse order of acquisition,
                 // including on early returns. The shape and rangeToDelete belong to the caller and
                 // are left alone.
-                if (r != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
-                if (rOfPara0 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(rOfPara0);
-                if (paraOfAnchor != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(paraOfAnchor);
-                if (anchorParagraphs != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(anchorParagraphs);
-                if (anchorRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(anchorRange);
-                if (tr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tr);
-                if (tf != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tf);
+                if (r != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
+                if (rOfPara0 != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(rOfPara0);
+                if (paraOfAnchor != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraOfAnchor);
+                if (anchorParagraphs != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(anchorParagraphs);
+                if (anchorRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(anchorRange);
+                if (tr != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tr);
+                if (tf != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tf);
             }
             return false;
         }
@@ -165,7 +165,7 @@ namespace MinoVel
                         object missing2 = System.Type.Missing;
                         // Type.Missing for both optional arguments deletes the whole range.
                         r.Delete(ref missing1, ref missing2);
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
                     }
                 }
                 catch (System.Exception)
@@ -182,7 +182,7 @@ namespace MinoVel
             {
                 try
                 {
-                    if (shape != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(shape);
+                    if (shape != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(shape);
                 }
                 catch (System.Exception)
                 {
@@ -213,7 +213,7 @@ namespace MinoVel
             }
             finally
             {
-                if (o != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(o);
+                if (o != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(o);
             }
 
             // Reached only when Options comes back null.

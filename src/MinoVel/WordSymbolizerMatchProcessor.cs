@@ -193,7 +193,7 @@ namespace MinoVel
                     {
                         // Only the ability to correct is tested here, so the range is released at
                         // once.
-                        Marshal.ReleaseComObject(rci.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rci.Range);
                         break;
                     }
                     HandleCorrectionResult(WordSymbolizerMatchProcessingResult.Failure);
@@ -212,7 +212,7 @@ namespace MinoVel
                         if (rciLive != null)
                         {
                             nextIdx = j;
-                            Marshal.ReleaseComObject(rciLive.Range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(rciLive.Range);
                             break;
                         }
                     }
@@ -387,7 +387,7 @@ namespace MinoVel
             {
                 if (rndInfo.Range != null)
                 {
-                    Marshal.ReleaseComObject(rndInfo.Range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rndInfo.Range);
                 }
             }
             return WordSymbolizerMatchProcessingResult.Success;

@@ -78,8 +78,8 @@ namespace MinoVel
             }
             finally
             {
-                if (docRange != null) Marshal.ReleaseComObject(docRange);
-                if (doc != null) Marshal.ReleaseComObject(doc);
+                if (docRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(docRange);
+                if (doc != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
             }
         }
 
@@ -131,22 +131,22 @@ namespace MinoVel
 
                             if (paragraphRange != null)
                             {
-                                Marshal.ReleaseComObject(paragraphRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
                                 paragraphRange = null;
                             }
                         }
                         else break;
                         // Nulled after release so the finally block cannot release it twice.
-                        Marshal.ReleaseComObject(paragraph);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
                         paragraph = null;
                     }
                 }
             }
             finally
             {
-                if (paragraphRange != null) Marshal.ReleaseComObject(paragraphRange);
-                if (paragraph != null) Marshal.ReleaseComObject(paragraph);
-                if (paragraphs != null) Marshal.ReleaseComObject(paragraphs);
+                if (paragraphRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphRange);
+                if (paragraph != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
+                if (paragraphs != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraphs);
             }
 
             return result;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Cyotek.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using TenTec.Windows.iGridLib;
 using JaldeNia.UI;

@@ -222,7 +222,7 @@ namespace JaldeNia.UI
 							{
 								// Released here because the outer finally block does not track
 								// this object.
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(activeDoc);
+								JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeDoc);
 								activeDoc = null;
 							}
 						}
@@ -233,13 +233,13 @@ namespace JaldeNia.UI
 			{
 				// Released in reverse order of acquisition.
 				if (font != null)
-				{ System.Runtime.InteropServices.Marshal.ReleaseComObject(font); }
+				{ JaldeNia.Office.OfficeHelpers.ReleaseComObject(font); }
 
 				if (range != null)
-				{ System.Runtime.InteropServices.Marshal.ReleaseComObject(range); }
+				{ JaldeNia.Office.OfficeHelpers.ReleaseComObject(range); }
 
 				if (selection != null)
-				{ System.Runtime.InteropServices.Marshal.ReleaseComObject(selection); }
+				{ JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection); }
 			}
 		}
 

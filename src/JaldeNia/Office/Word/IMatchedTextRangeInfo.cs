@@ -1,7 +1,7 @@
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// A match inside a Word range, with start and end positions, text and validity.
     /// </summary>

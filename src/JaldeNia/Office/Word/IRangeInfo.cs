@@ -1,7 +1,7 @@
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// Word range paired with its text as it was before editing.
     /// </summary>

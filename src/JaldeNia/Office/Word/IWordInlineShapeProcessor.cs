@@ -1,8 +1,8 @@
 using System.Threading;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// Validate is called before Process; processing should stop once IsCancelled is set.
     /// </summary>

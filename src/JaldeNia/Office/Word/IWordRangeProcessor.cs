@@ -1,9 +1,9 @@
 using System;
 using System.Threading;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// IsProtectedDocument marks a protected document, whose tracked changes cannot be updated
     /// automatically.

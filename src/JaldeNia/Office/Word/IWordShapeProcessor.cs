@@ -1,8 +1,8 @@
 using System.Threading;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// Same contract as the inline shape processor, for floating shapes.
     /// </summary>

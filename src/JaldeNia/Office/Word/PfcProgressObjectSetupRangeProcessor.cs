@@ -775,7 +775,7 @@ namespace JaldeNia.Office.Word
 						// Each table is released as soon as it has been counted, and the reference
 						// is cleared so the finally block does not release it a second time if a
 						// later item throws.
-						Marshal.ReleaseComObject(storyTable);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyTable);
 						storyTable = null;
 					}
 				}
@@ -784,11 +784,11 @@ namespace JaldeNia.Office.Word
 			{
 				if (storyTable != null)
 				{
-					Marshal.ReleaseComObject(storyTable);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyTable);
 				}
 				if (storyTables != null)
 				{
-					Marshal.ReleaseComObject(storyTables);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyTables);
 				}
 			}
 
@@ -812,7 +812,7 @@ namespace JaldeNia.Office.Word
 			{
 				if (tableRows != null)
 				{
-					Marshal.ReleaseComObject(tableRows);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRows);
 				}
 			}
 		}
@@ -859,11 +859,11 @@ namespace JaldeNia.Office.Word
 			{
 				if (tableCells != null)
 				{
-					Marshal.ReleaseComObject(tableCells);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableCells);
 				}
 				if (tableRange != null)
 				{
-					Marshal.ReleaseComObject(tableRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tableRange);
 				}
 			}
 
@@ -886,7 +886,7 @@ namespace JaldeNia.Office.Word
 						{
 							numCells += TableGetCellCount(nestedTable);
 
-							Marshal.ReleaseComObject(nestedTable);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTable);
 							nestedTable = null;
 						}
 					}
@@ -896,11 +896,11 @@ namespace JaldeNia.Office.Word
 			{
 				if (nestedTable != null)
 				{
-					Marshal.ReleaseComObject(nestedTable);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTable);
 				}
 				if (nestedTables != null)
 				{
-					Marshal.ReleaseComObject(nestedTables);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(nestedTables);
 				}
 			}
 

@@ -130,7 +130,7 @@ namespace JaldeNia.Office.Word
                         // This is also the right time to release COM resources.
                         if (matches[last_valid].Range != null)
                         {
-                            Marshal.ReleaseComObject(matches[last_valid].Range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(matches[last_valid].Range);
                             matches[last_valid].Range = null;
                         }
 
@@ -141,7 +141,7 @@ namespace JaldeNia.Office.Word
                         current_match.IsValid = false;
                         if (current_match.Range != null)
                         {
-                            Marshal.ReleaseComObject(current_match.Range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(current_match.Range);
                             current_match.Range = null;
                         }
                     }
@@ -152,7 +152,7 @@ namespace JaldeNia.Office.Word
                     current_match.IsValid = false;
                     if (current_match.Range != null)
                     {
-                        Marshal.ReleaseComObject(current_match.Range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(current_match.Range);
                         current_match.Range = null;
                     }
                 }

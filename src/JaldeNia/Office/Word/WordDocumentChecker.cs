@@ -73,7 +73,7 @@ namespace JaldeNia.Office.Word
 			}
 			finally
 			{
-				if (wordDoc != null) Marshal.ReleaseComObject(wordDoc);
+				if (wordDoc != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordDoc);
 			}
 		}
 
@@ -89,7 +89,7 @@ namespace JaldeNia.Office.Word
 			}
 			finally
 			{
-				if (tempRange != null) Marshal.ReleaseComObject(tempRange);
+				if (tempRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace JaldeNia.Office.Word
 					// The next link is fetched before the current range is released, because
 					// NextStoryRange cannot be read from a released object.
 					var nextStoryRange = tempRange.NextStoryRange;
-					Marshal.ReleaseComObject(tempRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 					// Cleared before reassignment so the finally block never releases a range
 					// twice.
 					tempRange = null;
@@ -125,7 +125,7 @@ namespace JaldeNia.Office.Word
 			}
 			finally
 			{
-				if (tempRange != null) Marshal.ReleaseComObject(tempRange);
+				if (tempRange != null) JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
 			}
 			return false;
 		}

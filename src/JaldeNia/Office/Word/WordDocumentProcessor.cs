@@ -150,7 +150,7 @@ namespace JaldeNia.Office.Word
                 // with its owner.
                 if (document != null)
                 {
-                    Marshal.ReleaseComObject(document);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(document);
                     document = null;
                 }
             }
@@ -185,7 +185,7 @@ namespace JaldeNia.Office.Word
             {
                 if (docContent != null)
                 {
-                    Marshal.ReleaseComObject(docContent);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(docContent);
                     docContent = null;
                 }
             }
@@ -228,7 +228,7 @@ namespace JaldeNia.Office.Word
                         // The next story is read before the current one is released, because
                         // NextStoryRange is taken from it. If that read throws, storyRange still
                         // holds the current range and finally releases it.
-                        Marshal.ReleaseComObject(storyRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                         storyRange = null;
                         storyRange = nextStory;
                     }
@@ -242,7 +242,7 @@ namespace JaldeNia.Office.Word
             {
                 if (storyRange != null)
                 {
-                    Marshal.ReleaseComObject(storyRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(storyRange);
                     storyRange = null;
                 }
             }

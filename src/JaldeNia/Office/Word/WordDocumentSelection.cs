@@ -405,7 +405,7 @@ namespace JaldeNia.Office.Word
                     }
                 }
 
-                Marshal.ReleaseComObject(selectedRange);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(selectedRange);
                 selectedRange = null;
 
                 this._type = selection.Type;
@@ -419,7 +419,7 @@ namespace JaldeNia.Office.Word
                 catch (COMException) { }
                 finally
                 {
-                    if (null != shapeRange) Marshal.ReleaseComObject(shapeRange);
+                    if (null != shapeRange) JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapeRange);
                 }
 
                 this._isComplex = false;
@@ -448,7 +448,7 @@ namespace JaldeNia.Office.Word
             {
                 // Releases the selection's range when the try block exits early or throws before
                 // its normal release.
-                if (null != selectedRange) Marshal.ReleaseComObject(selectedRange);
+                if (null != selectedRange) JaldeNia.Office.OfficeHelpers.ReleaseComObject(selectedRange);
             }
         }
         public void RestoreTextSelection(Microsoft.Office.Interop.Word.Application app)
@@ -509,7 +509,7 @@ namespace JaldeNia.Office.Word
                                 minRow = j;
                             // Each cell is released inside the loop. The finally block only
                             // handles a cell still held when an exception leaves the loop.
-                            Marshal.ReleaseComObject(cell);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
                             cell = null;
                         }
                     }
@@ -523,13 +523,13 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (null != cell)
-                    Marshal.ReleaseComObject(cell);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cell);
                 if (null != cells)
-                    Marshal.ReleaseComObject(cells);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(cells);
                 if (null != startRange)
-                    Marshal.ReleaseComObject(startRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(startRange);
                 if (null != endRange)
-                    Marshal.ReleaseComObject(endRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endRange);
             }
         }
         private void GetStoryIndex(Document document)
@@ -556,7 +556,7 @@ namespace JaldeNia.Office.Word
             // This will really release range
             if (null != this._range)
             {
-                Marshal.ReleaseComObject(this._range);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._range);
                 this._range = null;
             }
         }
@@ -568,7 +568,7 @@ namespace JaldeNia.Office.Word
         {
             if (null != this._range)
             {
-                Marshal.ReleaseComObject(this._range);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._range);
                 this._range = null;
 
                 this._type = WdSelectionType.wdNoSelection;

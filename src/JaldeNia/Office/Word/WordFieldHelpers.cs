@@ -106,12 +106,12 @@ namespace JaldeNia.Office.Word
                 {
                     // Field is released before Fields, and both are released on every exit path,
                     // including the early returns inside the try.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
 
@@ -170,12 +170,12 @@ namespace JaldeNia.Office.Word
             {
                 if (field != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
 
@@ -243,12 +243,12 @@ namespace JaldeNia.Office.Word
             {
                 if (field != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
 
@@ -315,7 +315,7 @@ namespace JaldeNia.Office.Word
                     boundsList.Add(new WordFieldBoundInfo(field));
 
                     // Clean up
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                     field = null;
                 }
 
@@ -433,12 +433,12 @@ namespace JaldeNia.Office.Word
             {
                 if (field != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
             }
         }
@@ -502,12 +502,12 @@ namespace JaldeNia.Office.Word
                         if (tocField.Type == WdFieldType.wdFieldTOC)
                         {
                             tocFieldIndex = fIndex;
-                            Marshal.ReleaseComObject(tocField);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                             tocField = null;
                             break;
                         }
 
-                        Marshal.ReleaseComObject(tocField);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                         tocField = null;
                     }
 
@@ -518,13 +518,13 @@ namespace JaldeNia.Office.Word
                         tempRange = tocField.Result;
                         limitedRange = range.Duplicate;
                         limitedRange.End = tempRange.End;
-                        Marshal.ReleaseComObject(tempRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                         tempRange = null;
-                        Marshal.ReleaseComObject(tocField);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                         tocField = null;
                         // The old collection is released before the variable is overwritten,
                         // otherwise its COM reference would never be released.
-                        Marshal.ReleaseComObject(fields);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                         fields = limitedRange.Fields;
                         fCount = fields.Count;
                     }
@@ -563,7 +563,7 @@ namespace JaldeNia.Office.Word
                                 // Field shows no result, so the code range gives the end
                                 tempRange = field.Code;
                                 tEnd = tempRange.End;
-                                Marshal.ReleaseComObject(tempRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                                 tempRange = null;
                             }
                             else
@@ -573,7 +573,7 @@ namespace JaldeNia.Office.Word
                                 // Example: a result ending at 57 gives tEnd 58, one past the
                                 // result.
                                 tEnd = tempRange.End + 1;
-                                Marshal.ReleaseComObject(tempRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                                 tempRange = null;
                             }
 
@@ -609,7 +609,7 @@ namespace JaldeNia.Office.Word
                             }
                             else
                             {
-                                Marshal.ReleaseComObject(field);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                                 field = null;
                             }
                         }
@@ -620,22 +620,22 @@ namespace JaldeNia.Office.Word
             {
                 if (tempRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                 }
 
                 if (tocField != null)
                 {
-                    Marshal.ReleaseComObject(tocField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
 
                 if (limitedRange != null)
                 {
-                    Marshal.ReleaseComObject(limitedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(limitedRange);
                 }
             }
 
@@ -700,12 +700,12 @@ namespace JaldeNia.Office.Word
                         if (tocField.Type == WdFieldType.wdFieldTOC)
                         {
                             tocFieldIndex = fIndex;
-                            Marshal.ReleaseComObject(tocField);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                             tocField = null;
                             break;
                         }
 
-                        Marshal.ReleaseComObject(tocField);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                         tocField = null;
                     }
 
@@ -716,11 +716,11 @@ namespace JaldeNia.Office.Word
                         tempRange = tocField.Result;
                         limitedRange = range.Duplicate;
                         limitedRange.End = tempRange.End;
-                        Marshal.ReleaseComObject(tempRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                         tempRange = null;
-                        Marshal.ReleaseComObject(tocField);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                         tocField = null;
-                        Marshal.ReleaseComObject(fields);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                         fields = limitedRange.Fields;
                         fCount = fields.Count;
                     }
@@ -748,7 +748,7 @@ namespace JaldeNia.Office.Word
                                 // Field shows no result, so the code range gives the end
                                 tempRange = field.Code;
                                 tEnd = tempRange.End;
-                                Marshal.ReleaseComObject(tempRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                                 tempRange = null;
                             }
                             else
@@ -756,7 +756,7 @@ namespace JaldeNia.Office.Word
                                 // The end lies just past the result range
                                 tempRange = field.Result;
                                 tEnd = tempRange.End + 1;
-                                Marshal.ReleaseComObject(tempRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                                 tempRange = null;
                             }
 
@@ -786,7 +786,7 @@ namespace JaldeNia.Office.Word
                             }
                             else
                             {
-                                Marshal.ReleaseComObject(field);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                                 field = null;
                             }
                         }
@@ -797,22 +797,22 @@ namespace JaldeNia.Office.Word
             {
                 if (tempRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(tempRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                 }
 
                 if (tocField != null)
                 {
-                    Marshal.ReleaseComObject(tocField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tocField);
                 }
 
                 if (fields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
                 }
 
                 if (limitedRange != null)
                 {
-                    Marshal.ReleaseComObject(limitedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(limitedRange);
                 }
             }
 

@@ -36,7 +36,7 @@ namespace JaldeNia.Office.Word
                 // The range is released even if parsing throws, so that no COM reference is left
                 // behind.
                 if (rangeField != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeField);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeField);
             }
         }
 

@@ -222,7 +222,7 @@ namespace JaldeNia.Office.Word
 			{
 				if (rangeFont != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeFont);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeFont);
 				}
 			}
 
@@ -384,7 +384,7 @@ namespace JaldeNia.Office.Word
 							}
 
 							// too many RCWs
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(clonedCharFont);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(clonedCharFont);
 							clonedCharFont = null;
 						}
 					}
@@ -392,7 +392,7 @@ namespace JaldeNia.Office.Word
 					// The next run begins where this one ended. The start is set before clonedChar
 					// is released so the next pass clones from the right place.
 					startRange = cloned.Start;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(clonedChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(clonedChar);
 					clonedChar = null;
 				} while (!lastRunReached);
 			}
@@ -400,15 +400,15 @@ namespace JaldeNia.Office.Word
 			{
 				if (clonedCharFont != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(clonedCharFont);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(clonedCharFont);
 				}
 				if (clonedChar != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(clonedChar);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(clonedChar);
 				}
 				if (cloned != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cloned);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(cloned);
 				}
 			}
 
@@ -470,7 +470,7 @@ namespace JaldeNia.Office.Word
 					charLen = (string.IsNullOrEmpty(charRange.Text) ? 0 : charRange.Text.Length);
 					if (charLen <= 0)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(charRange);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
 						charRange = null;
 						continue;
 					}
@@ -513,10 +513,10 @@ namespace JaldeNia.Office.Word
 					}
 
 					// too many RCWs
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(charRangeFont);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRangeFont);
 					charRangeFont = null;
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(charRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
 					charRange = null;
 				}
 			}
@@ -524,15 +524,15 @@ namespace JaldeNia.Office.Word
 			{
 				if (charRangeFont != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(charRangeFont);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRangeFont);
 				}
 				if (charRange != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(charRange);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
 				}
 				if (characters != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(characters);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(characters);
 				}
 			}
 

@@ -294,7 +294,7 @@ namespace JaldeNia.Office.Word
             {
                 // This releases the reference that the caller passed in; after this, Field is null
                 // and GetBoundInfo and ResultRangeBounds throw.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Field);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(Field);
                 Field = null;
             }
         }
@@ -485,7 +485,7 @@ namespace JaldeNia.Office.Word
                     ResultStart = ResultEnd = CodeEnd;
                     // Each range is released and set to null right away, so the finally block will
                     // not release it a second time.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeCode);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeCode);
                     rangeCode = null;
                     return;
                 }
@@ -494,7 +494,7 @@ namespace JaldeNia.Office.Word
                 rangeCode = field.Code;
                 CodeStart = rangeCode.Start;
                 CodeEnd = rangeCode.End;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeCode);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeCode);
                 rangeCode = null;
 
                 // Only hidden-code fields reach this point, so a result range is expected to
@@ -502,7 +502,7 @@ namespace JaldeNia.Office.Word
                 rangeResult = field.Result;
                 ResultStart = rangeResult.Start;
                 ResultEnd = rangeResult.End;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeResult);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeResult);
                 rangeResult = null;
             }
             finally
@@ -510,9 +510,9 @@ namespace JaldeNia.Office.Word
                 // This handles the case where an exception is thrown between getting a range and
                 // releasing it.
                 if (rangeCode != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeCode);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeCode);
                 if (rangeResult != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeResult);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeResult);
             }
         }
 

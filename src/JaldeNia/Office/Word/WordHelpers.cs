@@ -361,7 +361,7 @@ namespace JaldeNia.Office.Word
                 finally
                 {
                     if (activeWindow != null)
-                        Marshal.ReleaseComObject(activeWindow);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
                 }
                 // On version 15 and later, a failure returns IntPtr.Zero. The focus-based fallback
                 // below is never tried for these versions.
@@ -416,7 +416,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (activeWindow != null)
-                    Marshal.ReleaseComObject(activeWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
             }
             // Without a caption there is nothing to match window titles against, so no search is
             // made.
@@ -506,7 +506,7 @@ namespace JaldeNia.Office.Word
                 finally
                 {
                     if (activeWindow != null)
-                        Marshal.ReleaseComObject(activeWindow);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
                 }
                 return result;
             }
@@ -657,9 +657,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (dlgObject != null)
-                    Marshal.ReleaseComObject(dlgObject);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(dlgObject);
                 if (appDialogs != null)
-                    Marshal.ReleaseComObject(appDialogs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appDialogs);
             }
             return false;
         }// GetCharSymbolInformation().
@@ -700,9 +700,9 @@ namespace JaldeNia.Office.Word
                     finally
                     {
                         if (collapsedRange != null)
-                            Marshal.ReleaseComObject(collapsedRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(collapsedRange);
                         if (curRange != null)
-                            Marshal.ReleaseComObject(curRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(curRange);
                     }
                 }
                 // Column and row selections always include cells.
@@ -715,7 +715,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curSelection != null)
-                    Marshal.ReleaseComObject(curSelection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curSelection);
             }
         }// SelectionContainsCells().
 
@@ -776,9 +776,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (dlgObject != null)
-                    Marshal.ReleaseComObject(dlgObject);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(dlgObject);
                 if (appDialogs != null)
-                    Marshal.ReleaseComObject(appDialogs);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appDialogs);
             }
             return false;
         }// IsSymbolCharRange().
@@ -808,7 +808,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (targets != null)
-                    Marshal.ReleaseComObject(targets);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(targets);
             }
         }//GetHyperlinkCount().
 
@@ -834,7 +834,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (wrapFormat != null)
-                    Marshal.ReleaseComObject(wrapFormat);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(wrapFormat);
             }
 
             Microsoft.Office.Interop.Word.Range shapeAnchor = shape.Anchor;
@@ -851,7 +851,7 @@ namespace JaldeNia.Office.Word
             {
                 return shapeAnchor;
             }
-            Marshal.ReleaseComObject(shapeAnchor);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapeAnchor);
             return shape.Anchor;
         }// GetShapeAnchorRange().
 
@@ -878,7 +878,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (words != null)
-                    Marshal.ReleaseComObject(words);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(words);
             }
             return false;
         }// RangeHasFields().
@@ -906,7 +906,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (tables != null)
-                    Marshal.ReleaseComObject(tables);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tables);
             }
             return false;
         }// RangeHasTables().
@@ -935,7 +935,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
             return null;
         }// RangeIsHidden().
@@ -963,7 +963,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (shapes != null)
-                    Marshal.ReleaseComObject(shapes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapes);
             }
             return false;
         }// RangeHasShapes().
@@ -991,7 +991,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (lp != null)
-                    Marshal.ReleaseComObject(lp);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lp);
             }
             return false;
         }// RangeHasListParagraphs().
@@ -1064,19 +1064,19 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (insideHorizontal != null)
-                    Marshal.ReleaseComObject(insideHorizontal);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(insideHorizontal);
                 if (insideVertical != null)
-                    Marshal.ReleaseComObject(insideVertical);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(insideVertical);
                 if (borderTop != null)
-                    Marshal.ReleaseComObject(borderTop);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(borderTop);
                 if (borderBottom != null)
-                    Marshal.ReleaseComObject(borderBottom);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(borderBottom);
                 if (borderLeft != null)
-                    Marshal.ReleaseComObject(borderLeft);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(borderLeft);
                 if (borderRight != null)
-                    Marshal.ReleaseComObject(borderRight);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(borderRight);
                 if (borders != null)
-                    Marshal.ReleaseComObject(borders);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(borders);
             }
         }// ApplyTableBordersAll().
 
@@ -1154,7 +1154,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
 
             return rangeEnd;
@@ -1226,7 +1226,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
 
             return rangeStart;
@@ -1275,11 +1275,11 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (lastParaRange != null)
-                    Marshal.ReleaseComObject(lastParaRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastParaRange);
                 if (lastPara != null)
-                    Marshal.ReleaseComObject(lastPara);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lastPara);
                 if (paras != null)
-                    Marshal.ReleaseComObject(paras);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
             }
         }// AdjustRangeToLastParagraph().
 
@@ -1303,7 +1303,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (tempRange != null)
-                    Marshal.ReleaseComObject(tempRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
             }
         }// ExpandRangeToStartOfParagraph().
 
@@ -1519,7 +1519,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curRange != null)
-                    Marshal.ReleaseComObject(curRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curRange);
             }
 
             if (trimFollowingContext)
@@ -1652,7 +1652,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (usedRange != null)
-                    Marshal.ReleaseComObject(usedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(usedRange);
             }
 
             return string.Empty;
@@ -1724,7 +1724,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (usedRange != null)
-                    Marshal.ReleaseComObject(usedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(usedRange);
             }
 
             return string.Empty;
@@ -1793,9 +1793,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (listFormat != null)
-                    Marshal.ReleaseComObject(listFormat);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(listFormat);
                 if (curParaRange != null)
-                    Marshal.ReleaseComObject(curParaRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curParaRange);
             }
             return false;
         }// IsListParagraph().
@@ -1833,11 +1833,11 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curParaRange != null)
-                    Marshal.ReleaseComObject(curParaRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curParaRange);
                 if (curPara != null)
-                    Marshal.ReleaseComObject(curPara);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curPara);
                 if (listParas != null)
-                    Marshal.ReleaseComObject(listParas);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(listParas);
             }
             // Invalid is returned when the range has no list paragraphs.
             return WordRangeBounds.Invalid;
@@ -1882,7 +1882,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
             return string.Empty;
         }// GetPreviousCharacterText().
@@ -1919,7 +1919,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
             return string.Empty;
         }// GetNextCharacterText().
@@ -1957,7 +1957,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
             return string.Empty;
         }// GetPreviousText().
@@ -1990,7 +1990,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
             }
             return string.Empty;
         }// GetFollowingText().
@@ -2013,7 +2013,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (footnotes != null)
-                    Marshal.ReleaseComObject(footnotes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(footnotes);
             }
         }// GetFootnoteCount().
 
@@ -2035,7 +2035,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (endnotes != null)
-                    Marshal.ReleaseComObject(endnotes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endnotes);
             }
         }// GetEndnoteCount().
 
@@ -2189,7 +2189,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
             }
         }// MoveStartWhileForwardAlternative().
 
@@ -2246,7 +2246,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
             }
         }// MoveStartWhileBackwardAlternative().
 
@@ -2301,7 +2301,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
             }
         }// MoveEndWhileForwardAlternative().
 
@@ -2359,7 +2359,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
             }
         }// MoveEndWhileBackwardAlternative().
 
@@ -2466,7 +2466,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
         }// GetRangeSuperscript().
 
@@ -2495,7 +2495,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
             }
         }// GetRangeSubscript().
 
@@ -2575,11 +2575,11 @@ namespace JaldeNia.Office.Word
             catch
             {
                 if (visiblePart != null)
-                    Marshal.ReleaseComObject(visiblePart);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(visiblePart);
                 if (field != null)
-                    Marshal.ReleaseComObject(field);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(field);
                 if (fields != null)
-                    Marshal.ReleaseComObject(fields);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(fields);
             }
         }// ShrinkCharacterRange(). 
 
@@ -2659,7 +2659,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curRange != null)
-                    Marshal.ReleaseComObject(curRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curRange);
             }
             return true;
         }// CheckFormattingRunSupport().
@@ -2804,9 +2804,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curCharRange != null)
-                    Marshal.ReleaseComObject(curCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curCharRange);
                 if (collapsedRange != null)
-                    Marshal.ReleaseComObject(collapsedRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(collapsedRange);
             }
         }// DebugInfoInContext().
 
@@ -3057,7 +3057,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (windows != null)
-                    Marshal.ReleaseComObject(windows);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(windows);
             }
             return null;
         }// GetActiveWindow().
@@ -3106,7 +3106,7 @@ namespace JaldeNia.Office.Word
 	        finally
 	        {
 		        if (wordWindow != null)
-			        Marshal.ReleaseComObject(wordWindow);
+			        JaldeNia.Office.OfficeHelpers.ReleaseComObject(wordWindow);
 	        }
 	        return null;
         }
@@ -3151,9 +3151,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (appWindowView != null)
-                    Marshal.ReleaseComObject(appWindowView);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appWindowView);
                 if (appWindow != null)
-                    Marshal.ReleaseComObject(appWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appWindow);
             }
             return null;
         }// GetWordWindowViewObjectSetting().
@@ -3199,7 +3199,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (appWindow != null)
-                    Marshal.ReleaseComObject(appWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appWindow);
             }
         }
 
@@ -3243,9 +3243,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curView != null)
-                    Marshal.ReleaseComObject(curView);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curView);
                 if (appWindow != null)
-                    Marshal.ReleaseComObject(appWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(appWindow);
             }
         }
 
@@ -3483,7 +3483,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (documents != null)
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
             }
         }// CloseDocumentWithoutClosingApplication().
 
@@ -3551,7 +3551,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (documents != null)
-                    Marshal.ReleaseComObject(documents);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(documents);
             }
         }// OpenDocument().
 
@@ -3586,7 +3586,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curDocument != null)
-                    Marshal.ReleaseComObject(curDocument);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curDocument);
             }
             // A missing document counts as new.
             return true; // No document == document that is assumed to be new.
@@ -3635,7 +3635,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (doc != null)
-                    Marshal.ReleaseComObject(doc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
             }
         }// GetActiveDocumentPath().
         #endregion Word Document Operations
@@ -3660,7 +3660,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (paras != null)
-                    Marshal.ReleaseComObject(paras);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
             }
         }// GetParagraphCount().
 
@@ -3698,7 +3698,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (activeDoc != null)
-                    Marshal.ReleaseComObject(activeDoc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeDoc);
             }
         }// CheckActiveDocument().
 
@@ -3775,9 +3775,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (view != null)
-                    Marshal.ReleaseComObject(view);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
                 if (activeWindow != null)
-                    Marshal.ReleaseComObject(activeWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
             }
             return result;
         }// ScrollToRangeAndSelect().
@@ -3823,9 +3823,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (view != null)
-                    Marshal.ReleaseComObject(view);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
                 if (activeWindow != null)
-                    Marshal.ReleaseComObject(activeWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
             }
             return false;
         }// ScrollToObject().
@@ -3863,9 +3863,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curView != null)
-                    Marshal.ReleaseComObject(curView);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curView);
                 if (activeWindow != null)
-                    Marshal.ReleaseComObject(activeWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
             }
         }// ChangeAnimationViewSetting().
 
@@ -3888,7 +3888,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (txtMode != null)
-                    Marshal.ReleaseComObject(txtMode);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(txtMode);
             }
         }// EnableHiddenTextInRange().
 
@@ -3925,7 +3925,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (txtMode != null)
-                    Marshal.ReleaseComObject(txtMode);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(txtMode);
             }
         }// ChangeRangeTextRetrievalOptions().
 
@@ -3962,9 +3962,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (curRange != null)
-                    Marshal.ReleaseComObject(curRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curRange);
                 if (curSelection != null)
-                    Marshal.ReleaseComObject(curSelection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(curSelection);
             }
         }// DebugCurrentTextSelection().
 
@@ -3992,7 +3992,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (shapeRange != null)
-                    Marshal.ReleaseComObject(shapeRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapeRange);
             }
 
             Microsoft.Office.Interop.Word.Range range = null;
@@ -4010,7 +4010,7 @@ namespace JaldeNia.Office.Word
                     finally
                     {
                         if (range != null)
-                            Marshal.ReleaseComObject(range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                     }
                     break;
                 case WdSelectionType.wdSelectionColumn      :
@@ -4031,11 +4031,11 @@ namespace JaldeNia.Office.Word
                     finally
                     {
                         if (rangeStartRange != null)
-                            Marshal.ReleaseComObject(rangeStartRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeStartRange);
                         if (rangeEndRange != null)
-                            Marshal.ReleaseComObject(rangeEndRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeEndRange);
                         if (range != null)
-                            Marshal.ReleaseComObject(range);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
                     }
                     break;
             }// switch.
@@ -4128,15 +4128,15 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (headerStoryRange != null)
-                    Marshal.ReleaseComObject(headerStoryRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(headerStoryRange);
                 if (primaryHeader != null)
-                    Marshal.ReleaseComObject(primaryHeader);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(primaryHeader);
                 if (headers != null)
-                    Marshal.ReleaseComObject(headers);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(headers);
                 if (headerSection != null)
-                    Marshal.ReleaseComObject(headerSection);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(headerSection);
                 if (sections != null)
-                    Marshal.ReleaseComObject(sections);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(sections);
             }
         }// FixBlankHeaderFooterProblem().
 
@@ -4239,7 +4239,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (lineBreakCheckRange != null)
-                    Marshal.ReleaseComObject(lineBreakCheckRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(lineBreakCheckRange);
             }
 
             if (isRangeChanged)
@@ -4389,7 +4389,7 @@ namespace JaldeNia.Office.Word
                         finally
                         {
                             if (tempRange != null)
-                                Marshal.ReleaseComObject(tempRange);
+                                JaldeNia.Office.OfficeHelpers.ReleaseComObject(tempRange);
                         }
                     }
                     // One position is removed for the paragraph mark. If nothing is left, the
@@ -4431,9 +4431,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (beginRange != null)
-                    Marshal.ReleaseComObject(beginRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(beginRange);
                 if (endRange != null)
-                    Marshal.ReleaseComObject(endRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endRange);
             }
         }// RemoveHardBreaks().
 
@@ -4589,7 +4589,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charColl != null)
-                    Marshal.ReleaseComObject(charColl);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charColl);
             }
             return 0;
         }// GetRangeCharacterCount().
@@ -4617,7 +4617,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (shapes != null)
-                    Marshal.ReleaseComObject(shapes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapes);
             }
             return 0;
         }// GetRangeInlineImageCount().
@@ -4648,7 +4648,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (content != null)
-                    Marshal.ReleaseComObject(content);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(content);
             }
         }// MoveSelectionToDocumentStart().
 
@@ -5251,9 +5251,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (runRange != null)
-                    Marshal.ReleaseComObject(runRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(runRange);
                 if (runEndRange != null)
-                    Marshal.ReleaseComObject(runEndRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(runEndRange);
             }
 
             // If nothing visible was measured, the result falls back to the size of the first
@@ -5318,7 +5318,7 @@ namespace JaldeNia.Office.Word
                         // Each character range is released as soon as it has been measured.
                         // Without this, a long range would keep one COM object alive per character
                         // until garbage collection.
-                        Marshal.ReleaseComObject(charRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
                         // Setting the reference to null keeps the finally block from releasing the
                         // same object a second time.
                         charRange = null;
@@ -5328,9 +5328,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
                 if (chars != null)
-                    Marshal.ReleaseComObject(chars);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(chars);
             }
 
             if (tallestSize == 0f)
@@ -5436,9 +5436,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (font != null)
-                    Marshal.ReleaseComObject(font);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 if (firstCharRange != null)
-                    Marshal.ReleaseComObject(firstCharRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstCharRange);
             }
         }// GetRangeFontSizeFromFirstChar().
 
@@ -5515,7 +5515,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (releaseCharRange && charRange != null)
-                    Marshal.ReleaseComObject(charRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(charRange);
             }
         }// GetRangeLastVisibleCharRange().
 
@@ -5579,7 +5579,7 @@ namespace JaldeNia.Office.Word
                         {
                             // Each item is released right after it is checked. Setting the
                             // reference to null keeps the outer finally from releasing it again.
-                            Marshal.ReleaseComObject(contentControl);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControl);
                             contentControl = null;
                         }
                     }
@@ -5588,9 +5588,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (contentControl != null)
-                    Marshal.ReleaseComObject(contentControl);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControl);
                 if (contentControls != null)
-                    Marshal.ReleaseComObject(contentControls);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(contentControls);
             }
             return false;
         }// RangeHasAnyContentControlsMatchingConditions().

@@ -240,7 +240,7 @@ namespace JaldeNia.Office.Word
             }
 
             // After this, _range is null, so repeated Reset calls do nothing.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(this._range);
+            JaldeNia.Office.OfficeHelpers.ReleaseComObject(this._range);
             this._range = null;
             this._protectionStartOffset = 0;
             this._protectionEndOffset = 0;

@@ -225,7 +225,7 @@ namespace JaldeNia.Office.Word
                     // The duplicate is released even if field collection throws; the fields list
                     // is kept.
                     if (rng != null)
-                        Marshal.ReleaseComObject(rng);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rng);
                 }
             }
             else

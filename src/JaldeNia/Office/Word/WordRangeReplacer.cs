@@ -168,11 +168,11 @@ namespace JaldeNia.Office.Word
                         curStart = commentRange.End + 1; // Plus 1 for the next symbol.
 
                         // Reset reference for the next iteration.
-                        Marshal.ReleaseComObject(commentRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(commentRange);
                         commentRange = null;
 
                         // Reset reference for the next iteration.
-                        Marshal.ReleaseComObject(comment);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(comment);
                         comment = null;
                     }
 
@@ -199,7 +199,7 @@ namespace JaldeNia.Office.Word
                         }
 
                         // Reset reference for the next iteration.
-                        Marshal.ReleaseComObject(rangeRun);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeRun);
                         rangeRun = null;
                     }
 
@@ -218,22 +218,22 @@ namespace JaldeNia.Office.Word
                 // loop step clears them after it releases them.
                 if (rangeRun != null)
                 {
-                    Marshal.ReleaseComObject(rangeRun);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(rangeRun);
                 }
 
                 if (commentRange != null)
                 {
-                    Marshal.ReleaseComObject(commentRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(commentRange);
                 }
 
                 if (comment != null)
                 {
-                    Marshal.ReleaseComObject(comment);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(comment);
                 }
 
                 if (comments != null)
                 {
-                    Marshal.ReleaseComObject(comments);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(comments);
                 }
             }
 
@@ -365,7 +365,7 @@ namespace JaldeNia.Office.Word
 
                     if (startRange != null)
                     {
-                        Marshal.ReleaseComObject(startRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(startRange);
                         startRange = null;
                     }
 
@@ -421,7 +421,7 @@ namespace JaldeNia.Office.Word
 
                     if (endRange != null)
                     {
-                        Marshal.ReleaseComObject(endRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(endRange);
                         endRange = null;
                     }
 
@@ -474,12 +474,12 @@ namespace JaldeNia.Office.Word
                 {
                     if (startRange != null)
                     {
-                        Marshal.ReleaseComObject(startRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(startRange);
                     }
 
                     if (endRange != null)
                     {
-                        Marshal.ReleaseComObject(endRange);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(endRange);
                     }
                 }
             }

@@ -124,7 +124,7 @@ namespace JaldeNia.Office.Word
             {
                 if (shapes != null)
                 {
-                    Marshal.ReleaseComObject(shapes);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(shapes);
                 }
             }
 

@@ -94,7 +94,7 @@ namespace JaldeNia.Office.Word
 						// The Revisions collection is released on every path, including the early
 						// return.
 						if (revisions != null)
-							Marshal.ReleaseComObject(revisions);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisions);
 					}
 				}
 			}
@@ -260,12 +260,12 @@ namespace JaldeNia.Office.Word
 			{
 				if (hasNoActivatedWindow && activeWindow != null)
 				{
-					Marshal.ReleaseComObject(activeWindow);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(activeWindow);
 				}
 
 				if (view != null)
 				{
-					Marshal.ReleaseComObject(view);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
 				}
 			}
 		}
@@ -288,7 +288,7 @@ namespace JaldeNia.Office.Word
 
 			if (trackedWindow.DocumentWindow != null)
 			{
-				Marshal.ReleaseComObject(trackedWindow.DocumentWindow);
+				JaldeNia.Office.OfficeHelpers.ReleaseComObject(trackedWindow.DocumentWindow);
 				trackedWindow.DocumentWindow = null;
 			}
 
@@ -363,7 +363,7 @@ namespace JaldeNia.Office.Word
 				{
 					// Release all references to COM objects.
 					if (view != null)
-						Marshal.ReleaseComObject(view);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
 				}
 			}
 		}
@@ -432,9 +432,9 @@ namespace JaldeNia.Office.Word
 			{
 				// Release all references to COM objects.
 				if (document != null)
-					Marshal.ReleaseComObject(document);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(document);
 				if (view != null)
-					Marshal.ReleaseComObject(view);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
 			}
 		}
 
@@ -464,7 +464,7 @@ namespace JaldeNia.Office.Word
 				    {
 				        RestoreOldViewSettings(trackedWindow);
 				    }
-					Marshal.ReleaseComObject(trackedWindow.DocumentWindow);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(trackedWindow.DocumentWindow);
 					trackedWindow.DocumentWindow = null;
 				}
 			}
@@ -520,7 +520,7 @@ namespace JaldeNia.Office.Word
 					// window reference.
 					if (_documentWindow != null)
 					{
-						Marshal.ReleaseComObject(_documentWindow);
+						JaldeNia.Office.OfficeHelpers.ReleaseComObject(_documentWindow);
 						_documentWindow = null;
 					}
 

@@ -60,7 +60,7 @@ namespace JaldeNia.Office.Word
                     finally
                     {
                         if (revisions != null)
-                            Marshal.ReleaseComObject(revisions);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(revisions);
                     }
                 }
             }
@@ -182,11 +182,11 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (releaseWindow && docWindow != null)
-                    Marshal.ReleaseComObject(docWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(docWindow);
                 // The View is always released. Only the window reference is kept by a tracked
                 // entry.
                 if (view != null)
-                    Marshal.ReleaseComObject(view);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
             }
         }
 
@@ -210,7 +210,7 @@ namespace JaldeNia.Office.Word
 
             if (trWindow.DocumentWindow != null)
             {
-                Marshal.ReleaseComObject(trWindow.DocumentWindow);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(trWindow.DocumentWindow);
                 trWindow.DocumentWindow = null;
             }
 
@@ -241,7 +241,7 @@ namespace JaldeNia.Office.Word
                 {
                     if (_documentWindow != null)
                     {
-                        Marshal.ReleaseComObject(_documentWindow);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(_documentWindow);
                         _documentWindow = null;
                     }
                     _documentWindow = value;
@@ -300,9 +300,9 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (doc != null)
-                    Marshal.ReleaseComObject(doc);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(doc);
                 if (view != null)
-                    Marshal.ReleaseComObject(view);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
             }
         }
 
@@ -327,7 +327,7 @@ namespace JaldeNia.Office.Word
                     if (_wordApp.get_IsObjectValid(window.DocumentWindow))
                         RestoreOldViewSettings(window);
 
-                    Marshal.ReleaseComObject(window.DocumentWindow);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(window.DocumentWindow);
                     window.DocumentWindow = null;
                 }
             }

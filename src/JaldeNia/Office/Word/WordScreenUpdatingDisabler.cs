@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// Turns off screen redrawing and shows the wait cursor until disposed, then turns both back
     /// on. With a null app nothing changes and Dispose does nothing.
@@ -39,7 +39,7 @@ namespace JaldeNia.Office.Word
                 // Released in finally so the System wrapper is freed even when setting the cursor
                 // fails.
                 if (winsys != null)
-                    Marshal.ReleaseComObject(winsys);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(winsys);
             }
         }
 
@@ -75,7 +75,7 @@ namespace JaldeNia.Office.Word
                     finally
                     {
                         if (winsys != null)
-                            Marshal.ReleaseComObject(winsys);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(winsys);
                     }
                 }
                 _app = null;

@@ -86,7 +86,7 @@ namespace JaldeNia.Office.Word
             {
                 if (null != chars)
                 {
-                    Marshal.ReleaseComObject(chars);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(chars);
                 }
             }
             // Compare the line and page of the last and the first character
@@ -119,11 +119,11 @@ namespace JaldeNia.Office.Word
             {
                 if (null != zeroEnd)
                 {
-                    Marshal.ReleaseComObject(zeroEnd);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(zeroEnd);
                 }
                 if (null != zeroStart)
                 {
-                    Marshal.ReleaseComObject(zeroStart);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(zeroStart);
                 }
             }
             return true;
@@ -158,7 +158,7 @@ namespace JaldeNia.Office.Word
             {
                 if (null != blinkingRange)
                 {
-                    Marshal.ReleaseComObject(blinkingRange);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(blinkingRange);
                 }
             }
 
@@ -325,28 +325,28 @@ namespace JaldeNia.Office.Word
             {
                 if (targetStartBaseline != null)
                 {
-                    Marshal.ReleaseComObject(targetStartBaseline);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(targetStartBaseline);
                 }
 
                 if (targetEndBaseline != null)
                 {
-                    Marshal.ReleaseComObject(targetEndBaseline);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(targetEndBaseline);
                 }
 
                 if (endPara != null)
                 {
-                    Marshal.ReleaseComObject(endPara);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(endPara);
                 }
 
                 if (firstPara != null)
                 {
 
-                    Marshal.ReleaseComObject(firstPara);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(firstPara);
                 }
 
                 if (paras != null)
                 {
-                    Marshal.ReleaseComObject(paras);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(paras);
                 }
 
             }
@@ -394,11 +394,11 @@ namespace JaldeNia.Office.Word
             {
                 if (null != view)
                 {
-                    Marshal.ReleaseComObject(view);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(view);
                 }
                 if (null != win)
                 {
-                    Marshal.ReleaseComObject(win);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(win);
                 }
             }
         }

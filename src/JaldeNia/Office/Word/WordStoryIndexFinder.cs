@@ -74,7 +74,7 @@ namespace JaldeNia.Office.Word
                         var next = story_range.NextStoryRange;
                         // Each story range in the chain is released once it has been checked, so
                         // only the current one is held.
-                        Marshal.ReleaseComObject(story_range);
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(story_range);
                         story_range = null; // avoid double-release in finally
                         story_range = next;
                     } while (story_range != null);
@@ -87,7 +87,7 @@ namespace JaldeNia.Office.Word
             finally
             {
                 if (story_range != null)
-                    Marshal.ReleaseComObject(story_range);
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(story_range);
             }
 
             // Zero means not found, including when the story cannot be queried.

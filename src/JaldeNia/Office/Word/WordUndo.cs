@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Reflection;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Word = Microsoft.Office.Interop.Word;
     /// <summary>
     /// Contains functions for manipulation of the MS Word's Undo stack.
     /// </summary>
@@ -82,7 +82,7 @@ namespace JaldeNia.Office.Word
             {
                 _undoRecord.GetType().InvokeMember("EndCustomRecord", BindingFlags.InvokeMethod, null, _undoRecord, null);
                 // Released after each end, so the next start fetches a fresh record object.
-                Marshal.ReleaseComObject(_undoRecord);
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(_undoRecord);
                 _undoRecord = null;
                 _started = false;
             }
