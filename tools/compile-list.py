@@ -2,6 +2,7 @@
 """Keeps src/MinoVel.csproj's list of first-commit files that do not compile yet.
 
 Run from the project's root: python3 tools/compile-list.py
+`dotnet build src/MinoVel.csproj -p:AllFiles=true` shows the errors of all files at once.
 It builds src/ with every listed file joined, takes out of the list each file that now compiles,
 and keeps in it (or puts back, for a file that never left) those that still fail. A file that has
 left the list is never put back: an error in one stops the script, to be mended in place.
@@ -9,7 +10,7 @@ left the list is never put back: an error in one stops the script, to be mended 
 import collections, os, re, subprocess, sys
 
 PROJ = "src/MinoVel.csproj"
-BEGIN = "  <!-- Files of the first commit that do not compile yet; each leaves the list as soon as it compiles. -->\n  <ItemGroup>\n"
+BEGIN = "  <!-- Files of the first commit that do not compile yet; each leaves the list as soon as it compiles. -->\n  <ItemGroup Condition=\"'$(AllFiles)' != 'true'\">\n"
 END = "  </ItemGroup>\n</Project>"
 ERR = re.compile(r"^(.*?)\((\d+),(\d+)\): error (CS\d+): (.*?)(?: \[.*\])?$")
 

@@ -1,0 +1,162 @@
+// Stand-in for Microsoft Word's object model (Microsoft.Office.Interop.Word): interfaces only, with the
+// members the add-in calls; the document behind them is in this folder's other files.
+using System;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Word
+{
+    [ComImport, Guid("009BA0DE-BC8D-5E4A-B728-1D9398A5C8C7")]
+    public interface Table
+    {
+    }
+
+    [ComImport, Guid("6C015C07-0367-5FB4-99F4-7E7020FB77DD")]
+    public interface Tables
+    {
+    }
+
+    [ComImport, Guid("0C818A95-C6FE-5D4A-8FE5-6F53828D2EA8")]
+    public interface Row
+    {
+    }
+
+    [ComImport, Guid("03AEA7EF-25CC-55F1-8216-2BC5B785D072")]
+    public interface Rows
+    {
+    }
+
+    [ComImport, Guid("811BBB97-FD08-5FB7-B69B-0707031ED297")]
+    public interface Column
+    {
+    }
+
+    [ComImport, Guid("F7B9E501-DCEF-506B-9B5E-FC9EBB208F1E")]
+    public interface Columns
+    {
+    }
+
+    [ComImport, Guid("B9678019-E027-5700-9ECF-02E06BFE40AB")]
+    public interface Cell
+    {
+    }
+
+    [ComImport, Guid("31AFDF4A-DA2D-5B74-BA86-577DCC7C70B3")]
+    public interface Cells
+    {
+    }
+
+    [ComImport, Guid("3C84952C-68C9-5C9F-813F-B68E4C86286E")]
+    public interface Field
+    {
+    }
+
+    [ComImport, Guid("22F19D42-1F09-5B74-ABF4-5F9BEAA97C59")]
+    public interface Fields
+    {
+    }
+
+    [ComImport, Guid("F2538E05-D932-5317-8AE4-72B22587AFC5")]
+    public interface Bookmark
+    {
+    }
+
+    [ComImport, Guid("E96ED663-84DF-5620-8ACC-6208558D9663")]
+    public interface Bookmarks
+    {
+    }
+
+    [ComImport, Guid("3CF6276C-C164-5AC6-AB9C-EB685ED2D380")]
+    public interface Revision
+    {
+    }
+
+    [ComImport, Guid("B447A3A7-2F1D-5BF7-977A-C10E1617750E")]
+    public interface Revisions
+    {
+    }
+
+    [ComImport, Guid("CAEE3786-0998-5E87-A28D-BC12813CB4BB")]
+    public interface Footnote
+    {
+    }
+
+    [ComImport, Guid("81EBAF1A-AF52-570D-A741-D8A5AFE656F4")]
+    public interface Footnotes
+    {
+    }
+
+    [ComImport, Guid("8ED4F88C-B793-5103-A13E-E14928C531C2")]
+    public interface Endnote
+    {
+    }
+
+    [ComImport, Guid("927967B6-8AA4-5B10-876C-0AF2D3044AE1")]
+    public interface Endnotes
+    {
+    }
+
+    [ComImport, Guid("6B91D037-B47B-5083-81E3-BD6DD34AC6E4")]
+    public interface FootnoteOptions
+    {
+    }
+
+    [ComImport, Guid("35972655-36DF-5AD7-AB65-8E8D4A9EFB21")]
+    public interface EndnoteOptions
+    {
+    }
+
+    [ComImport, Guid("5BC4C048-458E-5330-ACC7-2A8E2A48DE50")]
+    public interface Comment
+    {
+    }
+
+    [ComImport, Guid("BA766B6F-359D-5220-A775-FB83400898F8")]
+    public interface Comments
+    {
+    }
+
+    [ComImport, Guid("E5D116C2-C7E7-53CD-9AB0-0C4D66C0B352")]
+    public interface InlineShape
+    {
+    }
+
+    [ComImport, Guid("E08A5895-C1A0-5894-A402-14054E8293CD")]
+    public interface InlineShapes
+    {
+    }
+
+    [ComImport, Guid("923E2E01-5A5A-5109-AA44-A4EA4B445E80")]
+    public interface Shape
+    {
+    }
+
+    [ComImport, Guid("61289D73-5102-55AB-A7E7-3A3CBEA3C101")]
+    public interface Shapes
+    {
+    }
+
+    [ComImport, Guid("3A999834-0E96-51CD-9FA5-E9F39DD3D048")]
+    public interface ShapeRange
+    {
+    }
+
+    [ComImport, Guid("55E6CAEC-A93B-5F12-BA3E-A535BA56A2D2")]
+    public interface TextFrame
+    {
+    }
+
+    [ComImport, Guid("689C5D95-B2A5-5D6F-9464-F0A2F01D0E50")]
+    public interface WrapFormat
+    {
+    }
+
+    [ComImport, Guid("60691720-ED6C-5A88-8031-FD48530DDE55")]
+    public interface TablesOfContents
+    {
+    }
+
+    [ComImport, Guid("F613DC38-F217-5C3D-8B07-A9FB30CAA8E9")]
+    public interface TableOfContents
+    {
+    }
+}
