@@ -201,6 +201,7 @@ namespace Microsoft.Office.Interop.Word
     {
         Range Anchor { get; }
         float Height { get; }
+        Microsoft.Office.Core.MsoShapeType Type { get; }
         TextFrame TextFrame { get; }
         WrapFormat WrapFormat { get; }
     }
@@ -221,6 +222,9 @@ namespace Microsoft.Office.Interop.Word
     {
         Range TextRange { get; }
         bool Overflowing { get; }
+        Microsoft.Office.Core.MsoTriState HasText { get; }
+        Microsoft.Office.Core.MsoAutoSize AutoSize { get; }
+        Microsoft.Office.Core.MsoTextOrientation Orientation { get; }
         float MarginTop { get; }
         float MarginBottom { get; }
     }
