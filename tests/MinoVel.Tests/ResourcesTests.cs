@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MinoVel.Tests
@@ -97,7 +100,7 @@ namespace MinoVel.Tests
 		};
 
 		[Fact]
-		public void EveryResourcePropertyHasAValueAndTemplatesTakeTheirCallersArguments()
+		public void ResourcesLoadUnderMonoAndTemplatesTakeTheirCallersArguments()
 		{
 			var properties = typeof(MinoVel.Properties.Resources)
 				.GetProperties(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
@@ -116,6 +119,34 @@ namespace MinoVel.Tests
 					var used = Regex.Matches(template, @"\{(\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Distinct();
 					Assert.True(used.OrderBy(i => i).SequenceEqual(Enumerable.Range(0, pair.Key)), name + ": " + template);
 					string.Format(CultureInfo.InvariantCulture, template, Enumerable.Repeat((object)1, pair.Key).ToArray());
+				}
+			}
+
+			// The values that forms ask their ComponentResourceManager for.
+			var assembly = typeof(MinoVel.Properties.Resources).Assembly;
+			foreach (var entry in new[] { "AddinModule imageList1.ImageStream 11", "BatchTool imageList1.ImageStream 3",
+				"BatchToolResults imageList1.ImageStream 5", "BatchToolResultsDlg imageList1.ImageStream 5",
+				"BatchTool $this.Icon 0", "AuthorAnonymizerDlg $this.Icon 0", "WordSymbolizerCtlOptionDlg - 0" })
+			{
+				var parts = entry.Split(' ');
+				var manager = new ResourceManager("MinoVel." + parts[0], assembly);
+				if (parts[1] == "-")
+				{
+					Assert.NotNull(manager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
+					continue;
+				}
+				var value = manager.GetObject(parts[1]);
+				if (value is ImageListStreamer stream)
+				{
+					using (var list = new ImageList())
+					{
+						list.ImageStream = stream;
+						Assert.Equal(int.Parse(parts[2]), list.Images.Count);
+					}
+				}
+				else
+				{
+					Assert.IsType<Icon>(value);
 				}
 			}
 		}
