@@ -1802,7 +1802,7 @@ namespace MinoVel
             this._adxWordTaskPanesCollectionItem7.Enabled = false;
             this._adxWordTaskPanesCollectionItem7.IsDragDropAllowed = true;
             this._adxWordTaskPanesCollectionItem7.Position = AddinExpress.WD.ADXWordTaskPanePosition.wtpRight;
-            this._adxWordTaskPanesCollectionItem7.TaskPaneClassName = "WordPreflightCheckerTaskPane";
+            this._adxWordTaskPanesCollectionItem7.TaskPaneClassName = "MinoVel.WordPreflightCheckerTaskPane";
             // 
             // _adxWordTaskPanesCollectionItem8
             // 
@@ -1813,7 +1813,7 @@ namespace MinoVel
             this._adxWordTaskPanesCollectionItem8.Enabled = false;
             this._adxWordTaskPanesCollectionItem8.IsDragDropAllowed = true;
             this._adxWordTaskPanesCollectionItem8.Position = AddinExpress.WD.ADXWordTaskPanePosition.wtpRight;
-            this._adxWordTaskPanesCollectionItem8.TaskPaneClassName = "WordDualLanguageAssistantTaskPane";
+            this._adxWordTaskPanesCollectionItem8.TaskPaneClassName = "MinoVel.WordDualLanguageAssistantTaskPane";
             // 
             // adxRibbonTab1
             // 

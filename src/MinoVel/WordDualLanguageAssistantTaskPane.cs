@@ -1,0 +1,14 @@
+namespace MinoVel
+{
+    /// <summary>
+    /// Word task pane of the dual-language assistant, opened by its ribbon toggle button; it gets the tool's
+    /// control with the tool.
+    /// </summary>
+    internal class WordDualLanguageAssistantTaskPane : ToolTaskPane
+    {
+        public WordDualLanguageAssistantTaskPane()
+            : base(AppTool.DualLangAssistantWord, "adxRibbonButton_7d58414d1f524560916305dca90fcde0", Properties.Resources.Tool_DualLanguageAssistant_Title)
+        {
+        }
+    }
+}
