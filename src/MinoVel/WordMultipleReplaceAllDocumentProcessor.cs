@@ -126,7 +126,7 @@ namespace MinoVel
         /// <summary>
         /// Gets or sets the <code>CancellationToken</code>.
         /// </summary>
-        public System.Threading.CancellationToken CancellationToken
+        public global::System.Threading.CancellationToken CancellationToken
         {
             get
             {
@@ -210,7 +210,7 @@ namespace MinoVel
 
             if (doc == null)
             {
-                throw new System.ArgumentNullException("document");
+                throw new global::System.ArgumentNullException("document");
             }
 
             var rangeProcessor = new WordMultipleReplaceTextItemReplaceAllProcessor(doc);

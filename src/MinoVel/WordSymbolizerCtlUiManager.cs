@@ -32,7 +32,7 @@ namespace MinoVel
             InitiallyLoadUi();
         }
 
-        public Application AppObject
+        public Microsoft.Office.Interop.Word.Application AppObject
         {
             get;
             set;

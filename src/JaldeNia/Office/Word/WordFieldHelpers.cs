@@ -839,7 +839,7 @@ namespace JaldeNia.Office.Word
                         field.ReleaseComObjects();
                     }
                 }
-                catch (System.Runtime.InteropServices.COMException)
+                catch (global::System.Runtime.InteropServices.COMException)
                 {
                     // Fail silently
                 }
