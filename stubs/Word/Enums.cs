@@ -2,7 +2,9 @@
 // with Word's documented values, for the members the add-in names.
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdAnimation { wdAnimationNone = 0, wdAnimationMarchingRedAnts = 5 }
+    public enum WdAnimation { wdAnimationNone = 0, wdAnimationMarchingRedAnts = 5,
+        wdAnimationLasVegasLights = 1, wdAnimationBlinkingBackground = 2, wdAnimationSparkleText = 3, wdAnimationMarchingBlackAnts = 4, wdAnimationShimmer = 6
+    }
 
     public enum WdAutoFitBehavior { wdAutoFitFixed = 0 }
 
@@ -15,7 +17,8 @@ namespace Microsoft.Office.Interop.Word
     public enum WdBorderType
     {
         wdBorderTop = -1, wdBorderLeft = -2, wdBorderBottom = -3, wdBorderRight = -4,
-        wdBorderHorizontal = -5, wdBorderVertical = -6
+        wdBorderHorizontal = -5, wdBorderVertical = -6,
+        wdBorderDiagonalDown = -7, wdBorderDiagonalUp = -8
     }
 
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
@@ -27,7 +30,8 @@ namespace Microsoft.Office.Interop.Word
     {
         wdAuto = 0, wdNoHighlight = 0, wdBlack = 1, wdBlue = 2, wdTurquoise = 3, wdBrightGreen = 4, wdPink = 5,
         wdRed = 6, wdYellow = 7, wdWhite = 8, wdDarkBlue = 9, wdTeal = 10, wdGreen = 11, wdViolet = 12,
-        wdDarkRed = 13, wdDarkYellow = 14, wdGray50 = 15, wdGray25 = 16, wdUndefined = 9999999
+        wdDarkRed = 13, wdDarkYellow = 14, wdGray50 = 15, wdGray25 = 16, wdUndefined = 9999999,
+        wdByAuthor = -1
     }
 
     public enum WdConstants { wdForward = 1073741823, wdUndefined = 9999999 }
@@ -67,7 +71,9 @@ namespace Microsoft.Office.Interop.Word
         wdFieldAddressBlock = 93, wdFieldGreetingLine = 94, wdFieldShape = 95
     }
 
-    public enum WdFindWrap { wdFindStop = 0 }
+    public enum WdFindWrap { wdFindStop = 0,
+        wdFindContinue = 1, wdFindAsk = 2
+    }
 
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1 }
 
@@ -193,14 +199,17 @@ namespace Microsoft.Office.Interop.Word
         wdSelectionShape = 8
     }
 
-    public enum WdStatistic { wdStatisticWords = 0 }
+    public enum WdStatistic { wdStatisticWords = 0,
+        wdStatisticLines = 1, wdStatisticPages = 2, wdStatisticCharacters = 3, wdStatisticParagraphs = 4, wdStatisticCharactersWithSpaces = 5, wdStatisticFarEastCharacters = 6
+    }
 
     public enum WdStoryType
     {
         wdMainTextStory = 1, wdFootnotesStory = 2, wdEndnotesStory = 3, wdCommentsStory = 4,
         wdTextFrameStory = 5, wdEvenPagesHeaderStory = 6, wdPrimaryHeaderStory = 7,
         wdEvenPagesFooterStory = 8, wdPrimaryFooterStory = 9, wdFirstPageHeaderStory = 10,
-        wdFirstPageFooterStory = 11
+        wdFirstPageFooterStory = 11,
+        wdFootnoteSeparatorStory = 12, wdFootnoteContinuationSeparatorStory = 13, wdFootnoteContinuationNoticeStory = 14, wdEndnoteSeparatorStory = 15, wdEndnoteContinuationSeparatorStory = 16, wdEndnoteContinuationNoticeStory = 17
     }
 
     public enum WdTabAlignment
@@ -216,7 +225,9 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdTableFieldSeparator { wdSeparateByParagraphs = 0 }
 
-    public enum WdTextOrientation { wdTextOrientationHorizontal = 0, wdTextOrientationHorizontalRotatedFarEast = 4 }
+    public enum WdTextOrientation { wdTextOrientationHorizontal = 0, wdTextOrientationHorizontalRotatedFarEast = 4,
+        wdTextOrientationVerticalFarEast = 1, wdTextOrientationUpward = 2, wdTextOrientationDownward = 3, wdTextOrientationVertical = 5
+    }
 
     public enum WdTextureIndex { wdTextureNone = 0 }
 

@@ -87,13 +87,6 @@ namespace Microsoft.Office.Interop.Word
         object this[WdInformation Type] { get; }
     }
 
-    [ComImport, Guid("94D43341-9347-55BC-B91E-DD8E4F04041E")]
-    public interface TextRetrievalMode
-    {
-        bool IncludeHiddenText { get; set; }
-        bool IncludeFieldCodes { get; set; }
-    }
-
     [ComImport, Guid("F08083CA-E442-5A7F-BA69-A8265421B601")]
     public interface Find
     {
