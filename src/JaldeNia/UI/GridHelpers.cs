@@ -30,7 +30,7 @@ namespace JaldeNia.UI
                 (2 * SystemColors.HighlightText.G + 8 * SystemColors.WindowText.G) / 10, (2 * SystemColors.HighlightText.B + 8 * SystemColors.WindowText.B) / 10);
 		}
 
-		public static void GroupingRowExpandCollapse(iGrid grid, iGRow groupingRow, bool expanded)
+		public static void GroupingRowExpandCollapse(this iGrid grid, iGRow groupingRow, bool expanded)
 		{
 			// Only manual group rows own the normal rows that follow them; any other row type is
 			// ignored.
