@@ -19,6 +19,7 @@ namespace TenTec.Windows.iGridLib
 		private const int TreeButtonSize = 9, LevelIndent = 16, EllipsisWidth = 18, CheckSize = 13;
 
 		private readonly ToolTip _toolTip = new ToolTip();
+		private readonly Timer _toolTipTimer = new Timer { Interval = 500 };
 		private string _toolTipText;
 		private int _updateCount, _lastClientWidth;
 		private bool _rowMode, _staySorted, _drawAsFocused, _settingWidth, _stopping;
@@ -44,6 +45,12 @@ namespace TenTec.Windows.iGridLib
 			AllowUserToResizeRows = false;
 			AutoGenerateColumns = false;
 			base.ReadOnly = true;
+			_toolTipTimer.Tick += (sender, e) =>
+			{
+				_toolTipTimer.Stop();
+				if (!string.IsNullOrEmpty(_toolTipText))
+					_toolTip.Show(_toolTipText, this, PointToClient(MousePosition + new Size(0, 20)), 5000);
+			};
 			EditMode = DataGridViewEditMode.EditProgrammatically;
 			RowHeadersVisible = false;
 			ShowCellToolTips = false;
@@ -403,7 +410,7 @@ namespace TenTec.Windows.iGridLib
 					enabled ? iGControlState.Normal : iGControlState.Disabled));
 			else
 				PaintContent(g, rect, cell, fore, enabled);
-			if (FocusRect && !RowMode && focused && CurrentCell != null && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex)
+			if (FocusRect && !RowMode && focused && row.Type == iGRowType.Normal && CurrentCell != null && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex)
 				ControlPaint.DrawFocusRectangle(g, rect);
 			e.Handled = true;
 		}
@@ -561,6 +568,8 @@ namespace TenTec.Windows.iGridLib
 			control.Visible = true;
 			control.BringToFront();
 			control.Focus();
+			if (!control.ContainsFocus)
+				control.SelectNextControl(null, true, true, true, false);
 			if (control == _textEditor)
 				_textEditor.Select(initialText == null ? 0 : _textEditor.TextLength, initialText == null ? _textEditor.TextLength : 0);
 			return true;
@@ -839,8 +848,28 @@ namespace TenTec.Windows.iGridLib
 				OnRequestCellToolTipText(args);
 				text = args.Text;
 			}
-			if (text != _toolTipText)
-				_toolTip.SetToolTip(this, _toolTipText = text);
+			HideToolTip();
+			_toolTipText = text;
+			if (!string.IsNullOrEmpty(text))
+				_toolTipTimer.Start();
+		}
+
+		private void HideToolTip()
+		{
+			_toolTipTimer.Stop();
+			_toolTip.Hide(this);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			HideToolTip();
+			base.OnMouseLeave(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			HideToolTip();
+			base.OnMouseDown(e);
 		}
 
 		protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
@@ -912,6 +941,7 @@ namespace TenTec.Windows.iGridLib
 		{
 			if (disposing)
 			{
+				_toolTipTimer.Dispose();
 				_toolTip.Dispose();
 				_textEditor?.Dispose();
 				_listEditor?.Dispose();
