@@ -14,8 +14,8 @@ namespace TenTec.Windows.iGridLib
 	/// <summary>The grid's pattern for new columns: its styles are the last in every style chain.</summary>
 	public class iGColPattern
 	{
-		public iGCellStyle CellStyle { get; set; } = new iGCellStyle();
-		public iGColHdrStyle ColHdrStyle { get; set; } = new iGColHdrStyle();
+		public iGCellStyle CellStyle { get; set; } = new iGCellStyle(true);
+		public iGColHdrStyle ColHdrStyle { get; set; } = new iGColHdrStyle(true);
 	}
 
 	/// <summary>The grid's pattern for new rows.</summary>
@@ -53,12 +53,11 @@ namespace TenTec.Windows.iGridLib
 		}
 
 		public int Index => Column.Index;
-		public string Key => Column.Name;
 		public string Text { get => Column.HeaderText; set => Column.HeaderText = value; }
 		public object Tag { get; set; }
 		public object DefaultCellValue { get; set; }
-		public iGCellStyle CellStyle { get; set; } = new iGCellStyle();
-		public iGColHdrStyle ColHdrStyle { get; set; } = new iGColHdrStyle();
+		public iGCellStyle CellStyle { get; set; } = new iGCellStyle(true);
+		public iGColHdrStyle ColHdrStyle { get; set; } = new iGColHdrStyle(true);
 		public iGSortType SortType { get; set; } = iGSortType.ByText;
 		public bool AllowMoving { get; set; }
 		public bool AllowGrouping { get; set; }
@@ -79,7 +78,6 @@ namespace TenTec.Windows.iGridLib
 
 		public int Count => _grid.Columns.Count;
 		public iGCol this[int index] => (iGCol)_grid.Columns[index].Tag;
-		public iGCol this[string key] => _grid.Columns.Contains(key) ? (iGCol)_grid.Columns[key].Tag : null;
 
 		public iGCol Add() => Add(null, null);
 
@@ -116,7 +114,6 @@ namespace TenTec.Windows.iGridLib
 		public Font Font { get => _font; set { _font = value; Row.Grid.InvalidateRow(Row); } }
 		private Font _font;
 		public int ImageIndex { get; set; } = -1;
-		public bool Selected => Col == null ? Row.Selected : RowIndex >= 0 && Row.R.Cells[ColIndex].Selected;
 
 		/// <summary>The cell's rectangle in the grid's client area (the whole row for a RowTextCell).</summary>
 		public Rectangle Bounds => Col == null ? Row.Grid.GetRowBounds(Row) : Row.Grid.GetCellDisplayRectangle(ColIndex, RowIndex, false);
@@ -155,8 +152,6 @@ namespace TenTec.Windows.iGridLib
 		public iGRowType Type { get => _type; set { _type = value; Grid.InvalidateRow(this); } }
 		public iGCellStyle CellStyle { get; set; }
 		public iGTreeButtonState TreeButton { get; set; }
-		public int Level { get; set; }
-		public object Tag { get; set; }
 		public int Index => R.Index;
 		public bool Visible { get => R.Visible; set => R.Visible = value; }
 		public int Height { get => R.Height; set => R.Height = Math.Max(value, R.MinimumHeight); }
@@ -207,14 +202,11 @@ namespace TenTec.Windows.iGridLib
 		public void AutoHeight() => Height = Grid.GetAutoHeight(this);
 	}
 
-	public class iGRowCellCollection : IEnumerable
+	public class iGRowCellCollection
 	{
 		private readonly iGRow _row;
 		internal iGRowCellCollection(iGRow row) { _row = row; }
-		public int Count => _row.Grid.Cols.Count;
 		public iGCell this[int colIndex] => _row.GetCell(_row.Grid.Cols[colIndex]);
-		public iGCell this[string colKey] => _row.GetCell(_row.Grid.Cols[colKey]);
-		public IEnumerator GetEnumerator() => Enumerable.Range(0, Count).Select(i => this[i]).GetEnumerator();
 	}
 
 	public class iGRowCollection : IEnumerable
@@ -261,7 +253,6 @@ namespace TenTec.Windows.iGridLib
 		private readonly iGrid _grid;
 		internal iGCellCollection(iGrid grid) { _grid = grid; }
 		public iGCell this[int rowIndex, int colIndex] => _grid.Rows[rowIndex].Cells[colIndex];
-		public iGCell this[int rowIndex, string colKey] => _grid.Rows[rowIndex].Cells[colKey];
 	}
 
 	/// <summary>The selected rows in ascending index order.</summary>
@@ -274,21 +265,19 @@ namespace TenTec.Windows.iGridLib
 		public IEnumerator GetEnumerator() => _rows.GetEnumerator();
 	}
 
-	public class iGSelectedCellsCollection : IEnumerable
+	public class iGSelectedCellsCollection
 	{
 		private readonly List<iGCell> _cells;
 		internal iGSelectedCellsCollection(IEnumerable<iGCell> cells) { _cells = cells.ToList(); }
 		public int Count => _cells.Count;
-		public iGCell this[int index] => _cells[index];
-		public IEnumerator GetEnumerator() => _cells.GetEnumerator();
 	}
 
 	/// <summary>The columns the rows are sorted by, first key first.</summary>
 	public class iGSortObject
 	{
 		internal readonly List<KeyValuePair<iGCol, iGSortOrder>> Keys = new List<KeyValuePair<iGCol, iGSortOrder>>();
-		public int Count => Keys.Count;
-		public void Add(iGCol col, iGSortOrder order) => Keys.Add(new KeyValuePair<iGCol, iGSortOrder>(col, order));
+		internal int Count => Keys.Count;
+		internal void Add(iGCol col, iGSortOrder order) => Keys.Add(new KeyValuePair<iGCol, iGSortOrder>(col, order));
 		public void Clear() => Keys.Clear();
 	}
 }

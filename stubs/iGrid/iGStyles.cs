@@ -20,7 +20,6 @@ namespace TenTec.Windows.iGridLib
 
 	public class iGCellStyle : iGStyleBase
 	{
-		public iGCellStyle() { }
 		public iGCellStyle(bool empty) { }
 
 		internal iGCellTypeFlags? _typeFlags;
@@ -48,7 +47,6 @@ namespace TenTec.Windows.iGridLib
 
 	public class iGColHdrStyle : iGStyleBase
 	{
-		public iGColHdrStyle() { }
 		public iGColHdrStyle(bool empty) { }
 	}
 
@@ -67,7 +65,7 @@ namespace TenTec.Windows.iGridLib
 		}
 	}
 
-	public class iGDropDownListItem
+	internal class iGDropDownListItem
 	{
 		public iGDropDownListItem(object value, string text) { Value = value; Text = text; }
 		public object Value { get; }
@@ -79,8 +77,7 @@ namespace TenTec.Windows.iGridLib
 	{
 		private readonly List<iGDropDownListItem> _items = new List<iGDropDownListItem>();
 		public int Count => _items.Count;
-		public iGDropDownListItem this[int index] => _items[index];
-		public iGDropDownListItem Add(object value, string text) { var item = new iGDropDownListItem(value, text); _items.Add(item); return item; }
+		public void Add(object value, string text) => _items.Add(new iGDropDownListItem(value, text));
 		public void Clear() => _items.Clear();
 		public IEnumerator GetEnumerator() => _items.GetEnumerator();
 	}

@@ -23,7 +23,7 @@ namespace TenTec.Windows.iGridLib
 	/// (StringNumeric with runs of digits as numbers); NumericAscending compares the values.</summary>
 	public enum iGSortType { None, ByText, StringNumeric, NumericAscending }
 
-	public enum iGSortOrder { Ascending, Descending }
+	internal enum iGSortOrder { Ascending, Descending }
 
 	public enum iGRowResizeMode { None, AllRows, VisibleRows }
 
@@ -32,7 +32,7 @@ namespace TenTec.Windows.iGridLib
 	public enum iGControlPaintAppearance { Flat, NoBorder, StandardDarker }
 
 	[Flags]
-	public enum iGCustomDrawFlags { None = 0, Background = 1, Foreground = 2 }
+	public enum iGCustomDrawFlags { None = 0, Foreground = 1 }
 
 	public enum iGTreeButtonState { Hidden, Visible }
 
@@ -65,10 +65,7 @@ namespace TenTec.Windows.iGridLib
 
 	public class iGBeforeCommitEditEventArgs : iGCellEventArgs
 	{
-		public iGBeforeCommitEditEventArgs(int rowIndex, int colIndex, object newValue) : base(rowIndex, colIndex) { NewValue = newValue; }
-		public object NewValue { get; set; }
-		/// <summary>Set to true to keep the old value.</summary>
-		public bool Cancel { get; set; }
+		public iGBeforeCommitEditEventArgs(int rowIndex, int colIndex) : base(rowIndex, colIndex) { }
 	}
 
 	public class iGAfterCommitEditEventArgs : iGCellEventArgs
@@ -101,9 +98,6 @@ namespace TenTec.Windows.iGridLib
 
 	public class iGColWidthEventArgs : EventArgs
 	{
-		public iGColWidthEventArgs(int colIndex, int width) { ColIndex = colIndex; Width = width; }
-		public int ColIndex { get; }
-		public int Width { get; }
 	}
 
 	public class iGCustomDrawCellEventArgs : iGCellEventArgs

@@ -16,7 +16,7 @@ namespace TenTec.Windows.iGridLib
 {
 	public class iGrid : DataGridView
 	{
-		private const int TreeButtonSize = 9, LevelIndent = 16, EllipsisWidth = 18, CheckSize = 13;
+		private const int TreeButtonSize = 9, EllipsisWidth = 18, CheckSize = 13;
 
 		private readonly ToolTip _toolTip = new ToolTip();
 		private readonly Timer _toolTipTimer = new Timer { Interval = 500 };
@@ -140,13 +140,13 @@ namespace TenTec.Windows.iGridLib
 		public event iGCustomDrawCellGetWidthEventHandler CustomDrawCellGetWidth;
 
 		protected virtual void OnRequestEdit(iGRequestEditEventArgs e) => RequestEdit?.Invoke(this, e);
-		protected virtual void OnBeforeCommitEdit(iGBeforeCommitEditEventArgs e) => BeforeCommitEdit?.Invoke(this, e);
+		private void OnBeforeCommitEdit(iGBeforeCommitEditEventArgs e) => BeforeCommitEdit?.Invoke(this, e);
 		protected virtual void OnAfterCommitEdit(iGAfterCommitEditEventArgs e) => AfterCommitEdit?.Invoke(this, e);
 		protected virtual void OnBeforeRowStateChanged(iGBeforeRowStateChangedEventArgs e) => BeforeRowStateChanged?.Invoke(this, e);
 		protected virtual void OnRequestCellToolTipText(iGRequestCellToolTipTextEventArgs e) => RequestCellToolTipText?.Invoke(this, e);
-		protected virtual void OnCustomDrawCellForeground(iGCustomDrawCellEventArgs e) => CustomDrawCellForeground?.Invoke(this, e);
-		protected virtual void OnCustomDrawCellGetHeight(iGCustomDrawCellGetHeightEventArgs e) => CustomDrawCellGetHeight?.Invoke(this, e);
-		protected virtual void OnCustomDrawCellGetWidth(iGCustomDrawCellGetWidthEventArgs e) => CustomDrawCellGetWidth?.Invoke(this, e);
+		private void OnCustomDrawCellForeground(iGCustomDrawCellEventArgs e) => CustomDrawCellForeground?.Invoke(this, e);
+		private void OnCustomDrawCellGetHeight(iGCustomDrawCellGetHeightEventArgs e) => CustomDrawCellGetHeight?.Invoke(this, e);
+		private void OnCustomDrawCellGetWidth(iGCustomDrawCellGetWidthEventArgs e) => CustomDrawCellGetWidth?.Invoke(this, e);
 		protected virtual void OnCellDoubleClick(iGCellDoubleClickEventArgs e) { }
 		protected virtual void OnCellEllipsisButtonClick(iGEllipsisButtonClickEventArgs e) { }
 		protected virtual void OnColWidthEndChange(iGColWidthEventArgs e) { }
@@ -302,7 +302,7 @@ namespace TenTec.Windows.iGridLib
 		private Rectangle TreeButtonBounds(iGRow row)
 		{
 			Rectangle r = GetRowBounds(row);
-			return new Rectangle(r.X + 4 + row.Level * LevelIndent, r.Y + (r.Height - TreeButtonSize) / 2, TreeButtonSize, TreeButtonSize);
+			return new Rectangle(r.X + 4, r.Y + (r.Height - TreeButtonSize) / 2, TreeButtonSize, TreeButtonSize);
 		}
 
 		private static Rectangle EllipsisBounds(Rectangle cell) => new Rectangle(cell.Right - EllipsisWidth, cell.Y + 1, EllipsisWidth - 1, cell.Height - 2);
@@ -461,7 +461,7 @@ namespace TenTec.Windows.iGridLib
 			GraphicsState saved = g.Save();
 			g.SetClip(cellBounds, CombineMode.Intersect);
 			Rectangle r = GetRowBounds(row);
-			r = new Rectangle(r.X + row.Level * LevelIndent, cellBounds.Y, r.Width - row.Level * LevelIndent, cellBounds.Height - 1);
+			r = new Rectangle(r.X, cellBounds.Y, r.Width, cellBounds.Height - 1);
 			if (row.TreeButton == iGTreeButtonState.Visible)
 			{
 				Rectangle box = TreeButtonBounds(row);
@@ -629,11 +629,8 @@ namespace TenTec.Windows.iGridLib
 
 		private void Commit(iGCell cell, object value)
 		{
-			var before = new iGBeforeCommitEditEventArgs(cell.RowIndex, cell.ColIndex, value);
-			OnBeforeCommitEdit(before);
-			if (before.Cancel)
-				return;
-			cell.Value = before.NewValue;
+			OnBeforeCommitEdit(new iGBeforeCommitEditEventArgs(cell.RowIndex, cell.ColIndex));
+			cell.Value = value;
 			OnAfterCommitEdit(new iGAfterCommitEditEventArgs(cell.RowIndex, cell.ColIndex));
 			if (_staySorted && _updateCount == 0)
 				SortNow();
@@ -890,7 +887,7 @@ namespace TenTec.Windows.iGridLib
 			base.OnColumnWidthChanged(e);
 			StopEditing(true);
 			if (!_settingWidth)
-				OnColWidthEndChange(new iGColWidthEventArgs(e.Column.Index, e.Column.Width));
+				OnColWidthEndChange(new iGColWidthEventArgs());
 		}
 
 		/// <summary>Fits the column to its widest cell text (or custom-drawn width).</summary>
@@ -915,7 +912,7 @@ namespace TenTec.Windows.iGridLib
 				width = Math.Max(width, w + ind.Left + ind.Right + BorderWidth);
 			}
 			SetColWidth(col, width);
-			OnColWidthEndChange(new iGColWidthEventArgs(col.Index, col.Width));
+			OnColWidthEndChange(new iGColWidthEventArgs());
 		}
 
 		/// <summary>With AutoResizeCols, a change of the client width is shared among the resizable
