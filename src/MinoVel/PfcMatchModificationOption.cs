@@ -5,7 +5,7 @@ namespace MinoVel
     /// <summary>
     /// Class for storing simple mofidication options with prompts in PfcMatchModification class
     /// </summary>
-    internal class PfcMatchModificationOption : IEquatable<PfcMatchModificationOption>
+    internal partial class PfcMatchModificationOption : IEquatable<PfcMatchModificationOption>
     {
         // prevent default constructor
         PfcMatchModificationOption()

@@ -11,7 +11,7 @@ namespace MinoVel
     /// have been found during preflight checking. Note that acitons that change text, also
     /// typically ensure that styles are properly retained.
     /// </remarks>
-    internal class PfcModificationOptionLibrary
+    internal partial class PfcModificationOptionLibrary
     {
         #region Members
 
