@@ -3,7 +3,6 @@ using TenTec.Windows.iGridLib;
 using JaldeNia;
 using Microsoft.Office.Interop.Word;
 using System.Runtime.InteropServices;
-using JaldeNia.Extensions;
 using JaldeNia.Office.Word;
 using System.Drawing;
 using System.Windows.Forms;

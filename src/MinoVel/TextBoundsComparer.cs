@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ObjOpenXmlWordProcessing = DocumentFormat.OpenXml.Wordprocessing;
 using ObjOpenXmlDrawing = DocumentFormat.OpenXml.Drawing;
 
-using JaldeNia.Extensions;
 
 namespace MinoVel
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 namespace JaldeNia.UI
 {
+    using Math = System.Math;
     /// <summary>
     /// Provides helper functions for arranging control layout.
     /// </summary>

@@ -5,6 +5,7 @@ using MinoVel;
 
 namespace JaldeNia.UI
 {
+    using Math = System.Math;
     internal partial class SearchExpressionListSaver : UserControl, ITaskPaneControlColorUpdate
     {
         #region Private fields

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace JaldeNia.Office.Word
 {
+    using Math = System.Math;
     /// <summary>
     /// Keeps its own copy of the Word range of a selection, plus its type, story and, for table row
     /// or column selections, the selected row and column bounds, and answers where other ranges lie

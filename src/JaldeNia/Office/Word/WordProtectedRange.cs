@@ -2,6 +2,7 @@ using System;
 
 namespace JaldeNia.Office.Word
 {
+    using Math = System.Math;
     using Word = Microsoft.Office.Interop.Word;
 
     /// <summary>

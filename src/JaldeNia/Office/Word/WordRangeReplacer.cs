@@ -5,6 +5,7 @@ using Microsoft.Office.Interop.Word;
 
 namespace JaldeNia.Office.Word
 {
+    using Math = System.Math;
     /// <summary>
     /// Replaces text in Word ranges while keeping comment anchors and, where possible, the
     /// formatting of the unchanged leading and trailing parts.

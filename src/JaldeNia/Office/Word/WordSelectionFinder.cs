@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 namespace JaldeNia.Office.Word
 {
+    using Math = System.Math;
     /// <summary>
     /// Scrolls a range into view and flashes a highlight over it by alternately selecting it and
     /// collapsing the selection; very short ranges are first widened on their line so the flash is
