@@ -1,4 +1,3 @@
-using JaldeNia.Core.Logging;
 using JaldeNia.Math;
 using JaldeNia.Office.Word;
 using System;
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using Word = Microsoft.Office.Interop.Word;
 using Forms = System.Windows.Forms;
 
-using JaldeNia.Ui;
 
 namespace MinoVel {
     internal partial class DtpToolsSelectionCommandCreator {

@@ -7,7 +7,6 @@ using JaldeNia.Math;
 using JaldeNia.Office.Word;
 using JaldeNia.Progress;
 using JaldeNia.RegularExpressions;
-using JaldeNia.Settings;
 using JaldeNia.Strings;
 
 namespace MinoVel

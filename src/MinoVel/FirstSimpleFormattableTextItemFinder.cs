@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text.RegularExpressions;
 using JaldeNia.Common;
-using JaldeNia.Correction.Localization;
 using JaldeNia.Office.Word;
 using JaldeNia.Progress;
 

@@ -1,5 +1,4 @@
 using DTL = JaldeNia.DataStructures.RangeTree;
-using MinoVel.StringProcessing;
 using JaldeNia.Office;
 using JaldeNia.Office.Word;
 using System;

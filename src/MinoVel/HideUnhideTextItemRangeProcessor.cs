@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Word;
 using JaldeNia;
 using JaldeNia.Common;
-using JaldeNia.Common.ProgressTracking;
 using JaldeNia.DataStructures.RangeTree;
 using JaldeNia.Office.Word;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using JaldeNia;
-using JaldeNia.Editor;
 using JaldeNia.UI;
 using MinoVel.Properties;
 

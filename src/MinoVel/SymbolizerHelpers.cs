@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using JaldeNia.Languages;
 using JaldeNia.IO;
-using MinoVel.Extensions;
 
 
 namespace MinoVel

@@ -1,6 +1,5 @@
 using System;
 using JaldeNia.Languages;
-using JaldeNia.WordMatching;
 
 namespace MinoVel
 {

@@ -5,7 +5,6 @@ using Microsoft.Office.Interop.Word;
 
 using JaldeNia.Common;
 using JaldeNia.DataStructures.RangeTree;
-using JaldeNia.Exceptions;
 using JaldeNia.Office.Word;
 using JaldeNia.Progress;
 using WordApp = Microsoft.Office.Interop.Word.Application;

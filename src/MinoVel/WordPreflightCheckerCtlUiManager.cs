@@ -3,7 +3,6 @@
 using System;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
-using JaldeNia.Cfg;
 using JaldeNia.Globalization;
 using JaldeNia.Office;
 using JaldeNia.UI;

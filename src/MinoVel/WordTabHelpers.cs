@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using JaldeNia.Office.Word;
-using JaldeNia.Text;
 
 
 namespace MinoVel

@@ -6,7 +6,7 @@ namespace JaldeNia.Globalization
         /// Whether text is right-to-left: with anyCharacter, when it holds any right-to-left
         /// character; otherwise when its first letter (strong character) is right-to-left.
         /// </summary>
-        public static bool IsRTL(string text, bool anyCharacter)
+        public static bool IsRTL(this string text, bool anyCharacter)
         {
             if (string.IsNullOrEmpty(text))
             {

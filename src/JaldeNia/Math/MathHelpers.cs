@@ -1,3 +1,5 @@
+using System;
+
 namespace JaldeNia.Math
 {
     internal static class MathHelpers
@@ -19,6 +21,18 @@ namespace JaldeNia.Math
         public static bool DoubleEqual(this double a, double b)
         {
             return System.Math.Abs(a - b) < DoubleEpsilon;
+        }
+
+        /// <summary>
+        /// value, or min or max when it lies outside [min, max].
+        /// </summary>
+        public static T Clamp<T>(this T value, T min, T max) where T : IComparable<T>
+        {
+            if (value.CompareTo(min) < 0)
+            {
+                return min;
+            }
+            return value.CompareTo(max) > 0 ? max : value;
         }
     }
 }

@@ -20,6 +20,11 @@ namespace JaldeNia.Strings
 
         public int Length { get; }
 
+        public bool IsEmpty
+        {
+            get { return Equals(Empty); }
+        }
+
         public bool Equals(NeedleInfo other)
         {
             return Start == other.Start && Length == other.Length;

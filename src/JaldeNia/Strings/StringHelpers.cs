@@ -62,9 +62,79 @@ namespace JaldeNia.Strings
             return char.IsLetter(c) || char.IsDigit(c);
         }
 
+        /// <summary>
+        /// Letters, numbers (any Unicode number, such as ½) and symbols.
+        /// </summary>
+        public static bool IsLetterNumberOrSymbol(this char c)
+        {
+            return char.IsLetter(c) || char.IsNumber(c) || char.IsSymbol(c);
+        }
+
+        /// <summary>
+        /// Whether c may stand next to a letter or number without joining it into a word: anything
+        /// but letters, numbers and combining marks.
+        /// </summary>
+        public static bool IsWordboundaryForLetterOrNumber(this char c)
+        {
+            UnicodeCategory category = CharUnicodeInfo.GetUnicodeCategory(c);
+            return !char.IsLetter(c) && !char.IsNumber(c) && category != UnicodeCategory.NonSpacingMark
+                && category != UnicodeCategory.SpacingCombiningMark && category != UnicodeCategory.EnclosingMark;
+        }
+
         public static bool IsQuotationMark(this char c)
         {
             return QuotationMarks.IndexOf(c) >= 0;
+        }
+
+        /// <summary>
+        /// Counts the space characters (tabs included) at the start and at the end of text; for
+        /// text made only of spaces the leading count covers it all and the trailing count is 0.
+        /// </summary>
+        public static void CountInitialAndTrailingSpaces(this string text, out int initialCount, out int trailingCount)
+        {
+            initialCount = trailingCount = 0;
+            if (text == null)
+            {
+                return;
+            }
+            while (initialCount < text.Length && IsSpace(text[initialCount], true))
+            {
+                initialCount++;
+            }
+            while (trailingCount < text.Length - initialCount && IsSpace(text[text.Length - 1 - trailingCount], true))
+            {
+                trailingCount++;
+            }
+        }
+
+        /// <summary>
+        /// Cuts text at the separator's matches: the pieces between matches and each match as a
+        /// piece of its own, in order, leaving out empty pieces.
+        /// </summary>
+        public static IEnumerable<string> BreakIntoChunks(this string text, Regex separator)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                yield break;
+            }
+            int position = 0;
+            for (Match m = separator.Match(text); m.Success; m = m.NextMatch())
+            {
+                if (m.Length == 0)
+                {
+                    continue;
+                }
+                if (m.Index > position)
+                {
+                    yield return text.Substring(position, m.Index - position);
+                }
+                yield return m.Value;
+                position = m.Index + m.Length;
+            }
+            if (position < text.Length)
+            {
+                yield return text.Substring(position);
+            }
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Word;
-using JaldeNia.DataStructures;
 using JaldeNia.DataStructures.RangeTree;
 using Range = Microsoft.Office.Interop.Word.Range;
 

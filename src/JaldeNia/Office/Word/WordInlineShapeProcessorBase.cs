@@ -1,6 +1,5 @@
 using System.Threading;
 using Microsoft.Office.Interop.Word;
-using JaldeNia.Contracts;
 
 namespace JaldeNia.Office.Word
 {

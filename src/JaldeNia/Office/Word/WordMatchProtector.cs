@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Office.Interop.Word;
-using JaldeNia.Contracts;
 using MinoVel;
 using Range = Microsoft.Office.Interop.Word.Range;
 

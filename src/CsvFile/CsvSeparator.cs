@@ -1,0 +1,11 @@
+namespace CsvFile
+{
+    /// <summary>
+    /// Field separator of an exported CSV file.
+    /// </summary>
+    internal enum CsvSeparator
+    {
+        Tab,
+        Semicolon
+    }
+}
