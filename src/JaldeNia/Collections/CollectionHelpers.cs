@@ -9,7 +9,7 @@ namespace JaldeNia.Collections
         /// Whether two sequences hold the same items the same number of times, in any order. Two
         /// nulls are equal; null and a sequence are not.
         /// </summary>
-        public static bool ScrambledEquals<T>(IEnumerable<T> first, IEnumerable<T> second)
+        public static bool ScrambledEquals<T>(this IEnumerable<T> first, IEnumerable<T> second)
         {
             if (first == null || second == null)
             {

@@ -5,7 +5,7 @@ namespace JaldeNia.Progress
     /// <summary>
     /// Counter from 0 up to Total that only moves forward. ProgressChanged fires once at least
     /// NotificationSize units have passed since the last notification, and always when the
-    /// counter reaches Total.
+    /// counter reaches Total. Without a Total (0) the counter is not capped and its percent is 0.
     /// </summary>
     internal class SimpleProgress : ISimpleProgress
     {
@@ -68,11 +68,12 @@ namespace JaldeNia.Progress
         }
 
         /// <summary>
-        /// Moves the counter up to newValue (at most Total); a lower value leaves it as it is.
+        /// Moves the counter up to newValue (at most Total, when a Total is set); a lower value
+        /// leaves it as it is.
         /// </summary>
         public void IncrementUpTo(int newValue)
         {
-            if (newValue > Total)
+            if (Total > 0 && newValue > Total)
             {
                 newValue = Total;
             }
@@ -81,7 +82,7 @@ namespace JaldeNia.Progress
                 return;
             }
             Value = newValue;
-            if (Value - _lastNotifiedValue >= NotificationSize || Value == Total)
+            if (Value - _lastNotifiedValue >= NotificationSize || (Total > 0 && Value == Total))
             {
                 _lastNotifiedValue = Value;
                 RaiseProgressChanged(Value);
