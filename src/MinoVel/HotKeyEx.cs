@@ -8,7 +8,8 @@ namespace MinoVel
     /// <summary>
     /// A keyboard shortcut of the add-in's own (built-in shortcuts, the extended hot key dialogue):
     /// a main key from a fixed list with Ctrl, Alt, Shift and Windows modifiers. Its persisted form,
-    /// such as "Ctrl+Shift+F5", is also the ShortcutText an ADXKeyboardShortcut is given.
+    /// such as "Ctrl+Shift+F5", is also the ShortcutText an ADXKeyboardShortcut is given, written
+    /// as HotKey writes it (digits as "0".."9", other keys by their Keys name).
     /// </summary>
     internal struct HotKeyEx
     {
@@ -67,7 +68,7 @@ namespace MinoVel
         }
 
         /// <summary>
-        /// The main keys a shortcut can use, each with the text shown for it (and persisted).
+        /// The main keys a shortcut can use, each with the text shown for it.
         /// </summary>
         public static IEnumerable<Tuple<Keys, string>> GetSupportedReadableKeyCodes()
         {
@@ -112,9 +113,7 @@ namespace MinoVel
             if (Alt) parts.Add(AltText);
             if (Shift) parts.Add(ShiftText);
             if (Win) parts.Add(WinText);
-            var keyCode = KeyCode;
-            var readable = GetReadableKeyCodes().FirstOrDefault(k => k.Item1 == keyCode);
-            parts.Add(readable != null ? readable.Item2 : keyCode.ToString());
+            parts.Add(KeyCode >= Keys.D0 && KeyCode <= Keys.D9 ? ((int)(KeyCode - Keys.D0)).ToString() : KeyCode.ToString());
             return string.Join(Separator.ToString(), parts);
         }
 
@@ -140,10 +139,9 @@ namespace MinoVel
             }
 
             var keyText = parts[parts.Length - 1];
-            var readable = GetReadableKeyCodes().FirstOrDefault(k => string.Equals(k.Item2, keyText, StringComparison.OrdinalIgnoreCase));
             Keys keyCode;
-            if (readable != null)
-                keyCode = readable.Item1;
+            if (keyText.Length == 1 && char.IsDigit(keyText[0]))
+                keyCode = Keys.D0 + (keyText[0] - '0');
             else if (!Enum.TryParse(keyText, true, out keyCode) || keyCode == Keys.None || (keyCode & ~Keys.KeyCode) != 0)
                 return false;
 

@@ -9,9 +9,11 @@ namespace MinoVel.Tests
 		public void PersistedTextRoundTrips()
 		{
 			var hotKey = new HotKeyEx(Keys.NumPad0, true, false, true, false);
-			Assert.Equal("Ctrl+Shift+Num 0", hotKey.ToPersistableString());
-			Assert.True(HotKeyEx.TryParse("shift+CTRL+num 0", out var parsed));
+			Assert.Equal("Ctrl+Shift+NumPad0", hotKey.ToPersistableString());
+			Assert.True(HotKeyEx.TryParse("shift+CTRL+numpad0", out var parsed));
 			Assert.Equal(hotKey, parsed);
+			Assert.Equal("Alt+7", new HotKeyEx(Keys.D7, false, true, false, false).ToPersistableString());
+			Assert.True(HotKeyEx.TryParse("Alt+7", out parsed) && parsed.KeyCode == Keys.D7);
 			Assert.True(HotKeyEx.TryParse("", out parsed) && parsed.IsEmpty);
 			Assert.False(HotKeyEx.TryParse("Ctrl+Hyper+F5", out parsed));
 		}
