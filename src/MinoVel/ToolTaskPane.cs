@@ -13,11 +13,6 @@ namespace MinoVel
     /// </summary>
     internal partial class ToolTaskPane : ADXWordTaskPane, ITaskPaneColorUpdate
     {
-        /// <summary>For the designer only.</summary>
-        protected ToolTaskPane()
-        {
-        }
-
         protected ToolTaskPane(AppTool tool, string ribbonButtonId, string title)
         {
             Tool = tool;
