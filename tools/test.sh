@@ -7,7 +7,7 @@ dotnet build MinoVel.slnx -v q -nologo -clp:NoSummary || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
 log=$(mktemp)
-xvfb-run -a mono "$runner" tests/MinoVel.Tests/bin/Debug/net48/MinoVel.Tests.dll -noshadow "$@" 2>&1 | tee "$log"
+timeout -k 10 1200 xvfb-run -a mono "$runner" tests/MinoVel.Tests/bin/Debug/net48/MinoVel.Tests.dll -noshadow -parallel none "$@" 2>&1 | tee "$log"
 rc=$?
 line=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A 20 "$log" | grep -E 'Total: [0-9]+' | tail -1)
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
