@@ -24,7 +24,8 @@ namespace Microsoft.Office.Interop.Word.Model
         public readonly Dictionary<string, object> Font = new Dictionary<string, object>(), Para = new Dictionary<string, object>(),
             ReplaceFont = new Dictionary<string, object>(), ReplacePara = new Dictionary<string, object>();
         public int Highlight = PropSet.Undefined, ReplaceHighlight = PropSet.Undefined;
-        int lastS = -1, lastE = -1, lastVersion = -1;
+        /// <summary>Set by a hit, cleared when the owner range is moved by hand: the next search goes on after it.</summary>
+        internal bool going;
 
         public FindSpec(LiveRange owner) { Owner = owner; }
 
@@ -45,8 +46,9 @@ namespace Microsoft.Office.Interop.Word.Model
 
         // ---- Execute ----
 
-        /// <summary>Find.Execute with WdReplace 0 none, 1 one, 2 all. A hit makes the owner range the match (or
-        /// the replacement); a search from a range that is the last hit goes on after it, as in Word.</summary>
+        /// <summary>Find.Execute with WdReplace 0 none, 1 one, 2 all. A collapsed range searches on to the end of the
+        /// story (back to its start), a wider one within itself; a hit makes the owner range the match (or the
+        /// replacement) and the next search goes on after it, as in Word.</summary>
         public bool Execute(int replace = 0)
         {
             var r = Owner;
@@ -54,7 +56,7 @@ namespace Microsoft.Office.Interop.Word.Model
             var view = st.Doc.View;
             string text = st.Projection(view.HiddenShown, view.ShowFieldCodes, view.OmitDeleted, out var map);
             int len = st.Length;
-            bool going = r.s != r.e && r.s == lastS && r.e == lastE && st.Version == lastVersion;
+            bool going = this.going && r.s != r.e;
             int a, b;
             bool bounded = r.s != r.e && !going;
             if (bounded) { a = r.s; b = r.e; }
@@ -65,11 +67,10 @@ namespace Microsoft.Office.Interop.Word.Model
             if (m == null && Wrap == 1)
                 m = bounded ? (Forward ? Search(text, map, b, len, true) ?? Search(text, map, 0, a, true) : Search(text, map, 0, a, false) ?? Search(text, map, b, len, false))
                     : Forward ? Search(text, map, 0, a, true) : Search(text, map, b, len, false);
-            if (m == null) { Found = false; lastS = lastE = -1; return false; }
+            if (m == null) { Found = this.going = false; return false; }
             r.SetRange(m.Item1, m.Item2);
             if (replace == 1) Apply(r, m.Item3, text.Substring(m.Item4, m.Item5));
-            Found = true;
-            lastS = r.s; lastE = r.e; lastVersion = st.Version;
+            Found = this.going = true;
             return true;
         }
 
@@ -86,7 +87,7 @@ namespace Microsoft.Office.Interop.Word.Model
             var st = Owner.Story;
             foreach (var h in hits.AsEnumerable().Reverse()) Apply(st.Range(h.Item1, h.Item2), h.Item3, text.Substring(h.Item4, h.Item5));
             Found = hits.Count > 0;
-            lastS = lastE = -1;
+            going = false;
             return Found;
         }
 

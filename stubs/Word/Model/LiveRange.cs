@@ -24,9 +24,11 @@ namespace Microsoft.Office.Interop.Word.Model
         int Len => Story.Length;
         int Clamp(int p) => Math.Max(0, Math.Min(p, Story.Length));
 
-        public int Start { get => s; set { s = Clamp(value); if (e < s) e = s; } }
-        public int End { get => e; set { e = Clamp(value); if (s > e) s = e; } }
-        public void SetRange(int start, int end) { s = Clamp(Math.Min(start, end)); e = Clamp(Math.Max(start, end)); }
+        public int Start { get => s; set { Moved(); s = Clamp(value); if (e < s) e = s; } }
+        public int End { get => e; set { Moved(); e = Clamp(value); if (s > e) s = e; } }
+        public void SetRange(int start, int end) { Moved(); s = Clamp(Math.Min(start, end)); e = Clamp(Math.Max(start, end)); }
+        /// <summary>A range moved by hand starts Find afresh.</summary>
+        void Moved() { if (find != null) find.going = false; }
         public bool IsCollapsed => s == e;
         public int StoryType => Story.Type;
         public int StoryLength => Story.Length;
@@ -117,12 +119,13 @@ namespace Microsoft.Office.Interop.Word.Model
         public void Paste() { if (DocModel.Clipboard != null) FormattedText = DocModel.Clipboard; }
 
         /// <summary>Collapse: toStart is Word's wdCollapseStart (1), otherwise wdCollapseEnd (0).</summary>
-        public void Collapse(bool toStart = true) { if (toStart) e = s; else s = e; }
+        public void Collapse(bool toStart = true) { Moved(); if (toStart) e = s; else s = e; }
 
         // ---- moving by units (WdUnits values, see Story) ----
 
         int Step(int unit, int p, int count, out int moved)
         {
+            Moved();
             moved = 0;
             if (unit == Story.Character)
             {
@@ -172,6 +175,7 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>Moves one end while its next character is in cset; count is a limit (wdForward/wdBackward).</summary>
         int While(int p, string cset, int count, bool until, out int np)
         {
+            Moved();
             np = p;
             int n = 0, max = Math.Abs(count);
             if (count > 0)
@@ -194,6 +198,7 @@ namespace Microsoft.Office.Interop.Word.Model
 
         public int Expand(int unit)
         {
+            Moved();
             int ns, ne;
             if (unit == Story.StoryUnit || unit == Story.Section) { ns = 0; ne = Len; }
             else
@@ -209,6 +214,7 @@ namespace Microsoft.Office.Interop.Word.Model
 
         public int StartOf(int unit, bool extend = false)
         {
+            Moved();
             int ns = unit == Story.StoryUnit || unit == Story.Section ? 0 : Story.UnitAt(unit, s).Item1;
             int moved = ns - s;
             s = ns;
@@ -220,6 +226,7 @@ namespace Microsoft.Office.Interop.Word.Model
         {
             int ne = unit == Story.StoryUnit || unit == Story.Section || e >= Len ? Len
                 : e > s && Story.IsBoundary(unit, e) ? e : Story.UnitAt(unit, e).Item2;
+            Moved();
             int moved = ne - e;
             e = ne;
             if (!extend) s = e;
