@@ -39,6 +39,8 @@ namespace Microsoft.Office.Interop.Word.Model
         public LiveRange Selection;
         /// <summary>Raised after every change of the text or its formatting.</summary>
         public event EventHandler Changed;
+        /// <summary>List definitions by numId: for each level (0-based) its number format, level text and start.</summary>
+        public readonly Dictionary<int, Dictionary<int, string[]>> Lists = new Dictionary<int, Dictionary<int, string[]>>();
         internal Docx.Package Package;
         internal int suspend;
 

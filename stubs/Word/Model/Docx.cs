@@ -64,6 +64,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 var main = pkg.MainDocumentPart;
                 var rd = new Reader(doc, main);
                 doc.Styles = rd.Styles(main.StyleDefinitionsPart);
+                if (main.NumberingDefinitionsPart != null) ReadLists(doc, Xml(main.NumberingDefinitionsPart));
                 var body = Xml(main).Element(W + "body");
                 rd.Read(doc.Main, body.Elements());
                 pk.SectPr = body.Element(W + "sectPr");
@@ -94,6 +95,14 @@ namespace Microsoft.Office.Interop.Word.Model
             doc.suspend--;
             doc.Saved = true;
             return doc;
+        }
+
+        static void ReadLists(DocModel doc, XElement x)
+        {
+            var abs = x.Elements(W + "abstractNum").ToDictionary(a => At(a, "abstractNumId") ?? "", a => a.Elements(W + "lvl").ToDictionary(
+                l => int.Parse(At(l, "ilvl") ?? "0", Inv), l => new[] { At(l.Element(W + "numFmt"), "val") ?? "decimal", At(l.Element(W + "lvlText"), "val") ?? "", At(l.Element(W + "start"), "val") ?? "1" }));
+            foreach (var n in x.Elements(W + "num"))
+                if (abs.TryGetValue(At(n.Element(W + "abstractNumId"), "val") ?? "", out var levels) && int.TryParse(At(n, "numId"), out int id)) doc.Lists[id] = levels;
         }
 
         static XElement Xml(OpenXmlPart part)
@@ -436,7 +445,10 @@ namespace Microsoft.Office.Interop.Word.Model
                             v["Tabs"] = string.Join(";", c.Elements(W + "tab").Where(t => At(t, "val") != "clear").Select(t =>
                                 Num(At(t, "pos"), 20).ToString(Inv) + ":" + Math.Max(0, Array.IndexOf(TabAligns, At(t, "val") == "start" ? "left" : At(t, "val") == "end" ? "right" : At(t, "val"))) + ":" + Math.Max(0, Array.IndexOf(Leaders, At(t, "leader")))));
                             break;
-                        case "numPr": v["NumPr"] = c; break;
+                        case "numPr":
+                            v["NumId"] = int.Parse(At(c.Element(W + "numId"), "val") ?? "0", Inv);
+                            v["ListLevel"] = int.Parse(At(c.Element(W + "ilvl"), "val") ?? "0", Inv) + 1;
+                            break;
                         case "sectPr": v["SectPr"] = c; break;
                     }
                 }
@@ -799,7 +811,9 @@ namespace Microsoft.Office.Interop.Word.Model
                     string k = kv.Substring(kv.IndexOf(':') + 1);
                     if (diff(k)) els.Add(On(kv.Substring(0, kv.IndexOf(':')), true.Equals(p.Get(k, true))));
                 }
-                if (p["NumPr"] is XElement num) els.Add(new XElement(num));
+                if (diff("NumId") || diff("ListLevel"))
+                    els.Add(new XElement(W + "numPr", new XElement(W + "ilvl", new XAttribute(W + "val", Math.Max(0, (p.Get("ListLevel", true) as int? ?? 1) - 1))),
+                        new XElement(W + "numId", new XAttribute(W + "val", p.Get("NumId", true) as int? ?? 0))));
                 if (diff("Tabs"))
                     els.Add(new XElement(W + "tabs", ((string)p.Get("Tabs", true)).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(t => t.Split(':')).Select(t =>
                         new XElement(W + "tab", new XAttribute(W + "val", TabAligns[Math.Min(4, int.Parse(t[1], Inv))]), new XAttribute(W + "leader", Leaders[Math.Min(5, int.Parse(t[2], Inv))]),

@@ -283,6 +283,24 @@ namespace Microsoft.Office.Interop.Word.Model
             return Enumerable.Range(s, e - s).Select(i => Story.C[i].Obj as DocNote).Where(n => n != null && n.Story.Type == type).ToList();
         }
 
+        // ---- lists ----
+
+        public List<LiveRange> ListParagraphs => Paragraphs.Where(p => ListNumbers.Type(Story, p.s) != 0).ToList();
+        public int ListType => ListNumbers.Type(Story, s);
+        public string ListString => ListNumbers.String(Story, s);
+        public void RemoveNumbers() => Story.FormatParagraphs(s, e, p => p.With("NumId", 0));
+
+        /// <summary>ListFormat.ConvertNumbersToText: each list number becomes text (number and a tab).</summary>
+        public void ConvertNumbersToText()
+        {
+            foreach (var p in ListParagraphs.AsEnumerable().Reverse())
+            {
+                string text = ListNumbers.String(Story, p.s);
+                Story.FormatParagraphs(p.s, p.s, x => x.With("NumId", 0));
+                if (text != "") Story.Insert(p.s, text + "\t");
+            }
+        }
+
         // ---- formatting ----
 
         IEnumerable<int> FormatIndexes()

@@ -146,7 +146,9 @@ namespace Microsoft.Office.Interop.Word.Model
         {
             s = Math.Max(0, s); e = Math.Min(e, Length);
             if (s >= e) return s;
-            var whole = TableSpans().Where(t => t.Item1 >= s && t.Item2 <= e).ToList();
+            bool cells = false;
+            for (int k = s; k < e && !cells; k++) cells = T[k] == '\a';
+            var whole = cells ? TableSpans().Where(t => t.Item1 >= s && t.Item2 <= e).ToList() : new List<Tuple<int, int>>();
             bool track = Doc.TrackRevisions;
             Rev del = null;
             int i = e;

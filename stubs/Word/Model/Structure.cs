@@ -210,6 +210,77 @@ namespace Microsoft.Office.Interop.Word.Model
         public static string NameOf(int type) => type >= 3 && type - 3 < Names.Length && Names[type - 3] != "-" ? Names[type - 3] : "";
     }
 
+    /// <summary>Numbered and bulleted paragraphs: the paragraph keys NumId (0 or none: no list) and ListLevel (1-9).</summary>
+    public static class ListNumbers
+    {
+        static string[] Def(Story st, PropSet p, out int level)
+        {
+            level = (p.Get("ListLevel", true) as int? ?? 1) - 1;
+            int id = p.Get("NumId", true) as int? ?? 0;
+            return id != 0 && st.Doc.Lists.TryGetValue(id, out var levels) && levels.TryGetValue(level, out var d) ? d : null;
+        }
+
+        /// <summary>WdListType of the paragraph holding p: 0 none, 2 bullets, 3 simple numbering, 4 outline numbering.</summary>
+        public static int Type(Story st, int p)
+        {
+            var pp = st.ParaAt(p);
+            var d = Def(st, pp, out int level);
+            if (d == null || d[0] == "none") return 0;
+            return d[0] == "bullet" ? 2 : st.Doc.Lists[(int)pp.Get("NumId", true)].Values.Any(x => x[1].Count(c => c == '%') > 1) ? 4 : 3;
+        }
+
+        /// <summary>ListFormat.ListString: the number (or bullet) Word shows before the paragraph holding p.</summary>
+        public static string String(Story st, int p)
+        {
+            int target = st.ParaEnd(p);
+            var counters = new Dictionary<int, int[]>();
+            foreach (int m in st.ParaMarks(0, target + 1))
+            {
+                var pp = st.C[m].P ?? PropSet.Empty;
+                var d = Def(st, pp, out int level);
+                if (d == null) { if (m == target) return ""; continue; }
+                int id = (int)pp.Get("NumId", true);
+                if (!counters.TryGetValue(id, out var c)) counters[id] = c = new int[9];
+                level = Math.Max(0, Math.Min(8, level));
+                c[level] = c[level] == 0 ? Start(st, id, level) : c[level] + 1;
+                for (int k = level + 1; k < 9; k++) c[k] = 0;
+                if (m != target) continue;
+                string text = d[1];
+                for (int k = 0; k <= level; k++)
+                {
+                    st.Doc.Lists[id].TryGetValue(k, out var dk);
+                    text = text.Replace("%" + (k + 1), Format(c[k] == 0 ? Start(st, id, k) : c[k], dk?[0] ?? "decimal"));
+                }
+                return text;
+            }
+            return "";
+        }
+
+        static int Start(Story st, int id, int level) => st.Doc.Lists[id].TryGetValue(level, out var d) && int.TryParse(d[2], out int s) ? s : 1;
+
+        static string Format(int n, string fmt)
+        {
+            switch (fmt)
+            {
+                case "lowerLetter": return ((char)('a' + (n - 1) % 26)).ToString();
+                case "upperLetter": return ((char)('A' + (n - 1) % 26)).ToString();
+                case "lowerRoman": return Roman(n).ToLowerInvariant();
+                case "upperRoman": return Roman(n);
+                case "decimalZero": return n.ToString("00", CultureInfo.InvariantCulture);
+                case "bullet": case "none": return "";
+                default: return n.ToString(CultureInfo.InvariantCulture);
+            }
+        }
+
+        static string Roman(int n)
+        {
+            var sb = new global::System.Text.StringBuilder();
+            foreach (var (v, r) in new[] { (1000, "M"), (900, "CM"), (500, "D"), (400, "CD"), (100, "C"), (90, "XC"), (50, "L"), (40, "XL"), (10, "X"), (9, "IX"), (5, "V"), (4, "IV"), (1, "I") })
+                while (n >= v) { sb.Append(r); n -= v; }
+            return sb.ToString();
+        }
+    }
+
     public sealed class StyleDef
     {
         public string Id, Name, BasedOn, Type = "paragraph";
