@@ -316,6 +316,24 @@ namespace Microsoft.Office.Interop.Word.Model
         public string Name = "";
         internal DocShape(DocModel doc) { Doc = doc; }
 
+        /// <summary>Size in points, from the drawing's extent (EMU) or the VML style.</summary>
+        public float Width => Extent("cx", "width");
+        public float Height => Extent("cy", "height");
+        public bool IsPicture => Xml.Descendants().Any(e => e.Name.LocalName == "pic" || e.Name.LocalName == "imagedata");
+
+        float Extent(string emu, string css)
+        {
+            var ext = Xml.Descendants().FirstOrDefault(e => e.Name.LocalName == "extent" && e.Attribute(emu) != null);
+            if (ext != null) return long.Parse(ext.Attribute(emu).Value) / 12700f;
+            foreach (var style in Xml.Descendants().Select(e => (string)e.Attribute("style")).Where(x => x != null))
+                foreach (var part in style.Split(';'))
+                {
+                    var kv = part.Split(':');
+                    if (kv.Length == 2 && kv[0].Trim() == css && float.TryParse(kv[1].Trim().Replace("pt", ""), global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out float v)) return v;
+                }
+            return 0;
+        }
+
         public LiveRange Anchor
         {
             get

@@ -2,6 +2,7 @@
 // whose Start and End follow every edit made through any range of that story, with Word's Range operations.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Microsoft.Office.Interop.Word.Model
@@ -268,6 +269,7 @@ namespace Microsoft.Office.Interop.Word.Model
         bool Touches(int a, int b) => a < e && b > s || a == b && a >= s && a <= e || s == e && a <= s && s < b;
 
         public List<DocTable> Tables => Story.TableSpans().Where(t => Touches(t.Item1, t.Item2)).Select(t => new DocTable(Story, t.Item1, t.Item2)).ToList();
+        public List<DocRow> Rows => Tables.SelectMany(t => t.Rows).Where(r => { var x = r.Range; return Touches(x.s, x.e); }).ToList();
         public List<DocCell> Cells => Tables.SelectMany(t => t.AllCells()).Where(c => Touches(c.Range.s, c.Range.e)).ToList();
         public List<DocField> Fields => Story.FieldSpans().Where(f => Touches(f[0], f[2] + 1)).Select(f => new DocField(Story, f[0], f[2] + 1)).ToList();
         public List<DocBookmark> Bookmarks => Doc.Bookmarks.Where(b => b.Range.Story == Story && Touches(b.Range.s, b.Range.e)).OrderBy(b => b.Range.s).ToList();
@@ -373,6 +375,14 @@ namespace Microsoft.Office.Interop.Word.Model
             }
         }
 
+        /// <summary>The tab stops of the first paragraph: position (points), WdTabAlignment, WdTabLeader.</summary>
+        public List<Tuple<float, int, int>> TabStops
+        {
+            get => ((Story.ParaAt(s).Get("Tabs", true) as string) ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(t => t.Split(':'))
+                .Select(t => Tuple.Create(float.Parse(t[0], CultureInfo.InvariantCulture), int.Parse(t[1]), int.Parse(t[2]))).ToList();
+            set => SetPara("Tabs", string.Join(";", value.OrderBy(t => t.Item1).Select(t => t.Item1.ToString(CultureInfo.InvariantCulture) + ":" + t.Item2 + ":" + t.Item3)));
+        }
+
         public void ResetPara() => Story.FormatParagraphs(s, e, p => PropSet.Empty.With("Style", p["Style"]));
 
         /// <summary>The paragraph style name (or the character style where one is set on the whole range).</summary>
@@ -405,8 +415,8 @@ namespace Microsoft.Office.Interop.Word.Model
         public object Information(int type)
         {
             int[] at(int p) => Story.Layout(p);
-            var tables = Story.TableSpans();
-            DocCell cellAt(int p) => tables.Where(t => t.Item1 <= p && p < t.Item2).Select(t => new DocTable(Story, t.Item1, t.Item2))
+            List<Tuple<int, int>> tables = null;
+            DocCell cellAt(int p) => (tables ?? (tables = Story.TableSpans())).Where(t => t.Item1 <= p && p < t.Item2).Select(t => new DocTable(Story, t.Item1, t.Item2))
                 .SelectMany(t => t.AllCells()).FirstOrDefault(c => c.Range.s <= p && p < c.Range.e);
             switch (type)
             {

@@ -38,7 +38,11 @@ namespace Microsoft.Office.Interop.Word.Model
         };
 
         PropSet canon;
+        bool? hidden;
         PropSet(KeyValuePair<string, object>[] items) { this.items = items; }
+
+        /// <summary>Font.Hidden, cached: text retrieval asks it of every character.</summary>
+        public bool Hidden => hidden ?? (hidden = true.Equals(Get("Hidden"))).Value;
 
         /// <summary>The same values without those equal to the defaults, so equal formatting is one object.</summary>
         public PropSet Canon()
@@ -155,16 +159,24 @@ namespace Microsoft.Office.Interop.Word.Model
         public Rev(int type, string author, DateTime date) { Type = type; Author = author ?? ""; Date = date; }
     }
 
-    /// <summary>Everything a character carries besides its code. P is set on paragraph, cell and row marks.</summary>
+    /// <summary>Everything a character carries besides its code. P is set on paragraph, cell and row marks. The rare
+    /// parts live in a shared record copied on change, so the per-character array stays small.</summary>
     public struct CharData
     {
         public const byte InTable = 1, RowEnd = 2, ShowCodes = 4;
-        public PropSet F, P, OldF;
-        public Rev Ins, Del, Fmt;
-        /// <summary>What the character stands for: a Note (reference mark), a Comment (its mark in the comments
-        /// story) or a Shape (a drawing, picture or text box kept from the file).</summary>
-        public object Obj;
+        sealed class Extra { public PropSet P, OldF; public Rev Ins, Del, Fmt; public object Obj; public Extra Copy() => (Extra)MemberwiseClone(); }
+        public PropSet F;
+        Extra x;
         public byte Flags;
+        Extra W() => x = x == null ? new Extra() : x.Copy();
+        public PropSet P { get => x?.P; set { if (value != P) W().P = value; } }
+        public PropSet OldF { get => x?.OldF; set { if (value != OldF) W().OldF = value; } }
+        public Rev Ins { get => x?.Ins; set { if (value != Ins) W().Ins = value; } }
+        public Rev Del { get => x?.Del; set { if (value != Del) W().Del = value; } }
+        public Rev Fmt { get => x?.Fmt; set { if (value != Fmt) W().Fmt = value; } }
+        /// <summary>What the character stands for: a DocNote (reference mark), a DocComment (its mark in the comments
+        /// story) or a DocShape (a drawing, picture or text box kept from the file).</summary>
+        public object Obj { get => x?.Obj; set { if (value != Obj) W().Obj = value; } }
         public bool Is(byte flag) => (Flags & flag) != 0;
     }
 

@@ -24,8 +24,11 @@ namespace Microsoft.Office.Interop.Word.Model
         public Story(DocModel doc, int type) { Doc = doc; Type = type; }
 
         public int Length => T.Length;
-        /// <summary>Grows by one with every change; caches compare it.</summary>
+        /// <summary>Grows with every change; TextVersion with changes of the text, ProjVersion with changes of what
+        /// retrieval and Find see (text, hidden formatting, deletion marks). Caches compare them.</summary>
         public int Version { get; private set; }
+        public int TextVersion { get; private set; }
+        public int ProjVersion { get; private set; }
         public char this[int i] => T[i];
         public CharData Data(int i) => C[i];
         public string Raw(int s, int e) => T.ToString(s, e - s);
@@ -50,7 +53,13 @@ namespace Microsoft.Office.Interop.Word.Model
             live.Add(new WeakReference<LiveRange>(r));
         }
 
-        void Touch() { Version++; Doc.Touch(); }
+        void Touch(bool text = false, bool seen = false)
+        {
+            Version++;
+            if (text) TextVersion++;
+            if (text || seen) ProjVersion++;
+            Doc.Touch();
+        }
 
         // ---- raw edits: no tracking, every live range of the story follows ----
 
@@ -68,7 +77,7 @@ namespace Microsoft.Office.Interop.Word.Model
                     if (r.s >= p) r.s += n;
                     if (r.e > p || collapsed && r.e == p) r.e += n;
                 }
-            Touch();
+            Touch(true);
         }
 
         internal void RawDelete(int s, int e)
@@ -85,10 +94,15 @@ namespace Microsoft.Office.Interop.Word.Model
                     r.s = r.s <= s ? r.s : r.s >= e ? r.s - n : s;
                     r.e = r.e <= s ? r.e : r.e >= e ? r.e - n : s;
                 }
-            Touch();
+            Touch(true);
         }
 
-        internal void SetData(int i, CharData d) { C[i] = Canon(d); Touch(); }
+        internal void SetData(int i, CharData d)
+        {
+            bool seen = C[i].F?.Hidden != d.F?.Hidden || C[i].Del != d.Del;
+            C[i] = Canon(d);
+            Touch(false, seen);
+        }
 
         internal static CharData Canon(CharData d)
         {
@@ -98,7 +112,7 @@ namespace Microsoft.Office.Interop.Word.Model
             return d;
         }
 
-        internal void SetChar(int i, char c) { T[i] = c; Touch(); }
+        internal void SetChar(int i, char c) { T[i] = c; Touch(true); }
 
         // ---- edits as Word makes them: formatting from the neighbours, revisions when tracking is on ----
 
@@ -119,6 +133,11 @@ namespace Microsoft.Office.Interop.Word.Model
             if (frag != null) text = frag.Text;
             if (string.IsNullOrEmpty(text)) return 0;
             p = Math.Max(0, Math.Min(p, Length));
+            if (p == Length && p > 0 && !text.EndsWith("\r"))
+            {
+                text += "\r";
+                if (frag != null) frag = new Fragment { Text = text, Chars = frag.Chars.Concat(new[] { C[p - 1] }).ToArray() };
+            }
             int ti = TemplateIndex(p);
             PropSet f = font ?? (ti >= 0 ? C[ti].F : Doc.Styles.BaseFont("Normal"));
             byte table = (byte)((p < Length ? C[p].Flags : 0) & CharData.InTable);
@@ -161,7 +180,7 @@ namespace Microsoft.Office.Interop.Word.Model
                     var d = C[i];
                     d.Del = del ?? (del = Doc.NewRev(2, i + 1 < Length ? C[i + 1].Del : null, i > 0 ? C[i - 1].Del : null));
                     C[i] = d;
-                    Touch();
+                    Touch(false, true);
                     continue;
                 }
                 int j = i;
@@ -187,16 +206,18 @@ namespace Microsoft.Office.Interop.Word.Model
         public void Format(int s, int e, Func<PropSet, PropSet> change)
         {
             Rev fmt = null;
+            bool seen = false;
             for (int i = Math.Max(0, s); i < e && i < Length; i++)
             {
                 var d = C[i];
                 var nf = change(d.F).Canon();
                 if (ReferenceEquals(nf, d.F)) continue;
+                seen |= nf.Hidden != d.F.Hidden;
                 if (Doc.TrackRevisions && d.Fmt == null) { d.OldF = d.F; d.Fmt = fmt ?? (fmt = Doc.NewRev(3, null, null)); }
                 d.F = nf;
                 C[i] = d;
             }
-            Touch();
+            Touch(false, seen);
         }
 
         /// <summary>Changes the paragraph formatting of every paragraph that [s, e) touches.</summary>
@@ -261,7 +282,8 @@ namespace Microsoft.Office.Interop.Word.Model
                     else if (c == '\x15') { if (fields.Count > 0) { if (fields[fields.Count - 1]) inCode--; fields.RemoveAt(fields.Count - 1); } show = false; }
                     else if (inCode > 0) show = false;
                 }
-                if (show && !hidden && true.Equals(C[i].F.Get("Hidden"))) show = false;
+                if (show && !hidden && C[i].F.Hidden) show = false;
+                if (show && c == '\x01' && C[i].Obj is DocShape sh && !sh.Inline) show = false;
                 if (show && omitDeleted && C[i].Del != null) show = false;
                 if (!show) continue;
                 if (cellPair && c == '\a' && C[i].Is(CharData.InTable)) { sb.Append('\r'); map?.Add(i); }
@@ -277,11 +299,11 @@ namespace Microsoft.Office.Interop.Word.Model
         internal string Projection(bool hidden, bool codes, bool omitDeleted, out List<int> map)
         {
             int key = (hidden ? 1 : 0) | (codes ? 2 : 0) | (omitDeleted ? 4 : 0);
-            if (projVersion != Version || projKey != key)
+            if (projVersion != ProjVersion || projKey != key)
             {
-                projMap = new List<int>();
+                projMap = new List<int>(Length);
                 projCache = Project(0, Length, hidden, codes, omitDeleted, projMap, false);
-                projVersion = Version; projKey = key;
+                projVersion = ProjVersion; projKey = key;
             }
             map = projMap;
             return projCache;
@@ -327,7 +349,7 @@ namespace Microsoft.Office.Interop.Word.Model
                     return q >= 0 && ".!?\u2026".IndexOf(T[q]) >= 0;
                 }
                 case Paragraph: return IsParaEnd(T[p - 1]);
-                case Line: return LineStarts(ParaStart(p), ParaEnd(p)).Contains(p);
+                case Line: { var l = Lines(); int k = l.Item1.BinarySearch(p); return k >= 0; }
                 case StoryUnit: case Section: return false;
                 case Row: return C[p - 1].Is(CharData.RowEnd) || C[p - 1].Is(CharData.InTable) != C[p].Is(CharData.InTable);
                 case Cell: return T[p - 1] == '\a' || C[p - 1].Is(CharData.InTable) != C[p].Is(CharData.InTable);
@@ -393,23 +415,37 @@ namespace Microsoft.Office.Interop.Word.Model
             return r;
         }
 
-        /// <summary>Page (from 1), line on the page (from 1), column (from 1) and the line's start for position p.</summary>
-        public int[] Layout(int p)
+        Tuple<List<int>, List<int>, List<int>> lines;
+        int linesVersion = -1;
+
+        /// <summary>Every line's start, page and line on the page, cached until the text changes.</summary>
+        Tuple<List<int>, List<int>, List<int>> Lines()
         {
-            int page = 1, line = 0, lineStart = 0;
+            if (linesVersion == TextVersion) return lines;
+            var starts = new List<int>(); var pages = new List<int>(); var nums = new List<int>();
+            int page = 1, line = 0;
             for (int ps = 0; ps < Length;)
             {
                 int pe = ParaEnd(ps);
                 foreach (int ls in LineStarts(ps, pe))
                 {
-                    if (ls > p) return new[] { page, line, p - lineStart + 1, lineStart };
-                    bool pageBreak = ls > 0 && T[ls - 1] == '\f';
-                    if (pageBreak || ++line > LinesPerPage) { page++; line = 1; }
-                    lineStart = ls;
+                    if (ls > 0 && T[ls - 1] == '\f' || ++line > LinesPerPage) { page++; line = 1; }
+                    starts.Add(ls); pages.Add(page); nums.Add(line);
                 }
                 ps = pe + 1;
             }
-            return new[] { page, Math.Max(1, line), p - lineStart + 1, lineStart };
+            if (starts.Count == 0) { starts.Add(0); pages.Add(1); nums.Add(1); }
+            linesVersion = TextVersion;
+            return lines = Tuple.Create(starts, pages, nums);
+        }
+
+        /// <summary>Page (from 1), line on the page (from 1), column (from 1) and the line's start for position p.</summary>
+        public int[] Layout(int p)
+        {
+            var l = Lines();
+            int k = l.Item1.BinarySearch(p);
+            if (k < 0) k = Math.Max(0, ~k - 1);
+            return new[] { l.Item2[k], l.Item3[k], p - l.Item1[k] + 1, l.Item1[k] };
         }
 
         // ---- fields and tables as spans of the text ----

@@ -43,6 +43,7 @@ namespace Microsoft.Office.Interop.Word.Model
 
         public List<DocCell> AllCells() => Layout().SelectMany((r, ri) => r.Item1.Select((c, ci) => new DocCell(this, ri + 1, ci + 1, Story.Range(c.Item1, c.Item2)))).ToList();
         public List<DocCell> RowCells(int row) => AllCells().Where(c => c.RowIndex == row).ToList();
+        public List<DocRow> Rows => Enumerable.Range(1, RowCount).Select(i => new DocRow(this, i)).ToList();
         public List<DocCell> ColumnCells(int col) => AllCells().Where(c => c.ColumnIndex == col).ToList();
 
         /// <summary>The row from its first cell to its row mark, inclusive.</summary>
@@ -117,6 +118,18 @@ namespace Microsoft.Office.Interop.Word.Model
             }
             return Story.Range(start, end);
         }
+    }
+
+    public sealed class DocRow
+    {
+        public readonly DocTable Table;
+        public readonly int Index;
+        internal DocRow(DocTable t, int index) { Table = t; Index = index; }
+        public LiveRange Range => Table.RowRange(Index);
+        public List<DocCell> Cells => Table.RowCells(Index);
+        public object Prop(string key) => Table.RowProp(Index, key);
+        public void SetProp(string key, object value) => Table.SetRowProp(Index, key, value);
+        public void Delete() => Table.DeleteRow(Index);
     }
 
     public sealed class DocCell
