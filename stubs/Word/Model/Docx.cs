@@ -482,6 +482,33 @@ namespace Microsoft.Office.Interop.Word.Model
 
         public static void Save(DocModel doc, string path)
         {
+            var result = Build(doc, null);
+            File.WriteAllBytes(path, result);
+            if (doc.Package == null) doc.Package = new Package();
+            doc.Package.Bytes = result;
+        }
+
+        /// <summary>Range.WordOpenXML / Document.WordOpenXML: the document (or, for a range, its paragraphs) as a
+        /// flat package (pkg:package with every XML part inline).</summary>
+        public static string FlatOpc(DocModel doc, LiveRange range = null)
+        {
+            XNamespace pkg = "http://schemas.microsoft.com/office/2006/xmlPackage";
+            var x = new XElement(pkg + "package", new XAttribute(XNamespace.Xmlns + "pkg", pkg.NamespaceName));
+            using (var ms = new MemoryStream(Build(doc, range)))
+            using (var zip = global::System.IO.Packaging.Package.Open(ms, FileMode.Open, FileAccess.Read))
+                foreach (var part in zip.GetParts())
+                {
+                    XElement data;
+                    using (var s = part.GetStream())
+                        try { data = new XElement(pkg + "xmlData", XDocument.Load(s).Root); }
+                        catch (XmlException) { continue; }
+                    x.Add(new XElement(pkg + "part", new XAttribute(pkg + "name", part.Uri.ToString()), new XAttribute(pkg + "contentType", part.ContentType), data));
+                }
+            return new XDocument(new XDeclaration("1.0", "UTF-8", "yes"), new XProcessingInstruction("mso-application", "progid=\"Word.Document\""), x).ToString();
+        }
+
+        static byte[] Build(DocModel doc, LiveRange range)
+        {
             byte[] result;
             using (var ms = new MemoryStream())
             {
@@ -496,7 +523,9 @@ namespace Microsoft.Office.Interop.Word.Model
                     root.RemoveNodes();
                     var sect = doc.Package?.SectPr ?? new XElement(W + "sectPr", new XElement(W + "pgSz", new XAttribute(W + "w", 11906), new XAttribute(W + "h", 16838)),
                         new XElement(W + "pgMar", new[] { "top", "right", "bottom", "left", "header", "footer", "gutter" }.Select((k, i) => new XAttribute(W + k, i < 4 ? 1440 : i < 6 ? 708 : 0))));
-                    root.Add(new XElement(W + "body", wr.Blocks(doc.Main, 0, doc.Main.Length, true), new XElement(sect)));
+                    var st = range?.Story ?? doc.Main;
+                    int from = range == null ? 0 : st.ParaStart(range.Start), to = range == null ? st.Length : Math.Min(st.Length, st.ParaEnd(Math.Max(range.Start, range.End - 1)) + 1);
+                    root.Add(new XElement(W + "body", wr.Blocks(st, from, to, range == null), new XElement(sect)));
                     Feed(main, root);
                     if (main.StyleDefinitionsPart == null) Feed(main.AddNewPart<StyleDefinitionsPart>(), wr.StylesXml());
                     wr.NotesPart(main, Story.Footnotes, "footnote", main.FootnotesPart);
@@ -532,9 +561,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 }
                 result = ms.ToArray();
             }
-            File.WriteAllBytes(path, result);
-            if (doc.Package == null) doc.Package = new Package();
-            doc.Package.Bytes = result;
+            return result;
         }
 
         static void Feed(OpenXmlPart part, XElement root)

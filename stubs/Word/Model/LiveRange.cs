@@ -410,6 +410,25 @@ namespace Microsoft.Office.Interop.Word.Model
             }
         }
 
+        /// <summary>Range.ComputeStatistics (WdStatistic): 0 words, 1 lines, 2 pages, 3 characters, 4 paragraphs,
+        /// 5 characters with spaces, 6 East Asian characters.</summary>
+        public int ComputeStatistics(int stat)
+        {
+            string t = Story.Project(s, e, ShowsHidden, false, Doc.View.OmitDeleted, null, false);
+            bool mark(char c) => c < ' ' && c != '\t';
+            switch (stat)
+            {
+                case 0: return t.Split(new[] { ' ', '\t', '\r', '\a', '\v', '\f', '\u00A0' }, StringSplitOptions.RemoveEmptyEntries).Count(w => w.Any(char.IsLetterOrDigit));
+                case 1: return e <= s ? 0 : Story.Layout(Math.Max(s, e - 1))[1] - Story.Layout(s)[1] + 1 + (Story.Layout(Math.Max(s, e - 1))[0] - Story.Layout(s)[0]) * Story.LinesPerPage;
+                case 2: return Story.Layout(Math.Max(s, e - 1))[0] - Story.Layout(s)[0] + 1;
+                case 3: return t.Count(c => !char.IsWhiteSpace(c) && !mark(c));
+                case 4: return Paragraphs.Count(p => p.Text.Any(c => !char.IsWhiteSpace(c) && !mark(c)));
+                case 5: return t.Count(c => !mark(c));
+                case 6: return t.Count(c => c >= '\u3000' && c <= '\u9FFF' || c >= '\uAC00' && c <= '\uD7AF' || c >= '\uFF00' && c <= '\uFFEF');
+                default: return 0;
+            }
+        }
+
         // ---- Range.Information ----
 
         public object Information(int type)

@@ -87,13 +87,22 @@ namespace Microsoft.Office.Interop.Word.Model
             Range.End = Math.Max(Range.End, last.Item2 + 1 + marks.Length);
         }
 
-        public void AddColumn()
+        /// <summary>Columns.Add: a column before column `before` (1-based), or at the right when 0.</summary>
+        public void AddColumn(int before = 0)
         {
             foreach (var r in Layout().AsEnumerable().Reverse())
             {
-                var src = r.Item1.Count > 0 ? Story.C[r.Item1.Last().Item2 - 1] : Story.C[r.Item2];
-                Story.RawInsert(r.Item2, "\a", new[] { new CharData { F = src.F, P = src.P, Flags = CharData.InTable } });
+                bool inside = before >= 1 && before <= r.Item1.Count;
+                int at = inside ? r.Item1[before - 1].Item1 : r.Item2;
+                var src = r.Item1.Count > 0 ? Story.C[(inside ? r.Item1[before - 1] : r.Item1.Last()).Item2 - 1] : Story.C[r.Item2];
+                Story.RawInsert(at, "\a", new[] { new CharData { F = src.F, P = src.P, Flags = CharData.InTable } });
             }
+        }
+
+        public void DeleteColumn(int col)
+        {
+            foreach (var r in Layout().AsEnumerable().Reverse())
+                if (col >= 1 && col <= r.Item1.Count && r.Item1.Count > 1) Story.RawDelete(r.Item1[col - 1].Item1, r.Item1[col - 1].Item2);
         }
 
         public void DeleteRow(int row) { var r = RowRange(row); if (r != null) Story.RawDelete(r.Start, r.End); }
