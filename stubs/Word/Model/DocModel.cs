@@ -10,11 +10,12 @@ namespace Microsoft.Office.Interop.Word.Model
     /// <summary>Word's View settings that change what Range.Text and Find see.</summary>
     public sealed class ViewState
     {
-        public bool ShowHiddenText, ShowAll, ShowFieldCodes, ShowRevisionsAndComments = true;
-        /// <summary>WdRevisionsView: 0 final, 1 original.</summary>
-        public int RevisionsView;
+        public bool ShowHiddenText, ShowAll, ShowFieldCodes, ShowRevisionsAndComments = true, ShowInsertionsAndDeletions = true;
+        /// <summary>WdRevisionsView: 0 final, 1 original. WdRevisionsMode: 0 balloons, 1 inline, 2 mixed.</summary>
+        public int RevisionsView, RevisionsMode = 2;
         public bool HiddenShown => ShowHiddenText || ShowAll;
-        public bool OmitDeleted => !ShowRevisionsAndComments && RevisionsView == 0;
+        /// <summary>Deleted text is out of the text when the final view shows no markup or puts deletions in balloons.</summary>
+        public bool OmitDeleted => RevisionsView == 0 && (!ShowRevisionsAndComments || !ShowInsertionsAndDeletions || RevisionsMode == 0);
     }
 
     public sealed class DocModel
@@ -313,6 +314,8 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>The text box's story, or null.</summary>
         public Story TextStory;
         public bool Inline;
+        /// <summary>Written beside runs, not inside one (an equation).</summary>
+        public bool Bare;
         public string Name = "";
         internal DocShape(DocModel doc) { Doc = doc; }
 

@@ -182,15 +182,15 @@ namespace Microsoft.Office.Interop.Word.Model
             {
                 if (inTable)
                 {
-                    foreach (var tc in tbl.Elements(W + "tr").Elements(W + "tc")) Blocks(tc.Elements());
+                    foreach (var tc in Kids(tbl, "tr").SelectMany(tr => Kids(tr, "tc"))) Blocks(tc.Elements());
                     return;
                 }
                 inTable = true;
                 var tblPr = tbl.Element(W + "tblPr");
                 var grid = tbl.Element(W + "tblGrid");
-                foreach (var tr in tbl.Elements(W + "tr"))
+                foreach (var tr in Kids(tbl, "tr"))
                 {
-                    foreach (var tc in tr.Elements(W + "tc"))
+                    foreach (var tc in Kids(tr, "tc"))
                     {
                         var kids = tc.Elements().Where(x => x.Name != W + "tcPr").ToList();
                         var last = kids.LastOrDefault(x => x.Name == W + "p");
@@ -211,6 +211,10 @@ namespace Microsoft.Office.Interop.Word.Model
                 }
                 inTable = false;
             }
+
+            /// <summary>The children named name, looking through content controls and custom XML around them.</summary>
+            static IEnumerable<XElement> Kids(XElement e, string name) => e.Elements().SelectMany(k => k.Name == W + name ? new[] { k }
+                : k.Name.LocalName == "sdt" ? Kids(k.Element(W + "sdtContent") ?? k, name) : k.Name.LocalName == "customXml" ? Kids(k, name) : new XElement[0]);
 
             void Inline(IEnumerable<XElement> els)
             {
@@ -233,6 +237,7 @@ namespace Microsoft.Office.Interop.Word.Model
                         case "fldSimple": Field(At(e, "instr") ?? "", e.Elements()); break;
                         case "sdt": Inline(e.Elements(W + "sdtContent").Elements()); break;
                         case "smartTag": case "customXml": case "dir": case "bdo": Inline(e.Elements()); break;
+                        case "oMath": case "oMathPara": Add('\x01', new CharData { F = baseF, Ins = ins, Del = del, Obj = new DocShape(doc) { Xml = new XElement(e), Inline = true, Bare = true } }); break;
                         case "bookmarkStart": marks["b" + id] = Tuple.Create(At(e, "name"), st, st.Length); break;
                         case "bookmarkEnd":
                             if (marks.TryGetValue("b" + id, out var b) && b.Item2 == st && b.Item1 != null)
@@ -720,6 +725,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 {
                     if (ev.TryGetValue(i, out var l)) { p.Add(l); ev.Remove(i); }
                     if (i == m) break;
+                    if (st.C[i].Obj is DocShape bare && bare.Bare) { p.Add(new XElement(bare.Xml)); i++; continue; }
                     int j = i + 1;
                     if (st.C[i].Obj == null)
                         while (j < m && Same(st.C[i], st.C[j]) && ins[j] == ins[i] && st.C[j].Obj == null && !ev.ContainsKey(j)) j++;

@@ -320,6 +320,7 @@ namespace Microsoft.Office.Interop.Word.Model
             if (c == ' ' || c == '\u00A0' || c == '\u3000') return 0;
             if (char.IsLetterOrDigit(c) || c == '_' || c == '\x1E' || c == '\x1F') return 1;
             if ((c == '\'' || c == '\u2019') && i > 0 && i + 1 < t.Length && char.IsLetter(t[i - 1]) && char.IsLetter(t[i + 1])) return 1;
+            if ((c == '.' || c == ',') && i > 0 && i + 1 < t.Length && char.IsDigit(t[i - 1]) && char.IsDigit(t[i + 1])) return 1;
             if (c < ' ' || c == '\t') return 3;
             return 2;
         }
