@@ -1,5 +1,27 @@
 // Stand-in for Microsoft Word's document (the engine behind the object model's interfaces): the document, its
 // stories, bookmarks, notes, comments, revisions, view settings and properties; open and save in Docx.cs.
+//
+// How Word's members map onto the engine (the classes implementing Word's interfaces delegate to these):
+//   Document            DocModel: New/Open/Save/SaveAs, FullName/Name/Path/Saved, TrackRevisions, UserName,
+//                       Properties["Author"/"Last Author"/...], Content, Range(s, e), StoryOf(WdStoryType),
+//                       Stories (StoryRanges; NextStoryRange is Story.Next), Bookmarks/AddBookmark/Bookmark(name),
+//                       Footnotes/Endnotes/AddNote, Comments/AddComment, Fields, Tables/AddTable, Shapes,
+//                       Revisions/AcceptAll/RejectAll, View (Window.View), Selection, Changed, RemovePersonalInformation
+//   Range               LiveRange: Start/End/SetRange, Text (TextRetrievalMode: IncludeHidden/IncludeFieldCodes),
+//                       FormattedText, Duplicate(), Collapse, Move*/MoveStart*/MoveEnd* (WdUnits ints, *While/*Until),
+//                       Expand/StartOf/EndOf/Next/Previous, InsertBefore/After, Delete, Cut/Copy/Paste, InRange/IsEqual,
+//                       Characters/Words/Sentences/Paragraphs (LiveRange lists), Tables/Rows/Cells/Fields/Bookmarks/
+//                       Revisions/Footnotes/Endnotes/Comments/Shapes, ListParagraphs/ListString/ListType,
+//                       Information(WdInformation), ComputeStatistics, StoryType/StoryLength, Find (FindSpec)
+//   Font, HighlightColorIndex   LiveRange.FontValue(key)/SetFont(key, value); keys as Word's Font property names
+//                       plus "Highlight" (PropSet.FontDefaults); values in Word's form (-1/0, 9999999 when mixed)
+//   ParagraphFormat, Style      LiveRange.ParaValue(key)/SetPara(key, value) (PropSet.ParaDefaults), StyleName/SetStyle,
+//                       TabStops
+//   Find, Replacement   FindSpec: Text/ReplaceText, Match*, Forward, Wrap, Format, Font/Para/Highlight conditions and
+//                       ReplaceFont/ReplacePara/ReplaceHighlight (FindSpec.Set/Get), Execute(WdReplace), Found
+//   Table/Row/Column/Cell, Field, Bookmark, Footnote, Comment, Shape, Revision   DocTable/DocRow/DocCell, DocField,
+//                       DocBookmark, DocNote, DocComment, DocShape, DocRevision
+//   Range.WordOpenXML   Docx.FlatOpc(doc, range)
 using System;
 using System.Collections.Generic;
 using System.IO;

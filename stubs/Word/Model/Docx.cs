@@ -175,8 +175,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 Add(cellEnd ? '\a' : '\r', d);
             }
 
-            string DefaultStyle => styles.Styles.FirstOrDefault(s => s.Type == "paragraph" && s.Id == defaultPara)?.Name ?? "Normal";
-            string defaultPara = "Normal";
+            string DefaultStyle => styles.DefaultParaName;
 
             void Table(XElement tbl)
             {
@@ -476,7 +475,7 @@ namespace Microsoft.Office.Interop.Word.Model
                         Name = StyleSheet.DisplayName(At(s.Element(W + "name"), "val") ?? At(s, "styleId")),
                         Font = FontValues(s.Element(W + "rPr")), Para = ParaValues(s.Element(W + "pPr")),
                     };
-                    if (def.Type == "paragraph" && At(s, "default") == "1") defaultPara = def.Id;
+                    if (def.Type == "paragraph" && At(s, "default") == "1") styles.DefaultParaId = def.Id;
                     styles.Styles.Add(def);
                 }
                 return styles;
@@ -838,7 +837,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 bool diff(string k) => own ? p[k] != null : !Equals(p.Get(k, true), b.Get(k, true));
                 XElement val(string n, object v) => new XElement(W + n, new XAttribute(W + "val", v));
                 int tw(string k) => (int)Math.Round((float)p.Get(k, true) * 20);
-                if (!own && style != null && StyleId(style) != styles.Styles.FirstOrDefault(s => s.Type == "paragraph")?.Id) els.Add(val("pStyle", StyleId(style)));
+                if (!own && style != null && StyleId(style) != styles.DefaultParaId) els.Add(val("pStyle", StyleId(style)));
                 foreach (var kv in new[] { "keepNext:KeepWithNext", "keepLines:KeepTogether", "pageBreakBefore:PageBreakBefore", "widowControl:WidowControl" })
                 {
                     string k = kv.Substring(kv.IndexOf(':') + 1);

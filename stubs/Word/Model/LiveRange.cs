@@ -116,7 +116,7 @@ namespace Microsoft.Office.Interop.Word.Model
         }
 
         public void Copy() => DocModel.Clipboard = FormattedText;
-        public void Cut() { Copy(); Delete(); }
+        public void Cut() { if (e > s) { Copy(); Delete(); } }
         public void Paste() { if (DocModel.Clipboard != null) FormattedText = DocModel.Clipboard; }
 
         /// <summary>Collapse: toStart is Word's wdCollapseStart (1), otherwise wdCollapseEnd (0).</summary>

@@ -213,7 +213,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 var nf = change(d.F).Canon();
                 if (ReferenceEquals(nf, d.F)) continue;
                 seen |= nf.Hidden != d.F.Hidden;
-                if (Doc.TrackRevisions && d.Fmt == null) { d.OldF = d.F; d.Fmt = fmt ?? (fmt = Doc.NewRev(3, null, null)); }
+                if (Doc.TrackRevisions && d.Fmt == null && d.Ins == null) { d.OldF = d.F; d.Fmt = fmt ?? (fmt = Doc.NewRev(3, null, null)); }
                 d.F = nf;
                 C[i] = d;
             }

@@ -314,6 +314,9 @@ namespace Microsoft.Office.Interop.Word.Model
     {
         public PropSet DefaultFont = PropSet.Empty, DefaultPara = PropSet.Empty;
         public readonly List<StyleDef> Styles = new List<StyleDef>();
+        /// <summary>The style of paragraphs that name none.</summary>
+        public string DefaultParaId = "Normal";
+        public string DefaultParaName => ById(DefaultParaId)?.Name ?? "Normal";
 
         public StyleDef ById(string id) => Styles.FirstOrDefault(s => s.Id == id);
         public StyleDef ByName(string name) => Styles.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase))
