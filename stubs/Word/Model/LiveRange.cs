@@ -448,7 +448,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 case 8: return (at(s)[1] - 1) * 14f;
                 case 9: return at(s)[2];
                 case 10: return at(s)[1];
-                case 12: return cellAt(s) != null || e > s && cellAt(e - 1) != null;
+                case 12: return s < Len && Story.C[s].Is(CharData.InTable) || e > s && Story.C[e - 1].Is(CharData.InTable);
                 case 13: return cellAt(s)?.RowIndex ?? -1;
                 case 14: return cellAt(Math.Max(s, e - 1))?.RowIndex ?? -1;
                 case 15: return cellAt(s)?.Table.RowCount ?? -1;
