@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using JaldeNia.Math;
 using JaldeNia.Office.Word;
 using JaldeNia.UI;
-using JaldeNia.UI.WordColorPickerComboBox;
+using static JaldeNia.UI.WordColorPickerComboBox;
 
 
 namespace MinoVel

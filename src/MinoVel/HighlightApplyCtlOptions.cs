@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using JaldeNia.UI.ColorSelector;
+using static JaldeNia.UI.ColorSelector;
 
 namespace MinoVel
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using JaldeNia.UI.ColorSelector;
+using static JaldeNia.UI.ColorSelector;
 
 namespace MinoVel
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using JaldeNia;
-using JaldeNia.UI.ColorSelector;
+using static JaldeNia.UI.ColorSelector;
 
 
 namespace MinoVel

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 
-namespace MinoVel.UI
+namespace MinoVel
 {
     using JaldeNia.UI;
 
