@@ -34,8 +34,28 @@ namespace MinoVel
 
         public WordMeasurementValue Value
         {
-            get { return WordMeasurementValue.Parse(_editor.Text, null); }
+            get { return ParseMeasurement(_editor, Units); }
             set { _editor.Text = value.ToString(); }
+        }
+
+        /// <summary>
+        /// The measurement a number box shows; a number without a unit takes the first of the
+        /// units ("pt" without any), and text that is no number gives zero.
+        /// </summary>
+        internal static WordMeasurementValue ParseMeasurement(NumericUpDownWithUnit editor, string units)
+        {
+            string firstUnit = string.IsNullOrEmpty(units) ? "pt" : units.Split('|')[0].Trim();
+            foreach (string text in new[] { editor.Text, editor.Text.Trim() + " " + firstUnit, editor.Value + " " + firstUnit })
+            {
+                try
+                {
+                    return WordMeasurementValue.Parse(text, null);
+                }
+                catch (System.FormatException)
+                {
+                }
+            }
+            return WordMeasurementValue.Zero;
         }
     }
 }

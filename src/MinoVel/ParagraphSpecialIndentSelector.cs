@@ -23,7 +23,7 @@ namespace MinoVel
                 var type = (WordParagraphSpecialIndentType)SelectedType;
                 if (type == WordParagraphSpecialIndentType.None) return WordParagraphSpecialIndentValue.None;
 
-                return new WordParagraphSpecialIndentValue(WordMeasurementValue.Parse(AmountBox.Text, null), type);
+                return new WordParagraphSpecialIndentValue(LabelledNumericUpDownWithUnit.ParseMeasurement(AmountBox, AmountBox.Units), type);
             }
             set
             {

@@ -340,7 +340,7 @@ namespace JaldeNia.UI
                     if (!_multipleColors && _selected.Count > 0) break;
 
                     ColorEntry entry = FindEntry(color);
-                    if (entry == null && color.Type == ColorSelectorColorType.NormalColor)
+                    if (entry == null && color.Type == ColorSelectorColorType.NormalColor && color.Color.A != 0)
                     {
                         entry = new ColorEntry(color.Type, color.Color, GetColorName(color.Color), color.NonStandardColorValue);
                         _customColors.Add(entry);

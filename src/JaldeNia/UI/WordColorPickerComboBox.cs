@@ -95,7 +95,7 @@ namespace JaldeNia.UI
             set
             {
                 ColorSelector.ColorEntry entry = value == null ? null : FindEntry(value);
-                if (value != null && entry == null && value.Type == ColorSelectorColorType.NormalColor)
+                if (value != null && entry == null && value.Type == ColorSelectorColorType.NormalColor && value.Color.A != 0)
                 {
                     _customColors.Add(new ColorSelector.ColorEntry(value.Type, value.Color,
                         string.Format("{0} (RGB {1}, {2}, {3})", Resources.ColorSelector_CustomColor_Format, value.Color.R, value.Color.G, value.Color.B),

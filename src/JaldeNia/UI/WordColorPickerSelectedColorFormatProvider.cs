@@ -27,6 +27,8 @@ namespace JaldeNia.UI
 
         public string Format(string format, object arg, IFormatProvider formatProvider)
         {
+            if (!Equals(formatProvider)) return null;
+
             var color = arg as ColorSelector.SelectedColor;
             if (color == null) return string.Format(_format, Resources.Formatting_Font_Color_None);
 
