@@ -12,7 +12,6 @@ using TenTec.Windows.iGridLib;
 using JaldeNia;
 using JaldeNia.Collections;
 using JaldeNia.UI;
-using JaldeNia.UI.Cells;
 using JaldeNia.IO;
 
 using aexLib = AddinExpress.MSO;

@@ -171,7 +171,7 @@ namespace JaldeNia.Controls
             if (control is WordColorPickerComboBox)
             {
                 var color = ((WordColorPickerComboBox)control).SelectedColors;
-                return color == null ? 0 : Math.Max(0, color.GetVbaColorValue(true));
+                return color == null ? 0 : System.Math.Max(0, color.GetVbaColorValue(true));
             }
             if (control is ComboBox) return ((ComboBox)control).GetSelectedItemData();
             return control.Text;
@@ -234,7 +234,7 @@ namespace JaldeNia.Controls
                     x = Padding.Left;
                 }
                 int left = x + control.Margin.Left;
-                int maxWidth = Math.Max(20, ClientSize.Width - Padding.Right - left);
+                int maxWidth = System.Math.Max(20, ClientSize.Width - Padding.Right - left);
                 if (option.Stretch)
                 {
                     control.Width = maxWidth;
@@ -244,7 +244,7 @@ namespace JaldeNia.Controls
                     control.MaximumSize = new Size(maxWidth, 0);
                 }
                 control.Location = new Point(left, rowTop + control.Margin.Top);
-                rowBottom = Math.Max(sameRow ? rowBottom : 0, control.Bottom + control.Margin.Bottom);
+                rowBottom = System.Math.Max(sameRow ? rowBottom : 0, control.Bottom + control.Margin.Bottom);
                 x = control.Right + control.Margin.Right + 4;
                 sameRow = option.SameRowAsNext;
             }

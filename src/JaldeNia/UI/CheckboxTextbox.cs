@@ -103,7 +103,7 @@ namespace JaldeNia.UI
             }
             _checkBox.Location = new Point(0, (_textBox.Height - _checkBox.Height) / 2 + 1);
             _textBox.Location = new Point(_checkBox.Right + _checkBox.Margin.Right, 0);
-            _textBox.Width = Math.Max(40, right - _textBox.Left);
+            _textBox.Width = System.Math.Max(40, right - _textBox.Left);
         }
     }
 }

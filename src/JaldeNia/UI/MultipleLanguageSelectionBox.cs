@@ -150,10 +150,10 @@ namespace JaldeNia.UI
 
             int w = ClientSize.Width - 8;
             lblFilter.Location = new Point(4, 4 + (txtFilter.Height - lblFilter.Height) / 2);
-            txtFilter.SetBounds(lblFilter.Right + 4, 4, Math.Max(40, ClientSize.Width - lblFilter.Right - 8), txtFilter.Height);
+            txtFilter.SetBounds(lblFilter.Right + 4, 4, System.Math.Max(40, ClientSize.Width - lblFilter.Right - 8), txtFilter.Height);
             int buttonsTop = ClientSize.Height - btnOK.Height - 4;
             lblSelected.SetBounds(4, buttonsTop - 22, w, 18);
-            lstLanguages.SetBounds(4, txtFilter.Bottom + 4, w, Math.Max(20, lblSelected.Top - txtFilter.Bottom - 8));
+            lstLanguages.SetBounds(4, txtFilter.Bottom + 4, w, System.Math.Max(20, lblSelected.Top - txtFilter.Bottom - 8));
             btnClear.Location = new Point(4, buttonsTop);
             btnCancel.Location = new Point(ClientSize.Width - 4 - btnCancel.Width, buttonsTop);
             btnOK.Location = new Point(btnCancel.Left - 4 - btnOK.Width, buttonsTop);

@@ -133,7 +133,7 @@ namespace JaldeNia.UI
             get { return _fontSizeDifference; }
             set
             {
-                _fontSizeDifference = Math.Max(-4, Math.Min(MaxFontSizeDifference, value));
+                _fontSizeDifference = System.Math.Max(-4, System.Math.Min(MaxFontSizeDifference, value));
                 UpdateTextFont();
             }
         }
@@ -185,7 +185,7 @@ namespace JaldeNia.UI
         private void UpdateTextFont()
         {
             FontFamily family = _mode == SearchExpressionTextBoxMode.Regex ? FontFamily.GenericMonospace : Font.FontFamily;
-            _textBox.Font = new Font(family, Math.Max(4f, Font.SizeInPoints + _fontSizeDifference), FontStyle.Regular, GraphicsUnit.Point);
+            _textBox.Font = new Font(family, System.Math.Max(4f, Font.SizeInPoints + _fontSizeDifference), FontStyle.Regular, GraphicsUnit.Point);
             Height = _textBox.PreferredHeight;
             PerformLayout();
         }
@@ -202,7 +202,7 @@ namespace JaldeNia.UI
 
             int buttonWidth = 22;
             int half = ClientSize.Height / 2;
-            _textBox.SetBounds(0, 0, Math.Max(20, ClientSize.Width - buttonWidth), ClientSize.Height);
+            _textBox.SetBounds(0, 0, System.Math.Max(20, ClientSize.Width - buttonWidth), ClientSize.Height);
             _btnIncrease.SetBounds(_textBox.Right, 0, buttonWidth, half);
             _btnDecrease.SetBounds(_textBox.Right, half, buttonWidth, ClientSize.Height - half);
         }

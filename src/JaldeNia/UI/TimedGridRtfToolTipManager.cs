@@ -78,7 +78,7 @@ namespace JaldeNia.UI
             _timer.Stop();
             if (cell != null && IsTooltipPermitted)
             {
-                _timer.Interval = Math.Max(1, TooltipInterval);
+                _timer.Interval = System.Math.Max(1, TooltipInterval);
                 _timer.Start();
             }
         }
@@ -106,7 +106,7 @@ namespace JaldeNia.UI
 
             _tipBox.Rtf = rtf;
             Size size = TextRenderer.MeasureText(_tipBox.Text, _tipBox.Font, new Size(500, 0), TextFormatFlags.WordBreak);
-            _tipWindow.Size = new Size(Math.Min(520, size.Width + 24), Math.Min(400, size.Height + 16));
+            _tipWindow.Size = new Size(System.Math.Min(520, size.Width + 24), System.Math.Min(400, size.Height + 16));
             _tipWindow.Location = GetTooltipSuggestedDisplayLocation(_grid, _hoveredCell);
             _tipWindow.Show();
         }

@@ -200,7 +200,7 @@ namespace JaldeNia.Office.Word.UI
             if (_labels == null) return;
 
             int labelWidth = _labels.Max(l => l.PreferredWidth) + 6;
-            int boxWidth = Math.Max(60, ClientSize.Width - labelWidth);
+            int boxWidth = System.Math.Max(60, ClientSize.Width - labelWidth);
             int top = 0;
             Control[] boxes = { cboName, cboSize, ctlColor, cboUnderlineStyle, ctlUnderlineColor };
             for (int i = 0; i < boxes.Length; i++)
