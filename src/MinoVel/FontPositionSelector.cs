@@ -7,7 +7,7 @@ namespace MinoVel
     /// </summary>
     internal class FontPositionSelector : TypeAndAmountSelector
     {
-        public FontPositionSelector() : base(Resources.Formatting_Font_Position_Format_Other, "pt")
+        public FontPositionSelector() : base(null, "pt")
         {
             AddType(Resources.Formatting_Font_Position_Option_Normal, (int)WordFontPositionType.Normal);
             AddType(Resources.Formatting_Font_Position_Option_Raised, (int)WordFontPositionType.Raised);

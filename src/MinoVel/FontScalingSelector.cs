@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows.Forms;
-using MinoVel.Properties;
 
 namespace MinoVel
 {
@@ -23,7 +22,6 @@ namespace MinoVel
             {
                 _comboBox.Items.Add(scaling + "%");
             }
-            Text = Resources.Formatting_Font_Scaling_Label;
             Value = 100;
         }
 

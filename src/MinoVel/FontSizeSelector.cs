@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using MinoVel.Properties;
 
 namespace MinoVel
 {
@@ -23,7 +22,6 @@ namespace MinoVel
         {
             _comboBox = comboBox;
             _comboBox.Items.AddRange(Sizes.Select(s => (object)s.ToString(CultureInfo.CurrentCulture)).ToArray());
-            Text = Resources.Formatting_Font_Size_Label;
             Value = 8;
         }
 

@@ -7,7 +7,7 @@ namespace MinoVel
     /// </summary>
     internal class FontSpacingSelector : TypeAndAmountSelector
     {
-        public FontSpacingSelector() : base(Resources.Formatting_Font_Spacing_Format_Other, "pt")
+        public FontSpacingSelector() : base(null, "pt")
         {
             AddType(Resources.Formatting_Font_Spacing_Option_Normal, (int)WordFontSpacingType.Normal);
             AddType(Resources.Formatting_Font_Spacing_Option_Expanded, (int)WordFontSpacingType.Expanded);

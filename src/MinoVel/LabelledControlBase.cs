@@ -32,13 +32,15 @@ namespace MinoVel
 
         public int GetPreferredHeight()
         {
-            return LabelHeight + _label.Margin.Bottom + _editor.Height;
+            return LabelHeight + (LabelHeight > 0 ? _label.Margin.Bottom : 0) + _editor.Height;
         }
 
         private int LabelHeight
         {
             get
             {
+                if (string.IsNullOrEmpty(_label.Text)) return 0;
+
                 int width = System.Math.Max(1, ClientSize.Width);
                 return TextRenderer.MeasureText(_label.Text, Font, new Size(width, 0), TextFormatFlags.WordBreak).Height;
             }
@@ -50,7 +52,7 @@ namespace MinoVel
             if (_editor == null) return;
 
             _label.Bounds = new Rectangle(0, 0, ClientSize.Width, LabelHeight);
-            _editor.Bounds = new Rectangle(0, _label.Bottom + _label.Margin.Bottom, ClientSize.Width, _editor.Height);
+            _editor.Bounds = new Rectangle(0, _label.Height > 0 ? _label.Bottom + _label.Margin.Bottom : 0, ClientSize.Width, _editor.Height);
         }
 
         protected override void OnFontChanged(System.EventArgs e)

@@ -40,7 +40,7 @@ namespace MinoVel
             ClientSize = new Size(560, 400);
             MinimumSize = new Size(420, 320);
 
-            grdExpressions.SetBounds(12, 12, 440, 270);
+            grdExpressions.SetBounds(12, 12, 420, 270);
             grdExpressions.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             grdExpressions.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             grdExpressions.RowHeadersWidth = 24;
@@ -85,7 +85,7 @@ namespace MinoVel
         private void SetButton(Button button, string text, int top, EventHandler onClick)
         {
             button.Text = text;
-            button.SetBounds(460, top, 88, 26);
+            button.SetBounds(440, top, 108, 26);
             button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             button.Click += onClick;
             Controls.Add(button);

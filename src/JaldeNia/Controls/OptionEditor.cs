@@ -239,7 +239,7 @@ namespace JaldeNia.Controls
                 {
                     control.Width = maxWidth;
                 }
-                else if (control is Label || (control is CheckBox && control.Width > maxWidth))
+                else if (control is Label || control is CheckBox)
                 {
                     control.MaximumSize = new Size(maxWidth, 0);
                 }

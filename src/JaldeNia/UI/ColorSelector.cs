@@ -523,13 +523,13 @@ namespace JaldeNia.UI
                 text = "\u2713 " + text;
             }
 
-            DrawEntry(e, entry, text, !(_multipleColors && isEdit));
+            DrawEntry(e, entry, text, !(_multipleColors && isEdit), Enabled);
         }
 
         /// <summary>
         /// Draws an entry: a swatch of its colour (for colours and "automatic") and its text.
         /// </summary>
-        internal static void DrawEntry(DrawItemEventArgs e, ColorEntry entry, string text, bool allowSwatch)
+        internal static void DrawEntry(DrawItemEventArgs e, ColorEntry entry, string text, bool allowSwatch, bool enabled)
         {
             Rectangle swatch = new Rectangle(e.Bounds.Left + 2, e.Bounds.Top + 2, 24, e.Bounds.Height - 5);
             ColorSelectorColorType type = entry.Value.Type;
@@ -542,7 +542,8 @@ namespace JaldeNia.UI
                 e.Graphics.DrawRectangle(SystemPens.WindowText, swatch);
             }
             Rectangle textBounds = Rectangle.FromLTRB(swatch.Right + 4, e.Bounds.Top, e.Bounds.Right, e.Bounds.Bottom);
-            TextRenderer.DrawText(e.Graphics, text, e.Font, textBounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            TextRenderer.DrawText(e.Graphics, text, e.Font, textBounds, enabled ? e.ForeColor : SystemColors.GrayText,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
 
         protected override void OnLayout(LayoutEventArgs e)

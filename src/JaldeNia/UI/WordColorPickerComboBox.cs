@@ -171,7 +171,7 @@ namespace JaldeNia.UI
             if (e.Index >= 0 && e.Index < Items.Count)
             {
                 var entry = (ColorSelector.ColorEntry)Items[e.Index];
-                ColorSelector.DrawEntry(e, entry, entry.Name, true);
+                ColorSelector.DrawEntry(e, entry, entry.Name, true, Enabled);
             }
             base.OnDrawItem(e);
         }

@@ -72,6 +72,7 @@ namespace JaldeNia.Office.Word.UI
             cboSize.TextChanged += (sender, e) => OnValueChanged();
             cboUnderlineStyle.SelectedIndexChanged += (sender, e) => OnValueChanged();
             Controls.AddRange(new Control[] { cboName, cboSize, ctlColor, cboUnderlineStyle, ctlUnderlineColor });
+            Value = null;
         }
 
         private Label NewLabel(string text)
@@ -89,10 +90,19 @@ namespace JaldeNia.Office.Word.UI
             return checkBox;
         }
 
+        /// <summary>
+        /// Names an unset part "any" when finding and "no change" when replacing.
+        /// </summary>
         public WordFindReplaceFontFormattingEditorMode Mode
         {
             get { return _mode; }
-            set { _mode = value; }
+            set
+            {
+                _mode = value;
+                string unsetText = value == WordFindReplaceFontFormattingEditorMode.Replace
+                    ? Resources.MultipleReplace_ReplaceFormattingOption_NoChange : Resources.ColorSelector_AnyColor;
+                cboUnderlineStyle.NullItemText = ctlColor.AnyColorCustomText = ctlUnderlineColor.AnyColorCustomText = unsetText;
+            }
         }
 
         public ColorPalette ColorSelectorPalette
@@ -197,7 +207,7 @@ namespace JaldeNia.Office.Word.UI
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            if (_labels == null) return;
+            if (chkHidden == null) return;
 
             int labelWidth = _labels.Max(l => l.PreferredWidth) + 6;
             int boxWidth = System.Math.Max(60, ClientSize.Width - labelWidth);
