@@ -4,8 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
 using JaldeNia.DataStructures.RangeTree;
-using JaldeNia.Office.Common;
-using JaldeNia.Office.Word.Comment;
 using JaldeNia.Office.Word;
 using JaldeNia.Strings;
 

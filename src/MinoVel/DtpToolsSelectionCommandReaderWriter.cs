@@ -655,7 +655,7 @@ namespace MinoVel
                     {
                         action.Settings = new WordColorPickerComboBox.SelectedColor(ColorSelectorColorType.AutomaticFontColor, Color.Black, -1);
                     }
-                    else if (colorType == ColorType.Color)
+                    else if (colorType == ColorType.RGB)
                     {
                         // A plain RGB colour keeps -1, so the writer saves it back as a hex string
                         // and not as the integer that was read.

@@ -938,7 +938,7 @@ namespace MinoVel
                 return null;
             if (fontColorType == ColorType.Automatic)
                 return new SelectedColor(ColorSelectorColorType.AutomaticFontColor, Color.Black, -1);
-            if (fontColorType == ColorType.Rgb)
+            if (fontColorType == ColorType.RGB)
                 return new SelectedColor(ColorSelectorColorType.NormalColor, ColorSelector.VbaColorValueToColor((int)fontColor), -1);
             // Theme colours need the active document's theme to resolve RGB. The raw WdColor is
             // kept as the third argument so writing back restores the theme reference, not a fixed

@@ -5,7 +5,6 @@ using System.Threading;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Microsoft.Office.Interop.Word;
 using JaldeNia.Office.Word;
-using JaldeNia.Office.Extensions;
 using JaldeNia.Progress;
 using JaldeNia.Common;
 using MinoVel.Properties;

@@ -3,7 +3,6 @@ using System.Threading;
 using Word = Microsoft.Office.Interop.Word;
 using PfcResources = MinoVel.Properties.Resources;
 using JaldeNia.Office.Word;
-using JaldeNia.Office.Word.Match;
 using JaldeNia.Progress;
 
 namespace MinoVel

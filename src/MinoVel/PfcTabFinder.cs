@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Word;
 
 using JaldeNia.DataStructures.RangeTree;
-using JaldeNia.Office.Common;
 using JaldeNia.Office.Word;
 using JaldeNia.Strings;
 

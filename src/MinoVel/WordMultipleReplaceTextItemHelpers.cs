@@ -443,12 +443,12 @@ namespace MinoVel
                     font.Name = formattingObj.Name;
                 }
 
-                if (formattingObj.Bold != MixedBoolean.NaN)
+                if (formattingObj.Bold != MixedBoolean.Null)
                 {
                     font.Bold = TW.WordHelpers.ConvertMixedBooleanToIntBoolean(formattingObj.Bold);
                 }
 
-                if (formattingObj.Italic != MixedBoolean.NaN)
+                if (formattingObj.Italic != MixedBoolean.Null)
                 {
                     font.Italic = TW.WordHelpers.ConvertMixedBooleanToIntBoolean(formattingObj.Italic);
                 }
@@ -619,12 +619,12 @@ namespace MinoVel
                         font.Name = formattingObj.Name;
                     }
 
-                    if (formattingObj.Bold != MixedBoolean.NaN)
+                    if (formattingObj.Bold != MixedBoolean.Null)
                     {
                         font.Bold = TW.WordHelpers.ConvertMixedBooleanToIntBoolean(formattingObj.Bold);
                     }
 
-                    if (formattingObj.Italic != MixedBoolean.NaN)
+                    if (formattingObj.Italic != MixedBoolean.Null)
                     {
                         font.Italic = TW.WordHelpers.ConvertMixedBooleanToIntBoolean(formattingObj.Italic);
                     }

@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using System.Threading;
 using System.Threading.Tasks;
 using JaldeNia.Registry;
-using JaldeNia.Office.Registry;
 using JaldeNia.UI;
 using JaldeNia.Version;
 

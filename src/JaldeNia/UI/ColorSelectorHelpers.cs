@@ -185,7 +185,7 @@ namespace JaldeNia.UI
 						e.IsColorSelected = true;
 						e.SelectedColor = Color.Black;
 					}
-					else if (colorType == ColorType.Color)
+					else if (colorType == ColorType.RGB)
 					{
 						e.IsColorSelected = true;
 						e.SelectedColor = ColorSelector.VbaColorValueToColor((int)fontColor);

@@ -196,7 +196,7 @@ namespace JaldeNia.Office.Word
         /// is not always visible, and the field exactly matches the range.
         /// The range will be shrunk to the result start and end of the field.
         /// </remarks>
-        public static bool ShrinkRangeToFieldResult(Range range)
+        public static bool ShrinkRangeToFieldResult(this Range range)
         {
             if (range == null)
             {
@@ -273,7 +273,7 @@ namespace JaldeNia.Office.Word
         /// <exception cref="System.ArgumentNullException">
         /// <paramref name="range"/> was null.
         /// </exception>
-        public static WordRangeInternalFieldResult RangeGetInternalFieldInfo(Range range, bool correctRangeIfCorrectionRequired = false)
+        public static WordRangeInternalFieldResult RangeGetInternalFieldInfo(this Range range, bool correctRangeIfCorrectionRequired = false)
         {
             if (range == null)
             {

@@ -39,10 +39,10 @@ namespace JaldeNia.Office.Word
 					if (!overridingFormat.NameIsMixed()) {
 						f.Name = overridingFormat.Name;
 					}
-					if (overridingFormat.Bold != MixedBoolean.Undefined) {
+					if (overridingFormat.Bold != MixedBoolean.Null) {
 						f.Bold = overridingFormat.Bold;
 					}
-					if (overridingFormat.Italic != MixedBoolean.Undefined) {
+					if (overridingFormat.Italic != MixedBoolean.Null) {
 						f.Italic = overridingFormat.Italic;
 					}
 					if (overridingFormat.UnderlineStyle != null) {
@@ -57,25 +57,25 @@ namespace JaldeNia.Office.Word
 					if (overridingFormat.Size.HasValue) {
 						f.Size = overridingFormat.Size;
 					}
-					if (overridingFormat.StrikeThrough != MixedBoolean.Undefined) {
+					if (overridingFormat.StrikeThrough != MixedBoolean.Null) {
 						f.StrikeThrough = overridingFormat.StrikeThrough;
 					}
-					if (overridingFormat.DoubleStrikeThrough != MixedBoolean.Undefined) {
+					if (overridingFormat.DoubleStrikeThrough != MixedBoolean.Null) {
 						f.DoubleStrikeThrough = overridingFormat.DoubleStrikeThrough;
 					}
-					if (overridingFormat.Subscript != MixedBoolean.Undefined) {
+					if (overridingFormat.Subscript != MixedBoolean.Null) {
 						f.Subscript = overridingFormat.Subscript;
 					}
-					if (overridingFormat.Superscript != MixedBoolean.Undefined) {
+					if (overridingFormat.Superscript != MixedBoolean.Null) {
 						f.Superscript = overridingFormat.Superscript;
 					}
-					if (overridingFormat.AllCaps != MixedBoolean.Undefined) {
+					if (overridingFormat.AllCaps != MixedBoolean.Null) {
 						f.AllCaps = overridingFormat.AllCaps;
 					}
-					if (overridingFormat.SmallCaps != MixedBoolean.Undefined) {
+					if (overridingFormat.SmallCaps != MixedBoolean.Null) {
 						f.SmallCaps = overridingFormat.SmallCaps;
 					}
-					if (overridingFormat.Hidden != MixedBoolean.Undefined) {
+					if (overridingFormat.Hidden != MixedBoolean.Null) {
 						f.Hidden = overridingFormat.Hidden;
 					}
 				}

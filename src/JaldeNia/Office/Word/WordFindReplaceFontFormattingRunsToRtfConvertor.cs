@@ -573,7 +573,7 @@ namespace JaldeNia.Office.Word
 
 			Color fontColor;
 
-			if (type == ColorType.Normal) {
+			if (type == ColorType.RGB) {
 				fontColor =
 					JaldeNia.UI.ColorSelector.VbaColorValueToColor(vbaFontColor);
 

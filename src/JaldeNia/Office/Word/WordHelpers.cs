@@ -537,7 +537,7 @@ namespace JaldeNia.Office.Word
         /// So, can be a whole document, or story range, or paragraph, or strictly the selection the user has selected.</param>
         /// <param name="app">Word Application pointer.</param>
         /// <returns><c>true</c> when the specified range has the potential of being a bullet character.</returns>
-        public static bool IsPotentialBulletRange(Microsoft.Office.Interop.Word.Range range,
+        public static bool IsPotentialBulletRange(this Microsoft.Office.Interop.Word.Range range,
                                                   Microsoft.Office.Interop.Word.Application app)
         {
             if (range == null)
@@ -860,7 +860,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">Range of text. Cannot be null.</param>
         /// <returns><c>true</c> if the specified range contains fields, otherwise <c>false</c>.</returns>
-        public static bool RangeHasFields(Microsoft.Office.Interop.Word.Range range)
+        public static bool RangeHasFields(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -888,7 +888,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">Range of text. Cannot be null.</param>
         /// <returns><c>true</c> if the specified range contains tables, otherwise <c>false</c>.</returns>
-        public static bool RangeHasTables(Microsoft.Office.Interop.Word.Range range)
+        public static bool RangeHasTables(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -917,7 +917,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">Range of text. Cannot be null.</param>
         /// <returns><c>true</c> if the whole range is hidden, <c>false</c> if no text in the range is hidden,
         /// and <c>null</c> otherwise.</returns>
-        public static bool? RangeIsHidden(Microsoft.Office.Interop.Word.Range range)
+        public static bool? RangeIsHidden(this Microsoft.Office.Interop.Word.Range range)
         {
             Microsoft.Office.Interop.Word.Font font = null;
             try
@@ -945,7 +945,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">Range of text. Cannot be null.</param>
         /// <returns><c>true</c> if the range contains shapes, otherwise <c>false</c>.</returns>
-        public static bool RangeHasShapes(Microsoft.Office.Interop.Word.Range range)
+        public static bool RangeHasShapes(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -1805,7 +1805,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">Range to get the first list paragraph's range bounds from.</param>
         /// <returns>Range of the first list paragraph from the paragraphs stores in the specified Word range.</returns>
-        public static WordRangeBounds GetFirstListParagraphBounds(Microsoft.Office.Interop.Word.Range range)
+        public static WordRangeBounds GetFirstListParagraphBounds(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -2446,7 +2446,7 @@ namespace JaldeNia.Office.Word
         /// <returns><c>true</c> if all text in the specified range is superscripted; <c>false</c> if
         /// the text in the specified range is not superscripted; <c>null</c> if the mixed values of
         /// superscripted text are present.</returns>
-        public static bool? GetRangeSuperscript(Microsoft.Office.Interop.Word.Range range)
+        public static bool? GetRangeSuperscript(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -3901,7 +3901,7 @@ namespace JaldeNia.Office.Word
         /// otherwise, the option is set to the specified value.</param>
         /// <param name="includeFieldCodes">If <c>null</c>, the field code inclusion option remains intact;
         /// otherwise, the option is set to the specified value.</param>
-        public static void ChangeRangeTextRetrievalOptions(Microsoft.Office.Interop.Word.Range range,
+        public static void ChangeRangeTextRetrievalOptions(this Microsoft.Office.Interop.Word.Range range,
                                                            bool? includeHiddenText,
                                                            bool? includeFieldCodes)
         {
@@ -4301,7 +4301,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">The range to check.</param>
         /// <returns><c>true</c> if the specified range is empty or contains only a paragraph mark, a cell mark
         /// or a page break, optionally preceded by a single auxiliary character.</returns>
-        public static bool IsEmptyParagraphRange(Microsoft.Office.Interop.Word.Range range)
+        public static bool IsEmptyParagraphRange(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 return false;
@@ -4571,7 +4571,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">The object which gorups the resulting characters. Can be <c>null</c>.</param>
         /// <returns>the total count of a Word object's characters. 0 is returned in any non-valid Word cases, and in case
         /// any Word COM exception occured.</returns>
-        public static int GetRangeCharacterCount(Microsoft.Office.Interop.Word.Range range)
+        public static int GetRangeCharacterCount(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 return 0;
@@ -4599,7 +4599,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">The object from which to get the number of inline images. Can be <c>null</c>.</param>
         /// <returns>The number of inline images in the specified Word object.</returns>
-        public static int GetRangeInlineImageCount(Microsoft.Office.Interop.Word.Range range)
+        public static int GetRangeInlineImageCount(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 return 0;
@@ -4891,7 +4891,7 @@ namespace JaldeNia.Office.Word
         /// <param name="rangeLimitEnd">Maximum Word text range end to wich the work is performed. End of document is
         /// <c>Document.Content.End</c>.</param>
         /// <returns>A new range which starts at the line start and ends at the end of the specified range.</returns>
-        public static Microsoft.Office.Interop.Word.Range GetRangeExpandedToLineStart(Microsoft.Office.Interop.Word.Range range,
+        public static Microsoft.Office.Interop.Word.Range GetRangeExpandedToLineStart(this Microsoft.Office.Interop.Word.Range range,
                                                                                       int rangeLimitStart, int rangeLimitEnd)
         {
             if (range == null)

@@ -104,7 +104,7 @@ namespace JaldeNia.Office.Word
         /// Returns true when the text was written. Returns false when reading the comments failed
         /// with an error number other than 5850, so the caller can fall back.
         /// </summary>
-        public static bool ReplaceRange(Range range, string replacementText)
+        public static bool ReplaceRange(this Range range, string replacementText)
         {
             if (range == null)
             {
@@ -263,7 +263,7 @@ namespace JaldeNia.Office.Word
         }
 
         /// <summary>Doesn't replace if found and replacement texts are the same. Keeps initial formatting where possible.</summary>
-        public static bool ReplaceRangeWithFormatting(Range range, string replacementText)
+        public static bool ReplaceRangeWithFormatting(this Range range, string replacementText)
         {
             if (range == null)
             {
