@@ -772,7 +772,7 @@ namespace MinoVel
 
             // None, or an empty string, needs no change. The empty check also protects the index
             // into the first character further down.
-            if (foundTextCase == WordFoundRangeReplacementCase.None
+            if (foundTextCase == WordFoundRangeReplacementCase.Mixed
                 || replacementText == string.Empty)
                 return replacementText;
 

@@ -383,7 +383,7 @@ namespace MinoVel
                     {
                         // Only open errors that WordHelpers classes as recoverable move on to the
                         // alternative Word instance. Anything else goes to the caller.
-                        if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                        if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                             throw;
 
                         alternativeWordAppCreator.Create();
@@ -406,7 +406,7 @@ namespace MinoVel
                             }
                             catch (Exception ex)
                             {
-                                if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                                if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                                     throw;
                             }
                         }
@@ -1805,7 +1805,7 @@ namespace MinoVel
                 }
                 catch (Exception ex)
                 {
-                    if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                    if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                         throw;
 
                     alternativeWordAppCreator.Create();
@@ -1831,7 +1831,7 @@ namespace MinoVel
                         }
                         catch (Exception ex)
                         {
-                            if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                            if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                                 throw;
                         }
                     }
@@ -1887,7 +1887,7 @@ namespace MinoVel
                     }
                     catch (Exception ex)
                     {
-                        if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                        if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                             throw;
 
                         alternativeWordAppCreator.Create();
@@ -1926,7 +1926,7 @@ namespace MinoVel
                         }
                         catch (Exception ex)
                         {
-                            if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == WordHelpers.DocumentOpenExceptionRecoveryType.None)
+                            if (WordHelpers.GetDocumentOpenExceptionRecoveryType(ex) == ExceptionRecoveryType.NonRecoverable)
                                 throw;
                         }
                     }

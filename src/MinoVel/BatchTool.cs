@@ -447,8 +447,8 @@ namespace MinoVel {
                     doc = WordHelpers.OpenDocument(wordApp, docPath, unsavedDocuments, savedDocuments, out isDocumentOpenAlready, true, false, true);    
                 }
                 catch(Exception ex) {
-                    DocumentOpenExceptionRecoveryType recoveryType = WordHelpers.GetDocumentOpenExceptionRecoveryType(ex);
-                    if (recoveryType == DocumentOpenExceptionRecoveryType.None) {
+                    ExceptionRecoveryType recoveryType = WordHelpers.GetDocumentOpenExceptionRecoveryType(ex);
+                    if (recoveryType == ExceptionRecoveryType.NonRecoverable) {
                         // A recovery type of None means the error cannot be worked around, so it
                         // is rethrown and reported as Failed by the outer catch.
                         throw;

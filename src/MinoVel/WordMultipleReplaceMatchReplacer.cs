@@ -168,7 +168,7 @@ namespace MinoVel {
                if (this.Scope == WordMultipleReplaceMatchProcessorScope.Selected) {
                   if (isUserReplacementText && !string.IsNullOrEmpty(replacementText)) {
                      var foundRangeCase = JaldeNia.Office.Word.WordRangeReplacer.GetFoundTextCase(match.MatchText);
-                     if (foundRangeCase != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Other) {
+                     if (foundRangeCase != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Mixed) {
                         var ajustedReplacementText = AppFindReplaceHelpers.AdaptReplacementTextCaseWithSpecialCodes(replacementText, foundRangeCase);
                         if (ajustedReplacementText != replacementText) {
                            appendFormatting = false;
@@ -199,7 +199,7 @@ namespace MinoVel {
                // of the found text; text from the user is kept as typed.
                if (!isUserReplacementText && !item.CaseSensitiveSearchEnabled) {
                   var varCase2 = JaldeNia.Office.Word.WordRangeReplacer.GetFoundTextCase(match.MatchText);
-                  if (varCase2 != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Other) {
+                  if (varCase2 != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Mixed) {
                      replacementText = AppFindReplaceHelpers.AdaptReplacementTextCaseWithSpecialCodes(replacementText, varCase2);
                   }
                }
@@ -214,7 +214,7 @@ namespace MinoVel {
             }
             if (!isUserReplacementText && !item.CaseSensitiveSearchEnabled) {
                var varCase2 = JaldeNia.Office.Word.WordRangeReplacer.GetFoundTextCase(match.MatchText);
-               if (varCase2 != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Other) {
+               if (varCase2 != JaldeNia.Office.Word.WordFoundRangeReplacementCase.Mixed) {
                   replacementText = AppFindReplaceHelpers.AdaptReplacementTextCaseWithSpecialCodes(replacementText, varCase2);
                }
             }

@@ -22,7 +22,7 @@ namespace JaldeNia.Office.Word
                 throw new ArgumentNullException("replacementText");
             }
 
-            if (foundTextCase == WordFoundRangeReplacementCase.NotChanged || replacementText == String.Empty)
+            if (foundTextCase == WordFoundRangeReplacementCase.Mixed || replacementText == String.Empty)
             {
                 return replacementText; // This returns the same reference! The caller should be aware of this.
             }
