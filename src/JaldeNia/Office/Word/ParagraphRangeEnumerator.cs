@@ -100,7 +100,7 @@ namespace JaldeNia.Office.Word
             try
             {
                 paraRange = paragraph.Range;
-                paraRange.SetRange(Math.Max(paraRange.Start, rangeStart), Math.Min(paraRange.End, rangeEnd));
+                paraRange.SetRange(System.Math.Max(paraRange.Start, rangeStart), System.Math.Min(paraRange.End, rangeEnd));
                 if ((ProcessingLimit >= 0 && paraRange.Start >= ProcessingLimit)
                     || (!ProcessEmptyParagraphs && paraRange.IsEmptyParagraphRange())
                     || (selection != null && !selection.OverlapsSelection(paraRange)))

@@ -101,9 +101,9 @@ namespace JaldeNia.Office.Word
 
         private static Color FromHsl(double hue, double saturation, double lightness)
         {
-            double chroma = (1 - Math.Abs(2 * lightness - 1)) * saturation;
+            double chroma = (1 - System.Math.Abs(2 * lightness - 1)) * saturation;
             double h = hue / 60.0;
-            double x = chroma * (1 - Math.Abs(h % 2 - 1));
+            double x = chroma * (1 - System.Math.Abs(h % 2 - 1));
             double r = 0, g = 0, b = 0;
             if (h < 1) { r = chroma; g = x; }
             else if (h < 2) { r = x; g = chroma; }
@@ -117,7 +117,7 @@ namespace JaldeNia.Office.Word
 
         private static int ToByte(double component)
         {
-            return (int)Math.Round(Math.Max(0, Math.Min(1, component)) * 255);
+            return (int)System.Math.Round(System.Math.Max(0, System.Math.Min(1, component)) * 255);
         }
     }
 }
