@@ -3,7 +3,7 @@ using System;
 namespace MinoVel
 {
     // This class is used to pass correction options to rule matches
-    internal class SymbolizerMatchCorrectionOptions
+    internal partial class SymbolizerMatchCorrectionOptions
     {
         public SymbolizerMatchCorrectionOptions()
         {

@@ -8,7 +8,7 @@ namespace MinoVel
     /// are built once in the constructor, and per-symbol choices are built and cached on first
     /// request.
     /// </summary>
-    class SymbolizerModificationOptionLibrary
+    partial class SymbolizerModificationOptionLibrary
     {
         private static SymbolizerModificationOptionLibrary instance;
 

@@ -3,7 +3,7 @@ namespace MinoVel
     /// <summary>
     /// Where a symbolizer rule inserts relative to a match.
     /// </summary>
-    internal enum SymbolizerRuleMatchModificationSide
+    internal enum MatchModificationSide
     {
         None,
 

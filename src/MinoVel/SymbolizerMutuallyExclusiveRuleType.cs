@@ -1,0 +1,10 @@
+namespace MinoVel
+{
+    /// <summary>
+    /// How two rules that must not run together are chosen between.
+    /// </summary>
+    internal enum SymbolizerMutuallyExclusiveRuleType
+    {
+        SpecificLangOverridesGenericLang
+    }
+}
