@@ -110,5 +110,21 @@ namespace MinoVel.Tests
 			Assert.Equal(new[] { "１２" }, finder.Search("ＡＢ１２").Select(m => m.MatchText).ToArray());
 			Assert.Equal("AB12", "ＡＢ１２".ConvertFullWidthToHalfWidth());
 		}
+
+		[Fact]
+		public void PhraseRulesFindNbspPlacesBeforeUnitsAfterPrepositionsAndInsidePhrases()
+		{
+			var profile = Profile(SymbolizerRuleType.GlobalNbspsBeforeUom, new List<SymbolizerRulePhrase> { new SymbolizerRulePhrase("kg", "", false) });
+			profile.SetRuleSettings(SymbolizerRuleType.GlobalNbspsAfterPreposition, new SymbolizerRuleSettings { IsActive = true, Parameters = new List<SymbolizerRulePhrase> { new SymbolizerRulePhrase("in", "", false) } });
+			profile.SetRuleSettings(SymbolizerRuleType.GlobalNbspsInsidePhrase, new SymbolizerRuleSettings { IsActive = true, Parameters = new List<SymbolizerRulePhrase> { new SymbolizerRulePhrase("Windows XP", "", true) } });
+			var finder = new SymbolizerPhraseFinder("");
+			finder.ConfigureFromProfile(profile, null);
+			finder.CommitPhrases();
+			var hits = finder.Search("It weighs 5 kg in Windows XP, 7kg.").OrderBy(m => m.MatchStart).ToList();
+			Assert.Equal(new[] { SymbolizerRuleType.GlobalNbspsBeforeUom, SymbolizerRuleType.GlobalNbspsAfterPreposition, SymbolizerRuleType.GlobalNbspsInsidePhrase, SymbolizerRuleType.GlobalNbspsBeforeUom },
+				hits.Select(m => m.RuleType).ToArray());
+			Assert.Equal(new[] { "5 kg", "in W", "Windows XP", "7kg" }, hits.Select(m => m.ContextText).ToArray());
+			Assert.Equal(new object[] { 1, 1, null, 0 }, hits.Select(m => m.ContextInfo).ToArray());
+		}
 	}
 }
