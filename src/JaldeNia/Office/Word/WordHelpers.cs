@@ -1852,7 +1852,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">Range, for which previous character should be returned. Cannot be null.</param>
         /// <returns>Character that starts before specified range, or empty string if the method error occurs
         /// (no string is returned, but not <c>null</c>).</returns>
-        public static string GetPreviousCharacterText(Microsoft.Office.Interop.Word.Range range)
+        public static string GetPreviousCharacterText(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -1892,7 +1892,7 @@ namespace JaldeNia.Office.Word
         /// </summary>
         /// <param name="range">Range, for which following character should be returned. Cannot be null.</param>
         /// <returns>Character that starts after specified range, or empty string not <c>null</c> if no string is returned.</returns>
-        public static string GetNextCharacterText(Microsoft.Office.Interop.Word.Range range)
+        public static string GetNextCharacterText(this Microsoft.Office.Interop.Word.Range range)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -1931,7 +1931,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">Range, for which previous character should be returned. Cannot be null.</param>
         /// <param name="charCount">Amount of characters to extract.</param>
         /// <returns>Substring that starts before specified range, or empty string not <c>null</c> if no string is returned.</returns>
-        public static string GetPreviousText(Microsoft.Office.Interop.Word.Range range, int charCount)
+        public static string GetPreviousText(this Microsoft.Office.Interop.Word.Range range, int charCount)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -1969,7 +1969,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">Range, for which following character should be returned. Cannot be null.</param>
         /// <param name="charCount">Amount of characters to extract.</param>
         /// <returns>Substring that starts after specified range, or empty string not <c>null</c> if no string is returned.</returns>
-        public static string GetFollowingText(Microsoft.Office.Interop.Word.Range range, int charCount)
+        public static string GetFollowingText(this Microsoft.Office.Interop.Word.Range range, int charCount)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
@@ -2048,7 +2048,7 @@ namespace JaldeNia.Office.Word
         /// <param name="characters">Characters to search for. Cannot be <c>null</c> or empty.</param>
         /// <param name="maxCharCount">Limit for the backward search, can be at least 1.</param>
         /// <returns>Range of the found matching characters (collapsed if nothing was found).</returns>
-        public static Microsoft.Office.Interop.Word.Range GetPrecedingRange(Microsoft.Office.Interop.Word.Range range,
+        public static Microsoft.Office.Interop.Word.Range GetPrecedingRange(this Microsoft.Office.Interop.Word.Range range,
                                                                             string characters,
                                                                             int maxCharCount)
         {
@@ -2075,7 +2075,7 @@ namespace JaldeNia.Office.Word
         /// <param name="characters">Characters to search for. Cannot be <c>null</c> or empty.</param>
         /// <param name="maxCharCount">Limit for the forward search, can be at least 1.</param>
         /// <returns>Range of the found matching characters (collapsed if nothing was found).</returns>
-        public static Microsoft.Office.Interop.Word.Range GetFollowingRange(Microsoft.Office.Interop.Word.Range range,
+        public static Microsoft.Office.Interop.Word.Range GetFollowingRange(this Microsoft.Office.Interop.Word.Range range,
                                                                             string characters,
                                                                             int maxCharCount)
         {
@@ -2613,7 +2613,7 @@ namespace JaldeNia.Office.Word
         /// <param name="range">Word range to check the text in. Cannot be <c>null</c>.</param>
         /// <param name="text">String of text to check if it's equal to the range's text. Can be <c>null</c> or empty.</param>
         /// <returns><c>true</c> if the range's text equals the specified text, otherwise <c>false</c>.</returns>
-        public static bool RangeTextEquals(Microsoft.Office.Interop.Word.Range range, string text)
+        public static bool RangeTextEquals(this Microsoft.Office.Interop.Word.Range range, string text)
         {
             if (range == null)
                 throw new ArgumentNullException("range");
