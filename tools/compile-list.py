@@ -42,10 +42,16 @@ def build():
             other.append(line.strip())
     return errors, sorted(set(other))
 
+# Files that stay out of the build for good: another version of a class that is built from another file
+# (the README says why for each).
+KEEP_OUT = {
+    "MinoVel/SymbolizerRulePhaseAddDlg.cs", "MinoVel/SymbolizerRulePhaseAddDlg.Designer.cs",
+}
+
 def main():
     head, listed = read()
     listed = set(listed)
-    keep_out = set(sys.argv[1:])  # files that must stay out this run (e.g. repeats)
+    keep_out = KEEP_OUT | set(sys.argv[1:])
     tried = set(listed) - keep_out
     excluded = set(keep_out)
     while True:
