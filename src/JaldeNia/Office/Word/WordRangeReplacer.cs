@@ -23,7 +23,7 @@ namespace JaldeNia.Office.Word
                 throw new ArgumentNullException("replacementText");
             }
 
-            if (foundTextCase == WordFoundRangeReplacementCase.NotChanged || replacementText == String.Empty)
+            if (foundTextCase == WordFoundRangeReplacementCase.Mixed || replacementText == String.Empty)
             {
                 return replacementText; // This returns the same reference! The caller should be aware of this.
             }
@@ -105,7 +105,7 @@ namespace JaldeNia.Office.Word
         /// Returns true when the text was written. Returns false when reading the comments failed
         /// with an error number other than 5850, so the caller can fall back.
         /// </summary>
-        public static bool ReplaceRange(Range range, string replacementText)
+        public static bool ReplaceRange(this Range range, string replacementText)
         {
             if (range == null)
             {
@@ -264,7 +264,7 @@ namespace JaldeNia.Office.Word
         }
 
         /// <summary>Doesn't replace if found and replacement texts are the same. Keeps initial formatting where possible.</summary>
-        public static bool ReplaceRangeWithFormatting(Range range, string replacementText)
+        public static bool ReplaceRangeWithFormatting(this Range range, string replacementText)
         {
             if (range == null)
             {
