@@ -19,27 +19,27 @@ namespace MinoVel
             if (exception == null) return;
 
             Trace.TraceError(exception.ToString());
-            string title, message;
-            var text = TryExplain(exception, out title, out message)
-                ? title + Environment.NewLine + Environment.NewLine + message
+            var explanation = GetReadableExceptionExplanation(exception);
+            var text = explanation != null
+                ? explanation.Title + Environment.NewLine + Environment.NewLine + explanation.Message
                 : string.Format(Properties.Resources._ExceptionDialog_ErrorDescriptionTemplate, exception.Message);
             MessageBox.Show(text, Properties.Resources._ExceptionDialog_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
-        /// A title and message that say what went wrong in the user's terms, for the exceptions
-        /// whose cause is known; false for any other.
+        /// What went wrong in the user's terms, for the exceptions whose cause is known; null for
+        /// any other.
         /// </summary>
-        private static bool TryExplain(Exception exception, out string title, out string message)
+        public static AppExceptionExplanation GetReadableExceptionExplanation(Exception exception)
         {
-            title = message = null;
             var comException = exception as COMException;
             if (comException != null && comException.ErrorCode == WordErrorDocumentProtected)
             {
-                title = Properties.Resources.Exception_Explanation_ComDocumentProtected_Title;
-                message = Properties.Resources.Exception_Explanation_ComDocumentProtected_Message;
+                return new AppExceptionExplanation(
+                    Properties.Resources.Exception_Explanation_ComDocumentProtected_Title,
+                    Properties.Resources.Exception_Explanation_ComDocumentProtected_Message);
             }
-            return title != null;
+            return null;
         }
     }
 }

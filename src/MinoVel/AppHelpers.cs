@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using JaldeNia.Languages;
+using JaldeNia.UI;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace MinoVel
@@ -215,6 +216,32 @@ namespace MinoVel
         }
 
         #endregion
+
+        /// <summary>
+        /// Gives a control inside a task pane the colours of the pane's scheme: the system colours
+        /// for Blue2003, and light text on the Office theme's dark or accent colour for the others.
+        /// </summary>
+        public static void UpdateOfficeColorScheme(Control control, PanelColorScheme colorScheme)
+        {
+            if (control == null) throw new ArgumentNullException("control");
+            switch (colorScheme)
+            {
+                case PanelColorScheme.Blue2003:
+                    control.BackColor = SystemColors.Control;
+                    control.ForeColor = SystemColors.ControlText;
+                    return;
+                case PanelColorScheme.DarkGray:
+                    control.BackColor = Color.FromArgb(68, 68, 68);
+                    break;
+                case PanelColorScheme.Black:
+                    control.BackColor = Color.FromArgb(38, 38, 38);
+                    break;
+                default:
+                    control.BackColor = Color.FromArgb(43, 87, 154);
+                    break;
+            }
+            control.ForeColor = Color.White;
+        }
 
         /// <summary>
         /// True for the bookmarks the tools add to a document themselves, whose names start with

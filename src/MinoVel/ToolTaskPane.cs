@@ -1,15 +1,18 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using AddinExpress.MSO;
 using AddinExpress.WD;
 using JaldeNia.Common;
+using JaldeNia.UI;
 
 namespace MinoVel
 {
     /// <summary>
     /// What the add-in's eight Word task panes share: the tool the pane belongs to, the ribbon
     /// toggle button that shows it, its visibility as the ribbon asks for it and the Office colour
-    /// scheme. Each pane holds its tool's control, which recolours with it.
+    /// scheme. Each pane holds its tool's control, which recolours with it (the Office theme of the
+    /// same name as a PanelColorScheme).
     /// </summary>
     internal partial class ToolTaskPane : ADXWordTaskPane, ITaskPaneColorUpdate
     {
@@ -55,6 +58,12 @@ namespace MinoVel
                     BackColor = Color.FromArgb(243, 243, 243);
                     ForeColor = Color.Black;
                     break;
+            }
+
+            var panelColorScheme = (PanelColorScheme)Enum.Parse(typeof(PanelColorScheme), theme.ToString());
+            foreach (var control in Controls.OfType<ITaskPaneControlColorUpdate>())
+            {
+                control.Update(panelColorScheme);
             }
         }
 
