@@ -99,8 +99,8 @@ namespace AddinExpress.MSO
         public ADXRibbonButton() { }
         public ADXRibbonButton(IContainer container) : base(container) { }
 
-        /// <summary>The button's image file (PNG, BMP...) as the add-in's resources hold it.</summary>
-        public byte[] Glyph { get; set; }
+        /// <summary>The button's image as the add-in's resources hold it: an image file's bytes (PNG, BMP...) or an Image.</summary>
+        public object Glyph { get; set; }
         public ADXRibbonXControlSize Size { get; set; }
         public bool ToggleButton { get; set; }
         public bool Pressed { get; set; }
