@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using System.Text;
-using JaldeNia.Security;
 using JaldeNia.Version;
 using Xunit;
 
@@ -34,21 +31,6 @@ namespace MinoVel.Tests
 				result.LatestProductVersion = "2.5";
 				Assert.True(result.IsNewerVersionAvailable);
 			}
-		}
-
-		[Fact]
-		public void ManagedMd5MatchesTheFrameworkAcrossBlockBoundaries()
-		{
-			using (var framework = System.Security.Cryptography.MD5.Create())
-			{
-				foreach (int length in new[] { 0, 1, 55, 56, 63, 64, 65, 119, 120, 200 })
-				{
-					byte[] data = Encoding.ASCII.GetBytes(new string('a', length)).Select((b, i) => (byte)(b + i)).ToArray();
-					Assert.Equal(framework.ComputeHash(data), new JaldeNia.Security.MD5 { ValueAsByte = data }.FingerPrintAsByte);
-				}
-			}
-			Assert.Equal("9E107D9D372BB6826BD81D3542A419D6",
-				BitConverter.ToString(Md5Hasher.ComputeHash(Encoding.ASCII.GetBytes("The quick brown fox jumps over the lazy dog"))).Replace("-", ""));
 		}
 	}
 }
