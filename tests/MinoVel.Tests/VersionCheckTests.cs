@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using JaldeNia.Version;
+using Microsoft.Win32;
 using Xunit;
 
 namespace MinoVel.Tests
@@ -31,6 +33,34 @@ namespace MinoVel.Tests
 				result.LatestProductVersion = "2.5";
 				Assert.True(result.IsNewerVersionAvailable);
 			}
+		}
+
+		[Fact]
+		public void AutomaticCheckIsDueOnlyAfterTheStoredDate()
+		{
+			const string keyPath = "Software\\JaldeNia+\\General", valueName = "NextVersionCheckDate";
+			bool existed;
+			using (var probe = Registry.CurrentUser.OpenSubKey(keyPath))
+				existed = probe != null;
+			using (var key = Registry.CurrentUser.CreateSubKey(keyPath))
+			{
+				object saved = key.GetValue(valueName);
+				try
+				{
+					key.SetValue(valueName, DateTime.UtcNow.AddHours(1).ToString("u", CultureInfo.InvariantCulture));
+					Assert.False(LatestUpdatesNotifier.IsAutomaticCheckAllowed());
+					key.SetValue(valueName, DateTime.UtcNow.AddMinutes(-1).ToString("u", CultureInfo.InvariantCulture));
+					Assert.True(LatestUpdatesNotifier.IsAutomaticCheckAllowed());
+					key.SetValue(valueName, "not a date");
+					Assert.True(LatestUpdatesNotifier.IsAutomaticCheckAllowed());
+				}
+				finally
+				{
+					if (saved != null) key.SetValue(valueName, saved); else key.DeleteValue(valueName, false);
+				}
+			}
+			if (!existed)
+				Registry.CurrentUser.DeleteSubKey(keyPath, false);
 		}
 	}
 }
