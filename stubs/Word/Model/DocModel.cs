@@ -58,10 +58,17 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>Document.RemovePersonalInformation: authors and names are left out when saving.</summary>
         public bool RemovePersonalInformation;
         public string UserName = Environment.UserName, UserInitials = "";
-        /// <summary>The document's selection (the host keeps it in step with its window).</summary>
+        /// <summary>The document's selection (the host keeps it in step with its window); Select moves it.</summary>
         public LiveRange Selection;
         /// <summary>Raised after every change of the text or its formatting.</summary>
         public event EventHandler Changed;
+        /// <summary>Raised when Select moves the selection (Range.Select, Selection.SetRange and the like).</summary>
+        public event EventHandler SelectionChanged;
+        /// <summary>Grows with every change of the document (text, formatting, bookmarks): caches compare it.</summary>
+        public int Version { get; private set; }
+        /// <summary>Document.DefaultTabStop in points; the number styles of footnote and endnote marks (WdNoteNumberStyle).</summary>
+        public float DefaultTabStop = 36f;
+        public int FootnoteNumberStyle, EndnoteNumberStyle = 2;
         /// <summary>List definitions by numId: for each level (0-based) its number format, level text and start.</summary>
         public readonly Dictionary<int, Dictionary<int, string[]>> Lists = new Dictionary<int, Dictionary<int, string[]>>();
         internal Docx.Package Package;
@@ -106,8 +113,20 @@ namespace Microsoft.Office.Interop.Word.Model
             return st;
         }
 
+        /// <summary>Makes the selection span r (in r's story).</summary>
+        public void Select(LiveRange r)
+        {
+            if (Selection != null && Selection.Story == r.Story) Selection.SetRange(r.Start, r.End);
+            else Selection = r.Duplicate();
+            SelectionMoved();
+        }
+
+        /// <summary>Tells the host that the selection moved (after changing Selection's bounds in place).</summary>
+        public void SelectionMoved() => SelectionChanged?.Invoke(this, EventArgs.Empty);
+
         internal void Touch()
         {
+            Version++;
             Saved = false;
             if (suspend == 0) Changed?.Invoke(this, EventArgs.Empty);
         }
@@ -249,6 +268,8 @@ namespace Microsoft.Office.Interop.Word.Model
                     d.Add(new CharData { F = f, P = para, Flags = (byte)(CharData.InTable | (c == cols ? CharData.RowEnd : 0)) });
                 }
             st.RawInsert(p, text, d.ToArray());
+            // A story ends with a paragraph mark, never with a table.
+            if (p + text.Length == st.Length) st.RawInsert(st.Length, "\r", new[] { new CharData { F = f, P = para } });
             return new DocTable(st, p, p + text.Length);
         }
 

@@ -82,7 +82,9 @@ namespace Microsoft.Office.Interop.Word.Model
                     rd.Read(st, Xml(main.GetPartById(id)).Elements());
                     pk.Parts[st] = id;
                 }
-                doc.TrackRevisions = main.DocumentSettingsPart != null && Xml(main.DocumentSettingsPart).Element(W + "trackRevisions") is XElement tr && On(tr);
+                var settings = main.DocumentSettingsPart != null ? Xml(main.DocumentSettingsPart) : null;
+                doc.TrackRevisions = settings?.Element(W + "trackRevisions") is XElement tr && On(tr);
+                if (At(settings?.Element(W + "defaultTabStop"), "val") is string tab) doc.DefaultTabStop = Num(tab, 20);
                 var pp = pkg.PackageProperties;
                 void prop(string k, string v) { if (!string.IsNullOrEmpty(v)) doc.Properties[k] = v; }
                 prop("Author", pp.Creator); prop("Last Author", pp.LastModifiedBy); prop("Title", pp.Title); prop("Subject", pp.Subject);
@@ -511,6 +513,20 @@ namespace Microsoft.Office.Interop.Word.Model
             return new XDocument(new XDeclaration("1.0", "UTF-8", "yes"), new XProcessingInstruction("mso-application", "progid=\"Word.Document\""), x).ToString();
         }
 
+        /// <summary>Range.XML: the paragraphs and tables the range touches in Word 2003 XML (wordDocument, body, sect).</summary>
+        public static string WordML(DocModel doc, LiveRange range)
+        {
+            XNamespace w3 = "http://schemas.microsoft.com/office/word/2003/wordml", wx = "http://schemas.microsoft.com/office/word/2003/auxHint";
+            var st = range.Story;
+            int from = st.ParaStart(range.Start), to = Math.Min(st.Length, st.ParaEnd(Math.Max(range.Start, range.End - 1)) + 1);
+            XElement conv(XElement e) => new XElement(e.Name.Namespace == W ? w3 + (e.Name.LocalName == "vMerge" ? "vmerge" : e.Name.LocalName) : e.Name,
+                e.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => a.Name.Namespace == W ? new XAttribute(w3 + a.Name.LocalName, a.Value) : a),
+                e.Nodes().Select(n => n is XElement c ? conv(c) : n));
+            var body = new Writer(doc).Blocks(st, from, to).Select(conv);
+            return new XElement(w3 + "wordDocument", new XAttribute(XNamespace.Xmlns + "w", w3.NamespaceName), new XAttribute(XNamespace.Xmlns + "wx", wx.NamespaceName),
+                new XElement(w3 + "body", new XElement(wx + "sect", body))).ToString();
+        }
+
         static byte[] Build(DocModel doc, LiveRange range)
         {
             byte[] result;
@@ -548,6 +564,7 @@ namespace Microsoft.Office.Interop.Word.Model
                     {
                         var x = settings != null ? Xml(settings) : new XElement(W + "settings", new XAttribute(XNamespace.Xmlns + "w", W.NamespaceName));
                         x.Elements(W + "trackRevisions").Remove();
+                        if (x.Element(W + "defaultTabStop") is XElement dt) dt.SetAttributeValue(W + "val", (int)Math.Round(doc.DefaultTabStop * 20));
                         if (doc.TrackRevisions)
                         {
                             var next = x.Elements().FirstOrDefault(e => " doNotTrackMoves doNotTrackFormatting documentProtection autoFormatOverride defaultTabStop autoHyphenation characterSpacingControl compat docVars rsids mathPr themeFontLang clrSchemeMapping shapeDefaults decimalSymbol listSeparator ".Contains(" " + e.Name.LocalName + " "));

@@ -25,16 +25,28 @@ namespace Microsoft.Office.Interop.Word.Model
             ["Superscript"] = false, ["Subscript"] = false, ["Spacing"] = 0f, ["Scaling"] = 100, ["Position"] = 0f,
             ["Kerning"] = 0f, ["EmphasisMark"] = 0, ["Animation"] = 0, ["Shadow"] = false, ["Outline"] = false,
             ["Emboss"] = false, ["Engrave"] = false, ["CharStyle"] = "",
+            ["NameFarEast"] = "", ["SizeBi"] = 11f, ["DisableCharacterSpaceGrid"] = false,
+            ["ShadingTexture"] = 0, ["ShadingFore"] = Auto, ["ShadingBack"] = Auto,
         };
 
         /// <summary>Paragraph keys (Word's ParagraphFormat names, Style, Tabs as "pos:align:leader;...") and the
-        /// table keys kept on cell and row marks (Height, HeightRule, Width).</summary>
+        /// table keys kept on cell and row marks (Height, HeightRule, Width, PreferredWidth(Type), Alignment.Row,
+        /// LeftIndent.Row, paddings; borders as "Border&lt;WdBorderType&gt;.LineStyle|LineWidth|Color").</summary>
         public static readonly Dictionary<string, object> ParaDefaults = new Dictionary<string, object>
         {
             ["Style"] = "Normal", ["Alignment"] = 0, ["LeftIndent"] = 0f, ["RightIndent"] = 0f, ["FirstLineIndent"] = 0f,
             ["SpaceBefore"] = 0f, ["SpaceAfter"] = 0f, ["LineSpacing"] = 12f, ["LineSpacingRule"] = 0, ["OutlineLevel"] = 10,
             ["KeepWithNext"] = false, ["KeepTogether"] = false, ["PageBreakBefore"] = false, ["WidowControl"] = true,
             ["Tabs"] = "", ["Height"] = 0f, ["HeightRule"] = 0, ["Width"] = 0f,
+            ["CharacterUnitLeftIndent"] = 0f, ["CharacterUnitRightIndent"] = 0f, ["CharacterUnitFirstLineIndent"] = 0f,
+            ["SpaceBeforeAuto"] = false, ["SpaceAfterAuto"] = false, ["LineUnitBefore"] = 0f, ["LineUnitAfter"] = 0f,
+            ["NoLineNumber"] = false, ["Hyphenation"] = true, ["AutoAdjustRightIndent"] = true, ["DisableLineHeightGrid"] = false,
+            ["FarEastLineBreakControl"] = true, ["WordWrap"] = true, ["HangingPunctuation"] = true,
+            ["HalfWidthPunctuationOnTopOfLine"] = false, ["AddSpaceBetweenFarEastAndAlpha"] = true,
+            ["AddSpaceBetweenFarEastAndDigit"] = true, ["BaseLineAlignment"] = 4, ["Orientation"] = 0,
+            ["ShadingTexture"] = 0, ["ShadingFore"] = Auto, ["ShadingBack"] = Auto,
+            ["PreferredWidth"] = 0f, ["PreferredWidthType"] = 1, ["Alignment.Row"] = 0, ["LeftIndent.Row"] = 0f,
+            ["TopPadding"] = 0f, ["BottomPadding"] = 0f,
         };
 
         PropSet canon;

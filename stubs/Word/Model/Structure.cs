@@ -15,11 +15,23 @@ namespace Microsoft.Office.Interop.Word.Model
         public DocTable(Story st, int s, int e) { Story = st; Range = st.Range(s, e); }
 
         /// <summary>Rows: their cells as [start, end) and the position of the row mark.</summary>
+        /// <summary>The whole table: text inserted at its start (into its first cell) lands before Range, which takes it back in.</summary>
+        public LiveRange Span
+        {
+            get
+            {
+                int start = Range.Start;
+                while (start > 0 && Story.C[start - 1].Is(CharData.InTable)) start--;
+                if (start != Range.Start) Range.Start = start;
+                return Range;
+            }
+        }
+
         List<Tuple<List<Tuple<int, int>>, int>> Layout()
         {
             var rows = new List<Tuple<List<Tuple<int, int>>, int>>();
             var cells = new List<Tuple<int, int>>();
-            int cs = Range.Start;
+            int cs = Span.Start;
             for (int i = Range.Start; i < Range.End; i++)
             {
                 if (Story.T[i] != '\a' || !Story.C[i].Is(CharData.InTable)) continue;
@@ -359,7 +371,7 @@ namespace Microsoft.Office.Interop.Word.Model
             add("DefaultParagraphFont", "Default Paragraph Font", "character", e);
             for (int i = 1; i <= 3; i++)
                 add("Heading" + i, "Heading " + i, "paragraph", e.With("Bold", true).With("Size", 18f - 2 * i),
-                    e.With("OutlineLevel", i - 1).With("KeepWithNext", true).With("SpaceBefore", 12f), "Normal");
+                    e.With("OutlineLevel", i).With("KeepWithNext", true).With("SpaceBefore", 12f), "Normal");
             add("FootnoteText", "Footnote Text", "paragraph", e.With("Size", 10f), null, "Normal");
             add("FootnoteReference", "Footnote Reference", "character", e.With("Superscript", true));
             add("EndnoteText", "Endnote Text", "paragraph", e.With("Size", 10f), null, "Normal");
