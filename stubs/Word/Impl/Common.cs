@@ -28,21 +28,24 @@ namespace Microsoft.Office.Interop.Word.Impl
         public static COMException NoMember() => new COMException("The requested member of the collection does not exist.", unchecked((int)0x800A1735));
     }
 
-    /// <summary>A Word collection over the engine's list, 1-based, read afresh after every change of the document
-    /// (or of the owner's bounds); foreach gives the wrappers.</summary>
+    /// <summary>A Word collection over the engine's list, 1-based, read afresh after a change of the document (of
+    /// its text only, for text units whose ranges follow formatting changes anyway) or of the owner's bounds;
+    /// foreach gives the wrappers.</summary>
     internal class Coll<TItem, TWrap> : IEnumerable, IValid
     {
         readonly DocModel doc;
         readonly Func<List<TItem>> source;
         readonly Func<TItem, TWrap> wrap;
         readonly Func<object> key;
+        readonly Func<int> version;
         List<TItem> items;
-        int version = -1;
+        int seen = -1;
         object lastKey;
 
-        public Coll(DocModel doc, Func<List<TItem>> source, Func<TItem, TWrap> wrap, Func<object> key = null)
+        public Coll(DocModel doc, Func<List<TItem>> source, Func<TItem, TWrap> wrap, Func<object> key = null, Func<int> version = null)
         {
             this.doc = doc; this.source = source; this.wrap = wrap; this.key = key;
+            this.version = version ?? (() => doc?.Version ?? -1);
         }
 
         protected List<TItem> Items
@@ -50,10 +53,11 @@ namespace Microsoft.Office.Interop.Word.Impl
             get
             {
                 object k = key?.Invoke();
-                if (items == null || doc == null || version != doc.Version || !Equals(k, lastKey))
+                int v = version();
+                if (items == null || doc == null || v != seen || !Equals(k, lastKey))
                 {
                     items = source();
-                    version = doc?.Version ?? -1;
+                    seen = v;
                     lastKey = k;
                 }
                 return items;

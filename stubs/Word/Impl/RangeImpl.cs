@@ -18,6 +18,7 @@ namespace Microsoft.Office.Interop.Word.Impl
         public bool Valid => DocumentImpl.IsOpen(R.Doc) && R.Doc.Stories.Contains(R.Story);
         DocModel Doc => R.Doc;
         object Bounds() => (R.Start, R.End);
+        int TextVersion() => R.Story.TextVersion;
 
         public string Text { get => R.Text; set => R.Text = value; }
         public Range FormattedText
@@ -37,9 +38,9 @@ namespace Microsoft.Office.Interop.Word.Impl
         public Tables Tables => new TablesImpl(Doc, () => R.Tables, Bounds);
         public Rows Rows => new RowsImpl(Doc, () => R.Rows, Bounds);
         public Cells Cells => new CellsImpl(Doc, () => R.Cells, Bounds);
-        public Paragraphs Paragraphs => new ParagraphsImpl(Doc, () => R.Paragraphs, Bounds);
-        public Sentences Sentences => new SentencesImpl(Doc, () => R.Sentences, Bounds);
-        public Words Words => new WordsImpl(Doc, () => R.Words, Bounds);
+        public Paragraphs Paragraphs => new ParagraphsImpl(Doc, () => R.Paragraphs, Bounds, TextVersion);
+        public Sentences Sentences => new SentencesImpl(Doc, () => R.Sentences, Bounds, TextVersion);
+        public Words Words => new WordsImpl(Doc, () => R.Words, Bounds, TextVersion);
         public Characters Characters => new CharactersImpl(R);
         public Footnotes Footnotes => new FootnotesImpl(Doc, () => R.Footnotes, Bounds);
         public Endnotes Endnotes => new EndnotesImpl(Doc, () => R.Endnotes, Bounds);
@@ -300,22 +301,22 @@ namespace Microsoft.Office.Interop.Word.Impl
 
     internal sealed class ParagraphsImpl : Coll<LiveRange, Paragraph>, Paragraphs
     {
-        public ParagraphsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key) : base(d, src, p => new ParagraphImpl(p), key) { }
+        public ParagraphsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, p => new ParagraphImpl(p), key, version) { }
     }
 
     internal sealed class ListParagraphsImpl : Coll<LiveRange, Paragraph>, ListParagraphs
     {
-        public ListParagraphsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key) : base(d, src, p => new ParagraphImpl(p), key) { }
+        public ListParagraphsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, p => new ParagraphImpl(p), key, version) { }
     }
 
     internal sealed class WordsImpl : Coll<LiveRange, Range>, Words
     {
-        public WordsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key) : base(d, src, RangeImpl.Of, key) { }
+        public WordsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, RangeImpl.Of, key, version) { }
     }
 
     internal sealed class SentencesImpl : Coll<LiveRange, Range>, Sentences
     {
-        public SentencesImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key) : base(d, src, RangeImpl.Of, key) { }
+        public SentencesImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, RangeImpl.Of, key, version) { }
     }
 
     /// <summary>Range.Characters: one range per character, made when asked (a collapsed range: the character after it).</summary>
