@@ -35,8 +35,8 @@ namespace Microsoft.Office.Interop.Word.Impl
         {
             var at = RangeImpl.Live(Range) ?? throw new ArgumentNullException(nameof(Range));
             var t = at.Doc.AddTable(at, NumRows, NumColumns);
-            // wdWord9TableBehavior (Word's default for Add) draws single borders round every cell.
-            if (Arg.Int(DefaultTableBehavior, 1) == 1)
+            // wdWord9TableBehavior draws single borders round every cell; Word8 behaviour (the default) draws none.
+            if (Arg.Int(DefaultTableBehavior, 0) == (int)WdDefaultTableBehavior.wdWord9TableBehavior)
                 foreach (var b in new[] { -1, -2, -3, -4, -5, -6 }) t.SetProp("Border" + b + ".LineStyle", 1);
             return new TableImpl(t);
         }

@@ -290,7 +290,8 @@ namespace Microsoft.Office.Interop.Word.Impl
         public ParagraphImpl(LiveRange r) { this.r = r; }
         public bool Valid => DocumentImpl.IsOpen(r.Doc);
         ParagraphFormatImpl F => new ParagraphFormatImpl(new RangeProps(r, true), r);
-        public Range Range => new RangeImpl(r);
+        /// <summary>A range of its own each time (the caller may move it; the paragraph stays).</summary>
+        public Range Range => new RangeImpl(r.Duplicate());
         public ParagraphFormat Format { get => F; set => F.CopyFrom(value as ParagraphFormatImpl); }
         public int KeepTogether { get => F.KeepTogether; set => F.KeepTogether = value; }
         public int KeepWithNext { get => F.KeepWithNext; set => F.KeepWithNext = value; }
@@ -311,12 +312,12 @@ namespace Microsoft.Office.Interop.Word.Impl
 
     internal sealed class WordsImpl : Coll<LiveRange, Range>, Words
     {
-        public WordsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, RangeImpl.Of, key, version) { }
+        public WordsImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, l => RangeImpl.Of(l.Duplicate()), key, version) { }
     }
 
     internal sealed class SentencesImpl : Coll<LiveRange, Range>, Sentences
     {
-        public SentencesImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, RangeImpl.Of, key, version) { }
+        public SentencesImpl(DocModel d, Func<List<LiveRange>> src, Func<object> key, Func<int> version = null) : base(d, src, l => RangeImpl.Of(l.Duplicate()), key, version) { }
     }
 
     /// <summary>Range.Characters: one range per character, made when asked (a collapsed range: the character after it).</summary>

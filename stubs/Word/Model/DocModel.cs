@@ -1,6 +1,8 @@
 // Stand-in for Microsoft Word's document (the engine behind the object model's interfaces): the document, its
 // stories, bookmarks, notes, comments, revisions, view settings and properties; open and save in Docx.cs.
 //
+// The classes implementing Word's interfaces are in ../Impl (RangeImpl, FindImpl, FontImpl, TableImpl, ...); a host
+// starts with WordStandIn.CreateApplication() (Impl/ApplicationImpl.cs) and reaches this engine with WordStandIn.ModelOf.
 // How Word's members map onto the engine (the classes implementing Word's interfaces delegate to these):
 //   Document            DocModel: New/Open/Save/SaveAs, FullName/Name/Path/Saved, TrackRevisions, UserName,
 //                       Properties["Author"/"Last Author"/...], Content, Range(s, e), StoryOf(WdStoryType),
