@@ -6,6 +6,7 @@ namespace JaldeNia.Office.Word
     internal enum RevisionDisplayMode
     {
         RevisionsAsClouds,
+        BalloonView = RevisionsAsClouds,
         RevisionsInline
     }
 }
