@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using JaldeNia.Common;
 using JaldeNia.Office.Word;
 using JaldeNia.Progress;
+using Microsoft.Office.Interop.Word;
 
 namespace MinoVel
 {

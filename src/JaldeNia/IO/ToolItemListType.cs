@@ -9,6 +9,7 @@ namespace JaldeNia.IO
         /// Item list type is undefined.
         /// </summary>
         None = 0,
+        NotInitialized = None, Separator = -1, // no list chosen yet; a divider row of a list dropdown
 
         /// <summary>
         /// New list.
