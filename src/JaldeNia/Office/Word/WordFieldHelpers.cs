@@ -135,7 +135,7 @@ namespace JaldeNia.Office.Word
         /// <exception cref="System.ArgumentNullException">
         /// <paramref name="range"/> was null.
         /// </exception>
-        public static bool RangeIsFieldExceptAlwaysVisibleField(Range range)
+        public static bool RangeIsFieldExceptAlwaysVisibleField(this Range range)
         {
             if (range == null)
             {
