@@ -196,6 +196,7 @@ namespace MinoVel
             iGRow row = grdItems.Rows.Add();
             row.Cells[0].AuxValue = item;
             ShowItem(row);
+            UpdateButtons();
         }
 
         public void AddTextItems(IEnumerable<SimpleFormattableTextItem> items)
@@ -210,7 +211,6 @@ namespace MinoVel
             {
                 grdItems.EndUpdate();
             }
-            UpdateButtons();
         }
 
         public void ClearTextItems()
