@@ -216,7 +216,7 @@ namespace MinoVel
 
             // AddTextItems or ClearTextItems must have been called first; otherwise the item lists
             // are null.
-            if (_textItemType == SearchableTextItemType.PlainText)
+            if (_textItemType == SearchableTextItemType.Text)
             {
                 if (_uniqueTextItems.Count > 0)
                 {

@@ -160,7 +160,7 @@ namespace MinoVel {
             return WordMultipleReplaceMatchReplacementResult.SkippedNoChange;
          }
 
-         if (item.Type == WordMultipleReplaceTextItemType.Word) {
+         if (item.Type == SearchableTextItemType.Text) {
             if (replaceText) {
                var appendFormatting = true;
                // If adapting the case of the user's text would alter it, the one-step ReplaceOne

@@ -157,7 +157,7 @@ namespace MinoVel
                 return string.Empty;
             }
 
-            if (textItem.Type == TT.Common.SearchableTextItemType.Text)
+            if (textItem.Type == SearchableTextItemType.Text)
             {
                 if (textItem.UseWordWildcardsSearchEnabled)
                 {
@@ -213,7 +213,7 @@ namespace MinoVel
 
             if
             (
-                item.Type == TT.Common.SearchableTextItemType.RegularExpression
+                item.Type == SearchableTextItemType.RegularExpression
                 && replacementText == currentRangeText
             )
             {
@@ -286,7 +286,7 @@ namespace MinoVel
                 throw new ArgumentNullException(nameof(item));
             }
 
-            if (item.Type != TT.Common.SearchableTextItemType.Text)
+            if (item.Type != SearchableTextItemType.Text)
             {
                 throw new ArgumentOutOfRangeException("Item type must be text.");
             }

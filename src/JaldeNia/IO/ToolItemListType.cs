@@ -14,6 +14,7 @@ namespace JaldeNia.IO
         /// New list.
         /// </summary>
         NewList = 1,
+        Default = 4, // a tool's built-in list: saved only as a new list
 
         /// <summary>
         /// Predefined list.
