@@ -88,7 +88,7 @@ namespace JaldeNia.UI
         /// Center the two controls, so that their vertical centers line up.
         /// Causes the <paramref name="firstTop"/> to be used as the Top positions for the control that is taller.
         /// </summary>
-        public static void AlignVerticalCenters(Control control1, Control control2, int firstTop)
+        public static void AlignVerticalCenters(this Control control1, Control control2, int firstTop)
         {
             if (control1 == null)
                 throw new ArgumentNullException("control1");
@@ -401,7 +401,7 @@ namespace JaldeNia.UI
         /// <summary>
         /// Adjusts the container height to fit its layout.  (bottom most control + padding height)
         /// </summary>
-        public static void ResizeContainerVerticallyToFitControl(Control container, Control ctl, int extraMargin = 0)
+        public static void ResizeContainerVerticallyToFitControl(this Control container, Control ctl, int extraMargin = 0)
         {
             if (ctl == null || container == null)
                 return;
