@@ -46,6 +46,7 @@ def build():
 # (the README says why for each).
 KEEP_OUT = {
     "MinoVel/SymbolizerRulePhaseAddDlg.cs", "MinoVel/SymbolizerRulePhaseAddDlg.Designer.cs",
+    "MinoVel/WordRevisionCounterOld.cs", "MinoVel/BatchToolResultsDlg.cs", "MinoVel/BatchToolAddStepDlg.cs",
 }
 
 def main():
