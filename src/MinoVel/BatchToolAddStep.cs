@@ -187,11 +187,11 @@ namespace MinoVel
                 + txtSelectedStepInfo.Margin.Top);
             txtSelectedStepInfo.Width = cboList.Width;
             ControlLayoutHelpers.ResizeAndAlignHorizontalDialogueButtons(
-                new[] { btnOK, btnCancel }, this, vertOffset: 0);
+                new[] { btnOK, btnCancel }, this, distance: 0);
             // The form height is fitted last, after the buttons have been placed, with 4 pixels of
             // padding below OK.
             ControlLayoutHelpers.ResizeContainerVerticallyToFitControl(this,
-                btnOK, extraPadding: 4);
+                btnOK, extraMargin: 4);
         }
 
         /// <summary>

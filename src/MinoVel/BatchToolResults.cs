@@ -83,12 +83,12 @@ namespace MinoVel
             ControlLayoutHelpers.OffsetDownFromControlEdge(ctlResults, lblTitle, 0);
             ctlResults.Width = ClientSize.Width - ctlResults.Left * 2;
             ControlLayoutHelpers.ResizeAndAlignHorizontalDialogueButtons(
-                new[] { btnOK }, this, indentFromRightEdge: ClientSize.Width - ctlResults.Right);
+                new[] { btnOK }, this, distance: ClientSize.Width - ctlResults.Right);
             // The button sits 4 pixels below the grid, beyond both controls' margins. The form
             // height is then fitted to it with 8 pixels of padding.
             btnOK.Top = ctlResults.Bottom + ctlResults.Margin.Bottom + btnOK.Margin.Top + 4;
             ControlLayoutHelpers.ResizeContainerVerticallyToFitControl(this,
-                btnOK, extraPadding: 8);
+                btnOK, extraMargin: 8);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 using JaldeNia.IO;
+using JaldeNia.XML;
 
 namespace MinoVel
 {

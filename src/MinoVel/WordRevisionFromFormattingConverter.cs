@@ -10,7 +10,7 @@ using JaldeNia.Strings;
  
 namespace MinoVel 
 {
-	internal class WordRevisionFromFormattingConverter : WordRangeProcessorBase
+	internal partial class WordRevisionFromFormattingConverter : WordRangeProcessorBase
 	{
 		private const int wdCharacterFormatting = 13;
 		private const double PercentForConversionStep = 60d;

@@ -168,7 +168,7 @@ namespace MinoVel
 
                 // The factory profile has no name, so allowEmptyName must be set or construction
                 // would reject it.
-                _factoryDefaultProfile = new WordRevisionFromFormattingConvProfile(allowEmptyName: true)
+                _factoryDefaultProfile = new WordRevisionFromFormattingConvProfile(isFactoryDefault: true)
                 {
                     ConversionSettings = cfgList
                 };

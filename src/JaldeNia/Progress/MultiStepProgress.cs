@@ -55,6 +55,14 @@ namespace JaldeNia.Progress
             }
         }
 
+        /// <summary>
+        /// Adds a step with its key and share of the whole.
+        /// </summary>
+        public void AddStep(string key, double percentOfTotal)
+        {
+            AddStep(new ProgressStep() { Key = key, PercentOfTotal = percentOfTotal });
+        }
+
         public string GetCurrentStepKey()
         {
             ProgressStep step = CurrentStep;
