@@ -124,6 +124,7 @@ namespace MinoVel
             _list.Dock = DockStyle.Fill;
             _list.BorderStyle = BorderStyle.None;
             _list.IntegralHeight = false;
+            _list.BackColor = SystemColors.Window;
             _list.DrawMode = DrawMode.OwnerDrawFixed;
             _list.ItemHeight = Font.Height * 2 + 8;
             _list.DrawItem += OnDrawItem;
@@ -151,7 +152,11 @@ namespace MinoVel
 
         public Color SelectionBackColor { get; set; } = SystemColors.Highlight;
 
-        public Color NormalBackColor { get; set; } = SystemColors.Window;
+        public Color NormalBackColor
+        {
+            get { return _list.BackColor; }
+            set { _list.BackColor = value; }
+        }
 
         public Color SelectionTextColor { get; set; } = SystemColors.HighlightText;
 

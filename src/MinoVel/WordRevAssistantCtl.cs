@@ -26,6 +26,7 @@ namespace MinoVel
         private readonly WordRevisionFromFormattingOptionsCtl _ctlOptions = new WordRevisionFromFormattingOptionsCtl();
         private readonly Button _btnConvert = new Button();
         private WordRevisionFromFormattingConvProfile _profile;
+        private Microsoft.Office.Interop.Word.Application _appObject;
 
         public WordRevAssistantCtl()
         {
@@ -72,9 +73,13 @@ namespace MinoVel
         }
 
         /// <summary>
-        /// The Word application whose active document the pane works on.
+        /// The Word application whose active document the pane works on; unset, the add-in's.
         /// </summary>
-        public Microsoft.Office.Interop.Word.Application AppObject { get; set; }
+        public Microsoft.Office.Interop.Word.Application AppObject
+        {
+            get { return _appObject ?? AppHelpers.WordApp; }
+            set { _appObject = value; }
+        }
 
         /// <summary>
         /// Counts the tracked changes of every story of the active document and shows them.
