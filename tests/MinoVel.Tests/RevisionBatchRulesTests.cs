@@ -49,7 +49,7 @@ namespace MinoVel.Tests
 				Assert.True(insertions > 0, string.Join("|", lines));
 				Assert.Equal("Distinct insertions;2;;;;", lines[insertions + 1]);
 				// Percentages of the characters with spaces (16), rounded so that the rows make 100.
-				Assert.Equal(new[] { "Sentences;1;2;10;11;69%", "Word ranges;0;0;0;0;0%", "Single words;1;1;5;5;31%" },
+				Assert.Equal(new[] { "Sentences;1;2;10;11;69%", "Multiple words;0;0;0;0;0%", "Single words;1;1;5;5;31%" },
 					lines.Skip(insertions + 3).Take(3));
 				Assert.Contains("Totals;;3;15;16;100%", lines);
 				Assert.Contains("Distinct deletions;1;;;;", lines);
