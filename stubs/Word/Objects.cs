@@ -188,6 +188,7 @@ namespace Microsoft.Office.Interop.Word
     [ComImport, Guid("E5D116C2-C7E7-53CD-9AB0-0C4D66C0B352")]
     public interface InlineShape
     {
+        float Height { get; }
     }
 
     [ComImport, Guid("E08A5895-C1A0-5894-A402-14054E8293CD")]

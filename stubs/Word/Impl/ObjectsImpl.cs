@@ -243,6 +243,7 @@ namespace Microsoft.Office.Interop.Word.Impl
     {
         public readonly DocShape S;
         public InlineShapeImpl(DocShape s) { S = s; }
+        public float Height => S.Height;
     }
 
     internal sealed class InlineShapesImpl : Coll<DocShape, InlineShape>, InlineShapes
