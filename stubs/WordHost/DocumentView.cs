@@ -22,8 +22,9 @@ namespace WordHost
             Color.White, Color.Navy, Color.Teal, Color.Green, Color.Purple, Color.DarkRed, Color.Olive, Color.Gray, Color.Silver
         };
 
-        /// <summary>Spans to paint over: start, end and the highlight colour (Color.Empty: hidden text's underline).</summary>
-        private readonly List<Tuple<int, int, Color>> _marks = new List<Tuple<int, int, Color>>();
+        /// <summary>Spans to paint over: start, end, the highlight colour (Color.Empty: hidden text's underline), and
+        /// the run's font and text colour to write again over the highlight.</summary>
+        private readonly List<Tuple<int, int, Color, Font, Color>> _marks = new List<Tuple<int, int, Color, Font, Color>>();
         private string _shownText = "";
 
         public DocumentView()
@@ -40,29 +41,35 @@ namespace WordHost
         public void Render(Story story)
         {
             string raw = story.ToString(), size = ((int)Math.Round(Font.SizeInPoints * 2)).ToString();
+            foreach (var mark in _marks)
+            {
+                mark.Item4?.Dispose();
+            }
             _marks.Clear();
             var rtf = new StringBuilder(raw.Length * 2 + 200);
             rtf.Append(@"{\rtf1\ansi\deff0{\fonttbl{\f0 ").Append(Font.Name).Append(@";}}")
                 .Append(@"{\colortbl ;\red0\green0\blue0;\red128\green128\blue128;\red178\green34\blue34;}");
             var shown = new StringBuilder(raw.Length);
-            string runKey = null;
-            int runStart = 0;
+            string runKey = null, markKey = null;
+            int markStart = 0;
             for (int i = 0; i <= raw.Length; i++)
             {
                 var data = i < raw.Length ? story.Data(i) : default(CharData);
-                string key = i < raw.Length ? KeyOf(data) : "";
-                if (key != runKey)
+                string key = i < raw.Length ? KeyOf(data) : "", mark = i < raw.Length ? MarkKeyOf(data) : "";
+                // A new RTF run only where the written formatting changes: Mono draws some neighbouring runs twice.
+                if (key != runKey && i < raw.Length)
                 {
-                    if (runKey != null)
-                    {
-                        Mark(story.Data(runStart), runStart, i);
-                    }
-                    if (i < raw.Length)
-                    {
-                        Format(rtf, data, size);
-                    }
+                    Format(rtf, data, size);
                     runKey = key;
-                    runStart = i;
+                }
+                if (mark != markKey)
+                {
+                    if (markKey != null)
+                    {
+                        Mark(story.Data(markStart), markStart, i);
+                    }
+                    markKey = mark;
+                    markStart = i;
                 }
                 if (i == raw.Length)
                 {
@@ -84,7 +91,13 @@ namespace WordHost
         private static string KeyOf(CharData data)
         {
             var f = data.F ?? PropSet.Empty;
-            return $"{f.Hidden}{f.Get("Bold")}{f.Get("Italic")}{f.Get("Underline")}/{f.Get("Highlight")}{data.Ins != null}{data.Del != null}";
+            return $"{f.Hidden}{f.Get("Bold")}{f.Get("Italic")}{f.Get("Underline")}{data.Ins != null}{data.Del != null}";
+        }
+
+        private static string MarkKeyOf(CharData data)
+        {
+            var f = data.F ?? PropSet.Empty;
+            return f.Hidden || !0.Equals(f.Get("Highlight")) ? KeyOf(data) + f.Get("Highlight") : "";
         }
 
         /// <summary>The RTF control words for a run's formatting.</summary>
@@ -104,11 +117,13 @@ namespace WordHost
             int highlight = Convert.ToInt32(f.Get("Highlight"));
             if (highlight > 0 && highlight < Highlights.Length)
             {
-                _marks.Add(Tuple.Create(start, end, Highlights[highlight]));
+                var style = (true.Equals(f.Get("Bold")) ? FontStyle.Bold : 0) | (true.Equals(f.Get("Italic")) ? FontStyle.Italic : 0);
+                var colour = data.Ins != null || data.Del != null ? Color.Firebrick : f.Hidden ? Color.Gray : Color.Black;
+                _marks.Add(Tuple.Create(start, end, Highlights[highlight], new Font(Font, style), highlight == 1 || highlight == 9 ? Color.White : colour));
             }
             if (f.Hidden)
             {
-                _marks.Add(Tuple.Create(start, end, Color.Empty));
+                _marks.Add(Tuple.Create(start, end, Color.Empty, (Font)null, Color.Empty));
             }
         }
 
@@ -124,7 +139,8 @@ namespace WordHost
             }
         }
 
-        /// <summary>Each mark line by line: highlight as a translucent fill, hidden text as a dotted underline.</summary>
+        /// <summary>Each mark line by line: highlight as a fill with the text written again over it, hidden text as a
+        /// dotted underline (painting the same pixels each time, as Mono paints again without clearing).</summary>
         private void PaintMarks(Graphics g)
         {
             int lineHeight = Font.Height, length = _shownText.Length;
@@ -149,9 +165,12 @@ namespace WordHost
                         }
                         else
                         {
-                            using (var brush = new SolidBrush(Color.FromArgb(110, mark.Item3)))
+                            using (var brush = new SolidBrush(mark.Item3))
+                            using (var pen = new SolidBrush(mark.Item5))
                             {
                                 g.FillRectangle(brush, p.X, p.Y, Math.Max(2, right - p.X), lineHeight);
+                                string segment = _shownText.Substring(a, b - a).TrimEnd('\n').Replace('\t', ' ');
+                                g.DrawString(segment, mark.Item4, pen, p.X, p.Y, StringFormat.GenericTypographic);
                             }
                         }
                     }

@@ -185,6 +185,7 @@ namespace WordHost
                     _syncing = true;
                     _text.Select(start, length);
                     _text.ScrollToCaret();
+                    _text.Invalidate();
                     _syncing = false;
                 }
             }
@@ -201,6 +202,8 @@ namespace WordHost
             try
             {
                 _app.Selection.SetRange(_text.SelectionStart, _text.SelectionStart + _text.SelectionLength);
+                // Mono paints a moved selection's line again without clearing it first: paint all of it afresh.
+                _text.Invalidate();
             }
             finally
             {
@@ -268,13 +271,16 @@ namespace WordHost
 
         // ---- task panes ----
 
-        /// <summary>Docks a pane the add-in created at the right, with a header holding its caption and a close button.</summary>
+        /// <summary>Docks a pane the add-in created at the right, with a header holding its caption and a close button.
+        /// Its host panel stays in the pane area, so pane.Visible tells the pane's own state; a hidden pane's host
+        /// takes no width.</summary>
         private void DockPane(ADXWordTaskPane pane)
         {
+            int width = Math.Max(300, Math.Min(pane.Width, 460));
             pane.TopLevel = false;
             pane.FormBorderStyle = FormBorderStyle.None;
             pane.Dock = DockStyle.Fill;
-            var host = new Panel { Dock = DockStyle.Right, Width = Math.Max(300, Math.Min(pane.Width, 460)), BorderStyle = BorderStyle.FixedSingle };
+            var host = new Panel { Dock = DockStyle.Right, Width = 0, BorderStyle = BorderStyle.FixedSingle };
             var header = new Panel { Dock = DockStyle.Top, Height = 24, BackColor = SystemColors.ControlDark };
             var caption = new Label { Text = pane.Text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = Color.White };
             var close = new Button { Text = "×", Dock = DockStyle.Right, Width = 24, FlatStyle = FlatStyle.Flat, ForeColor = Color.White };
@@ -283,33 +289,20 @@ namespace WordHost
             header.Controls.Add(close);
             host.Controls.Add(pane);
             host.Controls.Add(header);
+            _panes.Controls.Add(host);
             pane.TextChanged += (s, e) => caption.Text = pane.Text;
-            pane.VisibleChanged += (s, e) => PlacePane(pane, host);
-            pane.Disposed += (s, e) => { _panes.Controls.Remove(host); LayoutPanes(); };
-            PlacePane(pane, host);
+            pane.VisibleChanged += (s, e) => PlacePane(pane, host, width);
+            pane.Disposed += (s, e) => { _panes.Controls.Remove(host); PlacePane(pane, host, 0); };
+            PlacePane(pane, host, width);
         }
 
-        /// <summary>Puts a pane's host into the pane area while the pane is visible, and takes it out while not. Out
-        /// of the area the host has no parent, so pane.Visible then tells the pane's own state.</summary>
-        private void PlacePane(ADXWordTaskPane pane, Panel host)
+        private void PlacePane(ADXWordTaskPane pane, Panel host, int width)
         {
             if (_closing)
             {
                 return;
             }
-            if (pane.Visible && host.Parent == null)
-            {
-                _panes.Controls.Add(host);
-            }
-            else if (!pane.Visible && host.Parent != null)
-            {
-                _panes.Controls.Remove(host);
-            }
-            LayoutPanes();
-        }
-
-        private void LayoutPanes()
-        {
+            host.Width = pane.Visible ? width : 0;
             _panes.Width = _panes.Controls.Cast<Control>().Sum(c => c.Width);
         }
 

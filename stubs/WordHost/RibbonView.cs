@@ -122,6 +122,7 @@ namespace WordHost
                 if (view is CheckBox check)
                 {
                     check.Checked = button.GetPressed();
+                    check.BackColor = check.Checked ? Color.LightSteelBlue : SystemColors.Control;
                 }
                 _toolTip.SetToolTip(view, string.Join("\n", new[] { button.ScreenTip, button.SuperTip }).Trim());
             });
