@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using JaldeNia.UI;
+using Microsoft.Office.Interop.Word;
+using Xunit;
+
+namespace MinoVel.Tests
+{
+	// DTP selection commands in their persisted form (DtpToolsSelectionCommandReaderWriter) and the
+	// rules by which commands join a list.
+	public class DtpToolsCommandTests
+	{
+		static readonly HotKey CtrlAltH = new HotKey { Control = true, Alt = true, KeyCode = Keys.H };
+
+		static DtpToolsSelectionCommandReaderWriter CreateReaderWriter()
+		{
+			var app = WordStandIn.CreateApplication();
+			WordMeasurementConvertor.Instance.SetApplicationObject(app);
+			return new DtpToolsSelectionCommandReaderWriter(app);
+		}
+
+		static DtpToolsSelectionCommandFormattingAction Action(WordFormattingType type, object settings, bool active = true)
+		{
+			return new DtpToolsSelectionCommandFormattingAction { FormattingType = type, Settings = settings, Active = active };
+		}
+
+		static XElement Command(string hotKey, params XElement[] actions)
+		{
+			return new XElement("command", new XElement("name", "n"), new XElement("hotkey", hotKey), new XElement("actions", actions));
+		}
+
+		static XElement ActionElement(string type, params object[] content)
+		{
+			return new XElement("action", new XAttribute("type", type), new XAttribute("enabled", "true"), content);
+		}
+
+		[Fact]
+		public void CustomCommandRoundTripsWithItsFormattingActions()
+		{
+			var rw = CreateReaderWriter();
+			var tabs = new WordTabEditingSettings { ClearAllTabStops = true };
+			tabs.AddTab(new WordMeasurementValue(2.5f, WordMeasurementUnit.Centimeters), WordTabAlignment.Decimal, WordTabLeader.Dots);
+			var command = new DtpToolsSelectionCommandCustom("Tight heading", "Smaller, centred", CtrlAltH);
+			command.FormattingActions.Add(Action(WordFormattingType.FontSize, 14f));
+			command.FormattingActions.Add(Action(WordFormattingType.FontName, "Arial", false));
+			command.FormattingActions.Add(Action(WordFormattingType.ParagraphAlignment, WordParagraphAlignment.Centered));
+			command.FormattingActions.Add(Action(WordFormattingType.ParagraphSpacingBefore, new WordMeasurementValue(6, WordMeasurementUnit.Points)));
+			command.FormattingActions.Add(Action(WordFormattingType.ParagraphTabs, tabs));
+
+			XElement element = rw.WriteElement(command);
+			Assert.Null(element.Attribute("internal-id"));
+			var read = Assert.IsType<DtpToolsSelectionCommandCustom>(rw.ReadElement(element));
+
+			Assert.Equal(DtpToolsSelectionCommandType.Custom, read.Type);
+			Assert.Equal("Tight heading", read.Name);
+			Assert.Equal("Smaller, centred", read.Description);
+			Assert.Equal(CtrlAltH, read.HotKey);
+			Assert.Equal(command.FormattingActions.Count, read.FormattingActions.Count);
+			foreach (var action in command.FormattingActions)
+			{
+				Assert.Contains(action, read.FormattingActions);
+			}
+		}
+
+		[Fact]
+		public void BuiltInCommandIsStoredByItsIdAndKeepsNameAndHotKey()
+		{
+			var rw = CreateReaderWriter();
+			var command = new DtpToolsSelectionCommandBuiltin("toc-convert-to-text") { Name = "TOC to text", HotKey = CtrlAltH };
+
+			XElement element = rw.WriteElement(command);
+			Assert.Equal("toc-convert-to-text", (string)element.Attribute("internal-id"));
+			var read = Assert.IsType<DtpToolsSelectionCommandBuiltin>(rw.ReadElement(element));
+
+			Assert.Equal(DtpToolsSelectionCommandType.BuiltIn, read.Type);
+			Assert.Equal(command, read);
+			Assert.Equal("TOC to text", read.Name);
+			Assert.Equal(CtrlAltH, read.HotKey);
+			Assert.NotEqual<DtpToolsSelectionCommandBase>(command, new DtpToolsSelectionCommandCustom("TOC to text", null, CtrlAltH));
+		}
+
+		[Fact]
+		public void ReadHotKeyNeedsAltOrShift()
+		{
+			var rw = CreateReaderWriter();
+			var ctrlOnly = new HotKey { Control = true, KeyCode = Keys.D1 };
+			var ctrlShift = new HotKey { Control = true, Shift = true, KeyCode = Keys.D1 };
+
+			Assert.True(rw.ReadElement(Command(ctrlOnly.ToPersistableString())).HotKey.IsEmpty);
+			Assert.Equal(ctrlShift, rw.ReadElement(Command(ctrlShift.ToPersistableString())).HotKey);
+		}
+
+		[Fact]
+		public void BareNumbersAreReadInEachValuesOwnUnit()
+		{
+			var rw = CreateReaderWriter();
+			var command = rw.ReadElement(Command("",
+				ActionElement("para_leftindent", new XElement("value", "1.5")),
+				ActionElement("para_spacingbefore", new XElement("value", "6")),
+				ActionElement("para_tabs",
+					new XElement("option", new XAttribute("name", "set-default"), new XAttribute("enabled", "true"), new XElement("value", "1.27")),
+					new XElement("custom-tabs",
+						new XElement("custom-tab", new XElement("position", new XElement("value", "2"))),
+						new XElement("custom-tab", new XElement("position", new XElement("value", "two"))),
+						new XElement("custom-tab", new XElement("position", new XElement("value", "10 mm")))))));
+			var settings = command.FormattingActions.ToDictionary(a => a.FormattingType, a => a.Settings);
+
+			Assert.Equal(new WordMeasurementValue(1.5f, WordMeasurementUnit.Centimeters), settings[WordFormattingType.ParagraphLeftIndent]);
+			Assert.Equal(new WordMeasurementValue(6, WordMeasurementUnit.Points), settings[WordFormattingType.ParagraphSpacingBefore]);
+			var tabs = (WordTabEditingSettings)settings[WordFormattingType.ParagraphTabs];
+			Assert.True(tabs.SetDefaultTabStops);
+			Assert.Equal(36f, tabs.DefaultTabStop, 2);
+			Assert.Equal(new[] { new WordMeasurementValue(2, WordMeasurementUnit.Centimeters), new WordMeasurementValue(10, WordMeasurementUnit.Millimeters) },
+				tabs.CustomTabs.Select(t => t.Position));
+		}
+
+		[Fact]
+		public void OfTwoExclusiveFontEffectsReadOnlyTheFirstStaysOn()
+		{
+			var rw = CreateReaderWriter();
+			var command = rw.ReadElement(Command("",
+				ActionElement("font_doublestrikethrough", new XElement("value", "true")),
+				ActionElement("font_strikethrough", new XElement("value", "true"))));
+			var settings = command.FormattingActions.ToDictionary(a => a.FormattingType, a => a.Settings);
+
+			Assert.Equal(true, settings[WordFormattingType.FontStrikethrough]);
+			Assert.Equal(false, settings[WordFormattingType.FontDoubleStrikethrough]);
+		}
+
+		[Fact]
+		public void CommandsJoinAListOnceAndAHotKeyTakenLosesIt()
+		{
+			var ctrlAltJ = new HotKey { Control = true, Alt = true, KeyCode = Keys.J };
+			var first = new DtpToolsSelectionCommandCustom("A", "", CtrlAltH);
+			var list = new List<DtpToolsSelectionCommandBase> { first };
+			var sameAsFirst = first.Clone();
+			var clashing = new DtpToolsSelectionCommandCustom("B", "", CtrlAltH);
+			var free = new DtpToolsSelectionCommandCustom("C", "", ctrlAltJ);
+			var clashingInSamePass = new DtpToolsSelectionCommandBuiltin("toc-convert-to-text") { HotKey = ctrlAltJ };
+
+			var added = DtpToolsCommandListMerger.Merge(list, new[] { sameAsFirst, clashing, free, clashingInSamePass });
+
+			Assert.Equal(new DtpToolsSelectionCommandBase[] { clashing, free, clashingInSamePass }, added);
+			Assert.Equal(4, list.Count);
+			Assert.Equal(CtrlAltH, first.HotKey);
+			Assert.True(clashing.HotKey.IsEmpty);
+			Assert.Equal(ctrlAltJ, free.HotKey);
+			Assert.True(clashingInSamePass.HotKey.IsEmpty);
+			Assert.Empty(DtpToolsCommandListMerger.Merge(list, new[] { first.Clone() }));
+		}
+	}
+}
