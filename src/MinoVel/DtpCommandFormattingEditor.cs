@@ -2706,7 +2706,7 @@ namespace MinoVel
       // Calls to this method exist only in DEBUG builds because of the Conditional attribute.
       foreach (WordTab currentTab in settings.CustomTabs)
       {
-        Debug.WriteLine(String.Format("{0}: {1} points", currentTab.PreferredAlignment, currentTab.Position));
+        Debug.WriteLine(String.Format("{0}: {1} points", currentTab.Alignment, currentTab.Position));
       }
     }
     #endregion Test

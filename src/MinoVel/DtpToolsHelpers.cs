@@ -17,7 +17,7 @@ namespace MinoVel
     /// <summary>
     /// Holds feature helper methods.
     /// </summary>
-    static class DtpToolsHelpers
+    static partial class DtpToolsHelpers
     {
         #region Constants
 

@@ -657,7 +657,7 @@ namespace MinoVel
 				// Character 12 marks both page and section breaks in Word text.
 				string breakString = ('\x0c').ToString(); // \x0c = 12 (page/section break char code)
 
-				while (tempRange.MoveStartUntil(breakString, WdConstants.wdForward) > 0)
+				while (tempRange.MoveStartUntil(breakString, Microsoft.Office.Interop.Word.WdConstants.wdForward) > 0)
 				{
 					// Make sure we are not at the end of the selection
 					if (tempRange.End + 1 >= selRange.End)

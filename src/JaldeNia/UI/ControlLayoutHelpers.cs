@@ -401,7 +401,7 @@ namespace JaldeNia.UI
         /// <summary>
         /// Adjusts the container height to fit its layout.  (bottom most control + padding height)
         /// </summary>
-        public static void ResizeContainerVerticallyToFitControl(Control container, Control ctl, int extraMargin = 0)
+        public static void ResizeContainerVerticallyToFitControl(this Control container, Control ctl, int extraMargin = 0)
         {
             if (ctl == null || container == null)
                 return;
@@ -1414,7 +1414,7 @@ namespace JaldeNia.UI
         /// (a) All buttons will fit next to each other at the defined width after adjusting
         /// (b) They - at this width - do not exceed the width of the container.</param>
         /// <param name="adjustHeight">if TRUE, then the height of the buttons that are the same width will also be adjusted.</param>
-        public static void ResizeAndAlignHorizontalDialogueButtons(IReadOnlyList<Button> buttons, Control container, int distance = 0,
+        public static void ResizeAndAlignHorizontalDialogueButtons(this IReadOnlyList<Button> buttons, Control container, int distance = 0,
             int preferredWidth = 0, bool adjustHeight = false)
         {
             if (buttons == null)
