@@ -92,7 +92,7 @@ namespace MinoVel
         {
             var args = new CancellableDtpCommandCtlEventArgs(this);
             this.RemoveClick?.Invoke(this, args);
-            if (args.Cancel && !IsDisposed)
+            if (args.Cancel)
             {
                 this.btnMore.Focus();
             }

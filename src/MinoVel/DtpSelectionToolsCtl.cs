@@ -339,7 +339,15 @@ namespace MinoVel
                 return;
             }
             this.flpCommands.Controls.Remove(e.CommandControl);
-            e.CommandControl.Dispose();
+            // disposed once its menu, whose click this is, has finished with it
+            if (IsHandleCreated)
+            {
+                BeginInvoke(new Action(e.CommandControl.Dispose));
+            }
+            else
+            {
+                e.CommandControl.Dispose();
+            }
             int sequenceNumber = 0;
             foreach (var ctl in CommandControls)
             {

@@ -150,5 +150,26 @@ namespace MinoVel.Tests
 			Assert.True(clashingInSamePass.HotKey.IsEmpty);
 			Assert.Empty(DtpToolsCommandListMerger.Merge(list, new[] { first.Clone() }));
 		}
+
+		[Fact]
+		public void TabEditorGivesBackTheTabsItShowsAndReadsBareNumbersInWordsUnit()
+		{
+			CreateReaderWriter(); // binds the measurement convertor to a Word whose unit is the centimetre
+			var settings = new WordTabEditingSettings { SetDefaultTabStops = true, DefaultTabStop = 36f };
+			settings.AddTab(new WordMeasurementValue(2.5f, WordMeasurementUnit.Centimeters), WordTabAlignment.Decimal, WordTabLeader.Dots);
+			using (var dlg = new WordTabEditorDlg { TabEditingSettings = settings })
+			{
+				dlg.Show();
+				((Button)dlg.AcceptButton).PerformClick();
+				var result = dlg.TabEditingSettings;
+				Assert.NotSame(settings, result);
+				Assert.Equal(36f, result.DefaultTabStop, 3);
+				Assert.Equal(settings.CustomTabs, result.CustomTabs);
+
+				dlg.Controls.Find("txtDefaultTabStop", true)[0].Text = "2";
+				((Button)dlg.AcceptButton).PerformClick();
+				Assert.Equal(2 * 72 / 2.54f, dlg.TabEditingSettings.DefaultTabStop, 3);
+			}
+		}
 	}
 }
