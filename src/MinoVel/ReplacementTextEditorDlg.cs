@@ -258,7 +258,7 @@ namespace MinoVel
 			// The menu is rebuilt on every click so it reflects the current UseWildcards and
 			// ItemType.
 			AppFindReplaceHelpers.ConfigureInsertFindReplaceSymbolPopupMenu(
-				mnuInsertSpecialChar, UseWildcards, _itemType == SearchableTextItemType.Text, addTabAndLineBreakMenuItems: true, forReplacement: true);
+				mnuInsertSpecialChar, UseWildcards, _itemType == SearchableTextItemType.Text, replacement: true, forReplacementTextEditDialog: true);
 			mnuInsertSpecialChar.Show(this, new Point(btnInsertSpecialChar.Left, btnInsertSpecialChar.Bottom));
 		}
 
@@ -284,7 +284,7 @@ namespace MinoVel
 				if(menuItemType != null)
 				{
 					string findReplaceSymbol = AppFindReplaceHelpers.GetFindReplaceSymbol(
-						menuItemType, UseWildcards, _itemType == SearchableTextItemType.Text, forReplacement: true);
+						menuItemType, UseWildcards, _itemType == SearchableTextItemType.Text, replacement: true);
 					// This replaces the current selection or inserts at the caret. HideSelection
 					// is false, so the selection stays visible while the menu has focus.
 					txtReplaceWith.SelectedText = findReplaceSymbol;

@@ -184,7 +184,7 @@ namespace MinoVel {
                   return WordMultipleReplaceMatchReplacementResult.SkippedFieldOverlap;
                }
                if (appendFormatting) {
-                  var replaceResult = WordMultipleReplaceTextItemHelpers.ReplaceOne(item, match.Range, replacementText, ajustedReplacementText: true, newFormatting: newFormatting);
+                  var replaceResult = WordMultipleReplaceTextItemHelpers.ReplaceOne(item, match.Range, replacementText, useCustomReplacementFormatting: true, customReplacementFormatting: newFormatting);
                   // The highlight is applied only after a successful replacement, and only when
                   // text remains; an emptied range has nothing to highlight.
                   if (replaceResult && newHighlightColor.HasValue && !string.IsNullOrEmpty(match.Range.Text)) {

@@ -537,7 +537,7 @@ namespace MinoVel
       int replacedCount = 0;
 
       // Need to fetch prefix/suffix text per paragraph.
-      WordHelpers.ChangeRangeTextRetrievalOptions(range, true);
+      WordHelpers.ChangeRangeTextRetrievalOptions(range, true, null);
 
       Paragraphs paragraphs = null;
       Paragraph paragraph = null;
