@@ -1,0 +1,120 @@
+using JaldeNia.Common;
+using JaldeNia.Office.Word;
+using Microsoft.Office.Interop.Word;
+using Xunit;
+
+namespace MinoVel.Tests
+{
+	// Replace All as WordMultipleReplaceCtlUiManager runs it: the enabled items of the list go to
+	// WordMultipleReplaceAllDocumentProcessor, which replaces every match in the document.
+	public class WordMultipleReplaceTests
+	{
+		private readonly Application _app = WordStandIn.CreateApplication();
+
+		private Document NewDocument(string text)
+		{
+			Document doc = _app.Documents.Add();
+			doc.Content.Text = text;
+			return doc;
+		}
+
+		private IDocumentProcessingResult ReplaceAll(Document doc, WordMultipleReplaceCustomReplaceSettings settings, params WordMultipleReplaceTextItem[] items)
+		{
+			var processor = new WordMultipleReplaceAllDocumentProcessor { AppObject = _app, CustomReplacementOptions = settings ?? new WordMultipleReplaceCustomReplaceSettings() };
+			processor.AddTextItems(items);
+			Assert.True(processor.IsValidConfiguration);
+			return processor.Process(doc, null);
+		}
+
+		private static Range Find(Document doc, string text)
+		{
+			Range range = doc.Content;
+			Assert.True(range.Find.Execute(FindText: text, MatchCase: true));
+			return range;
+		}
+
+		private static WordMultipleReplaceTextItem Regex(string find, string replacement)
+		{
+			return new WordMultipleReplaceTextItem { FindText = find, ReplacementText = replacement, Type = SearchableTextItemType.RegularExpression };
+		}
+
+		[Fact]
+		public void ReplaceAllReplacesEveryMatchOfTheListWithItsFormatting()
+		{
+			Document doc = NewDocument("The colour of the sky: 5kg. The colour of the sea: 12 kg.");
+			var bold = Regex(@"(\d+) ?kg", "$1\u00A0kg");
+			bold.ReplacementFormatting = new WordFindReplaceFontFormatting { Bold = MixedBoolean.True };
+			var result = ReplaceAll(doc, null,
+				new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color", HighlightColor = WdColorIndex.wdYellow }, bold);
+
+			Assert.Equal("The color of the sky: 5\u00A0kg. The color of the sea: 12\u00A0kg.\r", doc.Content.Text);
+			Assert.Equal(4, result.AffectedCount);
+			Assert.Equal(DocumentProcessingStatus.Success, result.Status);
+			Assert.Equal(WdColorIndex.wdYellow, Find(doc, "color").HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdNoHighlight, Find(doc, "sky").HighlightColorIndex);
+			Assert.Equal(-1, Find(doc, "12\u00A0kg").Font.Bold);
+			Assert.Equal(0, Find(doc, "sea").Font.Bold);
+		}
+
+		[Fact]
+		public void RegularExpressionsReplaceWithTheirGroupsAndCase()
+		{
+			// Without case the replacement takes the case of what it replaces.
+			Document doc = NewDocument("Smith, SMITH, smith");
+			ReplaceAll(doc, null, Regex(@"\bsmith\b", "smyth"));
+			Assert.Equal("Smyth, SMYTH, smyth\r", doc.Content.Text);
+
+			Document other = NewDocument("Smith, John; smith, anna");
+			var upper = Regex(@"([A-Z]\w+), (\w+)", "$2 $1");
+			upper.CaseSensitive = true;
+			ReplaceAll(other, null, upper);
+			Assert.Equal("John Smith; smith, anna\r", other.Content.Text);
+		}
+
+		[Fact]
+		public void PlainTextKeepsToWholeWordsAndCaseWhenAsked()
+		{
+			Document doc = NewDocument("A cat, a Cat and a category.");
+			ReplaceAll(doc, null, new WordMultipleReplaceTextItem { FindText = "cat", ReplacementText = "dog", FindWholeWords = true, CaseSensitive = true });
+			Assert.Equal("A dog, a Cat and a category.\r", doc.Content.Text);
+
+			// Without case the replacement takes the case of what it replaces.
+			ReplaceAll(doc, null, new WordMultipleReplaceTextItem { FindText = "cat", ReplacementText = "dog", FindWholeWords = true });
+			Assert.Equal("A dog, a Dog and a category.\r", doc.Content.Text);
+		}
+
+		[Fact]
+		public void CustomSettingsOverrideTheItemsFormatting()
+		{
+			Document doc = NewDocument("Say 10 kg or 3 kg.");
+			var item = Regex(@"(\d+) kg", "$1kg");
+			item.ReplacementFormatting = new WordFindReplaceFontFormatting { Bold = MixedBoolean.True };
+			item.HighlightColor = WdColorIndex.wdGreen;
+			var settings = new WordMultipleReplaceCustomReplaceSettings
+			{
+				ReplacementFormattingOption = MultipleReplaceFormattingOptions.Custom,
+				CustomReplacementFormatting = new WordFindReplaceFontFormatting { Italic = MixedBoolean.True },
+				HighlightingOption = MultipleReplaceFormattingOptions.NoChange
+			};
+			ReplaceAll(doc, settings, item);
+
+			Range replaced = Find(doc, "10kg");
+			Assert.Equal("Say 10kg or 3kg.\r", doc.Content.Text);
+			Assert.Equal(-1, replaced.Font.Italic);
+			Assert.Equal(0, replaced.Font.Bold);
+			Assert.Equal(WdColorIndex.wdNoHighlight, replaced.HighlightColorIndex);
+		}
+
+		[Fact]
+		public void OfOverlappingMatchesTheLongestFromTheFirstStartIsReplaced()
+		{
+			Document doc = NewDocument("New York City and York.");
+			ReplaceAll(doc, null,
+				new WordMultipleReplaceTextItem { FindText = "New York", ReplacementText = "NY" },
+				new WordMultipleReplaceTextItem { FindText = "New York City", ReplacementText = "NYC" },
+				new WordMultipleReplaceTextItem { FindText = "York City", ReplacementText = "YC" },
+				Regex("York", "Yrk"));
+			Assert.Equal("NYC and Yrk.\r", doc.Content.Text);
+		}
+	}
+}
