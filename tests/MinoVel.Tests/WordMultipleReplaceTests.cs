@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using JaldeNia.Common;
 using JaldeNia.Office.Word;
 using Microsoft.Office.Interop.Word;
@@ -115,6 +117,37 @@ namespace MinoVel.Tests
 				new WordMultipleReplaceTextItem { FindText = "York City", ReplacementText = "YC" },
 				Regex("York", "Yrk"));
 			Assert.Equal("NYC and Yrk.\r", doc.Content.Text);
+		}
+
+		private static void Click(WordMultipleReplaceCtl ctl, string button)
+		{
+			var control = (System.Windows.Forms.Control)typeof(WordMultipleReplaceCtl).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+			typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
+		[Fact]
+		public void FindNextSelectsAMatchAndReplaceReplacesItThenSelectsTheNext()
+		{
+			Document doc = NewDocument("The colour, the Colour.");
+			_app.Selection.SetRange(0, 0);
+			using (var ctl = new WordMultipleReplaceCtl())
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] { new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color" } });
+
+				Click(ctl, "btnFindNext");
+				Assert.Equal(4, _app.Selection.Start);
+				Assert.Equal("colour", _app.Selection.Range.Text);
+				Click(ctl, "btnReplace");
+				Assert.Equal("The color, the Colour.\r", doc.Content.Text);
+				Assert.Equal("Colour", _app.Selection.Range.Text);
+
+				// Replace does nothing to text the user selected in place of the match.
+				_app.Selection.SetRange(0, 3);
+				Click(ctl, "btnReplace");
+				Assert.Equal("The color, the Colour.\r", doc.Content.Text);
+				Assert.Equal("Colour", _app.Selection.Range.Text);
+			}
 		}
 	}
 }
