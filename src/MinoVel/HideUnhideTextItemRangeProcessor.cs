@@ -882,6 +882,10 @@ namespace MinoVel
 			_uniqueRegexItems = new List<FindItem>(_textItems.Count);
 			foreach (SimpleFormattableTextItem current in _textItems)
 			{
+				if (current.Disabled)
+				{
+					continue;
+				}
 				if (current.Type == SearchableTextItemType.RegularExpression)
 				{
 					_uniqueRegexItems.Add(new FindItem

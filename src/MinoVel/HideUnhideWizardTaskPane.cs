@@ -1,14 +1,94 @@
+using System.Windows.Forms;
+using JaldeNia.Common;
+using JaldeNia.Office.Word;
+using Word = Microsoft.Office.Interop.Word;
+
 namespace MinoVel
 {
     /// <summary>
-    /// Word task pane of the hide/unhide tool, opened by its ribbon toggle button; it gets the tool's
-    /// control with the tool.
+    /// Word task pane of the hide/unhide tool, opened by its ribbon toggle button: it holds the tool's
+    /// control with its manager and, when the user applies, hides or unhides in the active document
+    /// what the control's settings name.
     /// </summary>
     internal class HideUnhideWizardTaskPane : ToolTaskPane
     {
+        private readonly HideUnhideCtlUiManager _uiManager;
+
         public HideUnhideWizardTaskPane()
             : base(AppTool.HideUnhideToolWord, "adxRibbonButton_dd92173cdfe042849a125ed532489702", Properties.Resources.Tool_HideUnhide_Title)
         {
+            ToolControl = new HideUnhideCtl
+            {
+                Dock = DockStyle.Fill,
+                ToolTipControl = new ToolTip(),
+                ShowFindNextTextMatchButton = false,
+                ShowSelectionColorOption = false,
+            };
+            _uiManager = new HideUnhideCtlUiManager(ToolControl)
+            {
+                AppObject = AppHelpers.WordApp,
+                OpenFileDialog = new OpenFileDialog(),
+                SaveFileDialog = new SaveFileDialog(),
+            };
+            ToolControl.ApplyButtonClick += (sender, e) => ShowResult(Apply(AppHelpers.WordApp));
+            Controls.Add(ToolControl);
+        }
+
+        public HideUnhideCtl ToolControl { get; }
+
+        /// <summary>
+        /// Runs the control's settings through HideUnhideDocumentProcessor on the active document;
+        /// null when Word has no document open.
+        /// </summary>
+        internal IDocumentProcessingResult Apply(Word.Application app)
+        {
+            if (app == null || app.Documents.Count == 0)
+                return null;
+
+            var proc = new HideUnhideDocumentProcessor
+            {
+                HiddenTextFormatting = ToolControl.HiddenTextFormatting,
+                HideUnhideAction = ToolControl.SelectedAction,
+                AppObject = app,
+                WordVersion = WordHelpers.GetVersion(app),
+            };
+            if (proc.HideUnhideAction != HideUnhideAction.Unhide)
+            {
+                proc.HidingOption = ToolControl.HidingOption;
+                proc.HiddenTextClearingOptions = ToolControl.HiddenTextClearingOptions;
+                if (proc.HidingOption == HidingOption.HideByColor)
+                {
+                    proc.HideByColorType = ToolControl.HideByColorType;
+                    foreach (var selectedColor in ToolControl.SelectedColors)
+                    {
+                        int vbaColor = selectedColor.GetVbaColorValue(proc.HideByColorType == HideByColorType.HighlightColor);
+                        if (vbaColor != -1)
+                            proc.AddColor(vbaColor);
+                    }
+                }
+                else if (proc.HidingOption == HidingOption.HideByTextRegex)
+                {
+                    proc.AddTextItems(ToolControl.TextItems);
+                    proc.FoundTextHighlightColor = ToolControl.FoundTextHighlightColor;
+                    proc.HighlightFoundText = proc.FoundTextHighlightColor > 0;
+                }
+                else
+                {
+                    proc.HideByContentType = ToolControl.HideByContentType;
+                    proc.HideByContentTableOptions = ToolControl.HideByContentTableOptions;
+                }
+            }
+            return proc.Process(app.ActiveDocument, null);
+        }
+
+        /// <summary>Tells the user how a run of the pane's tool went.</summary>
+        internal static void ShowResult(IDocumentProcessingResult result)
+        {
+            if (result == null)
+                return;
+            MessageBox.Show(BatchOperationHelpers.GetDocumentProcessingStatusDescription(result.Status, result.DetailedInformation ?? string.Empty),
+                Properties.Resources.AppTitle, MessageBoxButtons.OK,
+                result.Status == DocumentProcessingStatus.Failed ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
         }
     }
 }

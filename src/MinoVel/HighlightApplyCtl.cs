@@ -30,6 +30,7 @@ namespace MinoVel
         public int HighlightColor
         {
             get { return (int)ColorSelectorHelpers.GetSelectedHighlightColor(colorSelector); }
+            set { ColorSelectorHelpers.SelectHighlightColor(colorSelector, (Microsoft.Office.Interop.Word.WdColorIndex)value); }
         }
 
         /// <summary>Whether the colour list offers "the selection's colour".</summary>

@@ -46,8 +46,11 @@ namespace MinoVel
                 _progressObject.SetOptimumStepNotificationSize();
             }
 
-            // Find does not match hidden runs unless hidden text is part of the range's text.
+            // Word's Find matches hidden runs only while the window shows hidden text; it is shown
+            // for the search and set back afterwards.
             WordHelpers.EnableHiddenTextInRange(range);
+            Word.View view = range.Document.ActiveWindow.View;
+            bool hiddenTextShown = view.ShowHiddenText;
 
             bool result = false;
             int limit = range.End;
@@ -55,6 +58,7 @@ namespace MinoVel
             Word.Font font = null;
             try
             {
+                view.ShowHiddenText = true;
                 range.Collapse(Word.WdCollapseDirection.wdCollapseStart);
                 find = range.Find;
                 if (find == null)
@@ -105,6 +109,7 @@ namespace MinoVel
             }
             finally
             {
+                view.ShowHiddenText = hiddenTextShown;
                 if (font != null)
                     JaldeNia.Office.OfficeHelpers.ReleaseComObject(font);
                 if (find != null)

@@ -50,7 +50,7 @@ namespace MinoVel.Tests
 			Assert.Equal(0x00FFFF, yellow.GetVbaColorValue(false));
 			Assert.Equal(0, new ColorSelector.SelectedColor(ColorSelectorColorType.DoNotHighlight, Color.Transparent).GetVbaColorValue(true));
 			Assert.Equal(-16777216, new ColorSelector.SelectedColor(ColorSelectorColorType.AutomaticFontColor, Color.Black).GetVbaColorValue(false));
-			Assert.Equal(-1, new ColorSelector.SelectedColor(ColorSelectorColorType.AnyColor, Color.Transparent).GetVbaColorValue(true));
+			Assert.Equal(0, new ColorSelector.SelectedColor(ColorSelectorColorType.AnyColor, Color.Transparent).GetVbaColorValue(true)); // any highlight, as the highlight processors read it
 			Assert.Equal(yellow, yellow.Clone());
 		}
 

@@ -146,15 +146,16 @@ namespace JaldeNia.UI
             public int NonStandardColorValue { get; private set; }
 
             /// <summary>
-            /// The Word value: a WdColorIndex for highlighting (0 for "do not highlight"), a
-            /// WdColor otherwise; -1 when there is none (any colour, or an RGB colour that is not a
-            /// highlight colour).
+            /// The Word value: a WdColorIndex for highlighting (0 for "do not highlight" and for
+            /// "any colour", as the highlight processors read it), a WdColor otherwise; -1 when
+            /// there is none (any font colour, or an RGB colour that is not a highlight colour).
             /// </summary>
             public int GetVbaColorValue(bool highlightColor)
             {
                 switch (Type)
                 {
                     case ColorSelectorColorType.DoNotHighlight:
+                    case ColorSelectorColorType.AnyColor:
                         return highlightColor ? 0 : -1;
                     case ColorSelectorColorType.AutomaticFontColor:
                         return highlightColor ? -1 : AutomaticColorValue;

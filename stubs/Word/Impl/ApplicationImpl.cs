@@ -174,6 +174,8 @@ namespace Microsoft.Office.Interop.Word
 
             public bool Saved { get => Model.Saved; set => Model.Saved = value; }
             public Range Content => new RangeImpl(Model.Content);
+            /// <summary>Read late-bound by the add-in, as Word's interop of old versions lacks it.</summary>
+            public string WordOpenXML => Docx.FlatOpc(Model);
             public StoryRanges StoryRanges => new StoryRangesImpl(Model);
             public Sections Sections => new SectionsImpl(Model);
             public Tables Tables => new TablesImpl(Model, () => Model.Tables, null);

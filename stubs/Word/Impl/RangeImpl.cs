@@ -34,6 +34,8 @@ namespace Microsoft.Office.Interop.Word.Impl
         public int StoryLength => R.StoryLength;
         public Range NextStoryRange => Of(R.Story.Next?.Content);
         public Document Document => DocumentImpl.For(Doc);
+        /// <summary>Read late-bound by the add-in, as Word's interop of old versions lacks it.</summary>
+        public string WordOpenXML => Docx.FlatOpc(Doc, R);
 
         public Tables Tables => new TablesImpl(Doc, () => R.Tables, Bounds);
         public Rows Rows => new RowsImpl(Doc, () => R.Rows, Bounds);

@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.Text;
+using JaldeNia.UI;
+using Microsoft.Office.Interop.Word;
+using Xunit;
+using static JaldeNia.UI.ColorSelector;
+
+namespace MinoVel.Tests
+{
+	// The hide/unhide tool as its pane runs it on the active document of the Word stand-in.
+	public class HideUnhideToolTests
+	{
+		internal static Application NewApp(string text)
+		{
+			Application app = WordStandIn.CreateApplication();
+			app.Documents.Add().Content.Text = text;
+			return app;
+		}
+
+		internal static string Chars(Application app, System.Func<Range, bool> which)
+		{
+			var sb = new StringBuilder();
+			foreach (Range c in app.ActiveDocument.Content.Characters)
+				if (which(c))
+					sb.Append(c.Text);
+			return sb.ToString();
+		}
+
+		static string Hidden(Application app)
+		{
+			View view = app.ActiveDocument.ActiveWindow.View;
+			view.ShowHiddenText = true;
+			string hidden = Chars(app, c => c.Font.Hidden == -1);
+			view.ShowHiddenText = false;
+			return hidden;
+		}
+
+		static SimpleFormattableTextItem Item(string text, bool regex = false, bool disabled = false)
+		{
+			return new SimpleFormattableTextItem { FindText = text, Disabled = disabled, Type = regex ? SearchableTextItemType.RegularExpression : SearchableTextItemType.Text };
+		}
+
+		[Fact]
+		public void PaneHidesTheListedTextAndUnhidesItAgain()
+		{
+			Application app = NewApp("Alpha beta gamma beta.");
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.AddTextItems(new[] { Item("beta"), Item("gamma", disabled: true) });
+				Assert.Equal(2, pane.Apply(app).AffectedCount);
+				Assert.Equal("betabeta", Hidden(app));
+
+				pane.ToolControl.SelectedAction = HideUnhideAction.Unhide;
+				pane.Apply(app);
+				Assert.Equal("", Hidden(app));
+			}
+		}
+
+		[Fact]
+		public void RegularExpressionItemsHideTheirMatchesOrAllButThem()
+		{
+			Application app = NewApp("Room 12 and room 345.");
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.AddTextItems(new[] { Item(@"\d+", regex: true), Item("(", regex: true) });
+				// Hiding all but the matches finds them in the text it has just hidden, which Word's
+				// Find sees only while the window shows hidden text.
+				app.ActiveDocument.ActiveWindow.View.ShowHiddenText = true;
+				pane.ToolControl.SelectedAction = HideUnhideAction.HideExceptText;
+				pane.Apply(app);
+				Assert.Equal("Room  and room .", Hidden(app).TrimEnd('\r'));
+
+				pane.ToolControl.SelectedAction = HideUnhideAction.Unhide;
+				pane.Apply(app);
+				pane.ToolControl.SelectedAction = HideUnhideAction.HideText;
+				pane.Apply(app);
+				Assert.Equal("12345", Hidden(app));
+			}
+		}
+
+		[Fact]
+		public void ColourConditionsHideOnlyTextOfTheChosenHighlight()
+		{
+			Application app = NewApp("red green plain");
+			Range content = app.ActiveDocument.Content;
+			content.SetRange(0, 3);
+			content.HighlightColorIndex = WdColorIndex.wdYellow;
+			content.SetRange(4, 9);
+			content.HighlightColorIndex = WdColorIndex.wdBrightGreen;
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.HidingOption = HidingOption.HideByColor;
+				pane.ToolControl.SelectedColors = new List<SelectedColor> { new SelectedColor(ColorSelectorColorType.NormalColor, WordColorIndexToColor((int)WdColorIndex.wdYellow)) };
+				pane.Apply(app);
+				Assert.Equal("red", Hidden(app));
+
+			}
+		}
+
+		[Fact]
+		public void TableColumnConditionsHideOnlyTheChosenColumns()
+		{
+			Application app = NewApp("before\r");
+			Document doc = app.ActiveDocument;
+			Table table = doc.Tables.Add(doc.Content.Paragraphs[1].Range, 2, 3);
+			string[] texts = { "Name", "Qty", "Note", "pen", "2", "blue" };
+			for (int i = 0; i < 6; i++)
+				table.Rows[i / 3 + 1].Cells[i % 3 + 1].Range.Text = texts[i];
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.HidingOption = HidingOption.HideByContent;
+				pane.ToolControl.HideByContentType = HideByContentType.Tables;
+				pane.ToolControl.HideByContentTableOptions = new HideUnhideTableContentOptions
+				{
+					ColumnIncludeConditions = new List<IHideUnhideTableColumnConditions> { new HideUnhideTableColumnWithHeaderTextExact { HeaderText = "Note" }, new HideUnhideTableColumnWithIndex { Index = 1 } },
+				};
+				pane.Apply(app);
+				Assert.Equal("NameNotepenblue", Hidden(app).Replace("\a", "").Replace("\r", ""));
+			}
+		}
+	}
+}
