@@ -1457,7 +1457,7 @@ namespace MinoVel
                 FileLocationType locationType = FileFolderHelpers.GetFileLocationType(filePath);
                 // Indexes are collected in ascending order, which the reverse removal below
                 // depends on.
-                if (locationType != FileLocationType.LocalFileSystem)
+                if (locationType != FileLocationType.Normal)
                 {
                     fileLocationTypes.Add(locationType);
                     invalidDocuments.Add(new Tuple<string, int>(filePath, i));

@@ -33,6 +33,15 @@ namespace MinoVel
 
 
         /// <summary>
+        /// The suffix of backup file names when the settings give none.
+        /// </summary>
+        public static string GetRealDefaultBackupSuffix()
+        {
+            return "_bak";
+        }
+
+
+        /// <summary>
         /// Throws on a blank name. A missing "Default" file yields the factory default, and a
         /// failed read of any other file returns null.
         /// </summary>

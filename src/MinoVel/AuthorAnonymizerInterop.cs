@@ -5,8 +5,8 @@ using DocumentFormat.OpenXml.Packaging;
 using JaldeNia.OpenXml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
-using PermissionEnd = DocumentFormat.OpenXml.Wordprocessing.PermissionEnd;
-using PermissionStart = DocumentFormat.OpenXml.Wordprocessing.PermissionStart;
+using PermissionEnd = DocumentFormat.OpenXml.Wordprocessing.PermEnd;
+using PermissionStart = DocumentFormat.OpenXml.Wordprocessing.PermStart;
 using System.Xml.Linq;
 
 namespace MinoVel
