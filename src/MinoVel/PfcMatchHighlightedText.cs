@@ -6,7 +6,7 @@ namespace MinoVel
     /// <summary>
     /// Represents highlighted text with certain highlight color.
     /// </summary>
-    internal class PfcMatchHighlightedText : PfcMatchBase
+    internal partial class PfcMatchHighlightedText : PfcMatchBase
     {
         /// <summary>
         /// Snapshot of the range text, capped at MaxRetrievedTextLength characters plus an

@@ -8,7 +8,7 @@ namespace MinoVel
     /// <summary>
     /// Match for an optional hyphen in a document range.
     /// </summary>
-    internal class PfcMatchOptionalHyphen : PfcMatchBase
+    internal partial class PfcMatchOptionalHyphen : PfcMatchBase
     {
         public PfcMatchOptionalHyphen(Word.Range workingRange, int storyIndex)
         {

@@ -170,7 +170,7 @@ namespace MinoVel
                 if (selectionOnly)
                     docProcessor.StoryFilter = WordDocumentStoryTypeFilter.All;
                 else
-                    docProcessor.StoryFilter = scope.ExtendedScopeToStoryTypeFilter();
+                    docProcessor.StoryFilter = WordHelpers.ExtendedScopeToStoryTypeFilter(scope);
                 if (selectionOnly)
                 {
                     docProcessor.ProcessSelection(selection, selectionObj);
@@ -259,7 +259,7 @@ namespace MinoVel
                 if (selectionOnly)
                     docProcessor.StoryFilter = WordDocumentStoryTypeFilter.All;
                 else
-                    docProcessor.StoryFilter = scope.ExtendedScopeToStoryTypeFilter();
+                    docProcessor.StoryFilter = WordHelpers.ExtendedScopeToStoryTypeFilter(scope);
                 if (selectionOnly)
                 {
                     docProcessor.ProcessSelection(selection, selectionObj);
@@ -343,7 +343,7 @@ namespace MinoVel
         {
             int approx_rangeCount;
             WordDocumentStoryTypeFilter storyTypeFilter
-                = scope.ExtendedScopeToStoryTypeFilter();
+                = WordHelpers.ExtendedScopeToStoryTypeFilter(scope);
 
             if ((scope & WordDocumentExtendedScope.Selection)
                 == WordDocumentExtendedScope.Selection)

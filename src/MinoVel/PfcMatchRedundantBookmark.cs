@@ -10,7 +10,7 @@ namespace MinoVel
 	/// Match for a bookmark found to be redundant; it is identified by name only and has no stored
 	/// range.
 	/// </summary>
-	internal class PfcMatchRedundantBookmark : PfcMatchBase
+	internal partial class PfcMatchRedundantBookmark : PfcMatchBase
 	{
 		private PfcDefaultRedundantBookmarkAction _defaultAction;
 		private string _bookmarkName;

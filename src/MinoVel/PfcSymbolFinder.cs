@@ -127,7 +127,7 @@ namespace MinoVel
             storyClone = storyRange.Duplicate;
             // Hidden text and field codes are ignored so that only characters the reader can see
             // are reported.
-            storyClone.ChangeRangeTextRetrievalOptions(ignoreHidden: true, includeFieldCodes: false);
+            storyClone.ChangeRangeTextRetrievalOptions(includeHiddenText: false, includeFieldCodes: false);
             storyClone.Collapse(WdCollapseDirection.wdCollapseStart);
             Int32 moveResult = 0;
             while (true)

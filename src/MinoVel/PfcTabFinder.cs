@@ -154,7 +154,7 @@ namespace MinoVel
             storyClone = storyRange.Duplicate;
             // Hidden text and field codes are ignored so that only tabs the reader can see are
             // reported.
-            storyClone.ChangeRangeTextRetrievalOptions(ignoreHidden: true, includeFieldCodes: false);
+            storyClone.ChangeRangeTextRetrievalOptions(includeHiddenText: false, includeFieldCodes: false);
             storyClone.Collapse(WdCollapseDirection.wdCollapseStart);
             Int32 moveResult = 0;
             while (true)
@@ -433,7 +433,7 @@ namespace MinoVel
          {
             return false;
          }
-         range.ChangeRangeTextRetrievalOptions(ignoreHidden: true, includeFieldCodes: false);
+         range.ChangeRangeTextRetrievalOptions(includeHiddenText: false, includeFieldCodes: false);
          String followingText = range.Text;
          if (String.IsNullOrEmpty(followingText))
          {

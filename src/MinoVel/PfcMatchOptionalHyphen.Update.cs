@@ -1,0 +1,21 @@
+using System;
+using Microsoft.Office.Interop.Word;
+
+namespace MinoVel
+{
+    internal partial class PfcMatchOptionalHyphen
+    {
+        /// <summary>
+        /// Optional hyphens are fixed by PfcDocumentWideProcessor, never match by match.
+        /// </summary>
+        public override PfcMatchUpdateResponse Update(Application app, PfcMatchUpdateOptions options)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override JaldeNia.Office.Word.RangeCorrectionInfo GetUpdateInfo(Application app, int option)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
