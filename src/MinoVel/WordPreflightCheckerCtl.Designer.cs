@@ -9,6 +9,9 @@ namespace MinoVel {
         private System.Windows.Forms.ComboBox cboProfile;
         private System.Windows.Forms.Button btnRefresh;
         private System.Windows.Forms.ToolTip toolTip;
+        private System.Windows.Forms.Button btnCheck;
+        private System.Windows.Forms.Button btnCorrect;
+        private WordPreflightResultsCtl pnlResults;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -33,6 +36,9 @@ namespace MinoVel {
             this.cboProfile = new System.Windows.Forms.ComboBox();
             this.btnRefresh = new System.Windows.Forms.Button();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
+            this.btnCheck = new System.Windows.Forms.Button();
+            this.btnCorrect = new System.Windows.Forms.Button();
+            this.pnlResults = new WordPreflightResultsCtl();
             this.SuspendLayout();
             // 
             // lblProfile
@@ -65,6 +71,37 @@ namespace MinoVel {
             this.toolTip.SetToolTip(this.btnRefresh, global::MinoVel.Properties.Resources.PreflightChecker_Tooltip_Refresh);
             this.btnRefresh.UseVisualStyleBackColor = true;
             // 
+            // btnCheck
+            // 
+            this.btnCheck.Location = new System.Drawing.Point(3, 64);
+            this.btnCheck.Name = "btnCheck";
+            this.btnCheck.Size = new System.Drawing.Size(140, 30);
+            this.btnCheck.TabIndex = 3;
+            this.btnCheck.Text = global::MinoVel.Properties.Resources.PreflightChecker_Button_CheckDocument;
+            this.toolTip.SetToolTip(this.btnCheck, global::MinoVel.Properties.Resources.PreflightChecker_Button_CheckDocument_Tooltip);
+            this.btnCheck.UseVisualStyleBackColor = true;
+            // 
+            // btnCorrect
+            // 
+            this.btnCorrect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCorrect.Location = new System.Drawing.Point(149, 64);
+            this.btnCorrect.Name = "btnCorrect";
+            this.btnCorrect.Size = new System.Drawing.Size(140, 30);
+            this.btnCorrect.TabIndex = 4;
+            this.btnCorrect.Text = global::MinoVel.Properties.Resources.PreflightChecker_Button_CorrectSelected;
+            this.toolTip.SetToolTip(this.btnCorrect, global::MinoVel.Properties.Resources.PreflightChecker_Button_CorrectSelResults_Tooltip);
+            this.btnCorrect.UseVisualStyleBackColor = true;
+            // 
+            // pnlResults
+            // 
+            this.pnlResults.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.pnlResults.Location = new System.Drawing.Point(3, 100);
+            this.pnlResults.Name = "pnlResults";
+            this.pnlResults.Size = new System.Drawing.Size(286, 300);
+            this.pnlResults.TabIndex = 5;
+            // 
             // WordPreflightCheckerCtl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 20F);
@@ -72,8 +109,11 @@ namespace MinoVel {
             this.Controls.Add(this.lblProfile);
             this.Controls.Add(this.cboProfile);
             this.Controls.Add(this.btnRefresh);
+            this.Controls.Add(this.btnCheck);
+            this.Controls.Add(this.btnCorrect);
+            this.Controls.Add(this.pnlResults);
             this.Name = "WordPreflightCheckerCtl";
-            this.Size = new System.Drawing.Size(292, 64);
+            this.Size = new System.Drawing.Size(292, 403);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -6,19 +6,67 @@ using System.Windows.Forms;
 namespace MinoVel
 {
     /// <summary>
-    /// The preflight checker pane's control: the profile selector and its refresh button, driven
-    /// by WordPreflightCheckerCtlUiManager.
+    /// The preflight checker pane's control: the profile selector and its refresh button, the
+    /// check and correct buttons and one results list per active check, driven by
+    /// WordPreflightCheckerCtlUiManager.
     /// </summary>
     internal partial class WordPreflightCheckerCtl : UserControl
     {
         private List<PfcProfile> _profiles = new List<PfcProfile>();
 
         public event EventHandler RefreshButtonClick;
+        public event EventHandler CheckButtonClick;
+        public event EventHandler CorrectButtonClick;
 
         public WordPreflightCheckerCtl()
         {
             InitializeComponent();
             this.btnRefresh.Click += (sender, e) => this.RefreshButtonClick?.Invoke(this, e);
+            this.btnCheck.Click += (sender, e) => this.CheckButtonClick?.Invoke(this, e);
+            this.btnCorrect.Click += (sender, e) => this.CorrectButtonClick?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The profile picked in the selector, or null.
+        /// </summary>
+        public PfcProfile SelectedProfile
+        {
+            get { return (this.cboProfile.SelectedIndex < 0) ? null : _profiles[this.cboProfile.SelectedIndex]; }
+        }
+
+        /// <summary>
+        /// The results lists, one per active check of the last run, in the profile's order.
+        /// </summary>
+        public List<PfcResultsListCtl> ResultLists { get; } = new List<PfcResultsListCtl>();
+
+        /// <summary>
+        /// Replaces the results lists with one list per check active in the profile, each holding
+        /// that check's matches.
+        /// </summary>
+        public void ShowResults(PfcProfile profile, List<PfcMatchRecord> foundIssues)
+        {
+            ClearResults();
+            foreach (PfcCheckType checkType in (profile.ChecksOrder.Count > 0) ? profile.ChecksOrder : PfcHelpers.GetAvailableChecks())
+            {
+                if (!profile.IsCheckActive(checkType))
+                    continue;
+                var list = new PfcResultsListCtl(checkType, profile.GetCheckSettings(checkType).Parameters) { Dock = DockStyle.Top };
+                list.AddResults(foundIssues.FindAll(record => record.Match.CheckType == checkType));
+                ResultLists.Add(list);
+                this.pnlResults.Controls.Add(list);
+                list.BringToFront();
+            }
+        }
+
+        public void ClearResults()
+        {
+            foreach (PfcResultsListCtl list in ResultLists)
+            {
+                list.ClearResults();
+                list.Dispose();
+            }
+            ResultLists.Clear();
+            this.pnlResults.Controls.Clear();
         }
 
         /// <summary>

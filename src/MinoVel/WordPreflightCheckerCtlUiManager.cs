@@ -15,7 +15,7 @@ namespace MinoVel
 	/// <summary>
 	/// Manages handling and display logic for PreflightCheckerCtl.
 	/// </summary>
-	class WordPreflightCheckerCtlUiManager : IToolControlUiManager
+	partial class WordPreflightCheckerCtlUiManager : IToolControlUiManager
 	{
 	#region ================== FIELDS
 
