@@ -1,26 +1,87 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
 
 namespace MinoVel
 {
     /// <summary>
-    /// Word task pane of the dual-language assistant, opened by its ribbon toggle button; it gets the tool's
-    /// control with the tool.
+    /// Word task pane of the dual-language assistant, opened by its ribbon toggle button. It holds the tool's
+    /// control with the Default profile and runs the table or text tool on the active document's selection, from
+    /// the control's buttons or from the tools' keyboard shortcuts.
     /// </summary>
     internal class WordDualLanguageAssistantTaskPane : ToolTaskPane, ITaskPaneCommandManager
     {
+        private readonly WordDualLanguageAssistantCtl _ctl = new WordDualLanguageAssistantCtl() { Dock = DockStyle.Fill };
+
         public WordDualLanguageAssistantTaskPane()
             : base(AppTool.DualLangAssistantWord, "adxRibbonButton_7d58414d1f524560916305dca90fcde0", Properties.Resources.Tool_DualLanguageAssistant_Title)
         {
+            Controls.Add(_ctl);
+            _ctl.TableToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToTable);
+            _ctl.TextToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToText);
+            try
+            {
+                DualLangAssistantHelpers.ApplyProfileToSettingsControl(_ctl,
+                    DualLangAssistantHelpers.ReadSingleProfile(DualLangAssistantHelpers.GetDefaultProfileName()));
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(ex);
+            }
         }
 
-        /// <summary>The tool's commands come from its control; none while the pane has no control.</summary>
+        public WordDualLanguageAssistantCtl SettingsControl
+        {
+            get { return _ctl; }
+        }
+
         public IEnumerable<ITaskPaneCommand> GetCommands()
         {
-            return null;
+            return new ITaskPaneCommand[]
+            {
+                new DualLangAssistantShortcutCommand(DualLangAssistantShortcutCommandType.ConvertToTable, _ctl.TableToolHotKey),
+                new DualLangAssistantShortcutCommand(DualLangAssistantShortcutCommandType.ConvertToText, _ctl.TextToolHotKey)
+            };
         }
 
         public void RunCommand(ITaskPaneCommand command)
         {
+            var dualLangCommand = command as DualLangAssistantShortcutCommand;
+            if (dualLangCommand != null)
+                Run(dualLangCommand.CommandType);
+        }
+
+        /// <summary>
+        /// Runs the table tool or the chosen text preset on the selection of the active document, if Word has one and
+        /// the tool supports the selection (the checks warn the user).
+        /// </summary>
+        public void Run(DualLangAssistantShortcutCommandType commandType)
+        {
+            Microsoft.Office.Interop.Word.Application wordApp = AppHelpers.WordApp;
+            try
+            {
+                if (wordApp == null || wordApp.Documents.Count == 0)
+                    return;
+
+                var processor = new DualLangAssistantProcessor(null);
+                if (commandType == DualLangAssistantShortcutCommandType.ConvertToTable)
+                {
+                    DualLangAssistantTableOptions options = _ctl.TableToolOptions;
+                    if (DualLangAssistantHelpers.IsSelectionSupportedForDualLanguageTable(wordApp, options))
+                        processor.SelectionToDualLanguageTable(wordApp, options, CancellationToken.None);
+                }
+                else
+                {
+                    DualLangAssistantTextOptions options = _ctl.SelectedTextToolOptions;
+                    if (DualLangAssistantHelpers.IsSelectionSupportedForDualLanguageText(wordApp, options))
+                        processor.SelectionToDualLanguageText(wordApp, options, CancellationToken.None);
+                }
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(ex);
+            }
         }
     }
 }

@@ -1,0 +1,216 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using JaldeNia.UI;
+using MinoVel.Properties;
+
+namespace MinoVel
+{
+    /// <summary>
+    /// The dual-language assistant's pane content: the table tool's and the three text presets' settings
+    /// (filled from and read into a profile by DualLangAssistantHelpers) and the buttons that run the tools.
+    /// </summary>
+    internal class WordDualLanguageAssistantCtl : UserControl
+    {
+        private readonly WordDualLanguageAssistantCtlOptions _options = new WordDualLanguageAssistantCtlOptions();
+        private readonly TableLayoutPanel _table = new TableLayoutPanel();
+        private readonly ComboBox _cboTableFormat = new ComboBox();
+        private readonly ComboBox _cboTableTarget = new ComboBox();
+        private readonly CheckBox _chkTableHideOriginal = new CheckBox();
+        private readonly Button _btnTableRun = new Button();
+        private readonly ComboBox _cboTextPreset = new ComboBox();
+        private readonly ComboBox _cboTextFormat = new ComboBox();
+        private readonly ComboBox _cboTextSeparator = new ComboBox();
+        private readonly ComboBox _cboTextSide = new ComboBox();
+        private readonly CheckBox _chkTextNoDuplicate = new CheckBox();
+        private readonly Button _btnTextRun = new Button();
+
+        public WordDualLanguageAssistantCtl()
+        {
+            // Items in the order of the enums' values (the translation column from 1).
+            _cboTableFormat.Items.AddRange(new object[] { Resources.DualLangAssistant_Option_TableFormatAllInOneRow, Resources.DualLangAssistant_Option_TableFormatParaPerRow });
+            _cboTableTarget.Items.AddRange(new object[] { Resources.DualLangAssistant_Option_TableTranslationTarget_Col1, Resources.DualLangAssistant_Option_TableTranslationTarget_Col2 });
+            for (int i = 1; i <= 3; i++)
+                _cboTextPreset.Items.Add(string.Format(Resources.DualLangAssistant_Group_PresetTpl, i));
+            _cboTextFormat.Items.AddRange(new object[] { Resources.DualLangAssistant_Option_TextFormatAfterEachPara, Resources.DualLangAssistant_Option_TextFormatAfterSelParas });
+            _cboTextSeparator.Items.AddRange(new object[]
+            {
+                Resources.DualLangAssistant_Option_SeparatorSlash, Resources.DualLangAssistant_Option_SeparatorBackSlash,
+                Resources.DualLangAssistant_Option_SeparatorSlashPlusLineBreak, Resources.DualLangAssistant_Option_SeparatorSlashPlusParaBreak,
+                Resources.DualLangAssistant_Option_SeparatorLineBreak, Resources.DualLangAssistant_Option_SeparatorParaBreak
+            });
+            _cboTextSide.Items.AddRange(new object[] { Resources.DualLangAssistant_Option_TranslationSideRight, Resources.DualLangAssistant_Option_TranslationSideLeft });
+            _chkTableHideOriginal.Text = Resources.DualLangAssistant_Checkbox_HideOriginal;
+            _chkTextNoDuplicate.Text = Resources.DualLangAssistant_Checkbox_TextNoDuplicateNumOnlyParas;
+            _btnTableRun.Text = Resources.DualLangAssistant_Button_TableToolRun;
+            _btnTextRun.Text = Resources.DualLangAssistant_Button_TextToolRun;
+
+            _table.Dock = DockStyle.Fill;
+            _table.AutoScroll = true;
+            _table.ColumnCount = 2;
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            AddRow(Resources.DualLangAssistant_Label_TableToolTitle, null);
+            AddRow(Resources.DualLangAssistant_Label_TableFormat, _cboTableFormat);
+            AddRow(Resources.DualLangAssistant_Label_TableTranslationTarget, _cboTableTarget);
+            AddRow(null, _chkTableHideOriginal);
+            AddRow(null, _btnTableRun);
+            AddRow(Resources.DualLangAssistant_Label_TextToolTitle, null);
+            AddRow(Resources.DualLangAssistant_Group_Presets, _cboTextPreset);
+            AddRow(Resources.DualLangAssistant_Label_TextToolFormat, _cboTextFormat);
+            AddRow(Resources.DualLangAssistant_Label_TextSeparator, _cboTextSeparator);
+            AddRow(Resources.DualLangAssistant_Label_TextTranslationTarget, _cboTextSide);
+            AddRow(null, _chkTextNoDuplicate);
+            AddRow(null, _btnTextRun);
+            Controls.Add(_table);
+
+            _cboTextPreset.SelectedIndexChanged += (sender, e) =>
+            {
+                ReadTextControls();
+                _options.SelectedTextPreset = _cboTextPreset.SelectedIndex;
+                FillTextControls();
+            };
+            _btnTableRun.Click += (sender, e) => TableToolRun?.Invoke(this, EventArgs.Empty);
+            _btnTextRun.Click += (sender, e) => TextToolRun?.Invoke(this, EventArgs.Empty);
+
+            DualLangAssistantHelpers.ApplyProfileToSettingsControl(this, DualLangAssistantHelpers.GetFactoryDefaultProfile());
+        }
+
+        /// <summary>The user asks to run the table tool with <see cref="TableToolOptions"/>.</summary>
+        public event EventHandler TableToolRun;
+
+        /// <summary>The user asks to run the text tool with <see cref="SelectedTextToolOptions"/>.</summary>
+        public event EventHandler TextToolRun;
+
+        // The setters keep copies, so that editing the settings changes no profile (the factory default is shared).
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantTableOptions TableToolOptions
+        {
+            get { ReadTableControls(); return _options.TableToolOptions; }
+            set { _options.TableToolOptions = (value ?? new DualLangAssistantTableOptions()).Clone(); FillTableControls(); }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantTextOptions TextToolOptionsPreset1
+        {
+            get { ReadTextControls(); return _options.TextToolOptionsPreset1; }
+            set { _options.TextToolOptionsPreset1 = (value ?? new DualLangAssistantTextOptions()).Clone(); FillTextControls(); }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantTextOptions TextToolOptionsPreset2
+        {
+            get { ReadTextControls(); return _options.TextToolOptionsPreset2; }
+            set { _options.TextToolOptionsPreset2 = (value ?? new DualLangAssistantTextOptions()).Clone(); FillTextControls(); }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantTextOptions TextToolOptionsPreset3
+        {
+            get { ReadTextControls(); return _options.TextToolOptionsPreset3; }
+            set { _options.TextToolOptionsPreset3 = (value ?? new DualLangAssistantTextOptions()).Clone(); FillTextControls(); }
+        }
+
+        /// <summary>The text preset chosen in the pane.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantTextOptions SelectedTextToolOptions
+        {
+            get { ReadTextControls(); return GetTextPreset(_options.SelectedTextPreset); }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DualLangAssistantHideOptions HideToolOptions
+        {
+            get { return _options.HideToolOptions; }
+            set { _options.HideToolOptions = (value ?? new DualLangAssistantHideOptions()).Clone(); }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public HotKey TableToolHotKey
+        {
+            get { return _options.TableToolHotKey; }
+            set { _options.TableToolHotKey = value; }
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public HotKey TextToolHotKey
+        {
+            get { return _options.TextToolHotKey; }
+            set { _options.TextToolHotKey = value; }
+        }
+
+        private void AddRow(string text, Control control)
+        {
+            var label = new Label() { AutoSize = true, Text = text ?? string.Empty, Anchor = AnchorStyles.Left };
+            _table.Controls.Add(label);
+            if (control == null)
+            {
+                _table.SetColumnSpan(label, 2);
+                return;
+            }
+            var comboBox = control as ComboBox;
+            if (comboBox != null)
+                comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            control.AutoSize = true;
+            control.Dock = DockStyle.Fill;
+            _table.Controls.Add(control);
+        }
+
+        // SelectedTextPreset 0, 1 and 2 stand for the presets 1, 2 and 3.
+        private DualLangAssistantTextOptions GetTextPreset(int index)
+        {
+            switch (index)
+            {
+                case 1:
+                    return _options.TextToolOptionsPreset2;
+                case 2:
+                    return _options.TextToolOptionsPreset3;
+                default:
+                    return _options.TextToolOptionsPreset1;
+            }
+        }
+
+        private void FillTableControls()
+        {
+            DualLangAssistantTableOptions options = _options.TableToolOptions;
+            _cboTableFormat.SelectedIndex = (int)options.Format;
+            _cboTableTarget.SelectedIndex = options.TranslationColumn - 1;
+            _chkTableHideOriginal.Checked = options.HideOriginalText;
+        }
+
+        private void ReadTableControls()
+        {
+            DualLangAssistantTableOptions options = _options.TableToolOptions;
+            options.Format = (DualLangAssistantTableFormat)_cboTableFormat.SelectedIndex;
+            options.TranslationColumn = (byte)(_cboTableTarget.SelectedIndex + 1);
+            options.HideOriginalText = _chkTableHideOriginal.Checked;
+        }
+
+        private void FillTextControls()
+        {
+            DualLangAssistantTextOptions options = GetTextPreset(_options.SelectedTextPreset);
+            if (options == null)
+                return;
+
+            _cboTextPreset.SelectedIndex = _options.SelectedTextPreset;
+            _cboTextFormat.SelectedIndex = (int)options.Format;
+            _cboTextSeparator.SelectedIndex = (int)options.Separator;
+            _cboTextSide.SelectedIndex = (int)options.TranslationSide;
+            _chkTextNoDuplicate.Checked = !options.DuplicateSimpleParagraphs;
+        }
+
+        private void ReadTextControls()
+        {
+            DualLangAssistantTextOptions options = GetTextPreset(_options.SelectedTextPreset);
+            if (options == null || _cboTextFormat.SelectedIndex < 0)
+                return;
+
+            options.Format = (DualLangAssistantTextFormat)_cboTextFormat.SelectedIndex;
+            options.Separator = (DualLangAssistantSeparator)_cboTextSeparator.SelectedIndex;
+            options.TranslationSide = (DualLangAssistantTranslationSide)_cboTextSide.SelectedIndex;
+            options.DuplicateSimpleParagraphs = !_chkTextNoDuplicate.Checked;
+            if (!options.DuplicateSimpleParagraphs && options.NoDuplicateSimpleParagraphOptions == null)
+                options.NoDuplicateSimpleParagraphOptions = new DualLangAssistantNoDuplicateParagraphOptions();
+        }
+    }
+}
