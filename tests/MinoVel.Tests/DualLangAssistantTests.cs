@@ -1,9 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Microsoft.Office.Interop.Word;
 using Xunit;
 
 namespace MinoVel.Tests
 {
+	// The dual-language assistant on documents made in the Word stand-in: the pane's table tool, the text
+	// tool's layouts and the rules for paragraphs that get no copy.
 	public class DualLangAssistantTests
 	{
 		private static Application NewApp(string text)
@@ -15,17 +19,97 @@ namespace MinoVel.Tests
 			return app;
 		}
 
+		private static Document ToText(string text, DualLangAssistantTextOptions options)
+		{
+			Application app = NewApp(text);
+			new DualLangAssistantProcessor(null).SelectionToDualLanguageText(app, options, CancellationToken.None);
+			return app.ActiveDocument;
+		}
+
+		private static Range Part(Document doc, int start, int end)
+		{
+			Range range = doc.Content;
+			range.SetRange(start, end);
+			return range;
+		}
+
+		private static DualLangAssistantNoDuplicateParagraphOptions NoDuplicate(DualLangAssistantNoDuplicateParagraphType type,
+			params DualLangAssistantRegexCondition[] conditions)
+		{
+			return new DualLangAssistantNoDuplicateParagraphOptions(type, conditions.ToList());
+		}
+
 		[Fact]
-		public void TableToolPutsEachParagraphBesideItsCopy()
+		public void PaneShortcutTurnsTheActiveDocumentIntoATwoColumnTable()
 		{
 			Application app = NewApp("One.\rTwo.\rThree.");
-			var options = new DualLangAssistantTableOptions();
-			new DualLangAssistantProcessor(null).SelectionToDualLanguageTable(app, options, CancellationToken.None);
+			AppHelpers.WordApp = app;
+			try
+			{
+				using (var pane = new WordDualLanguageAssistantTaskPane())
+				{
+					var profile = new DualLangAssistantProfile("Table") { TableToolOptions = new DualLangAssistantTableOptions() };
+					DualLangAssistantHelpers.ApplyProfileToSettingsControl(pane.SettingsControl, profile);
+					pane.RunCommand(pane.GetCommands().Cast<DualLangAssistantShortcutCommand>()
+						.Single(c => c.CommandType == DualLangAssistantShortcutCommandType.ConvertToTable));
+				}
+			}
+			finally
+			{
+				AppHelpers.WordApp = null;
+			}
 
 			Table table = app.ActiveDocument.Tables[1];
 			Assert.Equal(3, table.Rows.Count);
 			Assert.Equal("Two.\r\a", table.Rows[2].Cells[1].Range.Text);
 			Assert.Equal("Two.\r\a", table.Rows[2].Cells[2].Range.Text);
+			Assert.Equal(WdColorIndex.wdYellow, table.Rows[2].Cells[2].Range.HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdYellow, table.Rows[1].Cells[2].Range.HighlightColorIndex);
+		}
+
+		[Fact]
+		public void TextAfterEachParagraphUsesTheSeparatorAndHighlightsTheTranslationSide()
+		{
+			Document right = ToText("One.\rTwo.", new DualLangAssistantTextOptions());
+			Assert.Equal("One. / One.\rTwo. / Two.\r", right.Content.Text);
+			Assert.Equal(WdColorIndex.wdYellow, Part(right, 7, 11).HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdNoHighlight, Part(right, 0, 4).HighlightColorIndex);
+
+			Document left = ToText("One.\rTwo.", new DualLangAssistantTextOptions
+				{ Separator = DualLangAssistantSeparator.Paragraph, TranslationSide = DualLangAssistantTranslationSide.Left });
+			Assert.Equal("One.\rOne.\rTwo.\rTwo.\r", left.Content.Text);
+			Assert.Equal(WdColorIndex.wdYellow, Part(left, 0, 4).HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdNoHighlight, Part(left, 5, 9).HighlightColorIndex);
+
+			Document after = ToText("One.\rTwo.", new DualLangAssistantTextOptions
+				{ Format = DualLangAssistantTextFormat.TextAfterSelParas, Separator = DualLangAssistantSeparator.Paragraph });
+			Assert.Equal("One.\rTwo.\rOne.\rTwo.\r", after.Content.Text);
+		}
+
+		[Fact]
+		public void ParagraphsOfTheChosenTypeGetNoCopy()
+		{
+			Assert.Equal("One. / One.\r12\r•\rTwo. / Two.\r", ToText("One.\r12\r•\rTwo.", new DualLangAssistantTextOptions()).Content.Text);
+			Assert.Equal("One. / One.\r12\r-- 3 --\r", ToText("One.\r12\r-- 3 --", new DualLangAssistantTextOptions
+				{ NoDuplicateSimpleParagraphOptions = NoDuplicate(DualLangAssistantNoDuplicateParagraphType.NoLetters) }).Content.Text);
+			Assert.Equal("12\r$5 / $5\r12 x / 12 x\r", ToText("12\r$5\r12 x", new DualLangAssistantTextOptions
+				{ NoDuplicateSimpleParagraphOptions = NoDuplicate(DualLangAssistantNoDuplicateParagraphType.SingleNumberWithoutCurrency) }).Content.Text);
+			Assert.Equal("12\r$5\r12 x / 12 x\r", ToText("12\r$5\r12 x", new DualLangAssistantTextOptions
+				{ NoDuplicateSimpleParagraphOptions = NoDuplicate(DualLangAssistantNoDuplicateParagraphType.SingleNumber) }).Content.Text);
+			Assert.Equal("• / •\r12\r", ToText("•\r12", new DualLangAssistantTextOptions { DuplicateSimpleParagraphs = true }).Content.Text);
+		}
+
+		[Fact]
+		public void CustomPatternsSkipOnlyWhileActiveAndKeepTheirCase()
+		{
+			var options = new DualLangAssistantTextOptions
+			{
+				NoDuplicateSimpleParagraphOptions = NoDuplicate(DualLangAssistantNoDuplicateParagraphType.Custom,
+					new DualLangAssistantRegexCondition { RegexPattern = "^note", IsCaseSensitive = true, IsActive = true },
+					new DualLangAssistantRegexCondition { RegexPattern = "One", IsActive = false },
+					new DualLangAssistantRegexCondition { RegexLibraryId = "4e56ac21-a0e3-4c9d-b330-98d2306b5ee2", IsActive = true })
+			};
+			Assert.Equal("One. / One.\rNote: x / Note: x\rnote y\r7\r", ToText("One.\rNote: x\rnote y\r7", options).Content.Text);
 		}
 	}
 }
