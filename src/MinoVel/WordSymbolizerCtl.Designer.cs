@@ -9,6 +9,10 @@ namespace MinoVel {
         private System.Windows.Forms.ComboBox cboProfile;
         private System.Windows.Forms.Button btnRefresh;
         private System.Windows.Forms.ToolTip toolTip;
+        private System.Windows.Forms.Button btnFind;
+        private System.Windows.Forms.CheckedListBox lstMatches;
+        private System.Windows.Forms.ContextMenuStrip mnuMatches;
+        private System.Windows.Forms.Button btnCorrect;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -33,6 +37,10 @@ namespace MinoVel {
             this.cboProfile = new System.Windows.Forms.ComboBox();
             this.btnRefresh = new System.Windows.Forms.Button();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
+            this.btnFind = new System.Windows.Forms.Button();
+            this.lstMatches = new System.Windows.Forms.CheckedListBox();
+            this.mnuMatches = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.btnCorrect = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // lblProfile
@@ -65,6 +73,46 @@ namespace MinoVel {
             this.toolTip.SetToolTip(this.btnRefresh, global::MinoVel.Properties.Resources.Symbolizer_Tooltip_Refresh);
             this.btnRefresh.UseVisualStyleBackColor = true;
             // 
+            // btnFind
+            // 
+            this.btnFind.AutoSize = true;
+            this.btnFind.Location = new System.Drawing.Point(3, 64);
+            this.btnFind.Name = "btnFind";
+            this.btnFind.TabIndex = 3;
+            this.btnFind.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_FindAll;
+            this.btnFind.UseVisualStyleBackColor = true;
+            // 
+            // lstMatches
+            // 
+            this.lstMatches.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.lstMatches.CheckOnClick = true;
+            this.lstMatches.ContextMenuStrip = this.mnuMatches;
+            this.lstMatches.HorizontalScrollbar = true;
+            this.lstMatches.IntegralHeight = false;
+            this.lstMatches.Location = new System.Drawing.Point(3, 100);
+            this.lstMatches.Name = "lstMatches";
+            this.lstMatches.Size = new System.Drawing.Size(286, 200);
+            this.lstMatches.TabIndex = 4;
+            // 
+            // mnuMatches
+            // 
+            this.mnuMatches.Items.Add(global::MinoVel.Properties.Resources.Symbolizer_Results_PopupMenu_CheckAll).Tag = true;
+            this.mnuMatches.Items.Add(global::MinoVel.Properties.Resources.Symbolizer_Results_PopupMenu_UncheckAll).Tag = false;
+            this.mnuMatches.Name = "mnuMatches";
+            // 
+            // btnCorrect
+            // 
+            this.btnCorrect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.btnCorrect.AutoSize = true;
+            this.btnCorrect.Enabled = false;
+            this.btnCorrect.Location = new System.Drawing.Point(3, 306);
+            this.btnCorrect.Name = "btnCorrect";
+            this.btnCorrect.TabIndex = 5;
+            this.btnCorrect.Text = global::MinoVel.Properties.Resources.PreflightChecker_Button_CorrectSelected;
+            this.btnCorrect.UseVisualStyleBackColor = true;
+            // 
             // WordSymbolizerCtl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 20F);
@@ -72,8 +120,11 @@ namespace MinoVel {
             this.Controls.Add(this.lblProfile);
             this.Controls.Add(this.cboProfile);
             this.Controls.Add(this.btnRefresh);
+            this.Controls.Add(this.btnFind);
+            this.Controls.Add(this.lstMatches);
+            this.Controls.Add(this.btnCorrect);
             this.Name = "WordSymbolizerCtl";
-            this.Size = new System.Drawing.Size(292, 64);
+            this.Size = new System.Drawing.Size(292, 340);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
