@@ -26,6 +26,7 @@ namespace Microsoft.Office.Interop.Word
         Template NormalTemplate { get; }
         object CustomizationContext { get; set; }
         string Version { get; }
+        string UserName { get; set; }
         string StatusBar { set; }
         bool DisplayStatusBar { get; set; }
         bool ScreenUpdating { get; set; }
@@ -63,6 +64,7 @@ namespace Microsoft.Office.Interop.Word
         int SaveFormat { get; }
         bool Saved { get; set; }
         Range Content { get; }
+        Range Range([Optional] ref object Start, [Optional] ref object End);
         StoryRanges StoryRanges { get; }
         Sections Sections { get; }
         Tables Tables { get; }

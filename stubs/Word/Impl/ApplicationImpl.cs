@@ -174,6 +174,11 @@ namespace Microsoft.Office.Interop.Word
 
             public bool Saved { get => Model.Saved; set => Model.Saved = value; }
             public Range Content => new RangeImpl(Model.Content);
+            public Range Range(ref object Start, ref object End)
+            {
+                // Word's defaults: from the start to the end of the main story.
+                return new RangeImpl(Model.Range(Arg.Int(Start, 0), Arg.Int(End, Model.Content.End)));
+            }
             public StoryRanges StoryRanges => new StoryRangesImpl(Model);
             public Sections Sections => new SectionsImpl(Model);
             public Tables Tables => new TablesImpl(Model, () => Model.Tables, null);
