@@ -88,5 +88,21 @@ namespace MinoVel.Tests
 			Assert.Equal(WdUnderline.wdUnderlineNone, revisions[1].Range.Font.Underline);
 			Assert.Equal(WdColor.wdColorAutomatic, revisions[1].Range.Font.Color);
 		}
+
+		[Fact]
+		public void ConversionNeedsSettingsAndOneRevisionTypePerFormatting()
+		{
+			Application app = WordStandIn.CreateApplication();
+			var converter = new WordRevisionFromFormattingConverter(app, app.Documents.Add());
+			string message;
+			Assert.False(converter.IsValidConfiguration(out message));
+
+			converter.AddFormattingSettings(WordRevisionFormattingType.UnderlineSingle, WordRevisionFromFormattingConvertionType.Insertion, 255);
+			converter.AddFormattingSettings(WordRevisionFormattingType.UnderlineSingle, WordRevisionFromFormattingConvertionType.Insertion);
+			Assert.True(converter.IsValidConfiguration(out message));
+			converter.AddFormattingSettings(WordRevisionFormattingType.UnderlineSingle, WordRevisionFromFormattingConvertionType.Deletion, 0);
+			Assert.False(converter.IsValidConfiguration(out message));
+			Assert.Contains("UnderlineSingle", message);
+		}
 	}
 }
