@@ -59,6 +59,17 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void PlainTextItemsApplyTheirReplacementFormatting()
+		{
+			Document doc = NewDocument("The sea and the sky.");
+			ReplaceAll(doc, null, new WordMultipleReplaceTextItem { FindText = "sea", ReplacementText = "ocean",
+				ReplacementFormatting = new WordFindReplaceFontFormatting { Italic = MixedBoolean.True } });
+			Assert.Equal("The ocean and the sky.\r", doc.Content.Text);
+			Assert.Equal(-1, Find(doc, "ocean").Font.Italic);
+			Assert.Equal(0, Find(doc, "sky").Font.Italic);
+		}
+
+		[Fact]
 		public void RegularExpressionsReplaceWithTheirGroupsAndCase()
 		{
 			// Without case the replacement takes the case of what it replaces.

@@ -112,9 +112,11 @@ namespace Microsoft.Office.Interop.Word.Impl
     {
         readonly Dictionary<string, object> d;
         readonly bool para;
-        public DictProps(Dictionary<string, object> d, bool para = false) { this.d = d; this.para = para; }
+        readonly Action set;
+        /// <summary>set runs after each value set (Find and Replacement: setting formatting turns Find.Format on).</summary>
+        public DictProps(Dictionary<string, object> d, bool para = false, Action set = null) { this.d = d; this.para = para; this.set = set; }
         public override object Get(string key) => FindSpec.Get(d, key, para);
-        public override void Set(string key, object value) => FindSpec.Set(d, key, value, para);
+        public override void Set(string key, object value) { FindSpec.Set(d, key, value, para); if (d.ContainsKey(key)) set?.Invoke(); }
         public override IEnumerable<KeyValuePair<string, object>> Defined() => d.ToList();
         public override void Reset() => d.Clear();
     }

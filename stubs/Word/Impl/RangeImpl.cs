@@ -184,8 +184,10 @@ namespace Microsoft.Office.Interop.Word.Impl
         readonly FindSpec f;
         public ReplacementImpl(FindSpec f) { this.f = f; }
         public string Text { get => f.ReplaceText; set => f.ReplaceText = value ?? ""; }
-        public Font Font { get => new FontImpl(new DictProps(f.ReplaceFont)); set { f.ReplaceFont.Clear(); new DictProps(f.ReplaceFont).CopyFrom((value as FontImpl)?.P); } }
-        public int Highlight { get => f.ReplaceHighlight; set => f.ReplaceHighlight = value; }
+        /// <summary>As in Word, formatting set here turns the Find's Format on, so the replace applies it.</summary>
+        public Font Font { get => new FontImpl(Props()); set { f.ReplaceFont.Clear(); Props().CopyFrom((value as FontImpl)?.P); } }
+        DictProps Props() => new DictProps(f.ReplaceFont, false, () => f.Format = true);
+        public int Highlight { get => f.ReplaceHighlight; set { f.ReplaceHighlight = value; if (value != PropSet.Undefined) f.Format = true; } }
         public void ClearFormatting() => f.ClearReplacementFormatting();
     }
 
