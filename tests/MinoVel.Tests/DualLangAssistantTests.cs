@@ -65,6 +65,24 @@ namespace MinoVel.Tests
 			Assert.Equal("Two.\r\a", table.Rows[2].Cells[2].Range.Text);
 			Assert.Equal(WdColorIndex.wdYellow, table.Rows[2].Cells[2].Range.HighlightColorIndex);
 			Assert.Equal(WdColorIndex.wdYellow, table.Rows[1].Cells[2].Range.HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdNoHighlight, table.Rows[2].Cells[1].Range.HighlightColorIndex);
+		}
+
+		[Fact]
+		public void OneRowTableHoldsTheWholeSelectionInEachColumn()
+		{
+			Application app = NewApp("One.\rTwo.");
+			new DualLangAssistantProcessor(null).SelectionToDualLanguageTable(app,
+				new DualLangAssistantTableOptions { Format = DualLangAssistantTableFormat.TableOneRow }, CancellationToken.None);
+
+			Table table = app.ActiveDocument.Tables[1];
+			Assert.Equal(1, table.Rows.Count);
+			// The whole selection, first characters included, moves into the cell and is copied beside it.
+			Assert.StartsWith("One.\rTwo.", table.Rows[1].Cells[1].Range.Text);
+			Assert.StartsWith("One.\rTwo.", table.Rows[1].Cells[2].Range.Text);
+			Assert.EndsWith("\r\a\r", app.ActiveDocument.Content.Text);
+			Assert.Equal(WdColorIndex.wdYellow, table.Rows[1].Cells[2].Range.HighlightColorIndex);
+			Assert.Equal(WdColorIndex.wdNoHighlight, table.Rows[1].Cells[1].Range.HighlightColorIndex);
 		}
 
 		[Fact]

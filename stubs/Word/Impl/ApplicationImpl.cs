@@ -272,6 +272,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     var l = Live;
                     if (l.IsCollapsed) return WdSelectionType.wdSelectionIP;
+                    if (l.Block != null) return WdSelectionType.wdSelectionColumn;
                     var shapes = l.Shapes;
                     if (l.End - l.Start == 1 && shapes.Count == 1) return shapes[0].Inline ? WdSelectionType.wdSelectionInlineShape : WdSelectionType.wdSelectionShape;
                     return WdSelectionType.wdSelectionNormal;

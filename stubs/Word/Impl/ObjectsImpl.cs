@@ -83,7 +83,7 @@ namespace Microsoft.Office.Interop.Word.Impl
         public void Select()
         {
             var cells = All;
-            if (cells.Count > 0) t.Story.Doc.Select(t.Story.Range(cells[0].Range.Start, cells[cells.Count - 1].Range.End));
+            if (cells.Count > 0) t.Story.Doc.Select(new LiveRange(t.Story, cells[0].Range.Start, cells[cells.Count - 1].Range.End) { Block = cells });
         }
 
         public void Delete() => t.DeleteColumn(col);

@@ -118,7 +118,7 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>Makes the selection span r (in r's story).</summary>
         public void Select(LiveRange r)
         {
-            if (Selection != null && Selection.Story == r.Story) Selection.SetRange(r.Start, r.End);
+            if (Selection != null && Selection.Story == r.Story) { Selection.SetRange(r.Start, r.End); Selection.Block = r.Block; }
             else Selection = r.Duplicate();
             SelectionMoved();
         }
@@ -269,7 +269,7 @@ namespace Microsoft.Office.Interop.Word.Model
                     text += "\a";
                     d.Add(new CharData { F = f, P = para, Flags = (byte)(CharData.InTable | (c == cols ? CharData.RowEnd : 0)) });
                 }
-            st.RawInsert(p, text, d.ToArray());
+            st.RawInsert(p, text, d.ToArray(), true);
             // A story ends with a paragraph mark, never with a table.
             if (p + text.Length == st.Length) st.RawInsert(st.Length, "\r", new[] { new CharData { F = f, P = para } });
             return new DocTable(st, p, p + text.Length);

@@ -28,8 +28,13 @@ namespace Microsoft.Office.Interop.Word.Model
         public int Start { get => s; set { Moved(); s = Clamp(value); if (e < s) e = s; } }
         public int End { get => e; set { Moved(); e = Clamp(value); if (s > e) s = e; } }
         public void SetRange(int start, int end) { Moved(); s = Clamp(Math.Min(start, end)); e = Clamp(Math.Max(start, end)); }
-        /// <summary>A range moved by hand starts Find afresh.</summary>
-        void Moved() { if (find != null) find.going = false; }
+        /// <summary>A range moved by hand starts Find afresh (and is no longer a column selection).</summary>
+        void Moved() { if (find != null) find.going = false; Block = null; }
+        /// <summary>The cells of a column selection (Column.Select): the range spans from the first to the last, but
+        /// its formatting and Cells are those cells' only, as in Word.</summary>
+        public List<DocCell> Block;
+        /// <summary>What formatting acts on: the range, or each cell of a column selection.</summary>
+        IEnumerable<LiveRange> Parts => Block?.Select(c => c.Range) ?? new[] { this };
         public bool IsCollapsed => s == e;
         public int StoryType => Story.Type;
         public int StoryLength => Story.Length;
@@ -37,7 +42,7 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>TextRetrievalMode: null follows the document's view (hidden text shown, field codes shown).</summary>
         public bool? IncludeHidden, IncludeFieldCodes;
 
-        public LiveRange Duplicate() => new LiveRange(Story, s, e) { IncludeHidden = IncludeHidden, IncludeFieldCodes = IncludeFieldCodes };
+        public LiveRange Duplicate() => new LiveRange(Story, s, e) { IncludeHidden = IncludeHidden, IncludeFieldCodes = IncludeFieldCodes, Block = Block };
         public FindSpec Find => find ?? (find = new FindSpec(this));
         public override string ToString() => $"[{s},{e}) {Story.Raw(s, e)}";
 
@@ -270,7 +275,7 @@ namespace Microsoft.Office.Interop.Word.Model
 
         public List<DocTable> Tables => Story.TableSpans().Where(t => Touches(t.Item1, t.Item2)).Select(t => new DocTable(Story, t.Item1, t.Item2)).ToList();
         public List<DocRow> Rows => Tables.SelectMany(t => t.Rows).Where(r => { var x = r.Range; return Touches(x.s, x.e); }).ToList();
-        public List<DocCell> Cells => Tables.SelectMany(t => t.AllCells()).Where(c => Touches(c.Range.s, c.Range.e)).ToList();
+        public List<DocCell> Cells => Block?.ToList() ?? Tables.SelectMany(t => t.AllCells()).Where(c => Touches(c.Range.s, c.Range.e)).ToList();
         public List<DocField> Fields => Story.FieldSpans().Where(f => Touches(f[0], f[2] + 1)).Select(f => new DocField(Story, f[0], f[2] + 1)).ToList();
         public List<DocBookmark> Bookmarks => Doc.Bookmarks.Where(b => b.Range.Story == Story && Touches(b.Range.s, b.Range.e)).OrderBy(b => b.Range.s).ToList();
         public List<DocRevision> Revisions => Story.RevisionSpans().Where(r => Touches(r.Item1, r.Item2)).Select(r => new DocRevision(Story, r.Item1, r.Item2, r.Item3)).ToList();
@@ -307,6 +312,7 @@ namespace Microsoft.Office.Interop.Word.Model
 
         IEnumerable<int> FormatIndexes()
         {
+            if (Block != null) return Block.SelectMany(c => Enumerable.Range(c.Range.s, c.Range.e - c.Range.s));
             if (e > s) return Enumerable.Range(s, e - s);
             if (Len == 0) return new int[0];
             int i = s > 0 && (s >= Len || !Story.IsParaEnd(Story.T[s - 1])) ? s - 1 : Math.Min(s, Len - 1);
@@ -343,6 +349,7 @@ namespace Microsoft.Office.Interop.Word.Model
         /// <summary>Sets a font value on every character (Word's int booleans, wdToggle and enums accepted).</summary>
         public void SetFont(string key, object value)
         {
+            if (Block != null) { foreach (var p in Parts) p.SetFont(key, value); return; }
             if (e <= s) return;
             var v = value is int t && t == PropSet.Toggle && PropSet.FontDefaults.TryGetValue(key, out var d) && d is bool
                 ? !true.Equals(Story.C[s].F.Get(key)) : PropSet.Normalize(key, value);
@@ -355,10 +362,11 @@ namespace Microsoft.Office.Interop.Word.Model
             });
         }
 
-        public void SetFont(PropSet values) { if (e > s) Story.Format(s, e, f => f.With(values)); }
+        public void SetFont(PropSet values) { foreach (var p in Parts) if (p.e > p.s) Story.Format(p.s, p.e, f => f.With(values)); }
 
         public void SetPara(string key, object value)
         {
+            if (Block != null) { foreach (var p in Parts) p.SetPara(key, value); return; }
             var v = PropSet.Normalize(key, value, true);
             if (key == "Style") { SetStyle(v as string); return; }
             Story.FormatParagraphs(s, e, p => p.With(key, v));

@@ -63,7 +63,9 @@ namespace Microsoft.Office.Interop.Word.Model
 
         // ---- raw edits: no tracking, every live range of the story follows ----
 
-        internal void RawInsert(int p, string s, CharData[] d)
+        /// <summary>Inserts characters; ranges starting at p move after them, or, with hold, a range spanning text
+        /// from p keeps its start and takes them in (a table added at the start of a range, as in Word).</summary>
+        internal void RawInsert(int p, string s, CharData[] d, bool hold = false)
         {
             int n = s.Length;
             if (n == 0) return;
@@ -74,7 +76,7 @@ namespace Microsoft.Office.Interop.Word.Model
                 if (w.TryGetTarget(out var r))
                 {
                     bool collapsed = r.s == r.e;
-                    if (r.s >= p) r.s += n;
+                    if (r.s > p || r.s == p && !(hold && r.e > p)) r.s += n;
                     if (r.e > p || collapsed && r.e == p) r.e += n;
                 }
             Touch(true);
