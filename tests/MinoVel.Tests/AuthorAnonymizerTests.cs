@@ -76,7 +76,7 @@ namespace MinoVel.Tests
 		{
 			public string[] Insertions;
 			public Comment Comment;
-			public string Company, Manager;
+			public string Company, Manager, Author, LastSavedBy;
 			public bool RemovePersonalInfo;
 
 			public ReadBack(string path)
@@ -90,6 +90,9 @@ namespace MinoVel.Tests
 					XElement ext = XDocument.Load(doc.ExtendedFilePropertiesPart.GetStream()).Root;
 					Company = ext.Element(Ep + "Company").Value;
 					Manager = ext.Element(Ep + "Manager").Value;
+					XElement core = XDocument.Load(doc.CoreFilePropertiesPart.GetStream()).Root;
+					Author = core.Element(Dc + "creator").Value;
+					LastSavedBy = core.Element(Cp + "lastModifiedBy").Value;
 				}
 			}
 		}
@@ -102,15 +105,16 @@ namespace MinoVel.Tests
 			{
 				// As the dialogue builds the set for Update without "match case".
 				var authors = new HashSet<string>(new[] { "Anna Smith" }, StringComparer.OrdinalIgnoreCase);
-				var scope = AuthorAnonymizerUpdateScope.Revisions | AuthorAnonymizerUpdateScope.Comments | AuthorAnonymizerUpdateScope.DocCompany;
+				var scope = AuthorAnonymizerUpdateScope.Revisions | AuthorAnonymizerUpdateScope.Comments | AuthorAnonymizerUpdateScope.DocCompany
+					| AuthorAnonymizerUpdateScope.DocAuthor | AuthorAnonymizerUpdateScope.DocLastSavedBy;
 				Assert.True(ProcessFile(path, authors, "Translator", "T", scope));
 
 				var doc = new ReadBack(path);
 				Assert.Equal(new[] { "Translator", "Bob Jones" }, doc.Insertions);
 				Assert.Equal(new[] { "Translator", "T" }, new[] { doc.Comment.Author.Value, doc.Comment.Initials.Value });
-				// Not the core properties (author, last saved by): Mono's package writes its own copy
-				// of them back when it closes, over what the updater wrote.
 				Assert.Equal(new[] { "Translator", "Bob Jones" }, new[] { doc.Company, doc.Manager });
+				// The core properties: only the listed name goes, from the author's list too.
+				Assert.Equal(new[] { "Translator;Bob Jones", "Bob Jones" }, new[] { doc.Author, doc.LastSavedBy });
 
 				// A second run finds nothing left to change.
 				Assert.False(ProcessFile(path, authors, "Translator", "T", scope));
@@ -139,6 +143,10 @@ namespace MinoVel.Tests
 				doc = new ReadBack(path);
 				Assert.Equal(new[] { "X", "X" }, new[] { doc.Company, doc.Comment.Author.Value });
 				Assert.Equal(new[] { "Anna Smith", "Bob Jones" }, doc.Insertions);
+
+				Assert.True(ProcessFile(path, null, "X", "", AuthorAnonymizerUpdateScope.DocAuthor | AuthorAnonymizerUpdateScope.DocLastSavedBy));
+				doc = new ReadBack(path);
+				Assert.Equal(new[] { "X", "X", "X" }, new[] { doc.Author, doc.LastSavedBy, doc.Company });
 			}
 			finally
 			{
