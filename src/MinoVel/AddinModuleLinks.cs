@@ -12,6 +12,15 @@ namespace MinoVel
         }
     }
 
+    internal partial class ConfigurationDlg
+    {
+        partial void OnShortcutsSaved()
+        {
+            var addinModule = AddinModule.CurrentInstance;
+            if (addinModule != null) addinModule.ReregisterShortcuts();
+        }
+    }
+
     internal partial class ToolTaskPane
     {
         partial void OnPaneVisibleChanged()

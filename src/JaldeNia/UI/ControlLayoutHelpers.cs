@@ -1405,6 +1405,24 @@ namespace JaldeNia.UI
         }
 
         /// <summary>
+        /// Autosizes a row of singleline buttons: with makeSameWidth they share the widest one's
+        /// width (and, with calculateHeight, the tallest one's height), otherwise each is sized alone.
+        /// </summary>
+        public static void AutosizeSinglelineButtonsSameWidth(this IEnumerable<Button> buttons, int maxWidth, int minWidth = 0,
+            bool calculateHeight = false, bool makeSameWidth = true)
+        {
+            if (makeSameWidth)
+            {
+                AutosizeSinglelineButtonsSameWidth(buttons.ToList(), maxWidth, minWidth, calculateHeight, calculateHeight);
+                return;
+            }
+            foreach (var button in buttons)
+            {
+                button.AutosizeSinglelineButton(maxWidth, minWidth, calculateHeight);
+            }
+        }
+
+        /// <summary>
         /// Resizes dialogue buttons along a horizontal line.
         /// </summary>
         /// <param name="buttons">The row of buttons</param>

@@ -47,11 +47,11 @@ namespace JaldeNia.UI
                 Keys keyCode = _keys & Keys.KeyCode;
                 if (keyCode == Keys.None) return HotKey.Empty;
 
-                return new HotKey(keyCode, (_keys & Keys.Control) != 0, (_keys & Keys.Alt) != 0, (_keys & Keys.Shift) != 0);
+                return new HotKey { KeyCode = keyCode, Control = (_keys & Keys.Control) != 0, Alt = (_keys & Keys.Alt) != 0, Shift = (_keys & Keys.Shift) != 0 };
             }
             set
             {
-                if (value == null || value.IsEmpty)
+                if (value.IsEmpty)
                 {
                     Keys = Keys.None;
                 }

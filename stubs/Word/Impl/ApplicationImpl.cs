@@ -222,6 +222,8 @@ namespace Microsoft.Office.Interop.Word
             public bool DocumentMap { get; set; }
             /// <summary>Scrolling is the host's: nothing to do here.</summary>
             public void ScrollIntoView(object obj) { }
+            /// <summary>Read late-bound (Word 2013 on); the host's window is no Word window: no handle.</summary>
+            public int Hwnd => 0;
         }
 
         internal sealed class WindowsImpl : Windows

@@ -64,6 +64,36 @@ namespace JaldeNia.Office.Word
         }
 
         /// <summary>
+        /// Scrolls the application's selection into view and flashes it.
+        /// </summary>
+        public void FindSelection(Microsoft.Office.Interop.Word.Application app)
+        {
+            if (null == app)
+            {
+                return;
+            }
+            Microsoft.Office.Interop.Word.Selection selection = null;
+            Microsoft.Office.Interop.Word.Range range = null;
+            try
+            {
+                selection = app.Selection;
+                range = selection.Range;
+                FindNormalSelection(app, range, selection);
+            }
+            finally
+            {
+                if (null != range)
+                {
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
+                }
+                if (null != selection)
+                {
+                    JaldeNia.Office.OfficeHelpers.ReleaseComObject(selection);
+                }
+            }
+        }
+
+        /// <summary>
         /// Returns true without blinking when the range spans more than one line, since a
         /// multi-line range is already easy to see.
         /// </summary>
