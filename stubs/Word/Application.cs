@@ -73,6 +73,7 @@ namespace Microsoft.Office.Interop.Word
         bool TrackRevisions { get; set; }
         bool ShowRevisions { get; set; }
         float DefaultTabStop { get; set; }
+        Styles Styles { get; }
         WdProtectionType ProtectionType { get; }
         bool RemovePersonalInformation { get; set; }
         void Save();

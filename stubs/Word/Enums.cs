@@ -212,6 +212,8 @@ namespace Microsoft.Office.Interop.Word
         wdFootnoteSeparatorStory = 12, wdFootnoteContinuationSeparatorStory = 13, wdFootnoteContinuationNoticeStory = 14, wdEndnoteSeparatorStory = 15, wdEndnoteContinuationSeparatorStory = 16, wdEndnoteContinuationNoticeStory = 17
     }
 
+    public enum WdBuiltinStyle { wdStyleNormal = -1 }
+
     public enum WdTabAlignment
     {
         wdAlignTabLeft = 0, wdAlignTabCenter = 1, wdAlignTabRight = 2, wdAlignTabDecimal = 3, wdAlignTabBar = 4

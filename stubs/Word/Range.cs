@@ -241,6 +241,8 @@ namespace Microsoft.Office.Interop.Word
     public interface TabStops
     {
         object Parent { get; }
+        int Count { get; }
+        TabStop this[object Index] { get; }
         TabStop Add(float Position, [Optional] ref object Alignment, [Optional] ref object Leader);
         void ClearAll();
     }
@@ -248,6 +250,9 @@ namespace Microsoft.Office.Interop.Word
     [ComImport, Guid("FB7DEDDD-A0AB-5014-923E-69EED95FCDBF")]
     public interface TabStop
     {
+        float Position { get; }
+        WdTabAlignment Alignment { get; }
+        WdTabLeader Leader { get; }
     }
 
     [ComImport, Guid("6B2A46C2-79D0-59C1-AB82-80263B8C8E28")]

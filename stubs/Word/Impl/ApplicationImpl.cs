@@ -186,6 +186,7 @@ namespace Microsoft.Office.Interop.Word
             public bool TrackRevisions { get => Model.TrackRevisions; set => Model.TrackRevisions = value; }
             public bool ShowRevisions { get => Model.View.ShowRevisionsAndComments; set => Model.View.ShowRevisionsAndComments = value; }
             public float DefaultTabStop { get => Model.DefaultTabStop; set => Model.DefaultTabStop = value; }
+            public Styles Styles => new StylesImpl(Model.Styles);
             public WdProtectionType ProtectionType => WdProtectionType.wdNoProtection;
             public bool RemovePersonalInformation { get => Model.RemovePersonalInformation; set => Model.RemovePersonalInformation = value; }
 

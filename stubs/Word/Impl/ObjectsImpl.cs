@@ -340,4 +340,24 @@ namespace Microsoft.Office.Interop.Word.Impl
     {
         public TablesOfContentsImpl(DocModel d) : base(d, () => d.Fields.Where(f => f.Type == (int)WdFieldType.wdFieldTOC).ToList(), f => new TableOfContentsImpl(f)) { }
     }
+
+    /// <summary>The document's styles by name or WdBuiltinStyle (wdStyleNormal: the style of paragraphs that name none).</summary>
+    internal sealed class StylesImpl : Styles
+    {
+        readonly StyleSheet st;
+        public StylesImpl(StyleSheet st) { this.st = st; }
+        public Style this[object Index] =>
+            (Index is string name ? st.ByName(name)?.Name : Arg.Int(Index, 0) == (int)WdBuiltinStyle.wdStyleNormal ? st.DefaultParaName : null) is string n
+                ? new StyleImpl(st, n) : throw Arg.NoMember();
+    }
+
+    /// <summary>A style's font: what text of the style gets from the style sheet (read only here).</summary>
+    internal sealed class StyleImpl : Style
+    {
+        readonly StyleSheet st;
+        readonly string name;
+        public StyleImpl(StyleSheet st, string name) { this.st = st; this.name = name; }
+        public Font Font => new FontImpl(new TableProps(k => st.IsCharacterStyle(name) ? st.CharFont(name).Get(k) : st.BaseFont(name).Get(k),
+            (k, v) => throw new NotSupportedException("The stand-in does not change a style's font.")));
+    }
 }

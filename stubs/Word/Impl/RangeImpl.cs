@@ -348,20 +348,33 @@ namespace Microsoft.Office.Interop.Word.Impl
         public readonly LiveRange R;
         public TabStopsImpl(LiveRange r, object parent) { R = r; Parent = parent; }
         public object Parent { get; }
+        public int Count => R.TabStops.Count;
+        /// <summary>The n-th tab stop from the left (1-based).</summary>
+        public TabStop this[object Index] => R.TabStops is var tabs && Arg.Int(Index, 0) is int i && i >= 1 && i <= tabs.Count
+            ? new TabStopImpl(tabs[i - 1]) : throw Arg.NoMember();
 
         public TabStop Add(float Position, ref object Alignment, ref object Leader)
         {
             var tabs = R.TabStops;
             tabs.RemoveAll(t => Math.Abs(t.Item1 - Position) < 0.05f);
-            tabs.Add(Tuple.Create(Position, Arg.Int(Alignment, 0), Arg.Int(Leader, 0)));
+            var tab = Tuple.Create(Position, Arg.Int(Alignment, 0), Arg.Int(Leader, 0));
+            tabs.Add(tab);
             R.TabStops = tabs;
-            return new TabStopImpl();
+            return new TabStopImpl(tab);
         }
 
         public void ClearAll() => R.TabStops = new List<Tuple<float, int, int>>();
     }
 
-    internal sealed class TabStopImpl : TabStop { }
+    /// <summary>A tab stop as it was read: position (points), alignment, leader.</summary>
+    internal sealed class TabStopImpl : TabStop
+    {
+        readonly Tuple<float, int, int> t;
+        public TabStopImpl(Tuple<float, int, int> t) { this.t = t; }
+        public float Position => t.Item1;
+        public WdTabAlignment Alignment => (WdTabAlignment)t.Item2;
+        public WdTabLeader Leader => (WdTabLeader)t.Item3;
+    }
 
     internal sealed class ListFormatImpl : ListFormat
     {
