@@ -176,6 +176,11 @@ namespace Microsoft.Office.Interop.Word
             public Range Content => new RangeImpl(Model.Content);
             /// <summary>Read late-bound by the add-in, as Word's interop of old versions lacks it.</summary>
             public string WordOpenXML => Docx.FlatOpc(Model);
+            public Range Range(ref object Start, ref object End)
+            {
+                // Word's defaults: from the start to the end of the main story.
+                return new RangeImpl(Model.Range(Arg.Int(Start, 0), Arg.Int(End, Model.Content.End)));
+            }
             public StoryRanges StoryRanges => new StoryRangesImpl(Model);
             public Sections Sections => new SectionsImpl(Model);
             public Tables Tables => new TablesImpl(Model, () => Model.Tables, null);
@@ -273,6 +278,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     var l = Live;
                     if (l.IsCollapsed) return WdSelectionType.wdSelectionIP;
+                    if (l.Block != null) return WdSelectionType.wdSelectionColumn;
                     var shapes = l.Shapes;
                     if (l.End - l.Start == 1 && shapes.Count == 1) return shapes[0].Inline ? WdSelectionType.wdSelectionInlineShape : WdSelectionType.wdSelectionShape;
                     return WdSelectionType.wdSelectionNormal;
