@@ -157,6 +157,7 @@ namespace MinoVel {
             _steps.Add(step);
             
             AddStepControl(step);
+            CreateStepUserControl(step);
             // The first step added is selected without raising selection handling, so the list
             // never starts with nothing selected.
             if (_steps.Count == 1) {

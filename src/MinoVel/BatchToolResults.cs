@@ -130,7 +130,7 @@ namespace MinoVel
                 // Calculate width of button column based on width of a string
                 //in the preferred column header font:
                 Size detailsWidth = System.Windows.Forms.TextRenderer.MeasureText(
-                    detailsColName, normalCell.Font);
+                    detailsColName, normalCell.Font ?? grid.Font);
                 // The button column is the caption's text width plus 14 pixels, so a caption
                 // measuring 60 pixels gives a 74-pixel column.
                 _buttonColumnWidth = detailsWidth.Width + 14; //adjust for button border sizes
