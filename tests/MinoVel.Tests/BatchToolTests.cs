@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using JaldeNia.Common;
+using JaldeNia.UI;
 using Microsoft.Office.Interop.Word;
 using Xunit;
 
@@ -48,23 +49,26 @@ namespace MinoVel.Tests
 			return (T)typeof(BatchTool).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 
-		// Runs the dialogue's loop and takes the results from the results window it shows.
-		private static List<BatchDocumentProcessingResults> Run(BatchToolDlg dlg)
+		// Runs one of the dialogue's loops and closes the window that shows its results.
+		private static T Run<T>(BatchToolDlg dlg, string loop = "ProcessMultipleDocuments") where T : System.Windows.Forms.Form
 		{
-			List<BatchDocumentProcessingResults> results = null;
+			T shown = null;
 			using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
 			{
 				timer.Tick += (s, e) =>
 				{
-					var form = System.Windows.Forms.Application.OpenForms.OfType<BatchToolResults>().FirstOrDefault();
-					if (form == null) return;
-					results = form.Results;
-					form.Close();
+					shown = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault();
+					shown?.Close();
 				};
 				timer.Start();
-				typeof(BatchTool).GetMethod("ProcessMultipleDocuments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
+				typeof(BatchTool).GetMethod(loop, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
 			}
-			return results;
+			return shown;
+		}
+
+		private static List<BatchDocumentProcessingResults> Run(BatchToolDlg dlg)
+		{
+			return Run<BatchToolResults>(dlg).Results;
 		}
 
 		private string Reopened(string path, Func<Range, bool> which)
@@ -91,6 +95,54 @@ namespace MinoVel.Tests
 			Assert.Equal(new[] { "secret", "secret" }, new[] { Reopened(one, c => c.Font.Hidden == -1), Reopened(two, c => c.Font.Hidden == -1) });
 			Assert.Equal("The secret color.\r", Reopened(one, c => true));
 			Assert.Equal("A color, no secret.\r", Reopened(two, c => true));
+		}
+
+		[Fact]
+		public void ADocumentThatFailsToOpenIsReportedAndTheRestGoOn()
+		{
+			string bad = Path.Combine(_dir, "bad.docx"), good = Docx("good.docx", "A secret.");
+			File.WriteAllText(bad, "not a package");
+			using (BatchToolDlg dlg = Dialogue(_app, bad, good))
+			{
+				List<BatchDocumentProcessingResults> results = Run(dlg);
+				Assert.Equal(DocumentProcessingStatus.Failed, results[0].OverallStatus);
+				Assert.NotNull(results[0].Exception);
+				Assert.Null(results[0].StepResults);
+				Assert.Equal(DocumentProcessingStatus.Success, results[1].OverallStatus);
+			}
+			Assert.Equal("secret", Reopened(good, c => c.Font.Hidden == -1));
+		}
+
+		[Fact]
+		public void EachStepReportsItsOwnResultAndAFileWhereNothingIsFoundIsNotSaved()
+		{
+			string path = Docx("plain.docx", "Nothing to do.");
+			var written = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+			File.SetLastWriteTimeUtc(path, written);
+			using (BatchToolDlg dlg = Dialogue(_app, path))
+			{
+				BatchDocumentProcessingResults result = Assert.Single(Run(dlg));
+				Assert.Equal(new[] { "0001", "0002" }, result.StepResults.Select(r => r.StepKey));
+				Assert.Equal(new[] { new BatchOperationHideUnhideText().Title, new BatchOperationWordReplaceAll().Title }, result.StepResults.Select(r => r.StepTitle));
+				Assert.All(result.StepResults, r => Assert.Equal(DocumentProcessingStatus.SuccessNothingFound, r.Result.Status));
+				Assert.Equal(DocumentProcessingStatus.SuccessNothingFound, result.OverallStatus);
+			}
+			Assert.Equal(written, File.GetLastWriteTimeUtc(path));
+		}
+
+		[Fact]
+		public void TheCurrentDocumentIsProcessedInPlaceAndLeftOpenUnsaved()
+		{
+			Document doc = _app.Documents.Add();
+			doc.Content.Text = "A secret colour.";
+			using (BatchToolDlg dlg = Dialogue(_app))
+			{
+				DetailedInfoDlg shown = Run<DetailedInfoDlg>(dlg, "ProcessCurrentDocument");
+				Assert.Contains(new BatchOperationWordReplaceAll().Title, shown.DetailedInformationRtf);
+			}
+			doc.ActiveWindow.View.ShowHiddenText = true;
+			Assert.Equal("A secret color.\r", doc.Content.Text);
+			Assert.False(doc.Saved);
 		}
 	}
 }

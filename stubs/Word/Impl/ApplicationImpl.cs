@@ -25,6 +25,15 @@ namespace Microsoft.Office.Interop.Word
         public static Range Wrap(LiveRange range) => RangeImpl.Of(range);
     }
 
+    /// <summary>Word's UndoRecord: the stand-in keeps no undo stack, so it only holds the open custom record's name.</summary>
+    public sealed class UndoRecordImpl
+    {
+        public string CustomRecordName { get; private set; } = "";
+        public bool IsRecordingCustomRecord => CustomRecordName.Length > 0;
+        public void StartCustomRecord(string Name) { if (!IsRecordingCustomRecord) CustomRecordName = Name ?? ""; }
+        public void EndCustomRecord() => CustomRecordName = "";
+    }
+
     public sealed class ApplicationImpl : Application
     {
         internal readonly List<DocumentImpl> Docs = new List<DocumentImpl>();
@@ -80,6 +89,9 @@ namespace Microsoft.Office.Interop.Word
         public bool ScreenUpdating { get; set; } = true;
         /// <summary>The screen is the host's: nothing to redraw here.</summary>
         public void ScreenRefresh() { }
+
+        /// <summary>Word's UndoRecord, which the add-in reads late-bound (WordUndo) to name a custom undo record.</summary>
+        public UndoRecordImpl UndoRecord { get; } = new UndoRecordImpl();
 
         public ApplicationImpl() { CustomizationContext = normal; }
 
