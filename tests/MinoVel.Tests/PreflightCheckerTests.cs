@@ -18,6 +18,75 @@ namespace MinoVel.Tests
 			return profile;
 		}
 
+		static Document NewDoc(out Application app, string text)
+		{
+			app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = text;
+			return doc;
+		}
+
+		static T Params<T>(PfcProfile profile, PfcCheckType t) => (T)profile.GetCheckSettings(t).Parameters;
+
+		// The pane's own path: analyze with the profile, then fix every match with its default option.
+		static System.Collections.Generic.List<PfcMatchRecord> Check(Application app, Document doc, PfcProfile profile)
+		{
+			var analyzer = new PfcDocumentAnalyzer(app, 16);
+			analyzer.ConfigureFromProfile(profile);
+			analyzer.Analyze(doc, app.Selection, null);
+			return analyzer.FoundIssues;
+		}
+
+		static string Fix(Application app, Document doc, PfcProfile profile, System.Collections.Generic.List<PfcMatchRecord> found)
+		{
+			var scopes = found.GroupBy(r => r.Match.CheckType).Select(g => new PfcMatchProcessorScope(g.Key,
+				g.Select(r => new PfcMatchRecordProcessingInfo { MatchRecord = r, ModificationOption = r.Match.DefaultModificationOption.Type }).ToList(),
+				profile.GetCheckSettings(g.Key).Parameters)).ToList();
+			new PfcMatchProcessor(app, 16) { ProcessingScopes = scopes }.Process(doc, JaldeNia.Office.Word.WordDocumentExtendedScope.EntireDocument, app.Selection, null, null, System.Threading.CancellationToken.None);
+			return doc.Content.Text;
+		}
+
+		static string[] Texts(System.Collections.Generic.List<PfcMatchRecord> found) => found.Select(r => r.Match.WorkingRange.Text).ToArray();
+
+		[Fact]
+		public void ExcessiveSpacesAtEdgesAndBesidePunctuationAreRemovedAndLongRunsShortened()
+		{
+			Document doc = NewDoc(out Application app, " One ,two   three.; four \rFive");
+			var profile = Profile(PfcCheckType.ExcessiveSpaces);
+			var p = Params<PfcCheckParamsExcessiveSpaces>(profile, PfcCheckType.ExcessiveSpaces);
+			p.RemoveAtStartEnd = p.RemoveBeforePunctuation = p.RemoveAfterPunctuation = true;
+			p.RemoveBeforePunctuationChars = ",";
+			p.RemoveAfterPunctuationChars = ";";
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { " ", " ", "   ", " ", " " }, Texts(found));
+			Assert.Equal(new[] { 32, 32, 1, 32, 32 }, found.Select(r => r.Match.DefaultModificationOption.Type).ToArray());
+			Assert.Equal("One,two three.;four\rFive\r", Fix(app, doc, profile, found));
+		}
+
+		[Fact]
+		public void TabsAtLineStartAndBeforeABreakAreRemovedWithTheirSpaces()
+		{
+			Document doc = NewDoc(out Application app, "\tOne two \t\rThree");
+			var profile = Profile(PfcCheckType.TabCharacters);
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { "\t", " \t" }, Texts(found));
+			Assert.Equal("One two\rThree\r", Fix(app, doc, profile, found));
+		}
+
+		[Theory]
+		[InlineData(0, 0, "abcde\r")]
+		[InlineData(1, 2, "a bc\u200Cde\r")]
+		public void ZeroWidthSpacesAndNonJoinersAreFoundAndFixedByTheirDefaultAction(int zwsp, int zwnj, string expected)
+		{
+			Document doc = NewDoc(out Application app, "a\u200Bbc\u200Cde");
+			var profile = Profile(PfcCheckType.ZeroWidthSpaces, PfcCheckType.ZeroWidthNonJoiners);
+			Params<PfcCheckParamsZwsp>(profile, PfcCheckType.ZeroWidthSpaces).DefaultAction = (PfcDefaultZwspAction)zwsp;
+			Params<PfcCheckParamsZwnj>(profile, PfcCheckType.ZeroWidthNonJoiners).DefaultAction = (PfcDefaultZwnjAction)zwnj;
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { PfcCheckType.ZeroWidthSpaces, PfcCheckType.ZeroWidthNonJoiners }, found.Select(r => r.Match.CheckType).ToArray());
+			Assert.Equal(expected, Fix(app, doc, profile, found));
+		}
+
 		[Fact]
 		public void PaneChecksTheDocumentAndCorrectsWhatItFound()
 		{
