@@ -88,6 +88,33 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void FootnotesAfterListedPunctuationMoveBeforeIt()
+		{
+			Document doc = NewDoc(out Application app, "One, two.");
+			WordStandIn.ModelOf(doc).AddNote(WordStandIn.ModelOf(R(doc, 4, 4)), 2, "a");
+			WordStandIn.ModelOf(doc).AddNote(WordStandIn.ModelOf(R(doc, 10, 10)), 2, "b");
+			var profile = Profile(PfcCheckType.FootnoteShiftBeforePunctuation);
+			Params<PfcCheckParamsFootnoteShiftBefore>(profile, PfcCheckType.FootnoteShiftBeforePunctuation).PunctuationMarks = ",";
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Assert.Equal("One\u0002, two.\u0002\r", Fix(app, doc, profile, found));
+		}
+
+		[Theory]
+		[InlineData("TOC \\o \\h", true)]
+		[InlineData("TOC \\o", true)]
+		[InlineData("TOC \\o \\n", false)]
+		public void TablesOfContentsLackingTheFieldsTheirSwitchesAskForAreConvertedToText(string code, bool isFalse)
+		{
+			Document doc = NewDoc(out Application app, "\u0013" + code + "\u0014Intro\t1\r\u0015Body");
+			var profile = Profile(PfcCheckType.FalseTocs);
+			var found = Check(app, doc, profile);
+			Assert.Equal(isFalse ? 1 : 0, found.Count);
+			if (isFalse)
+				Assert.Equal("Intro\t1\rBody\r", Fix(app, doc, profile, found));
+		}
+
+		[Fact]
 		public void PaneChecksTheDocumentAndCorrectsWhatItFound()
 		{
 			Application app = WordStandIn.CreateApplication();
