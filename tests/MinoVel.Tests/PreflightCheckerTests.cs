@@ -115,6 +115,38 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void ARunWhoseFontDiffersFromItsParagraphIsNormalizedToTheMajority()
+		{
+			Document doc = NewDoc(out Application app, "Aaaa bbbb cccc dddd.\rNext");
+			string majority = R(doc, 0, 4).Font.Name;
+			R(doc, 5, 9).Font.Name = "Odd Sans";
+			R(doc, 5, 9).Font.Size = R(doc, 0, 4).Font.Size + 1;
+			var profile = Profile(PfcCheckType.ParagraphFormatVariations);
+			var p = Params<PfcCheckParamsVarParas>(profile, PfcCheckType.ParagraphFormatVariations);
+			p.DefaultAction = PfcDefaultVarParasAction.NormalizeAll;
+			p.FontSizeNormalization = PfcFontSizeNormalization.NormalizeOnePointDiff;
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Fix(app, doc, profile, found);
+			Assert.Equal(new object[] { majority, R(doc, 0, 4).Font.Size }, new object[] { R(doc, 5, 9).Font.Name, R(doc, 5, 9).Font.Size });
+		}
+
+		[Fact]
+		public void FixedHeightRowsAreFoundAndMadeMinimumHeight()
+		{
+			Document doc = NewDoc(out Application app, "x");
+			Table table = doc.Tables.Add(R(doc, 0, 0), 2, 1);
+			Rows RowOf(int i) => table.Rows[i].Cells[1].Range.Rows;
+			RowOf(1).HeightRule = WdRowHeightRule.wdRowHeightExactly;
+			var profile = Profile(PfcCheckType.RowHeights);
+			Params<PfcCheckParamsRowHeights>(profile, PfcCheckType.RowHeights).DefaultAction = PfcDefaultRowHeightAction.FixedHeightToMinHeight;
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Fix(app, doc, profile, found);
+			Assert.Equal(new[] { WdRowHeightRule.wdRowHeightAtLeast, WdRowHeightRule.wdRowHeightAuto }, new[] { RowOf(1).HeightRule, RowOf(2).HeightRule });
+		}
+
+		[Fact]
 		public void PaneChecksTheDocumentAndCorrectsWhatItFound()
 		{
 			Application app = WordStandIn.CreateApplication();
