@@ -147,6 +147,21 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void HiddenTextSetToHighlightIsHighlightedDocumentWideAndStaysHidden()
+		{
+			Document doc = NewDoc(out Application app, "One two three");
+			R(doc, 4, 7).Font.Hidden = -1;
+			doc.ActiveWindow.View.ShowHiddenText = true;
+			var p = new PfcCheckParamsHiddenText();
+			p.DefaultAction = PfcDefaultHiddenTextAction.Highlight;
+			p.HighlightColor = (int)WdColorIndex.wdTurquoise;
+			// Hidden text is fixed document-wide: the processor gets the check's scope with no matches.
+			var scope = new PfcMatchProcessorScope(PfcCheckType.HiddenText, new System.Collections.Generic.List<PfcMatchRecordProcessingInfo>(), p);
+			new PfcMatchProcessor(app, 16) { ProcessingScopes = new System.Collections.Generic.List<PfcMatchProcessorScope> { scope } }.Process(doc, JaldeNia.Office.Word.WordDocumentExtendedScope.EntireDocument, app.Selection, null, null, System.Threading.CancellationToken.None);
+			Assert.Equal(new object[] { -1, WdColorIndex.wdTurquoise, WdColorIndex.wdNoHighlight }, new object[] { R(doc, 4, 7).Font.Hidden, R(doc, 4, 7).HighlightColorIndex, R(doc, 0, 3).HighlightColorIndex });
+		}
+
+		[Fact]
 		public void PaneChecksTheDocumentAndCorrectsWhatItFound()
 		{
 			Application app = WordStandIn.CreateApplication();
