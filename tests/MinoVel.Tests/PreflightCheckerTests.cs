@@ -18,6 +18,149 @@ namespace MinoVel.Tests
 			return profile;
 		}
 
+		static Document NewDoc(out Application app, string text)
+		{
+			app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = text;
+			return doc;
+		}
+
+		static T Params<T>(PfcProfile profile, PfcCheckType t) => (T)profile.GetCheckSettings(t).Parameters;
+
+		// The pane's own path: analyze with the profile, then fix every match with its default option.
+		static System.Collections.Generic.List<PfcMatchRecord> Check(Application app, Document doc, PfcProfile profile)
+		{
+			var analyzer = new PfcDocumentAnalyzer(app, 16);
+			analyzer.ConfigureFromProfile(profile);
+			analyzer.Analyze(doc, app.Selection, null);
+			return analyzer.FoundIssues;
+		}
+
+		static string Fix(Application app, Document doc, PfcProfile profile, System.Collections.Generic.List<PfcMatchRecord> found)
+		{
+			var scopes = found.GroupBy(r => r.Match.CheckType).Select(g => new PfcMatchProcessorScope(g.Key,
+				g.Select(r => new PfcMatchRecordProcessingInfo { MatchRecord = r, ModificationOption = r.Match.DefaultModificationOption.Type }).ToList(),
+				profile.GetCheckSettings(g.Key).Parameters)).ToList();
+			new PfcMatchProcessor(app, 16) { ProcessingScopes = scopes }.Process(doc, JaldeNia.Office.Word.WordDocumentExtendedScope.EntireDocument, app.Selection, null, null, System.Threading.CancellationToken.None);
+			return doc.Content.Text;
+		}
+
+		static string[] Texts(System.Collections.Generic.List<PfcMatchRecord> found) => found.Select(r => r.Match.WorkingRange.Text).ToArray();
+
+		[Fact]
+		public void ExcessiveSpacesAtEdgesAndBesidePunctuationAreRemovedAndLongRunsShortened()
+		{
+			Document doc = NewDoc(out Application app, " One ,two   three.; four \rFive");
+			var profile = Profile(PfcCheckType.ExcessiveSpaces);
+			var p = Params<PfcCheckParamsExcessiveSpaces>(profile, PfcCheckType.ExcessiveSpaces);
+			p.RemoveAtStartEnd = p.RemoveBeforePunctuation = p.RemoveAfterPunctuation = true;
+			p.RemoveBeforePunctuationChars = ",";
+			p.RemoveAfterPunctuationChars = ";";
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { " ", " ", "   ", " ", " " }, Texts(found));
+			Assert.Equal(new[] { 32, 32, 1, 32, 32 }, found.Select(r => r.Match.DefaultModificationOption.Type).ToArray());
+			Assert.Equal("One,two three.;four\rFive\r", Fix(app, doc, profile, found));
+		}
+
+		[Fact]
+		public void TabsAtLineStartAndBeforeABreakAreRemovedWithTheirSpaces()
+		{
+			Document doc = NewDoc(out Application app, "\tOne two \t\rThree");
+			var profile = Profile(PfcCheckType.TabCharacters);
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { "\t", " \t" }, Texts(found));
+			Assert.Equal("One two\rThree\r", Fix(app, doc, profile, found));
+		}
+
+		[Theory]
+		[InlineData(0, 0, "abcde\r")]
+		[InlineData(1, 2, "a bc\u200Cde\r")]
+		public void ZeroWidthSpacesAndNonJoinersAreFoundAndFixedByTheirDefaultAction(int zwsp, int zwnj, string expected)
+		{
+			Document doc = NewDoc(out Application app, "a\u200Bbc\u200Cde");
+			var profile = Profile(PfcCheckType.ZeroWidthSpaces, PfcCheckType.ZeroWidthNonJoiners);
+			Params<PfcCheckParamsZwsp>(profile, PfcCheckType.ZeroWidthSpaces).DefaultAction = (PfcDefaultZwspAction)zwsp;
+			Params<PfcCheckParamsZwnj>(profile, PfcCheckType.ZeroWidthNonJoiners).DefaultAction = (PfcDefaultZwnjAction)zwnj;
+			var found = Check(app, doc, profile);
+			Assert.Equal(new[] { PfcCheckType.ZeroWidthSpaces, PfcCheckType.ZeroWidthNonJoiners }, found.Select(r => r.Match.CheckType).ToArray());
+			Assert.Equal(expected, Fix(app, doc, profile, found));
+		}
+
+		[Fact]
+		public void FootnotesAfterListedPunctuationMoveBeforeIt()
+		{
+			Document doc = NewDoc(out Application app, "One, two.");
+			WordStandIn.ModelOf(doc).AddNote(WordStandIn.ModelOf(R(doc, 4, 4)), 2, "a");
+			WordStandIn.ModelOf(doc).AddNote(WordStandIn.ModelOf(R(doc, 10, 10)), 2, "b");
+			var profile = Profile(PfcCheckType.FootnoteShiftBeforePunctuation);
+			Params<PfcCheckParamsFootnoteShiftBefore>(profile, PfcCheckType.FootnoteShiftBeforePunctuation).PunctuationMarks = ",";
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Assert.Equal("One\u0002, two.\u0002\r", Fix(app, doc, profile, found));
+		}
+
+		[Theory]
+		[InlineData("TOC \\o \\h", true)]
+		[InlineData("TOC \\o", true)]
+		[InlineData("TOC \\o \\n", false)]
+		public void TablesOfContentsLackingTheFieldsTheirSwitchesAskForAreConvertedToText(string code, bool isFalse)
+		{
+			Document doc = NewDoc(out Application app, "\u0013" + code + "\u0014Intro\t1\r\u0015Body");
+			var profile = Profile(PfcCheckType.FalseTocs);
+			var found = Check(app, doc, profile);
+			Assert.Equal(isFalse ? 1 : 0, found.Count);
+			if (isFalse)
+				Assert.Equal("Intro\t1\rBody\r", Fix(app, doc, profile, found));
+		}
+
+		[Fact]
+		public void ARunWhoseFontDiffersFromItsParagraphIsNormalizedToTheMajority()
+		{
+			Document doc = NewDoc(out Application app, "Aaaa bbbb cccc dddd.\rNext");
+			string majority = R(doc, 0, 4).Font.Name;
+			R(doc, 5, 9).Font.Name = "Odd Sans";
+			R(doc, 5, 9).Font.Size = R(doc, 0, 4).Font.Size + 1;
+			var profile = Profile(PfcCheckType.ParagraphFormatVariations);
+			var p = Params<PfcCheckParamsVarParas>(profile, PfcCheckType.ParagraphFormatVariations);
+			p.DefaultAction = PfcDefaultVarParasAction.NormalizeAll;
+			p.FontSizeNormalization = PfcFontSizeNormalization.NormalizeOnePointDiff;
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Fix(app, doc, profile, found);
+			Assert.Equal(new object[] { majority, R(doc, 0, 4).Font.Size }, new object[] { R(doc, 5, 9).Font.Name, R(doc, 5, 9).Font.Size });
+		}
+
+		[Fact]
+		public void FixedHeightRowsAreFoundAndMadeMinimumHeight()
+		{
+			Document doc = NewDoc(out Application app, "x");
+			Table table = doc.Tables.Add(R(doc, 0, 0), 2, 1);
+			Rows RowOf(int i) => table.Rows[i].Cells[1].Range.Rows;
+			RowOf(1).HeightRule = WdRowHeightRule.wdRowHeightExactly;
+			var profile = Profile(PfcCheckType.RowHeights);
+			Params<PfcCheckParamsRowHeights>(profile, PfcCheckType.RowHeights).DefaultAction = PfcDefaultRowHeightAction.FixedHeightToMinHeight;
+			var found = Check(app, doc, profile);
+			Assert.Single(found);
+			Fix(app, doc, profile, found);
+			Assert.Equal(new[] { WdRowHeightRule.wdRowHeightAtLeast, WdRowHeightRule.wdRowHeightAuto }, new[] { RowOf(1).HeightRule, RowOf(2).HeightRule });
+		}
+
+		[Fact]
+		public void HiddenTextSetToHighlightIsHighlightedDocumentWideAndStaysHidden()
+		{
+			Document doc = NewDoc(out Application app, "One two three");
+			R(doc, 4, 7).Font.Hidden = -1;
+			doc.ActiveWindow.View.ShowHiddenText = true;
+			var p = new PfcCheckParamsHiddenText();
+			p.DefaultAction = PfcDefaultHiddenTextAction.Highlight;
+			p.HighlightColor = (int)WdColorIndex.wdTurquoise;
+			// Hidden text is fixed document-wide: the processor gets the check's scope with no matches.
+			var scope = new PfcMatchProcessorScope(PfcCheckType.HiddenText, new System.Collections.Generic.List<PfcMatchRecordProcessingInfo>(), p);
+			new PfcMatchProcessor(app, 16) { ProcessingScopes = new System.Collections.Generic.List<PfcMatchProcessorScope> { scope } }.Process(doc, JaldeNia.Office.Word.WordDocumentExtendedScope.EntireDocument, app.Selection, null, null, System.Threading.CancellationToken.None);
+			Assert.Equal(new object[] { -1, WdColorIndex.wdTurquoise, WdColorIndex.wdNoHighlight }, new object[] { R(doc, 4, 7).Font.Hidden, R(doc, 4, 7).HighlightColorIndex, R(doc, 0, 3).HighlightColorIndex });
+		}
+
 		[Fact]
 		public void PaneChecksTheDocumentAndCorrectsWhatItFound()
 		{
