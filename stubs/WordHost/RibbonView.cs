@@ -19,7 +19,7 @@ namespace WordHost
         public RibbonView()
         {
             Dock = DockStyle.Top;
-            Height = 140;
+            Height = 152; // the groups (104) with the tab strip and a horizontal scroll bar, without a vertical one
         }
 
         /// <summary>Raised after a button's click has run.</summary>
@@ -57,7 +57,7 @@ namespace WordHost
 
         private Control BuildGroup(ADXRibbonControl group)
         {
-            var box = new GroupBox { Text = group.Caption ?? "", Height = 104, AutoSize = true, Padding = new System.Windows.Forms.Padding(3) };
+            var box = new GroupBox { Text = group.Caption ?? "", Height = 104, Padding = new System.Windows.Forms.Padding(3) };
             var items = new FlowLayoutPanel
             {
                 Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = true,
@@ -68,7 +68,8 @@ namespace WordHost
                 items.Controls.Add(BuildControl(child));
             }
             box.Controls.Add(items);
-            Bind(group, box, null);
+            // Mono's GroupBox does not size itself to its content: it takes its controls' width after each refresh.
+            Bind(group, box, () => box.Width = Math.Max(60, items.GetPreferredSize(new Size(0, 78)).Width + box.Padding.Horizontal + 6));
             return box;
         }
 
@@ -84,7 +85,9 @@ namespace WordHost
                 var panel = new FlowLayoutPanel
                 {
                     FlowDirection = horizontal ? FlowDirection.LeftToRight : FlowDirection.TopDown,
-                    WrapContents = false, AutoSize = true, Margin = System.Windows.Forms.Padding.Empty
+                    // A vertical box wraps into columns within the ribbon's height, as Word lays out its controls.
+                    WrapContents = !horizontal, AutoSize = true, Margin = System.Windows.Forms.Padding.Empty,
+                    MaximumSize = horizontal ? Size.Empty : new Size(0, 78)
                 };
                 foreach (var child in control.Controls)
                 {
