@@ -91,7 +91,7 @@ namespace AddinExpress.MSO
         public ADXRibbonBox() { }
         public ADXRibbonBox(IContainer container) : base(container) { }
 
-        public ADXRibbonXBoxStyle BoxStyle { get; set; }
+        public ADXRibbonXBoxStyle BoxStyle { get; set; } = ADXRibbonXBoxStyle.rbxbsHorizontal; // Office's default box style
     }
 
     public class ADXRibbonButton : ADXRibbonControl

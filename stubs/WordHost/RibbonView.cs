@@ -57,12 +57,14 @@ namespace WordHost
 
         private Control BuildGroup(ADXRibbonControl group)
         {
-            var box = new GroupBox { Text = group.Caption ?? "", Height = 104, AutoSize = true, Padding = new System.Windows.Forms.Padding(3) };
+            // Mono's GroupBox does not grow to an auto-sized child: the box's width follows the items' own.
+            var box = new GroupBox { Text = group.Caption ?? "", Height = 104, Padding = new System.Windows.Forms.Padding(3) };
             var items = new FlowLayoutPanel
             {
-                Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = true,
-                AutoSize = true, MaximumSize = new Size(0, 78)
+                Location = new Point(4, 18), FlowDirection = FlowDirection.TopDown, WrapContents = true,
+                AutoSize = true, MaximumSize = new Size(0, 80)
             };
+            items.SizeChanged += (s, e) => box.Width = Math.Max(60, items.Right + 4);
             foreach (var child in group.Controls)
             {
                 items.Controls.Add(BuildControl(child));
