@@ -60,9 +60,10 @@ namespace WordHost
             var box = new GroupBox { Text = group.Caption ?? "", Height = 104, Padding = new System.Windows.Forms.Padding(3) };
             var items = new FlowLayoutPanel
             {
-                Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = true,
-                AutoSize = true, MaximumSize = new Size(0, 78)
+                Location = new Point(4, 18), FlowDirection = FlowDirection.TopDown, WrapContents = true,
+                AutoSize = true, MaximumSize = new Size(0, 80)
             };
+            items.SizeChanged += (s, e) => box.Width = Math.Max(60, items.Right + 4);
             foreach (var child in group.Controls)
             {
                 items.Controls.Add(BuildControl(child));
