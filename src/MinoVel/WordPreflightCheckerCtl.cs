@@ -79,6 +79,11 @@ namespace MinoVel
             set
             {
                 _profiles = value ?? new List<PfcProfile>();
+                if (_profiles.Count == 0)
+                {
+                    // With no saved profile, the built-in default one (every check with its default settings) is offered.
+                    _profiles.Add(new PfcProfile { IsBuiltIn = true, Name = Properties.Resources._DefaultProfileName });
+                }
                 this.cboProfile.BeginUpdate();
                 this.cboProfile.Items.Clear();
                 foreach (PfcProfile profile in _profiles)
