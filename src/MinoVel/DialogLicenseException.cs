@@ -148,7 +148,14 @@ namespace MinoVel
 
         private void DisplayPropertyValues()
         {
-            this.lblExceptionMessage.Text = _error != null ? _error.Message : string.Empty;
+            // A failure in a background task arrives wrapped in an AggregateException, whose own
+            // message ("One or more errors occurred.") hides the reason; the label shows the
+            // reason of its single inner exception (the details below keep the whole exception).
+            Exception shown = _error;
+            var aggregate = shown as AggregateException;
+            if (aggregate != null && aggregate.InnerExceptions.Count == 1)
+                shown = aggregate.InnerExceptions[0];
+            this.lblExceptionMessage.Text = shown != null ? shown.Message : string.Empty;
 
             // Approximate a "traceback" style display
             string errorInfo =
@@ -250,6 +257,11 @@ namespace MinoVel
 
             this.lblExceptionMessage.MaximumSize = this.lblExceptionTitle.MaximumSize;
 
+            FitWrappedLabelHeight(this.lblExceptionTitle);
+            FitWrappedLabelHeight(this.lblExceptionMessage);
+            ControlLayoutHelpers.OffsetDownFromControlEdge(
+                this.lblExceptionMessage, this.lblExceptionTitle, VertOffset);
+
 
             ControlLayoutHelpers.OffsetDownFromControlEdge(
                 this.lblExceptionDetails, this.lblExceptionMessage, 10);
@@ -288,6 +300,24 @@ namespace MinoVel
 
             this.ResumeLayout(false);
             this.PerformLayout();
+        }
+
+        /// <summary>
+        /// Mono gives an auto-sized label with a maximum width the height of one line, though it
+        /// wraps the text within that width; the label is made as tall as its wrapped text.
+        /// </summary>
+        private static void FitWrappedLabelHeight(Label label)
+        {
+            if (label.MaximumSize.Width <= 0 || string.IsNullOrEmpty(label.Text))
+                return;
+            Size text = TextRenderer.MeasureText(label.Text, label.Font,
+                new Size(label.MaximumSize.Width - label.Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak);
+            int height = text.Height + label.Padding.Vertical;
+            if (height > label.Height)
+            {
+                label.AutoSize = false;
+                label.Size = new Size(label.MaximumSize.Width, height);
+            }
         }
 
         private void LocalizeUi()

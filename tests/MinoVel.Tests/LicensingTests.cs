@@ -99,6 +99,7 @@ namespace MinoVel.Tests
 			{
 				LicensingHelpers.ServerUrl = server.Url;
 				string reported = null;
+				string headline = null;
 				timer.Tick += (sender, e) =>
 				{
 					var forms = Application.OpenForms.Cast<Form>().ToList();
@@ -106,6 +107,7 @@ namespace MinoVel.Tests
 					if (troubleshooter != null)
 					{
 						reported = troubleshooter.Exception.ToString();
+						headline = troubleshooter.Controls.Find("lblExceptionMessage", true).Single().Text;
 						troubleshooter.Close();
 						return;
 					}
@@ -116,6 +118,8 @@ namespace MinoVel.Tests
 				timer.Start();
 				Assert.False(LicenseValidator.Instance.Validate(new AuthorAnonymizerWord()));
 				Assert.Contains("IncorrectRequest", reported);
+				// The dialogue's message states the refusal, not the task's wrapper ("One or more errors occurred.").
+				Assert.Equal("The licensing server refused the trial: IncorrectRequest.", headline);
 				Assert.Empty(LicensingHelpers.GetAllLicenses());
 			}
 		}
