@@ -33,6 +33,8 @@ namespace MinoVel
         public event EventHandler AfterClearCommands;
         public event EventHandler AfterRemoveCommands;
         public event EventHandler AfterUpdateCommand;
+        /// <summary>The commands shown, or a hot key of one, changed (the pane registers their hot keys again).</summary>
+        public event EventHandler CommandsChanged;
 
         public event EventHandler ListSaveButtonClick;
         public event EventHandler ListRefreshButtonClick;
@@ -234,6 +236,7 @@ namespace MinoVel
                 ctl.Dispose();
             }
             this.flpCommands.ResumeLayout();
+            this.CommandsChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void AddCommand(DtpToolsSelectionCommandBase command)
@@ -269,6 +272,7 @@ namespace MinoVel
             }
             this.flpCommands.ResumeLayout();
             FitCommandControls();
+            this.CommandsChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private void FitCommandControls()
@@ -304,6 +308,7 @@ namespace MinoVel
             if (args.IsUpdated)
             {
                 e.CommandControl.UpdateCommandInfo();
+                this.CommandsChanged?.Invoke(this, EventArgs.Empty);
                 this.AfterUpdateCommand?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -353,6 +358,7 @@ namespace MinoVel
             {
                 ctl.CommandInfo.SequenceNumber = ++sequenceNumber;
             }
+            this.CommandsChanged?.Invoke(this, EventArgs.Empty);
             this.AfterRemoveCommands?.Invoke(this, EventArgs.Empty);
         }
 

@@ -23,6 +23,12 @@ namespace MinoVel
                 SaveFileDialog = new SaveFileDialog(),
             };
             Controls.Add(SelectionToolsControl);
+            // While the pane is shown, the add-in's shortcuts follow its list.
+            SelectionToolsControl.CommandsChanged += (sender, e) =>
+            {
+                var addinModule = AddinModule.CurrentInstance;
+                if (addinModule != null && Visible && Active) addinModule.ReregisterShortcuts();
+            };
         }
 
         public DtpSelectionToolsCtl SelectionToolsControl { get; }

@@ -496,7 +496,16 @@ namespace JaldeNia.Office.Word
                             IntPtr activeWindowHandle = new IntPtr((int)hWnd);
                             // The document counts as focused only if its window is the foreground
                             // window.
-                            result = (GetForegroundWindow() == activeWindowHandle);
+                            try
+                            {
+                                result = (GetForegroundWindow() == activeWindowHandle);
+                            }
+                            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
+                            {
+                                // No user32 (not Windows): the foreground window cannot be told, and
+                                // Word passes a shortcut on only while it has the focus.
+                                result = true;
+                            }
                         }
                     }
                 }
