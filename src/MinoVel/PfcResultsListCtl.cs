@@ -26,8 +26,11 @@ namespace MinoVel
 			if (_resultsGridInitialized)
 				return;
 			SetCommonGridParameters(_grid);
-			_grid.Cols.Add("correct", "");
-			_grid.Cols.Add("description", "");
+			// The header names the list's check, so each list can be told apart in the pane.
+			iGCol correct = _grid.Cols.Add("correct", Properties.Resources.PreflightChecker_ResultsGridHeader_Correct);
+			correct.CellStyle = new iGCellStyle(true) { Type = iGCellType.Check, ImageAlign = iGContentAlignment.MiddleCenter, ReadOnly = iGBool.False, SingleClickEdit = iGBool.True };
+			correct.Width = 60;
+			_grid.Cols.Add("description", PfcHelpers.GetCheckTypeDescription(_checkType)).Width = 220;
 			_resultsGridInitialized = true;
 		}
 
@@ -41,7 +44,9 @@ namespace MinoVel
 		public override void AddResults(List<PfcMatchRecord> resultList, string document = null)
 		{
 			FillMatchesList(_grid, resultList);
-			Height = CalculateRequiredGridHeight(_grid);
+			// A list without matches shows only its header; the base's height rule would give it the
+			// full 250 pixels and push the lists with matches out of sight.
+			Height = _hasResults ? CalculateRequiredGridHeight(_grid) : _grid.Header.Height + 4;
 		}
 
 		public override void ClearResults() { ClearMatchesList(_grid); }

@@ -73,6 +73,7 @@ namespace MinoVel {
             // 
             // btnCheck
             // 
+            this.btnCheck.AutoSize = true;
             this.btnCheck.Location = new System.Drawing.Point(3, 64);
             this.btnCheck.Name = "btnCheck";
             this.btnCheck.Size = new System.Drawing.Size(140, 30);
@@ -84,6 +85,7 @@ namespace MinoVel {
             // btnCorrect
             // 
             this.btnCorrect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCorrect.AutoSize = true;
             this.btnCorrect.Location = new System.Drawing.Point(149, 64);
             this.btnCorrect.Name = "btnCorrect";
             this.btnCorrect.Size = new System.Drawing.Size(140, 30);
