@@ -45,6 +45,9 @@ namespace MinoVel.Tests
 			using (var key = Registry.CurrentUser.CreateSubKey(keyPath))
 			{
 				object saved = key.GetValue(valueName);
+				// A module started by another test has had its check this session; this one asks afresh.
+				typeof(LatestUpdatesNotifier).GetField("_updatesChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.SetValue(LatestUpdatesNotifier.Instance, false);
 				try
 				{
 					key.SetValue(valueName, DateTime.UtcNow.AddHours(1).ToString("u", CultureInfo.InvariantCulture));
