@@ -23,7 +23,11 @@ namespace MinoVel
         private readonly ComboBox _cboTextSeparator = new ComboBox();
         private readonly ComboBox _cboTextSide = new ComboBox();
         private readonly CheckBox _chkTextNoDuplicate = new CheckBox();
+        private readonly Button _btnTextNoDuplicateOptions = new Button();
         private readonly Button _btnTextRun = new Button();
+        private readonly ComboBox _cboHideOperation = new ComboBox();
+        private readonly WordColorPickerComboBox _cboHideColor = new WordColorPickerComboBox() { Mode = ColorSelectorMode.WordHighlightColors };
+        private bool _filling;
 
         public WordDualLanguageAssistantCtl()
         {
@@ -43,7 +47,10 @@ namespace MinoVel
             _chkTableHideOriginal.Text = Resources.DualLangAssistant_Checkbox_HideOriginal;
             _chkTextNoDuplicate.Text = Resources.DualLangAssistant_Checkbox_TextNoDuplicateNumOnlyParas;
             _btnTableRun.Text = Resources.DualLangAssistant_Button_TableToolRun;
+            _btnTextNoDuplicateOptions.Text = Resources.DualLangAssistant_Button_ConfigNumOnlyParaOption;
             _btnTextRun.Text = Resources.DualLangAssistant_Button_TextToolRun;
+            // Items in the order of HideOperations.
+            _cboHideOperation.Items.AddRange(new object[] { Resources.DualLangAssistant_Label_Hide_Operation_HideHighlighted, Resources.DualLangAssistant_Label_Hide_Operation_HideEverythingExceptHighlighted });
 
             _table.Dock = DockStyle.Fill;
             _table.AutoScroll = true;
@@ -61,7 +68,11 @@ namespace MinoVel
             AddRow(Resources.DualLangAssistant_Label_TextSeparator, _cboTextSeparator);
             AddRow(Resources.DualLangAssistant_Label_TextTranslationTarget, _cboTextSide);
             AddRow(null, _chkTextNoDuplicate);
+            AddRow(null, _btnTextNoDuplicateOptions);
             AddRow(null, _btnTextRun);
+            AddRow(Resources.DualLangAssistant_Label_HideToolTitle, null);
+            AddRow(Resources.DualLangAssistant_Label_Hide_Operation, _cboHideOperation);
+            AddRow(Resources.DualLangAssistant_Label_Hide_HighlightColor, _cboHideColor);
             Controls.Add(_table);
 
             _cboTextPreset.SelectedIndexChanged += (sender, e) =>
@@ -72,6 +83,10 @@ namespace MinoVel
             };
             _btnTableRun.Click += (sender, e) => TableToolRun?.Invoke(this, EventArgs.Empty);
             _btnTextRun.Click += (sender, e) => TextToolRun?.Invoke(this, EventArgs.Empty);
+            _chkTextNoDuplicate.CheckedChanged += (sender, e) => _btnTextNoDuplicateOptions.Enabled = _chkTextNoDuplicate.Checked;
+            _btnTextNoDuplicateOptions.Click += (sender, e) => EditNoDuplicateParagraphOptions();
+            _cboHideOperation.SelectedIndexChanged += (sender, e) => OnHideControlChanged();
+            _cboHideColor.SelectedIndexChanged += (sender, e) => OnHideControlChanged();
 
             DualLangAssistantHelpers.ApplyProfileToSettingsControl(this, DualLangAssistantHelpers.GetFactoryDefaultProfile());
         }
@@ -81,6 +96,9 @@ namespace MinoVel
 
         /// <summary>The user asks to run the text tool with <see cref="SelectedTextToolOptions"/>.</summary>
         public event EventHandler TextToolRun;
+
+        /// <summary>The user has changed the no-duplicate paragraph options (through their dialogue) or the hide options.</summary>
+        public event EventHandler SettingsChanged;
 
         // The setters keep copies, so that editing the settings changes no profile (the factory default is shared).
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -122,7 +140,7 @@ namespace MinoVel
         public DualLangAssistantHideOptions HideToolOptions
         {
             get { return _options.HideToolOptions; }
-            set { _options.HideToolOptions = (value ?? new DualLangAssistantHideOptions()).Clone(); }
+            set { _options.HideToolOptions = (value ?? new DualLangAssistantHideOptions()).Clone(); FillHideControls(); }
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -186,6 +204,52 @@ namespace MinoVel
             options.HideOriginalText = _chkTableHideOriginal.Checked;
         }
 
+        private static readonly HideUnhideAction[] HideOperations = { HideUnhideAction.HideText, HideUnhideAction.HideExceptText };
+
+        private void FillHideControls()
+        {
+            DualLangAssistantHideOptions options = _options.HideToolOptions;
+            _filling = true;
+            try
+            {
+                _cboHideOperation.SelectedIndex = Math.Max(0, Array.IndexOf(HideOperations, options.Operation));
+                _cboHideColor.SelectedColors = new WordColorPickerComboBox.SelectedColor(ColorSelectorColorType.NormalColor,
+                    ColorSelector.WordColorIndexToColor((int)options.HighlightColor));
+            }
+            finally
+            {
+                _filling = false;
+            }
+        }
+
+        // The hide options are kept up to date as they change (the property's getter reads no controls).
+        private void OnHideControlChanged()
+        {
+            if (_filling || _options.HideToolOptions == null || _cboHideOperation.SelectedIndex < 0)
+                return;
+            _options.HideToolOptions.Operation = HideOperations[_cboHideOperation.SelectedIndex];
+            WordColorPickerComboBox.SelectedColor color = _cboHideColor.SelectedColors;
+            if (color != null && color.GetVbaColorValue(true) > 0)
+                _options.HideToolOptions.HighlightColor = (Microsoft.Office.Interop.Word.WdColorIndex)color.GetVbaColorValue(true);
+            SettingsChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        // The chosen preset's no-duplicate options, edited in their dialogue.
+        private void EditNoDuplicateParagraphOptions()
+        {
+            ReadTextControls();
+            DualLangAssistantTextOptions options = GetTextPreset(_options.SelectedTextPreset);
+            if (options == null)
+                return;
+            using (var dlg = new DualLangAssistantNoDuplicateParagraphsDlg(options.NoDuplicateSimpleParagraphOptions))
+            {
+                if (dlg.ShowDialog(FindForm()) != DialogResult.OK)
+                    return;
+                options.NoDuplicateSimpleParagraphOptions = dlg.Options;
+            }
+            SettingsChanged?.Invoke(this, EventArgs.Empty);
+        }
+
         private void FillTextControls()
         {
             DualLangAssistantTextOptions options = GetTextPreset(_options.SelectedTextPreset);
@@ -197,6 +261,7 @@ namespace MinoVel
             _cboTextSeparator.SelectedIndex = (int)options.Separator;
             _cboTextSide.SelectedIndex = (int)options.TranslationSide;
             _chkTextNoDuplicate.Checked = !options.DuplicateSimpleParagraphs;
+            _btnTextNoDuplicateOptions.Enabled = _chkTextNoDuplicate.Checked;
         }
 
         private void ReadTextControls()

@@ -20,6 +20,7 @@ namespace MinoVel
             Controls.Add(_ctl);
             _ctl.TableToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToTable);
             _ctl.TextToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToText);
+            _ctl.SettingsChanged += (sender, e) => SaveDefaultProfile();
             try
             {
                 DualLangAssistantHelpers.ApplyProfileToSettingsControl(_ctl,
@@ -34,6 +35,25 @@ namespace MinoVel
         public WordDualLanguageAssistantCtl SettingsControl
         {
             get { return _ctl; }
+        }
+
+        /// <summary>
+        /// Writes the control's settings as the Default profile (a new profile object each time: the factory default
+        /// the pane may have read is shared).
+        /// </summary>
+        public void SaveDefaultProfile()
+        {
+            try
+            {
+                var profile = new DualLangAssistantProfile(DualLangAssistantHelpers.GetDefaultProfileName());
+                DualLangAssistantHelpers.ReadSettingsControlIntoProfile(_ctl, profile);
+                DualLangAssistantHelpers.WriteSingleProfile(profile, System.IO.Path.Combine(DualLangAssistantHelpers.GetProfileFolderPath(),
+                    profile.Name + "." + DualLangAssistantHelpers.GetProfileFileExtension()));
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(ex);
+            }
         }
 
         public IEnumerable<ITaskPaneCommand> GetCommands()
@@ -64,6 +84,7 @@ namespace MinoVel
                 if (wordApp == null || wordApp.Documents.Count == 0)
                     return;
 
+                SaveDefaultProfile();
                 var processor = new DualLangAssistantProcessor(null);
                 if (commandType == DualLangAssistantShortcutCommandType.ConvertToTable)
                 {
