@@ -11,6 +11,7 @@ namespace MinoVel {
         private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.Button btnCheck;
         private System.Windows.Forms.Button btnCorrect;
+        private System.Windows.Forms.Button btnOptions;
         private WordPreflightResultsCtl pnlResults;
 
         /// <summary>
@@ -38,6 +39,7 @@ namespace MinoVel {
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.btnCheck = new System.Windows.Forms.Button();
             this.btnCorrect = new System.Windows.Forms.Button();
+            this.btnOptions = new System.Windows.Forms.Button();
             this.pnlResults = new WordPreflightResultsCtl();
             this.SuspendLayout();
             // 
@@ -94,15 +96,25 @@ namespace MinoVel {
             this.toolTip.SetToolTip(this.btnCorrect, global::MinoVel.Properties.Resources.PreflightChecker_Button_CorrectSelResults_Tooltip);
             this.btnCorrect.UseVisualStyleBackColor = true;
             // 
+            // btnOptions
+            // 
+            this.btnOptions.AutoSize = true;
+            this.btnOptions.Location = new System.Drawing.Point(3, 100);
+            this.btnOptions.Name = "btnOptions";
+            this.btnOptions.Size = new System.Drawing.Size(140, 30);
+            this.btnOptions.TabIndex = 5;
+            this.btnOptions.Text = global::MinoVel.Properties.Resources.PreflightChecker_Button_EditProfileOptions;
+            this.btnOptions.UseVisualStyleBackColor = true;
+            // 
             // pnlResults
             // 
             this.pnlResults.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.pnlResults.Location = new System.Drawing.Point(3, 100);
+            this.pnlResults.Location = new System.Drawing.Point(3, 136);
             this.pnlResults.Name = "pnlResults";
-            this.pnlResults.Size = new System.Drawing.Size(286, 300);
-            this.pnlResults.TabIndex = 5;
+            this.pnlResults.Size = new System.Drawing.Size(286, 264);
+            this.pnlResults.TabIndex = 6;
             // 
             // WordPreflightCheckerCtl
             // 
@@ -113,6 +125,7 @@ namespace MinoVel {
             this.Controls.Add(this.btnRefresh);
             this.Controls.Add(this.btnCheck);
             this.Controls.Add(this.btnCorrect);
+            this.Controls.Add(this.btnOptions);
             this.Controls.Add(this.pnlResults);
             this.Name = "WordPreflightCheckerCtl";
             this.Size = new System.Drawing.Size(292, 403);

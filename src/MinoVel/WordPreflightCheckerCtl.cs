@@ -17,6 +17,7 @@ namespace MinoVel
         public event EventHandler RefreshButtonClick;
         public event EventHandler CheckButtonClick;
         public event EventHandler CorrectButtonClick;
+        public event EventHandler OptionsButtonClick;
 
         public WordPreflightCheckerCtl()
         {
@@ -24,6 +25,7 @@ namespace MinoVel
             this.btnRefresh.Click += (sender, e) => this.RefreshButtonClick?.Invoke(this, e);
             this.btnCheck.Click += (sender, e) => this.CheckButtonClick?.Invoke(this, e);
             this.btnCorrect.Click += (sender, e) => this.CorrectButtonClick?.Invoke(this, e);
+            this.btnOptions.Click += (sender, e) => this.OptionsButtonClick?.Invoke(this, e);
         }
 
         /// <summary>

@@ -20,7 +20,8 @@ namespace MinoVel
 		public void ConnectCheckButtons()
 		{
 			_ctl.CheckButtonClick += (sender, e) => RunGuarded(CheckDocument);
-			_ctl.CorrectButtonClick += (sender, e) => RunGuarded(CorrectDocument);
+			_ctl.CorrectButtonClick += (sender, e) => RunGuarded(() => { CorrectDocument(); ShowLastProcessingReport(); });
+			_ctl.OptionsButtonClick += (sender, e) => RunGuarded(EditProfileOptions);
 		}
 
 		private static void RunGuarded(System.Action action)
