@@ -39,6 +39,21 @@ namespace MinoVel {
         private System.Windows.Forms.ContextMenuStrip mnuOptions;
         private System.Windows.Forms.ToolStripMenuItem mnuDisableSmartQuotes;
         private System.Windows.Forms.ToolStripMenuItem mnuMinimizeReplacements;
+        private System.Windows.Forms.TabControl tabs;
+        private System.Windows.Forms.TabPage tabList;
+        private System.Windows.Forms.TabPage tabResults;
+        private System.Windows.Forms.Button btnFindAll;
+        private TenTec.Windows.iGridLib.iGrid grdResults;
+        private System.Windows.Forms.ContextMenuStrip mnuResults;
+        private System.Windows.Forms.ToolStripMenuItem mnuCheckAll;
+        private System.Windows.Forms.ToolStripMenuItem mnuUnCheckAll;
+        private System.Windows.Forms.ToolStripMenuItem mnuCheckSelected;
+        private System.Windows.Forms.ToolStripMenuItem mnuUnCheckSelected;
+        private System.Windows.Forms.ToolStripMenuItem mnuEditReplacement;
+        private System.Windows.Forms.FlowLayoutPanel pnlResultButtons;
+        private System.Windows.Forms.Button btnReplaceSelected;
+        private System.Windows.Forms.Button btnFormatSelected;
+        private System.Windows.Forms.Button btnFormatAll;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -93,6 +108,26 @@ namespace MinoVel {
             this.mnuOptions = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuDisableSmartQuotes = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuMinimizeReplacements = new System.Windows.Forms.ToolStripMenuItem();
+            this.tabs = new System.Windows.Forms.TabControl();
+            this.tabList = new System.Windows.Forms.TabPage();
+            this.tabResults = new System.Windows.Forms.TabPage();
+            this.btnFindAll = new System.Windows.Forms.Button();
+            this.grdResults = new TenTec.Windows.iGridLib.iGrid();
+            this.mnuResults = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.mnuCheckAll = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuUnCheckAll = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuCheckSelected = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuUnCheckSelected = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuEditReplacement = new System.Windows.Forms.ToolStripMenuItem();
+            this.pnlResultButtons = new System.Windows.Forms.FlowLayoutPanel();
+            this.btnReplaceSelected = new System.Windows.Forms.Button();
+            this.btnFormatSelected = new System.Windows.Forms.Button();
+            this.btnFormatAll = new System.Windows.Forms.Button();
+            this.tabs.SuspendLayout();
+            this.tabList.SuspendLayout();
+            this.tabResults.SuspendLayout();
+            this.pnlResultButtons.SuspendLayout();
+            this.mnuResults.SuspendLayout();
             this.tsList.SuspendLayout();
             this.pnlList.SuspendLayout();
             this.tsItems.SuspendLayout();
@@ -248,6 +283,7 @@ namespace MinoVel {
             // 
             this.pnlButtons.AutoSize = true;
             this.pnlButtons.Controls.Add(this.btnFindNext);
+            this.pnlButtons.Controls.Add(this.btnFindAll);
             this.pnlButtons.Controls.Add(this.btnReplace);
             this.pnlButtons.Controls.Add(this.btnReplaceAll);
             this.pnlButtons.Controls.Add(this.btnOptions);
@@ -258,6 +294,10 @@ namespace MinoVel {
             this.btnFindNext.Name = "btnFindNext";
             this.btnFindNext.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_FindNext;
             this.btnFindNext.UseVisualStyleBackColor = true;
+            this.btnFindAll.AutoSize = true;
+            this.btnFindAll.Name = "btnFindAll";
+            this.btnFindAll.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_FindAll;
+            this.btnFindAll.UseVisualStyleBackColor = true;
             this.btnReplace.AutoSize = true;
             this.btnReplace.Name = "btnReplace";
             this.btnReplace.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_Replace;
@@ -284,15 +324,79 @@ namespace MinoVel {
             this.mnuMinimizeReplacements.Text = global::MinoVel.Properties.Resources.MultipleReplace_OptionsDlg_MinimizeReplacements;
             this.mnuMinimizeReplacements.ToolTipText = global::MinoVel.Properties.Resources.MultipleReplace_OptionsDlg_MinimizeReplacements_Tooltip;
             // 
+            // tabs
+            // 
+            this.tabs.Controls.Add(this.tabList);
+            this.tabs.Controls.Add(this.tabResults);
+            this.tabs.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabs.Name = "tabs";
+            this.tabs.SelectedIndex = 0;
+            this.tabs.TabIndex = 0;
+            // 
+            // tabList
+            // 
+            this.tabList.Controls.Add(this.grdItems);
+            this.tabList.Controls.Add(this.tsItems);
+            this.tabList.Controls.Add(this.pnlList);
+            this.tabList.Controls.Add(this.tsList);
+            this.tabList.Name = "tabList";
+            this.tabList.Text = global::MinoVel.Properties.Resources.MultipleReplace_Tab_List_Caption;
+            this.tabList.UseVisualStyleBackColor = true;
+            // 
+            // tabResults
+            // 
+            this.tabResults.Controls.Add(this.grdResults);
+            this.tabResults.Controls.Add(this.pnlResultButtons);
+            this.tabResults.Name = "tabResults";
+            this.tabResults.Text = global::MinoVel.Properties.Resources.MultipleReplace_Tab_Results_Caption;
+            this.tabResults.UseVisualStyleBackColor = true;
+            // 
+            // grdResults
+            // 
+            this.grdResults.ContextMenuStrip = this.mnuResults;
+            this.grdResults.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.grdResults.Name = "grdResults";
+            this.grdResults.TabIndex = 0;
+            // 
+            // mnuResults
+            // 
+            this.mnuResults.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuCheckAll, this.mnuUnCheckAll, this.mnuCheckSelected, this.mnuUnCheckSelected, this.mnuEditReplacement});
+            this.mnuResults.Name = "mnuResults";
+            this.mnuCheckAll.Text = global::MinoVel.Properties.Resources.MultipleReplace_Results_PopupMenu_CheckAll;
+            this.mnuUnCheckAll.Text = global::MinoVel.Properties.Resources.MultipleReplace_Results_PopupMenu_UnCheckAll;
+            this.mnuCheckSelected.Text = global::MinoVel.Properties.Resources.MultipleReplace_Results_PopupMenu_CheckSelected;
+            this.mnuUnCheckSelected.Text = global::MinoVel.Properties.Resources.MultipleReplace_Results_PopupMenu_UnCheckSelected;
+            this.mnuEditReplacement.Text = global::MinoVel.Properties.Resources.MultipleReplace_Results_PopupMenu_EditReplacement;
+            // 
+            // pnlResultButtons
+            // 
+            this.pnlResultButtons.AutoSize = true;
+            this.pnlResultButtons.Controls.Add(this.btnReplaceSelected);
+            this.pnlResultButtons.Controls.Add(this.btnFormatSelected);
+            this.pnlResultButtons.Controls.Add(this.btnFormatAll);
+            this.pnlResultButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pnlResultButtons.Name = "pnlResultButtons";
+            this.pnlResultButtons.TabIndex = 1;
+            this.btnReplaceSelected.AutoSize = true;
+            this.btnReplaceSelected.Name = "btnReplaceSelected";
+            this.btnReplaceSelected.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_ReplaceSelected;
+            this.btnReplaceSelected.UseVisualStyleBackColor = true;
+            this.btnFormatSelected.AutoSize = true;
+            this.btnFormatSelected.Name = "btnFormatSelected";
+            this.btnFormatSelected.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_FormatSelected;
+            this.btnFormatSelected.UseVisualStyleBackColor = true;
+            this.btnFormatAll.AutoSize = true;
+            this.btnFormatAll.Name = "btnFormatAll";
+            this.btnFormatAll.Text = global::MinoVel.Properties.Resources.MultipleReplace_Button_FormatAll;
+            this.btnFormatAll.UseVisualStyleBackColor = true;
+            // 
             // WordMultipleReplaceCtl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.grdItems);
+            this.Controls.Add(this.tabs);
             this.Controls.Add(this.pnlBottom);
-            this.Controls.Add(this.tsItems);
-            this.Controls.Add(this.pnlList);
-            this.Controls.Add(this.tsList);
             this.Name = "WordMultipleReplaceCtl";
             this.Size = new System.Drawing.Size(300, 450);
             this.tsList.ResumeLayout(false);
@@ -305,6 +409,14 @@ namespace MinoVel {
             this.pnlBottom.ResumeLayout(false);
             this.pnlBottom.PerformLayout();
             this.mnuOptions.ResumeLayout(false);
+            this.mnuResults.ResumeLayout(false);
+            this.pnlResultButtons.ResumeLayout(false);
+            this.pnlResultButtons.PerformLayout();
+            this.tabResults.ResumeLayout(false);
+            this.tabResults.PerformLayout();
+            this.tabList.ResumeLayout(false);
+            this.tabList.PerformLayout();
+            this.tabs.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

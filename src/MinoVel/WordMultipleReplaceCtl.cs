@@ -13,9 +13,10 @@ namespace MinoVel
 {
     /// <summary>
     /// The multiple find/replace pane's control: the named list of find/replace items with its
-    /// list and item commands, the formatting and highlight of replaced text, and the Find Next,
-    /// Replace and Replace All buttons. It raises events for whatever needs a dialogue, a file or
-    /// the document; WordMultipleReplaceCtlUiManager answers them.
+    /// list and item commands, the formatting and highlight of replaced text, the Find Next,
+    /// Find All, Replace and Replace All buttons, and the Results tab listing the matches Find All
+    /// found (checked ones are replaced or formatted). It raises events for whatever needs a
+    /// dialogue, a file or the document; WordMultipleReplaceCtlUiManager answers them.
     /// </summary>
     internal partial class WordMultipleReplaceCtl : UserControl
     {
@@ -56,10 +57,18 @@ namespace MinoVel
         public event EventHandler ReplaceButtonClick;
         public event EventHandler ReplaceAllButtonClick;
 
+        public event EventHandler FindAllButtonClick;
+        public event EventHandler ReplaceSelectedButtonClick;
+        public event EventHandler FormatSelectedButtonClick;
+        public event EventHandler FormatAllButtonClick;
+        public event EventHandler EditResultReplacementClick;
+        public event EventHandler ResultSelectionChanged;
+
         public WordMultipleReplaceCtl()
         {
             InitializeComponent();
             SetUpGrid();
+            SetUpResultsGrid();
 
             _selectedList = _newList;
             this.cboLists.Items.Add(_newList);
@@ -95,6 +104,18 @@ namespace MinoVel
             this.btnReplace.Click += (s, e) => ReplaceButtonClick?.Invoke(this, e);
             this.btnReplaceAll.Click += (s, e) => ReplaceAllButtonClick?.Invoke(this, e);
             this.btnOptions.Click += (s, e) => this.mnuOptions.Show(this.btnOptions, 0, this.btnOptions.Height);
+
+            this.btnFindAll.Click += (s, e) => FindAllButtonClick?.Invoke(this, e);
+            this.btnReplaceSelected.Click += (s, e) => ReplaceSelectedButtonClick?.Invoke(this, e);
+            this.btnFormatSelected.Click += (s, e) => FormatSelectedButtonClick?.Invoke(this, e);
+            this.btnFormatAll.Click += (s, e) => FormatAllButtonClick?.Invoke(this, e);
+            this.grdResults.SelectionChanged += (s, e) => ResultSelectionChanged?.Invoke(this, e);
+            this.grdResults.RequestCellToolTipText += (s, e) => e.Text = ResultChangeNote?.Invoke(GetResult(this.grdResults.Rows[e.RowIndex]));
+            this.mnuCheckAll.Click += (s, e) => CheckResults(this.grdResults.Rows.Cast<iGRow>(), true);
+            this.mnuUnCheckAll.Click += (s, e) => CheckResults(this.grdResults.Rows.Cast<iGRow>(), false);
+            this.mnuCheckSelected.Click += (s, e) => CheckResults(this.grdResults.SelectedRows.Cast<iGRow>(), true);
+            this.mnuUnCheckSelected.Click += (s, e) => CheckResults(this.grdResults.SelectedRows.Cast<iGRow>(), false);
+            this.mnuEditReplacement.Click += (s, e) => EditResultReplacementClick?.Invoke(this, e);
         }
 
         #region Properties
@@ -110,6 +131,10 @@ namespace MinoVel
                 _toolTip.SetToolTip(this.btnFindNext, Properties.Resources.MultipleReplace_Button_FindNext_Tooltip);
                 _toolTip.SetToolTip(this.btnReplace, Properties.Resources.MultipleReplace_Button_Replace_Tooltip);
                 _toolTip.SetToolTip(this.btnReplaceAll, Properties.Resources.MultipleReplace_Button_ReplaceAll_Tooltip);
+                _toolTip.SetToolTip(this.btnFindAll, Properties.Resources.MultipleReplace_Button_FindAll_Tooltip);
+                _toolTip.SetToolTip(this.btnReplaceSelected, Properties.Resources.MultipleReplace_Button_ReplaceSelected_Tooltip);
+                _toolTip.SetToolTip(this.btnFormatSelected, Properties.Resources.MultipleReplace_Button_FormatSelected_Tooltip);
+                _toolTip.SetToolTip(this.btnFormatAll, Properties.Resources.MultipleReplace_Button_FormatAll_Tooltip);
                 _toolTip.SetToolTip(this.btnOptions, Properties.Resources.Button_Configure_Tooltip);
                 _toolTip.SetToolTip(this.btnChangeFormatting, Properties.Resources.MultipleReplace_FormattingSettings_Button_ChangeFormatting_Tooltip);
             }
@@ -187,6 +212,34 @@ namespace MinoVel
         {
             get { return _selectedList; }
         }
+
+        /// <summary>Every match listed on the Results tab, in the list's order.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public List<WordMultipleReplaceMatchListRecord> Results
+        {
+            get { return this.grdResults.Rows.Cast<iGRow>().Select(GetResult).ToList(); }
+        }
+
+        /// <summary>The listed matches whose Process box is checked, in the list's order.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public List<WordMultipleReplaceMatchListRecord> CheckedResults
+        {
+            get { return this.grdResults.Rows.Cast<iGRow>().Where(r => (bool)r.Cells[0].Value).Select(GetResult).ToList(); }
+        }
+
+        /// <summary>The match of the first selected row of the results grid; null when none.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public WordMultipleReplaceMatchListRecord SelectedResult
+        {
+            get { return this.grdResults.SelectedRows.Cast<iGRow>().OrderBy(r => r.Index).Select(GetResult).FirstOrDefault(); }
+        }
+
+        /// <summary>
+        /// Gives the tooltip of a listed match whose range changed or was deleted since it was
+        /// found (null while it is as found); such rows are shown greyed.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Func<WordMultipleReplaceMatchListRecord, string> ResultChangeNote { get; set; }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool IsDirty
@@ -499,6 +552,86 @@ namespace MinoVel
                 item.ReplacementFormatting = replaceInfo.UseReplacementFormatting.Value && replaceInfo.ReplacementFormatting != null ? replaceInfo.ReplacementFormatting.Clone() : null;
             if (replaceInfo.ApplyHighlightColor.HasValue)
                 item.HighlightColor = replaceInfo.ApplyHighlightColor.Value ? replaceInfo.HighlightColor ?? WdColorIndex.wdNoHighlight : WdColorIndex.wdNoHighlight;
+        }
+
+        #endregion
+
+        #region Results
+
+        /// <summary>Lists the matches on the Results tab, all checked, and shows the tab.</summary>
+        public void SetResults(IEnumerable<WordMultipleReplaceMatchListRecord> results)
+        {
+            this.grdResults.BeginUpdate();
+            try
+            {
+                this.grdResults.Rows.Clear();
+                foreach (WordMultipleReplaceMatchListRecord result in results)
+                {
+                    iGRow row = this.grdResults.Rows.Add();
+                    row.Cells[0].Value = true;
+                    row.Cells[0].AuxValue = result;
+                    UpdateResultRow(row);
+                }
+            }
+            finally
+            {
+                this.grdResults.EndUpdate();
+            }
+            this.tabs.SelectedTab = this.tabResults;
+        }
+
+        /// <summary>Shows again each listed match's replacement and whether it changed since found.</summary>
+        public void RefreshResults()
+        {
+            this.grdResults.Rows.Cast<iGRow>().ToList().ForEach(UpdateResultRow);
+        }
+
+        private void SetUpResultsGrid()
+        {
+            this.grdResults.RowMode = true;
+            this.grdResults.SelectionMode = iGSelectionMode.MultiExtended;
+            this.grdResults.RowHeader.Visible = false;
+            iGCol process = this.grdResults.Cols.Add("process", Properties.Resources.MultipleReplace_ResultsGridHeader_Process);
+            process.CellStyle = new iGCellStyle(true) { Type = iGCellType.Check, ImageAlign = iGContentAlignment.MiddleCenter, ReadOnly = iGBool.False, SingleClickEdit = iGBool.True };
+            process.Width = 60;
+            var readOnly = new iGCellStyle(true) { ReadOnly = iGBool.True };
+            foreach (var col in new[] {
+                Tuple.Create("found", Properties.Resources.MultipleReplace_ResultsGridHeader_FoundText),
+                Tuple.Create("replacement", Properties.Resources.MultipleReplace_ResultsGridHeader_Replacement),
+                Tuple.Create("options", Properties.Resources.MultipleReplace_ResultsGridHeader_Options),
+                Tuple.Create("description", Properties.Resources.MultipleReplace_ResultsGridHeader_Description) })
+            {
+                iGCol gridCol = this.grdResults.Cols.Add(col.Item1, col.Item2);
+                gridCol.CellStyle = readOnly;
+                gridCol.Width = 90;
+            }
+            this.grdResults.AutoResizeCols = true;
+        }
+
+        private static WordMultipleReplaceMatchListRecord GetResult(iGRow row)
+        {
+            return (WordMultipleReplaceMatchListRecord)row.Cells[0].AuxValue;
+        }
+
+        private void UpdateResultRow(iGRow row)
+        {
+            WordMultipleReplaceMatchListRecord result = GetResult(row);
+            var item = (WordMultipleReplaceTextItem)result.Match.SearchItem;
+            string replacement = result.UserReplacementText ?? result.Match.RegexReplacement ?? item.ReplacementText;
+            row.Cells[1].Value = result.Match.MatchText;
+            row.Cells[2].Value = string.IsNullOrEmpty(replacement) && WordMultipleReplaceTextItemHelpers.IsTextReplaced(item)
+                ? Properties.Resources.MultipleReplace_GridText_NoReplaceText : replacement;
+            row.Cells[3].Value = WordMultipleReplaceTextItemHelpers.GetReadableSearchOptions(item);
+            row.Cells[4].Value = item.Description;
+            row.CellStyle = ResultChangeNote?.Invoke(result) != null ? _disabledStyle : null;
+        }
+
+        private static void CheckResults(IEnumerable<iGRow> rows, bool check)
+        {
+            foreach (iGRow row in rows)
+            {
+                row.Cells[0].Value = check;
+            }
         }
 
         #endregion

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using JaldeNia.Collections;
@@ -16,7 +17,9 @@ namespace MinoVel
     /// <summary>
     /// Connects the multiple replace control's events to dialogs, list storage, dirty-state
     /// tracking and the document: Find Next selects the next match after the selection, Replace
-    /// replaces the selected match and finds the next, Replace All replaces every match.
+    /// replaces the selected match and finds the next, Replace All replaces every match; Find All
+    /// lists every match on the Results tab, whose checked matches Replace Selected and Format
+    /// Selected process (Format All: all of them).
     /// SaveFileDialog and OpenFileDialog must be set before export, import or open are used.
     /// </summary>
     internal class WordMultipleReplaceCtlUiManager : IToolControlUiManager
@@ -64,6 +67,15 @@ namespace MinoVel
             _ctl.ListOpenButtonClick += OnListOpenButtonClick;
             _ctl.BeforeListSelected += OnBeforeListSelected;
             _ctl.AfterListSelected += OnAfterListSelected;
+
+            // Set results events
+            _ctl.FindAllButtonClick += (s, e) => Run(FindAll);
+            _ctl.ReplaceSelectedButtonClick += (s, e) => Run(() => ProcessResults(WordMultipleReplaceMatchProcessorAction.Replace, true));
+            _ctl.FormatSelectedButtonClick += (s, e) => Run(() => ProcessResults(WordMultipleReplaceMatchProcessorAction.ApplyFormatting, true));
+            _ctl.FormatAllButtonClick += (s, e) => Run(() => ProcessResults(WordMultipleReplaceMatchProcessorAction.ApplyFormatting, false));
+            _ctl.EditResultReplacementClick += (s, e) => Run(EditResultReplacement);
+            _ctl.ResultSelectionChanged += (s, e) => Run(SelectResultInDocument);
+            _ctl.ResultChangeNote = GetResultChangeNote;
 
             // Set document events
             _ctl.FindNextButtonClick += (s, e) => Run(() => FindNext(true));
@@ -1013,6 +1025,149 @@ namespace MinoVel
             {
                 WordMultipleReplaceTextItemHelpers.LoadListFromClipboard(_ctl.AddTextItems, markDirty, out hasHighlightColors);
             }
+        }
+
+        #endregion
+
+        #region Results
+
+        /// <summary>
+        /// Lists every match of the enabled items in the active document's stories on the Results
+        /// tab, all checked, and tells how many were found.
+        /// </summary>
+        private void FindAll()
+        {
+            ReleaseCurrentMatch();
+            Word.Application app = GetWordApp();
+            List<WordMultipleReplaceTextItem> items = GetEnabledItems();
+            if (app == null || items.Count == 0)
+            {
+                return;
+            }
+
+            var finder = new WordMultipleReplaceTextItemFinder { AppObject = app, WordVersion = WordHelpers.GetVersion(app) };
+            finder.AddTextItems(items);
+            new WordDocumentProcessor
+            {
+                RangeProcessor = finder,
+                ExitOnSuccess = false,
+                ProcessEmptyRanges = false,
+                StoryFilter = WordDocumentStoryTypeFilter.All
+            }.ProcessDocument(app.ActiveDocument);
+
+            _ctl.Results.ForEach(r => JaldeNia.Office.OfficeHelpers.ReleaseComObject(r.Match.Range));
+            _ctl.SetResults(finder.Matches.Select(m => new WordMultipleReplaceMatchListRecord { Match = m }));
+            MessageBox.Show(finder.FoundCount == 0 ? Properties.Resources.MultipleReplace_Notification_FindAll_NothingFound
+                : string.Format(Properties.Resources.MultipleReplace_Notification_FindAllSuccess_Count, finder.FoundCount),
+                Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Replaces or formats the checked matches of the Results tab (all of them when not
+        /// checkedOnly) and reports the counts; the list stays, with the matches that no longer
+        /// hold what was found greyed.
+        /// </summary>
+        private void ProcessResults(WordMultipleReplaceMatchProcessorAction action, bool checkedOnly)
+        {
+            Word.Application app = GetWordApp();
+            List<WordMultipleReplaceMatchListRecord> results = checkedOnly ? _ctl.CheckedResults : _ctl.Results;
+            if (app == null || results.Count == 0)
+            {
+                if (checkedOnly)
+                {
+                    MessageBox.Show(Properties.Resources.MultipleReplace_ResultsGrid_NothingSelected,
+                        Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                return;
+            }
+
+            WordMultipleReplaceCustomReplaceSettings settings = _ctl.FormattingSettings;
+            if (action == WordMultipleReplaceMatchProcessorAction.Replace
+                && results.Any(r => WordMultipleReplaceRangeMatchHelpers.IsReplacedWithEmptyText(r, settings, app))
+                && MessageBox.Show(Properties.Resources.MultipleReplace_ReplaceSelected_ReplaceWithEmptyWarning, Properties.Resources.AppTitle,
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+            {
+                return;
+            }
+
+            var processor = new WordMultipleReplaceMatchProcessor
+            {
+                Action = action,
+                Scope = checkedOnly ? WordMultipleReplaceMatchProcessorScope.Selected : WordMultipleReplaceMatchProcessorScope.All,
+                AppObject = app,
+                CustomReplacementOptions = settings,
+                DisableSmartQuotes = _ctl.DisableSmartQuotes,
+                MinimizeReplacedTextLength = _ctl.MinimizeReplacedTextLength
+            };
+            processor.Process(results, null, CancellationToken.None);
+            _ctl.RefreshResults();
+
+            var report = new WordMultipleReplaceMatchProcessorReportGenerator(WordHelpers.IsProtectedDocument(app.ActiveDocument))
+            {
+                Mode = checkedOnly ? WordMultipleReplaceMatchProcessorReportGeneratorMode.Selected : WordMultipleReplaceMatchProcessorReportGeneratorMode.All
+            };
+            MessageBox.Show(report.GetTextReport(processor), Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Edits the replacement of the selected result's match; a text equal to the one its item
+        /// gives goes back to the item's.
+        /// </summary>
+        private void EditResultReplacement()
+        {
+            WordMultipleReplaceMatchListRecord result = _ctl.SelectedResult;
+            if (result == null)
+            {
+                MessageBox.Show(Properties.Resources.MultipleReplace_ResultsGrid_NothingSelected,
+                    Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
+            var item = (WordMultipleReplaceTextItem)result.Match.SearchItem;
+            string original = result.Match.RegexReplacement ?? item.ReplacementText;
+            using (var dlg = new ReplacementTextEditorDlg())
+            {
+                dlg.ItemType = item.Type;
+                dlg.UseWildcards = item.UseWordWildcardsSearchEnabled;
+                dlg.OrigReplacementText = original;
+                dlg.ReplacementText = result.UserReplacementText ?? original;
+                // An edited replacement is inserted as typed: a reference to a part of the found
+                // text (\1 with wildcards, $1 in a regular expression) is not filled in.
+                string reference = item.Type == SearchableTextItemType.RegularExpression ? @"\$(\d|\{)"
+                    : item.UseWordWildcardsSearchEnabled ? @"\\\d" : null;
+                dlg.ValidateNewTextDelegate = text => reference == null || !Regex.IsMatch(text, reference)
+                    || MessageBox.Show(Properties.Resources.MultipleReplace_ReplacementEdit_SpecialCodesWarning, Properties.Resources.AppTitle,
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    result.UserReplacementText = dlg.ReplacementText == original ? null : dlg.ReplacementText;
+                    _ctl.RefreshResults();
+                }
+            }
+        }
+
+        /// <summary>Selects the selected result's match in the document while its range exists.</summary>
+        private void SelectResultInDocument()
+        {
+            WordMultipleReplaceMatchListRecord result = _ctl.SelectedResult;
+            if (result != null && GetResultChangeNote(result) != Properties.Resources.MultipleReplace_ResultsGrid_Tooltip_RangeDeleted)
+            {
+                result.Match.Range.Select();
+            }
+        }
+
+        /// <summary>
+        /// Tells whether a result's range was deleted or its text changed since it was found; null
+        /// when it still holds what was found.
+        /// </summary>
+        private string GetResultChangeNote(WordMultipleReplaceMatchListRecord result)
+        {
+            Word.Range range = result.Match.Range;
+            if (range == null || !GetWordApp().IsObjectValid[range])
+            {
+                return Properties.Resources.MultipleReplace_ResultsGrid_Tooltip_RangeDeleted;
+            }
+            return WordHelpers.RangeTextEquals(range, result.Match.MatchText) ? null : Properties.Resources.MultipleReplace_ResultsGrid_Tooltip_RangeChanged;
         }
 
         #endregion

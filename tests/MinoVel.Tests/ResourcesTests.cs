@@ -49,6 +49,7 @@ namespace MinoVel.Tests
 				+ "MultipleReplace_ProcessingReport_Replace_TotalRangeMismatch "
 				+ "MultipleReplace_ProcessingReport_Replace_TotalUpdated MultipleReplace_ProcessingReport_Selected_ProcessedCount "
 				+ "MultipleReplace_ProcessingReport_TotalSkipped MultipleReplace_ProcessingReport_TotalSkippedFieldOverlap "
+				+ "MultipleReplace_Notification_FindAllSuccess_Count "
 				+ "MultipleReplace_SearchOptions_RegexCapturingGroup MultipleReplace_SearchOptions_RegexNoCapturingGroup "
 				+ "MultipleReplace_SearchOptions_TextWildcards "
 				+ "PreFlightChecker_Results_RowHeights_PartiallyInvisibleUncheckables_Description_Tpl "

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using JaldeNia.Common;
 using JaldeNia.Office.Word;
@@ -158,6 +159,57 @@ namespace MinoVel.Tests
 				Click(ctl, "btnReplace");
 				Assert.Equal("The color, the Colour.\r", doc.Content.Text);
 				Assert.Equal("Colour", _app.Selection.Range.Text);
+			}
+		}
+
+		// Runs an action while a timer answers the windows it opens: the replacement editor takes
+		// the given text and OK, anything else (the count and report messages) is closed.
+		private static void Answering(Action action, string replacement = null)
+		{
+			using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+					{
+						var editor = form as ReplacementTextEditorDlg;
+						if (editor == null)
+						{
+							form.Close();
+							continue;
+						}
+						editor.ReplacementText = replacement;
+						editor.DialogResult = System.Windows.Forms.DialogResult.OK;
+					}
+				};
+				timer.Start();
+				action();
+			}
+		}
+
+		[Fact]
+		public void FindAllThenReplaceSelectedReplacesOnlyTheCheckedMatchesTheEditedOneWithItsText()
+		{
+			Document doc = NewDocument("The colour, the grey; the colour, the grey.");
+			using (var ctl = new WordMultipleReplaceCtl())
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] {
+					new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color" },
+					new WordMultipleReplaceTextItem { FindText = "grey", ReplacementText = "gray" } });
+
+				Answering(() => Click(ctl, "btnFindAll"));
+				Assert.Equal(new[] { "colour", "grey", "colour", "grey" }, ctl.Results.Select(r => r.Match.MatchText));
+
+				var grid = (TenTec.Windows.iGridLib.iGrid)typeof(WordMultipleReplaceCtl).GetField("grdResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+				grid.Rows[1].Cells[0].Value = false;
+				grid.Rows[2].Selected = true;
+				var edit = (System.Windows.Forms.ToolStripItem)typeof(WordMultipleReplaceCtl).GetField("mnuEditReplacement", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+				Answering(edit.PerformClick, "hue");
+				Assert.Equal(new[] { null, null, "hue", null }, ctl.Results.Select(r => r.UserReplacementText));
+
+				Answering(() => Click(ctl, "btnReplaceSelected"));
+				Assert.Equal("The color, the grey; the hue, the gray.\r", doc.Content.Text);
 			}
 		}
 	}
