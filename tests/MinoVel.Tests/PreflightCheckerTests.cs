@@ -192,6 +192,31 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void ShowListFillsTheHiddenTextListWithTheDocumentsHiddenRuns()
+		{
+			Document doc = NewDoc(out Application app, "One two three four five");
+			R(doc, 4, 7).Font.Hidden = -1;
+			R(doc, 14, 18).Font.Hidden = -1;
+			doc.ActiveWindow.View.ShowHiddenText = true;
+			using (var form = new System.Windows.Forms.Form())
+			{
+				var ctl = new WordPreflightCheckerCtl { Dock = System.Windows.Forms.DockStyle.Fill };
+				form.Controls.Add(ctl);
+				form.Show();
+				var manager = new WordPreflightCheckerCtlUiManager(ctl) { AppObject = app };
+				ctl.Profiles = new System.Collections.Generic.List<PfcProfile> { Profile(PfcCheckType.HiddenText) };
+				manager.CheckDocument();
+				PfcResultsListCtl list = ctl.ResultLists.Single();
+				// The check counts the hidden passages; by default it lists none of them.
+				Assert.Equal(new object[] { 2, false }, new object[] { list.GetFoundIssueCount(), list.HasResults });
+				System.Windows.Forms.Button showList = list.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single();
+				Assert.Equal(Properties.Resources.PreflightChecker_Settings_HiddenText_ShowList, showList.Text);
+				showList.PerformClick();
+				Assert.Equal(new[] { "two", "four" }, list.GetProcessingScope().Matches.Select(m => m.MatchRecord.Match.WorkingRange.Text).ToArray());
+			}
+		}
+
+		[Fact]
 		public void RedundantBookmarksAreDeletedByNameAndAMissingOneIsCounted()
 		{
 			Application app = WordStandIn.CreateApplication();
