@@ -60,8 +60,10 @@ namespace MinoVel
             InitializeComponent();
 
             // Mouse-wheel scrolling on the first tab is passed to a grid only when its vertical
-            // scroll bar is showing; otherwise the page scrolls.
-            new PanelMouseWheelScrollPreventer
+            // scroll bar is showing; otherwise the page scrolls. The page's handle is taken once
+            // the page makes it with the form: forced here, before the form's, it left the page's
+            // controls undrawn under Mono.
+            var wheelScrollPreventer = new PanelMouseWheelScrollPreventer
             (
                 this,
                 (ctl) =>
@@ -69,7 +71,8 @@ namespace MinoVel
                     var grid = ctl as iGrid;
                     return (grid != null && grid.VScrollBar.Visible);
                 }
-            ).AssignHandle(tabPage1.Handle);
+            );
+            tabPage1.HandleCreated += (sender, args) => wheelScrollPreventer.AssignHandle(tabPage1.Handle);
 
             //Disable save buttn until profile is changed
             btnSave.Enabled = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace JaldeNia.UI
@@ -26,6 +27,20 @@ namespace JaldeNia.UI
                 Items.Add(host);
                 Size = content.Size;
                 Resize += (sender, e) => host.Size = content.Size = ClientSize;
+            }
+
+            /// <summary>
+            /// Mono's Close leaves a closed drop-down as the application's keyboard capture (only
+            /// its internal Dismiss lets go), so keys meant for other windows are dropped and, once
+            /// the pop-up is disposed with its form, the next click throws from the message loop.
+            /// The capture is let go here; .NET has no such property and closes cleanly.
+            /// </summary>
+            protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
+            {
+                base.OnClosed(e);
+                var capture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static);
+                if (capture != null && capture.GetValue(null) == this)
+                    typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
             }
         }
 
