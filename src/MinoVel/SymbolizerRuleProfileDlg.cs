@@ -1075,6 +1075,7 @@ namespace MinoVel
                 defaultFactory.UseFile = false;
                 var newProfile = defaultFactory.Create();
                 newProfile.Name = newName;
+                newProfile.IsBuiltIn = false;
 
                 SymbolizerHelpers.CopyProfileRules(srcProfile, newProfile);
 
@@ -1170,6 +1171,7 @@ namespace MinoVel
             factory.UseFile = true;
             var newProfile = factory.Create();
             newProfile.Name = newName;
+            newProfile.IsBuiltIn = false;
 
             var newProfileItem = new ProfileListItem(newName, newProfile);
             lstProfiles.Items.Add(newProfileItem);

@@ -8,6 +8,9 @@ namespace MinoVel {
         private System.Windows.Forms.Label lblProfile;
         private System.Windows.Forms.ComboBox cboProfile;
         private System.Windows.Forms.Button btnRefresh;
+        private System.Windows.Forms.Button btnEditProfile;
+        private System.Windows.Forms.Button btnManageProfiles;
+        private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.Button btnFind;
         private System.Windows.Forms.CheckedListBox lstMatches;
@@ -36,6 +39,9 @@ namespace MinoVel {
             this.lblProfile = new System.Windows.Forms.Label();
             this.cboProfile = new System.Windows.Forms.ComboBox();
             this.btnRefresh = new System.Windows.Forms.Button();
+            this.btnEditProfile = new System.Windows.Forms.Button();
+            this.btnManageProfiles = new System.Windows.Forms.Button();
+            this.btnOptions = new System.Windows.Forms.Button();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.btnFind = new System.Windows.Forms.Button();
             this.lstMatches = new System.Windows.Forms.CheckedListBox();
@@ -59,7 +65,7 @@ namespace MinoVel {
             this.cboProfile.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboProfile.Location = new System.Drawing.Point(3, 30);
             this.cboProfile.Name = "cboProfile";
-            this.cboProfile.Size = new System.Drawing.Size(250, 28);
+            this.cboProfile.Size = new System.Drawing.Size(178, 28);
             this.cboProfile.TabIndex = 1;
             // 
             // btnRefresh
@@ -72,6 +78,40 @@ namespace MinoVel {
             this.btnRefresh.TabIndex = 2;
             this.toolTip.SetToolTip(this.btnRefresh, global::MinoVel.Properties.Resources.Symbolizer_Tooltip_Refresh);
             this.btnRefresh.UseVisualStyleBackColor = true;
+            // 
+            // btnEditProfile
+            // 
+            this.btnEditProfile.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnEditProfile.Image = global::MinoVel.Properties.Resources.edit__small_pencil_;
+            this.btnEditProfile.Location = new System.Drawing.Point(187, 29);
+            this.btnEditProfile.Name = "btnEditProfile";
+            this.btnEditProfile.Size = new System.Drawing.Size(30, 30);
+            this.btnEditProfile.TabIndex = 6;
+            this.toolTip.SetToolTip(this.btnEditProfile, global::MinoVel.Properties.Resources.Symbolizer_Tooltip_EditSelProfile);
+            this.btnEditProfile.UseVisualStyleBackColor = true;
+            // 
+            // btnManageProfiles
+            // 
+            this.btnManageProfiles.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnManageProfiles.Image = global::MinoVel.Properties.Resources.profile_icon;
+            this.btnManageProfiles.Location = new System.Drawing.Point(223, 29);
+            this.btnManageProfiles.Name = "btnManageProfiles";
+            this.btnManageProfiles.Size = new System.Drawing.Size(30, 30);
+            this.btnManageProfiles.TabIndex = 7;
+            this.toolTip.SetToolTip(this.btnManageProfiles, global::MinoVel.Properties.Resources.Symbolizer_Tooltip_ManageProfiles);
+            this.btnManageProfiles.UseVisualStyleBackColor = true;
+            // 
+            // btnOptions
+            // 
+            this.btnOptions.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOptions.AutoSize = true;
+            this.btnOptions.Location = new System.Drawing.Point(196, 64);
+            this.btnOptions.Name = "btnOptions";
+            this.btnOptions.Size = new System.Drawing.Size(93, 30);
+            this.btnOptions.TabIndex = 8;
+            this.btnOptions.Text = global::MinoVel.Properties.Resources.Tool_Button_Configure;
+            this.toolTip.SetToolTip(this.btnOptions, global::MinoVel.Properties.Resources.Button_Configure_Tooltip);
+            this.btnOptions.UseVisualStyleBackColor = true;
             // 
             // btnFind
             // 
@@ -120,6 +160,9 @@ namespace MinoVel {
             this.Controls.Add(this.lblProfile);
             this.Controls.Add(this.cboProfile);
             this.Controls.Add(this.btnRefresh);
+            this.Controls.Add(this.btnEditProfile);
+            this.Controls.Add(this.btnManageProfiles);
+            this.Controls.Add(this.btnOptions);
             this.Controls.Add(this.btnFind);
             this.Controls.Add(this.lstMatches);
             this.Controls.Add(this.btnCorrect);

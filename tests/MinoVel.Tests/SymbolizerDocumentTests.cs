@@ -1,15 +1,20 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using JaldeNia.Office.Word;
 using Microsoft.Office.Interop.Word;
 using Xunit;
+using Application = Microsoft.Office.Interop.Word.Application;
 
 namespace MinoVel.Tests
 {
 	/// <summary>
 	/// The symbolizer's job on a document in the Word stand-in: the default profile's rule matches
-	/// found over the document and corrected, as the pane's control does it.
+	/// found over the document and corrected, as the pane's control does it; a profile edited in the
+	/// profile manager opened from the pane.
 	/// </summary>
 	public class SymbolizerDocumentTests
 	{
@@ -67,6 +72,47 @@ namespace MinoVel.Tests
 			Assert.Equal(1, processor.MatchSuccessCount);
 			Assert.Equal(1, processor.RangeMismatchErrorCount);
 			Assert.Equal("A 10by10 box and a 4\u00D75 box\r", doc.Content.Text);
+		}
+
+		[Fact]
+		public void AProfileEditedAndSavedFromThePaneIsWhatThePaneLoadsAfterwards()
+		{
+			string name = "test-" + Guid.NewGuid().ToString("N");
+			SymbolizerProfile saved = new SymbolizerDefaultProfileFactory { UseFile = false }.Create();
+			saved.Name = name;
+			string path = Path.Combine(SymbolizerHelpers.GetProfileFolderPath(), name + "." + SymbolizerHelpers.GetProfileFileExtension());
+			new SymbolizerProfileReaderWriter { FilePath = path }.Write(saved);
+			try
+			{
+				var ctl = new WordSymbolizerCtl();
+				new WordSymbolizerCtlUiManager(ctl);
+				ctl.SelectedProfileName = name;
+				Assert.True(ctl.Profiles.Single(p => p.Name == name).IsRuleActive(SymbolizerRuleType.GlobalSymbolsEllipsis));
+
+				using (var form = new Form())
+				using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+				{
+					form.Controls.Add(ctl);
+					form.Show();
+					timer.Tick += (sender, e) =>
+					{
+						foreach (var dlg in System.Windows.Forms.Application.OpenForms.OfType<SymbolizerRuleProfileDlg>().ToList())
+						{
+							((CheckBox)dlg.Controls.Find("chkEllipsis", true)[0]).Checked = false;
+							((Button)dlg.Controls.Find("btnSave", true)[0]).PerformClick();
+						}
+					};
+					timer.Start();
+					((Button)ctl.Controls["btnEditProfile"]).PerformClick();
+
+					Assert.Equal(name, ctl.SelectedProfileName);
+					Assert.False(ctl.Profiles.Single(p => p.Name == name).IsRuleActive(SymbolizerRuleType.GlobalSymbolsEllipsis));
+				}
+			}
+			finally
+			{
+				File.Delete(path);
+			}
 		}
 	}
 }
