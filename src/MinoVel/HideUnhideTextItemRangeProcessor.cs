@@ -469,6 +469,9 @@ namespace MinoVel
 						range2 = paragraph.Range;
 						if (range2 != null)
 						{
+							// A paragraph's range has its own retrieval mode: its text takes in the
+							// hidden text as the story range's does.
+							WordHelpers.ChangeRangeTextRetrievalOptions(range2, true, null);
 							bool flag2;
 							bool inSelection;
 							bool flag3 = true;

@@ -86,7 +86,11 @@ namespace MinoVel
         {
             if (result == null)
                 return;
-            MessageBox.Show(BatchOperationHelpers.GetDocumentProcessingStatusDescription(result.Status, result.DetailedInformation ?? string.Empty),
+            // When nothing is found the processors give the status text itself as the detail.
+            string detail = result.DetailedInformation ?? string.Empty;
+            if (detail == BatchOperationHelpers.GetDocumentProcessingStatusDescription(result.Status))
+                detail = string.Empty;
+            MessageBox.Show(BatchOperationHelpers.GetDocumentProcessingStatusDescription(result.Status, detail),
                 Properties.Resources.AppTitle, MessageBoxButtons.OK,
                 result.Status == DocumentProcessingStatus.Failed ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
+using JaldeNia.Common;
 using JaldeNia.UI;
 using Microsoft.Office.Interop.Word;
 using Xunit;
@@ -57,15 +58,26 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void HidingAllButTheListedTextLeavesTheListedTextVisible()
+		{
+			Application app = NewApp("The quick fox, AB-1234 and CD-5678.");
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.AddTextItems(new[] { Item("fox"), Item(@"[A-Z]{2}-\d{4}", regex: true) });
+				pane.ToolControl.SelectedAction = HideUnhideAction.HideExceptText;
+				Assert.Equal(DocumentProcessingStatus.Success, pane.Apply(app).Status);
+				Assert.Equal("foxAB-1234CD-5678", Chars(app, c => c.Font.Hidden == 0).TrimEnd('\r'));
+				Assert.Equal("The quick ,  and .", Hidden(app).TrimEnd('\r'));
+			}
+		}
+
+		[Fact]
 		public void RegularExpressionItemsHideTheirMatchesOrAllButThem()
 		{
 			Application app = NewApp("Room 12 and room 345.");
 			using (var pane = new HideUnhideWizardTaskPane())
 			{
 				pane.ToolControl.AddTextItems(new[] { Item(@"\d+", regex: true), Item("(", regex: true) });
-				// Hiding all but the matches finds them in the text it has just hidden, which Word's
-				// Find sees only while the window shows hidden text.
-				app.ActiveDocument.ActiveWindow.View.ShowHiddenText = true;
 				pane.ToolControl.SelectedAction = HideUnhideAction.HideExceptText;
 				pane.Apply(app);
 				Assert.Equal("Room  and room .", Hidden(app).TrimEnd('\r'));

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -48,13 +49,16 @@ namespace Microsoft.Office.Interop.Word.Model
 
         /// <summary>Find.Execute with WdReplace 0 none, 1 one, 2 all. A collapsed range searches on to the end of the
         /// story (back to its start), a wider one within itself; a hit makes the owner range the match (or the
-        /// replacement) and the next search goes on after it, as in Word.</summary>
+        /// replacement) and the next search goes on after it, as in Word. Hidden text is searched when the window
+        /// shows it or the range's TextRetrievalMode includes it; a find text over 255 characters, or wildcards that
+        /// make no pattern, raise Word's errors.</summary>
         public bool Execute(int replace = 0)
         {
             var r = Owner;
             var st = r.Story;
             var view = st.Doc.View;
-            string text = st.Projection(view.HiddenShown, view.ShowFieldCodes, view.OmitDeleted, out var map);
+            if (Text.Length > 255) throw new COMException("String parameter too long.", unchecked((int)0x800A16DE));
+            string text = st.Projection(r.IncludeHidden == true || view.HiddenShown, view.ShowFieldCodes, view.OmitDeleted, out var map);
             int len = st.Length;
             bool going = this.going && r.s != r.e;
             int a, b;
@@ -158,8 +162,15 @@ namespace Microsoft.Office.Interop.Word.Model
             string key = (int)opts + "|" + pattern;
             lock (Cache)
             {
-                if (!Cache.TryGetValue(key, out var rx)) Cache[key] = rx = new Regex(pattern, opts);
-                return rx;
+                try
+                {
+                    if (!Cache.TryGetValue(key, out var rx)) Cache[key] = rx = new Regex(pattern, opts);
+                    return rx;
+                }
+                catch (ArgumentException)
+                {
+                    throw new COMException("The Find What text contains a Pattern Match expression which is not valid.", unchecked((int)0x800A15B8));
+                }
             }
         }
 
