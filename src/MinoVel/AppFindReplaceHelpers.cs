@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using JaldeNia.Office.Word;
@@ -1068,6 +1069,39 @@ namespace MinoVel
                 // trailing caret.
                 if (prevIndex < text.Length)
                     generator.AddRun(text.Substring(prevIndex), bold, italic, underlined, fontColorIndex, highlightColorIndex);
+            }
+        }
+
+        /// <summary>
+        /// Tells the user which items of a list could not be searched, and why: the post-search
+        /// message after a search, the post-update one after the document was changed. Nothing is
+        /// shown when no item failed or the user chose not to see that message again.
+        /// </summary>
+        public static void ShowSearchItemListErrors<T>(IEnumerable<Tuple<T, SearchItemError>> failedItems, bool afterUpdate)
+            where T : IWordSearchableTextItem
+        {
+            var lines = new StringBuilder();
+            foreach (var failed in failedItems ?? Enumerable.Empty<Tuple<T, SearchItemError>>())
+                lines.AppendLine(failed.Item1.FindText + " \u2013 " + GetSearchItemErrorText(failed.Item2));
+            if (lines.Length == 0)
+                return;
+            DoNotAskMeAgainMessageBox.Show(
+                string.Format(afterUpdate ? Properties.Resources._Std_Prompt_SearchItemListHasErrors_PostUpdate_Message
+                    : Properties.Resources._Std_Prompt_SearchItemListHasErrors_PostSearch_Message, lines.ToString().TrimEnd()),
+                Properties.Resources._Std_Prompt_SearchItemListHasErrors_Title, Properties.Resources.DoNotAskMeAgainDialog_CheckboxText_DoNotShow,
+                DoNotAskMeAgainButtonSet.OK, DoNotAskMeAgainDefaultButton.OK, AppProperties.GeneralSettingsRegKeyPath,
+                afterUpdate ? AppProperties.SearchItemListErrorsPostUpdateWarningRegValueName : AppProperties.SearchItemListErrorsPostSearchWarningRegValueName,
+                Microsoft.Win32.RegistryHive.CurrentUser);
+        }
+
+        private static string GetSearchItemErrorText(SearchItemError error)
+        {
+            switch (error.Type)
+            {
+                case SearchItemErrorType.RegexInvalid: return Properties.Resources._SearchExpressionList_SearchItemError_RegexInvalid;
+                case SearchItemErrorType.FindWhatInvalidSyntax: return Properties.Resources._SearchExpressionList_SearchItemError_FindWhatInvalidSyntax;
+                case SearchItemErrorType.FindWhatTooLong: return Properties.Resources._SearchExpressionList_SearchItemError_FindWhatTooLong;
+                default: return error.CustomErrorMessage;
             }
         }
 

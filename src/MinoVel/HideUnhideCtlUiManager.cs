@@ -63,6 +63,9 @@ namespace MinoVel
             _ctl.ListOpenButtonClick += OnListOpenButtonClick;
             _ctl.BeforeListSelected += OnBeforeListSelected;
             _ctl.AfterListSelected += OnAfterListSelected;
+
+            // Set document events
+            _ctl.FindNextTextMatchButtonClick += OnFindNextTextMatchButtonClick;
         }
 
         public Word.Application AppObject { get; set; }
@@ -1073,6 +1076,64 @@ namespace MinoVel
             {
                 _ignoreEvents = false;
             }
+        }
+
+        private void OnFindNextTextMatchButtonClick(object sender, EventArgs eventArgs)
+        {
+            try
+            {
+                FindNextTextMatch(AppObject ?? AppHelpers.WordApp, _ctl.SelectedTextItem);
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Selects the next match of the item after the selection in its story, as the multiple
+        /// replace pane's Find Next does; tells the user when there is none and when the item
+        /// cannot be searched. The highlighting pane's Find button uses it too.
+        /// </summary>
+        internal static bool FindNextTextMatch(Word.Application app, SimpleFormattableTextItem item)
+        {
+            if (app == null || app.Documents.Count == 0 || item == null)
+            {
+                return false;
+            }
+
+            Word.Selection selection = app.Selection;
+            Word.Range range = selection.Range.Duplicate;
+            range.WholeStory();
+            range.Start = selection.End;
+
+            var finder = new FirstSimpleFormattableTextItemFinder { AppObject = app, WordVersion = WordHelpers.GetVersion(app), TextItemType = item.Type };
+            finder.AddTextItems(new[] { item });
+            try
+            {
+                // A regular expression is matched paragraph by paragraph.
+                bool found = item.Type == SearchableTextItemType.RegularExpression
+                    ? new ParagraphRangeEnumerator { Direction = ProcessingDirection.Forward, ExitOnSuccess = true, RangeProcessor = finder }.Process(range, null)
+                    : finder.Process(range, null);
+                AppFindReplaceHelpers.ShowSearchItemListErrors(finder.FailedItemsInfo, false);
+                if (found && finder.FirstMatch != null)
+                {
+                    finder.FirstMatch.Select();
+                    return true;
+                }
+            }
+            finally
+            {
+                finder.FirstMatch = null;
+                JaldeNia.Office.OfficeHelpers.ReleaseComObject(range);
+            }
+
+            if (!finder.HasFailedItems)
+            {
+                MessageBox.Show(Properties.Resources._Std_Message_TextItemsNotFound, Properties.Resources.AppTitle,
+                    MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            return false;
         }
 
         private void OnListSaveButtonClick(object sender, EventArgs eventArgs)

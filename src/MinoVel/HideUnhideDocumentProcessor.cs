@@ -42,6 +42,8 @@ namespace MinoVel
         private bool _highlightFoundText;
         private int _foundTextHighlightColor;
 
+        private HideUnhideTextItemRangeProcessor _textItemRangeProcessor;
+
 
         public HideUnhideDocumentProcessor()
         {
@@ -251,6 +253,14 @@ namespace MinoVel
                 }
                 _hiddenTextClearingOptions = value;
             }
+        }
+
+        /// <summary>
+        /// The listed items the last hide by text could not search, each with the reason.
+        /// </summary>
+        public IEnumerable<Tuple<SimpleFormattableTextItem, SearchItemError>> FailedItemsInfo
+        {
+            get { return _textItemRangeProcessor != null ? _textItemRangeProcessor.FailedItemsInfo : new List<Tuple<SimpleFormattableTextItem, SearchItemError>>(); }
         }
 
         public Microsoft.Office.Interop.Word.Application AppObject { get; set; }
@@ -690,6 +700,7 @@ namespace MinoVel
             }
 
             var processor = new HideUnhideTextItemRangeProcessor(document);
+            _textItemRangeProcessor = processor;
 
             processor.HiddenTextFormatting = HiddenTextFormatting;
             processor.HideUnhideAction = HideUnhideAction;

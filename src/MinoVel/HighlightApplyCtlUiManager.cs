@@ -76,6 +76,17 @@ namespace MinoVel
             _ctl.ManageListsButtonClick += OnManageListsButtonClick;
             _ctl.BeforeListSelected += OnBeforeListSelected;
             _ctl.AfterListSelected += OnAfterListSelected;
+            _ctl.FindNextTextMatchButtonClick += (sender, e) =>
+            {
+                try
+                {
+                    HideUnhideCtlUiManager.FindNextTextMatch(AppObject ?? AppHelpers.WordApp, _ctl.SelectedTextItem);
+                }
+                catch (Exception ex)
+                {
+                    AppExceptionHandler.HandleException(ex);
+                }
+            };
         }
 
         #endregion // Constructors

@@ -19,7 +19,7 @@ namespace MinoVel
             : base(AppTool.HighlightingToolWord, "adxRibbonButton_bb602a715f4745a7b30025ee7a4b9029", Properties.Resources.Tool_HighlightingTool_Title)
         {
             var toolTip = new ToolTip();
-            ApplyControl = new HighlightApplyCtl { Dock = DockStyle.Fill, ToolTipControl = toolTip, ShowFindNextTextMatchButton = false, ShowSelectionColorOption = false };
+            ApplyControl = new HighlightApplyCtl { Dock = DockStyle.Fill, ToolTipControl = toolTip, ShowSelectionColorOption = false };
             FindControl = new HighlightFindRemoveCtl { Dock = DockStyle.Fill, ToolTipControl = toolTip };
             RemoveControl = new HighlightFindRemoveCtl { Dock = DockStyle.Fill, ToolTipControl = toolTip };
             _applyUiManager = new HighlightApplyCtlUiManager(ApplyControl)

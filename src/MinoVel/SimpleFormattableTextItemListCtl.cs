@@ -132,6 +132,12 @@ namespace MinoVel
             set { _isReadonlyList = value; UpdateButtons(); }
         }
 
+        /// <summary>The item of the selected row when one row is selected (what the Find button looks for); otherwise null.</summary>
+        public SimpleFormattableTextItem SelectedTextItem
+        {
+            get { return grdItems.SelectedRows.Count == 1 ? GetItem(SelectedRows[0]) : null; }
+        }
+
         /// <summary>All the items, disabled ones included, in grid order.</summary>
         public List<SimpleFormattableTextItem> TextItems
         {

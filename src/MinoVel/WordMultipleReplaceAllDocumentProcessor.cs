@@ -153,6 +153,18 @@ namespace MinoVel
         /// </summary>
         public WordMultipleReplaceCustomReplaceSettings CustomReplacementOptions { get; set; }
 
+        /// <summary>
+        /// The items the last run could not search, each with the reason.
+        /// </summary>
+        public IEnumerable<Tuple<WordMultipleReplaceTextItem, SearchItemError>> FailedItemsInfo
+        {
+            get
+            {
+                var rangeProcessor = this._documentProcessor.RangeProcessor as WordMultipleReplaceTextItemReplaceAllProcessor;
+                return rangeProcessor != null ? rangeProcessor.FailedItemsInfo : Enumerable.Empty<Tuple<WordMultipleReplaceTextItem, SearchItemError>>();
+            }
+        }
+
         #endregion Configuration
 
         #endregion Properties

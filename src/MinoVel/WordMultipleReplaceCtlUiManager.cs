@@ -144,9 +144,10 @@ namespace MinoVel
 
         /// <summary>
         /// Selects the first match of the enabled items after the selection in its story; tells
-        /// the user when there is none (if asked to).
+        /// the user when there is none (if asked to), and which items could not be searched (as
+        /// after an update when it follows a replacement).
         /// </summary>
-        private bool FindNext(bool reportNothingFound)
+        private bool FindNext(bool reportNothingFound, bool afterUpdate = false)
         {
             ReleaseCurrentMatch();
             Word.Application app = GetWordApp();
@@ -165,7 +166,9 @@ namespace MinoVel
             finder.AddTextItems(items);
             try
             {
-                if (finder.Process(range, null) && finder.FirstMatch != null)
+                bool found = finder.Process(range, null);
+                AppFindReplaceHelpers.ShowSearchItemListErrors(finder.FailedItemsInfo, afterUpdate);
+                if (found && finder.FirstMatch != null)
                 {
                     _currentMatch = new WordMultipleReplaceRangeMatch
                     {
@@ -233,7 +236,7 @@ namespace MinoVel
                 }
             }
 
-            FindNext(true);
+            FindNext(true, true);
         }
 
         /// <summary>Replaces every match of the enabled items in the document and reports the counts.</summary>
@@ -264,6 +267,7 @@ namespace MinoVel
 
             IDocumentProcessingResult result = processor.Process(app.ActiveDocument, null);
             MessageBox.Show(result.DetailedInformation, Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            AppFindReplaceHelpers.ShowSearchItemListErrors(processor.FailedItemsInfo, true);
         }
 
         #endregion

@@ -1,9 +1,15 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using JaldeNia.Common;
 using JaldeNia.UI;
 using Microsoft.Office.Interop.Word;
 using Xunit;
+using Button = System.Windows.Forms.Button;
+using Form = System.Windows.Forms.Form;
+using RadioButton = System.Windows.Forms.RadioButton;
+using Timer = System.Windows.Forms.Timer;
 using static JaldeNia.UI.ColorSelector;
 
 namespace MinoVel.Tests
@@ -68,6 +74,81 @@ namespace MinoVel.Tests
 				Assert.Equal(DocumentProcessingStatus.Success, pane.Apply(app).Status);
 				Assert.Equal("foxAB-1234CD-5678", Chars(app, c => c.Font.Hidden == 0).TrimEnd('\r'));
 				Assert.Equal("The quick ,  and .", Hidden(app).TrimEnd('\r'));
+			}
+		}
+
+		// Clicks a button of a control (or of one of its bases) as the user would.
+		internal static void Click(System.Windows.Forms.Control ctl, System.Type type, string button)
+		{
+			var control = (System.Windows.Forms.Control)type.GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+			typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { System.EventArgs.Empty });
+		}
+
+		// Clicks a button of the pane's control on the given application's active document while a
+		// timer answers each window it opens: the hidden-formatting warning with the given option,
+		// any other window by closing it.
+		static void Answering(Application app, System.Windows.Forms.Control ctl, System.Type type, string button, string option = null)
+		{
+			AppHelpers.WordApp = app;
+			using (var timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
+					{
+						if (form is HideUnhideWarning)
+						{
+							((RadioButton)form.Controls.Find(option, true).Single()).Checked = true;
+							((Button)form.Controls.Find("btnContinue", true).Single()).PerformClick();
+						}
+						else
+							form.Close();
+					}
+				};
+				timer.Start();
+				try
+				{
+					Click(ctl, type, button);
+				}
+				finally
+				{
+					AppHelpers.WordApp = null;
+				}
+			}
+		}
+
+		[Fact]
+		public void TextHiddenBeforeAHideIsKeptOnPreserveAndSelectedOnReview()
+		{
+			Application app = NewApp("A secret note and a fox.");
+			Range secret = app.ActiveDocument.Content;
+			secret.SetRange(2, 8);
+			secret.Font.Hidden = -1;
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.AddTextItems(new[] { Item("fox") });
+				Answering(app, pane.ToolControl, typeof(HideUnhideCtl), "btnApply", "optConfirm");
+				Assert.Equal("secret", Hidden(app));
+				Assert.Equal(2, app.Selection.Start);
+				Assert.Equal(8, app.Selection.End);
+
+				Answering(app, pane.ToolControl, typeof(HideUnhideCtl), "btnApply", "optRetain");
+				Assert.Equal("secretfox", Hidden(app));
+			}
+		}
+
+		[Fact]
+		public void FindButtonSelectsTheNextMatchOfTheSelectedItem()
+		{
+			Application app = NewApp("Codes AB-1234, fox, CD-5678.");
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.AddTextItems(new[] { Item("fox"), Item(@"[A-Z]{2}-\d{4}", regex: true) });
+				var grid = (TenTec.Windows.iGridLib.iGrid)typeof(SimpleFormattableTextItemListCtl).GetField("grdItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane.ToolControl);
+				grid.Rows[1].Selected = true;
+				app.Selection.SetRange(7, 7);
+				Answering(app, pane.ToolControl, typeof(SimpleFormattableTextItemListCtl), "btnFindNext");
+				Assert.Equal("CD-5678", app.Selection.Range.Text);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using JaldeNia.Common;
 using JaldeNia.Office.Word;
@@ -134,6 +135,36 @@ namespace MinoVel.Tests
 		{
 			var control = (System.Windows.Forms.Control)typeof(WordMultipleReplaceCtl).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
 			typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
+		[Fact]
+		public void ReplaceAllReportsAnItemThatCannotBeSearchedAndReplacesWithTheOthers()
+		{
+			Document doc = NewDocument("The colour: 5 kg.");
+			using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(AppProperties.GeneralSettingsRegKeyPath))
+				key.DeleteValue(AppProperties.SearchItemListErrorsPostUpdateWarningRegValueName, false);
+			string reported = null;
+			using (var ctl = new WordMultipleReplaceCtl())
+			using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] { new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color" },
+					Regex(@"[A-Z{2}-\d{4}(", "code"), Regex(@"(\d+) kg", "$1kg") });
+				timer.Tick += (sender, e) =>
+				{
+					foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+					{
+						if (form is DoNotAskMeAgainMessageBox)
+							reported = form.Controls.OfType<System.Windows.Forms.Label>().Single().Text;
+						form.Close();
+					}
+				};
+				timer.Start();
+				Click(ctl, "btnReplaceAll");
+			}
+			Assert.Equal("The color: 5kg.\r", doc.Content.Text);
+			Assert.Contains(@"[A-Z{2}-\d{4}(" + " \u2013 " + Properties.Resources._SearchExpressionList_SearchItemError_RegexInvalid, reported);
+			Assert.DoesNotContain("colour", reported);
 		}
 
 		[Fact]
