@@ -138,6 +138,36 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void ReplaceAllReportsAnItemThatCannotBeSearchedAndReplacesWithTheOthers()
+		{
+			Document doc = NewDocument("The colour: 5 kg.");
+			using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(AppProperties.GeneralSettingsRegKeyPath))
+				key.DeleteValue(AppProperties.SearchItemListErrorsPostUpdateWarningRegValueName, false);
+			string reported = null;
+			using (var ctl = new WordMultipleReplaceCtl())
+			using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] { new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color" },
+					Regex(@"[A-Z{2}-\d{4}(", "code"), Regex(@"(\d+) kg", "$1kg") });
+				timer.Tick += (sender, e) =>
+				{
+					foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+					{
+						if (form is DoNotAskMeAgainMessageBox)
+							reported = form.Controls.OfType<System.Windows.Forms.Label>().Single().Text;
+						form.Close();
+					}
+				};
+				timer.Start();
+				Click(ctl, "btnReplaceAll");
+			}
+			Assert.Equal("The color: 5kg.\r", doc.Content.Text);
+			Assert.Contains(@"[A-Z{2}-\d{4}(" + " \u2013 " + Properties.Resources._SearchExpressionList_SearchItemError_RegexInvalid, reported);
+			Assert.DoesNotContain("colour", reported);
+		}
+
+		[Fact]
 		public void FindNextSelectsAMatchAndReplaceReplacesItThenSelectsTheNext()
 		{
 			Document doc = NewDocument("The colour, the Colour.");
