@@ -1058,6 +1058,7 @@ namespace MinoVel
                 ProcessEmptyRanges = false,
                 StoryFilter = WordDocumentStoryTypeFilter.All
             }.ProcessDocument(app.ActiveDocument);
+            AppFindReplaceHelpers.ShowSearchItemListErrors(finder.FailedItemsInfo, false);
 
             _ctl.Results.ForEach(r => JaldeNia.Office.OfficeHelpers.ReleaseComObject(r.Match.Range));
             _ctl.SetResults(finder.Matches.Select(m => new WordMultipleReplaceMatchListRecord { Match = m }));
