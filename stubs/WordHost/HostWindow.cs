@@ -180,7 +180,7 @@ namespace WordHost
             if (sel != null && sel.Story == model.Main)
             {
                 int start = Math.Min(sel.Start, _text.TextLength), length = Math.Min(sel.End, _text.TextLength) - start;
-                if (_text.SelectionStart != start || _text.SelectionLength != length)
+                if (_text.SelectionStart != start || _text.SelectedText.Length != length)
                 {
                     _syncing = true;
                     _text.Select(start, length);
@@ -201,7 +201,8 @@ namespace WordHost
             _syncing = true;
             try
             {
-                _app.Selection.SetRange(_text.SelectionStart, _text.SelectionStart + _text.SelectionLength);
+                // Mono's SelectionLength counts each line end in the selection twice: the selected text's length is Word's.
+                _app.Selection.SetRange(_text.SelectionStart, _text.SelectionStart + _text.SelectedText.Length);
                 // Mono paints a moved selection's line again without clearing it first: paint all of it afresh.
                 _text.Invalidate();
             }
