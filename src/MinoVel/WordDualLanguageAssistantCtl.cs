@@ -27,6 +27,12 @@ namespace MinoVel
         private readonly Button _btnTextRun = new Button();
         private readonly ComboBox _cboHideOperation = new ComboBox();
         private readonly WordColorPickerComboBox _cboHideColor = new WordColorPickerComboBox() { Mode = ColorSelectorMode.WordHighlightColors };
+        private readonly Button _btnHideRun = new Button();
+        private readonly Button _btnUnhideRun = new Button();
+        private readonly Label _lblTableHotKey = new Label();
+        private readonly Button _btnTableHotKey = new Button();
+        private readonly Label _lblTextHotKey = new Label();
+        private readonly Button _btnTextHotKey = new Button();
         private bool _filling;
 
         public WordDualLanguageAssistantCtl()
@@ -49,6 +55,9 @@ namespace MinoVel
             _btnTableRun.Text = Resources.DualLangAssistant_Button_TableToolRun;
             _btnTextNoDuplicateOptions.Text = Resources.DualLangAssistant_Button_ConfigNumOnlyParaOption;
             _btnTextRun.Text = Resources.DualLangAssistant_Button_TextToolRun;
+            _btnHideRun.Text = Resources.DualLangAssistant_Button_HideToolRun;
+            _btnUnhideRun.Text = Resources.DualLangAssistant_Button_UnhideToolRun;
+            _btnTableHotKey.Text = _btnTextHotKey.Text = Resources.DualLangAssistant_Button_ModifyHotKey;
             // Items in the order of HideOperations.
             _cboHideOperation.Items.AddRange(new object[] { Resources.DualLangAssistant_Label_Hide_Operation_HideHighlighted, Resources.DualLangAssistant_Label_Hide_Operation_HideEverythingExceptHighlighted });
 
@@ -61,6 +70,8 @@ namespace MinoVel
             AddRow(Resources.DualLangAssistant_Label_TableFormat, _cboTableFormat);
             AddRow(Resources.DualLangAssistant_Label_TableTranslationTarget, _cboTableTarget);
             AddRow(null, _chkTableHideOriginal);
+            AddRow(Resources.DualLangAssistant_Label_ToolHotKey, _lblTableHotKey);
+            AddRow(null, _btnTableHotKey);
             AddRow(null, _btnTableRun);
             AddRow(Resources.DualLangAssistant_Label_TextToolTitle, null);
             AddRow(Resources.DualLangAssistant_Group_Presets, _cboTextPreset);
@@ -69,10 +80,17 @@ namespace MinoVel
             AddRow(Resources.DualLangAssistant_Label_TextTranslationTarget, _cboTextSide);
             AddRow(null, _chkTextNoDuplicate);
             AddRow(null, _btnTextNoDuplicateOptions);
+            AddRow(Resources.DualLangAssistant_Label_ToolHotKey, _lblTextHotKey);
+            AddRow(null, _btnTextHotKey);
             AddRow(null, _btnTextRun);
             AddRow(Resources.DualLangAssistant_Label_HideToolTitle, null);
             AddRow(Resources.DualLangAssistant_Label_Hide_Operation, _cboHideOperation);
             AddRow(Resources.DualLangAssistant_Label_Hide_HighlightColor, _cboHideColor);
+            AddRow(null, _btnHideRun);
+            AddRow(Resources.DualLangAssistant_Label_UnhideToolTitle, null);
+            AddRow(null, _btnUnhideRun);
+            // An empty last row takes the pane's spare height (the table stretches its last row), so the rows above keep theirs.
+            AddRow(null, null);
             Controls.Add(_table);
 
             _cboTextPreset.SelectedIndexChanged += (sender, e) =>
@@ -83,6 +101,10 @@ namespace MinoVel
             };
             _btnTableRun.Click += (sender, e) => TableToolRun?.Invoke(this, EventArgs.Empty);
             _btnTextRun.Click += (sender, e) => TextToolRun?.Invoke(this, EventArgs.Empty);
+            _btnHideRun.Click += (sender, e) => HideToolRun?.Invoke(this, EventArgs.Empty);
+            _btnUnhideRun.Click += (sender, e) => UnhideToolRun?.Invoke(this, EventArgs.Empty);
+            _btnTableHotKey.Click += (sender, e) => ModifyHotKey(DualLangAssistantShortcutCommandType.ConvertToTable);
+            _btnTextHotKey.Click += (sender, e) => ModifyHotKey(DualLangAssistantShortcutCommandType.ConvertToText);
             _chkTextNoDuplicate.CheckedChanged += (sender, e) => _btnTextNoDuplicateOptions.Enabled = _chkTextNoDuplicate.Checked;
             _btnTextNoDuplicateOptions.Click += (sender, e) => EditNoDuplicateParagraphOptions();
             _cboHideOperation.SelectedIndexChanged += (sender, e) => OnHideControlChanged();
@@ -96,6 +118,15 @@ namespace MinoVel
 
         /// <summary>The user asks to run the text tool with <see cref="SelectedTextToolOptions"/>.</summary>
         public event EventHandler TextToolRun;
+
+        /// <summary>The user asks to hide text by <see cref="HideToolOptions"/>.</summary>
+        public event EventHandler HideToolRun;
+
+        /// <summary>The user asks to show the hidden text again.</summary>
+        public event EventHandler UnhideToolRun;
+
+        /// <summary>The user has given the table or the text tool another hot key.</summary>
+        public event EventHandler<DualLangAssistantShortcutUpdatedEventArgs> ShortcutUpdated;
 
         /// <summary>The user has changed the no-duplicate paragraph options (through their dialogue) or the hide options.</summary>
         public event EventHandler SettingsChanged;
@@ -147,14 +178,14 @@ namespace MinoVel
         public HotKey TableToolHotKey
         {
             get { return _options.TableToolHotKey; }
-            set { _options.TableToolHotKey = value; }
+            set { _options.TableToolHotKey = value; _lblTableHotKey.Text = HotKeyText(value); }
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public HotKey TextToolHotKey
         {
             get { return _options.TextToolHotKey; }
-            set { _options.TextToolHotKey = value; }
+            set { _options.TextToolHotKey = value; _lblTextHotKey.Text = HotKeyText(value); }
         }
 
         private void AddRow(string text, Control control)
@@ -172,6 +203,38 @@ namespace MinoVel
             control.AutoSize = true;
             control.Dock = DockStyle.Fill;
             _table.Controls.Add(control);
+        }
+
+        private static string HotKeyText(HotKey hotKey)
+        {
+            return hotKey.IsEmpty ? Resources.HotKeySelector_Option_NoShortcut : hotKey.ToString();
+        }
+
+        // The tool's hot key, edited in its dialogue; the other tool's key is refused.
+        private void ModifyHotKey(DualLangAssistantShortcutCommandType commandType)
+        {
+            bool table = commandType == DualLangAssistantShortcutCommandType.ConvertToTable;
+            using (var dlg = new SetHotKeySimpleDlg(AppHelpers.WordApp, AddinModule.CurrentInstance)
+            {
+                Text = table ? Resources.DualLangAssistant_Label_TableToolTitle : Resources.DualLangAssistant_Label_TextToolTitle,
+                HotKey = table ? TableToolHotKey : TextToolHotKey,
+                ShortcutClashWithWordCommandWarningTemplate = Resources.DualLangAssistant_KeyboardShortcut_ClashWarning_Tpl
+            })
+            {
+                if (dlg.ShowDialog(FindForm()) != DialogResult.OK)
+                    return;
+                if (!dlg.HotKey.IsEmpty && dlg.HotKey == (table ? TextToolHotKey : TableToolHotKey))
+                {
+                    MessageBox.Show(table ? Resources.DualLangAssistant_Prompt_DuplicateTextToolShortcut : Resources.DualLangAssistant_Prompt_DuplicateTableToolShortcut,
+                        Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                if (table)
+                    TableToolHotKey = dlg.HotKey;
+                else
+                    TextToolHotKey = dlg.HotKey;
+            }
+            ShortcutUpdated?.Invoke(this, new DualLangAssistantShortcutUpdatedEventArgs(commandType));
         }
 
         // SelectedTextPreset 0, 1 and 2 stand for the presets 1, 2 and 3.

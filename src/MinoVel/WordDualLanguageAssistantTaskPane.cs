@@ -8,7 +8,7 @@ namespace MinoVel
     /// <summary>
     /// Word task pane of the dual-language assistant, opened by its ribbon toggle button. It holds the tool's
     /// control with the Default profile and runs the table or text tool on the active document's selection, from
-    /// the control's buttons or from the tools' keyboard shortcuts.
+    /// the control's buttons or from the tools' keyboard shortcuts, and the hide tool on the active document.
     /// </summary>
     internal class WordDualLanguageAssistantTaskPane : ToolTaskPane, ITaskPaneCommandManager
     {
@@ -21,6 +21,15 @@ namespace MinoVel
             _ctl.TableToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToTable);
             _ctl.TextToolRun += (sender, e) => Run(DualLangAssistantShortcutCommandType.ConvertToText);
             _ctl.SettingsChanged += (sender, e) => SaveDefaultProfile();
+            _ctl.HideToolRun += (sender, e) => HideUnhideWizardTaskPane.ShowResult(RunHideTool(AppHelpers.WordApp, false));
+            _ctl.UnhideToolRun += (sender, e) => HideUnhideWizardTaskPane.ShowResult(RunHideTool(AppHelpers.WordApp, true));
+            // The new hot key is kept in the profile and, while the pane is shown, runs its tool at once.
+            _ctl.ShortcutUpdated += (sender, e) =>
+            {
+                SaveDefaultProfile();
+                var addinModule = AddinModule.CurrentInstance;
+                if (addinModule != null && Visible && Active) addinModule.ReregisterShortcuts();
+            };
             try
             {
                 DualLangAssistantHelpers.ApplyProfileToSettingsControl(_ctl,
@@ -53,6 +62,40 @@ namespace MinoVel
             catch (Exception ex)
             {
                 AppExceptionHandler.HandleException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Hides the active document's text with (or without) the hide options' highlight colour, or shows hidden
+        /// text again, through HideUnhideDocumentProcessor; null when Word has no document open.
+        /// </summary>
+        internal JaldeNia.Common.IDocumentProcessingResult RunHideTool(Microsoft.Office.Interop.Word.Application wordApp, bool unhide)
+        {
+            try
+            {
+                if (wordApp == null || wordApp.Documents.Count == 0)
+                    return null;
+
+                SaveDefaultProfile();
+                DualLangAssistantHideOptions options = _ctl.HideToolOptions;
+                var proc = new HideUnhideDocumentProcessor
+                {
+                    HideUnhideAction = unhide ? HideUnhideAction.Unhide : options.Operation,
+                    AppObject = wordApp,
+                    WordVersion = JaldeNia.Office.Word.WordHelpers.GetVersion(wordApp),
+                };
+                if (!unhide)
+                {
+                    proc.HidingOption = HidingOption.HideByColor;
+                    proc.HideByColorType = HideByColorType.HighlightColor;
+                    proc.AddColor((int)options.HighlightColor);
+                }
+                return proc.Process(wordApp.ActiveDocument, null);
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(ex);
+                return null;
             }
         }
 

@@ -69,6 +69,55 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void SelectionEndingAtAParagraphStartMakesARowForEachSelectedParagraphOnly()
+		{
+			Application app = NewApp("First.\rSecond.\rThird.\r12\rFifth.");
+			// Paragraphs 1-3, the selection ending right after the third paragraph mark.
+			app.Selection.SetRange(0, 22);
+			AppHelpers.WordApp = app;
+			try
+			{
+				using (var pane = new WordDualLanguageAssistantTaskPane())
+					pane.Run(DualLangAssistantShortcutCommandType.ConvertToTable);
+			}
+			finally
+			{
+				AppHelpers.WordApp = null;
+			}
+
+			Table table = app.ActiveDocument.Tables[1];
+			Assert.Equal(3, table.Rows.Count);
+			Assert.Equal("Third.\r\a", table.Rows[3].Cells[2].Range.Text);
+			Assert.EndsWith("12\rFifth.\r", app.ActiveDocument.Content.Text);
+		}
+
+		[Fact]
+		public void PaneHideToolHidesTheHighlightedTextAndUnhidesIt()
+		{
+			Application app = NewApp("Original. Translation.");
+			Range translation = Part(app.ActiveDocument, 10, 22);
+			translation.HighlightColorIndex = WdColorIndex.wdBrightGreen;
+			using (var pane = new WordDualLanguageAssistantTaskPane())
+			{
+				pane.SettingsControl.HideToolOptions = new DualLangAssistantHideOptions { Operation = HideUnhideAction.HideText, HighlightColor = WdColorIndex.wdBrightGreen };
+				pane.RunHideTool(app, false);
+				Assert.Equal("Translation.", Hidden(app));
+
+				pane.RunHideTool(app, true);
+				Assert.Equal("", Hidden(app));
+			}
+		}
+
+		private static string Hidden(Application app)
+		{
+			View view = app.ActiveDocument.ActiveWindow.View;
+			view.ShowHiddenText = true;
+			string hidden = HideUnhideToolTests.Chars(app, c => c.Font.Hidden == -1);
+			view.ShowHiddenText = false;
+			return hidden;
+		}
+
+		[Fact]
 		public void OneRowTableHoldsTheWholeSelectionInEachColumn()
 		{
 			Application app = NewApp("One.\rTwo.");
