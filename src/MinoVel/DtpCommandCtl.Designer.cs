@@ -60,6 +60,7 @@ namespace MinoVel {
             // btnRun
             // 
             this.btnRun.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnRun.AutoSize = true;
             this.btnRun.Location = new System.Drawing.Point(190, 3);
             this.btnRun.Name = "btnRun";
             this.btnRun.Size = new System.Drawing.Size(64, 26);

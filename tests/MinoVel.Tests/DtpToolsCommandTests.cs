@@ -2,14 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using AddinExpress.MSO;
+using AddinExpress.WD;
 using JaldeNia.UI;
 using Microsoft.Office.Interop.Word;
 using Xunit;
 
 namespace MinoVel.Tests
 {
-	// DTP selection commands in their persisted form (DtpToolsSelectionCommandReaderWriter) and the
-	// rules by which commands join a list.
+	// DTP selection commands made from the selection in the pane, in their persisted form
+	// (DtpToolsSelectionCommandReaderWriter) and the rules by which commands join a list.
 	public class DtpToolsCommandTests
 	{
 		static readonly HotKey CtrlAltH = new HotKey { Control = true, Alt = true, KeyCode = Keys.H };
@@ -34,6 +36,63 @@ namespace MinoVel.Tests
 		static XElement ActionElement(string type, params object[] content)
 		{
 			return new XElement("action", new XAttribute("type", type), new XAttribute("enabled", "true"), content);
+		}
+
+		[Fact]
+		public void CommandAddedFromTheSelectionInThePaneHoldsItsFormattingWithTheLateBoundLigatures()
+		{
+			var app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = "Heading\rBody text\r";
+			Range heading = doc.Content.Paragraphs[1].Range;
+			heading.Font.Size = 16;
+			heading.Font.Bold = -1;
+			heading.ParagraphFormat.LeftIndent = 36;
+			heading.Select();
+			var ligatures = new DtpToolsSelectionCommandCustom("Ligatures", "", new HotKey());
+			ligatures.FormattingActions.Add(Action(WordFormattingType.FontLigatures, WordFontLigatures.All));
+			new DtpToolsSelectionCommandRunner().RunCommand(ligatures, app.Selection, app);
+			var module = new AddinModule();
+			module.Startup(app);
+			try
+			{
+				module.GetComponents<ADXRibbonButton>().First(b => b.Caption == Properties.Resources.Tool_DtpTools_Title).PerformClick();
+				var pane = (DtpToolsTaskPane)module.GetComponents<ADXWordTaskPanesCollectionItem>()
+					.First(i => i.TaskPaneClassName == typeof(DtpToolsTaskPane).FullName).CurrentTaskPaneInstance;
+				var ticked = new[] { WordFormattingType.FontSize, WordFormattingType.FontStyle, WordFormattingType.ParagraphLeftIndent, WordFormattingType.FontLigatures };
+				using (var timer = new Timer { Interval = 50 })
+				{
+					timer.Tick += (sender, e) =>
+					{
+						foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+						{
+							var dlg = form as DtpToolsCustomCommandEditorDlg;
+							if (dlg == null)
+							{
+								form.Close(); // an error message: no command is made
+								continue;
+							}
+							dlg.Title = "Heading";
+							foreach (var type in ticked)
+							{
+								dlg.SetPropertyCheckedStatus(type, CheckState.Checked);
+							}
+							((Button)dlg.Controls.Find("btnOK", true)[0]).PerformClick();
+						}
+					};
+					timer.Start();
+					((Button)pane.SelectionToolsControl.Controls.Find("btnAdd", true)[0]).PerformClick();
+				}
+
+				var command = Assert.IsType<DtpToolsSelectionCommandCustom>(Assert.Single(pane.SelectionToolsControl.Commands));
+				Assert.Equal("Heading", command.Name);
+				Assert.Equal(new object[] { 16f, WordFontStyle.Bold, new WordMeasurementValue(1.27f, WordMeasurementUnit.Centimeters), WordFontLigatures.All },
+					ticked.Select(t => command.FormattingActions.Single(a => a.FormattingType == t && a.Active).Settings));
+			}
+			finally
+			{
+				module.Shutdown();
+			}
 		}
 
 		[Fact]

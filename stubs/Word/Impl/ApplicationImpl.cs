@@ -79,7 +79,7 @@ namespace Microsoft.Office.Interop.Word
         public Windows Windows => new WindowsImpl(() => Docs.Count);
         public Selection Selection => Active == null ? null : new SelectionImpl(Active.Model);
         public Options Options => options;
-        public Dialogs Dialogs => new DialogsImpl();
+        public Dialogs Dialogs => new DialogsImpl(this);
         public System System => system;
         public Template NormalTemplate => normal;
         public object CustomizationContext { get; set; }
@@ -345,10 +345,21 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Word's built-in dialogues are screens of Word's own: here each is a plain object.</summary>
         internal sealed class DialogsImpl : Dialogs
         {
-            public Dialog this[WdWordDialog Index] => new DialogImpl();
+            readonly ApplicationImpl app;
+            public DialogsImpl(ApplicationImpl app) { this.app = app; }
+            public Dialog this[WdWordDialog Index] => new DialogImpl(app.Active?.Model.Selection);
         }
 
-        internal sealed class DialogImpl : Dialog { }
+        /// <summary>Insert Symbol's values for the selection's first character, which the add-in reads by name: CharNum
+        /// its code (a signed 16-bit number, so a symbol font's private-use character is negative) and Font its font.</summary>
+        internal sealed class DialogImpl : Dialog
+        {
+            readonly LiveRange r;
+            public DialogImpl(LiveRange r) { this.r = r; }
+            bool Any => r != null && r.Start < r.Story.Length;
+            public int CharNum => Any ? (short)r.Story[r.Start] : 0;
+            public string Font => Any ? r.Story.Data(r.Start).F.Get("Name") as string : "";
+        }
 
         internal sealed class KeyBindingImpl : KeyBinding
         {

@@ -223,6 +223,12 @@ namespace Microsoft.Office.Interop.Word.Impl
         public WdAnimation Animation { get => (WdAnimation)P.I("Animation"); set => P.Set("Animation", (int)value); }
         public WdEmphasisMark EmphasisMark { get => (WdEmphasisMark)P.I("EmphasisMark"); set => P.Set("EmphasisMark", (int)value); }
         public bool DisableCharacterSpaceGrid { get => P.B("DisableCharacterSpaceGrid"); set => P.Set("DisableCharacterSpaceGrid", value); }
+        // Word 2010's OpenType properties, which the add-in reads and sets by name (as ints: WdLigatures etc.).
+        public int ContextualAlternates { get => P.I("ContextualAlternates"); set => P.Set("ContextualAlternates", value); }
+        public int Ligatures { get => P.I("Ligatures"); set => P.Set("Ligatures", value); }
+        public int NumberSpacing { get => P.I("NumberSpacing"); set => P.Set("NumberSpacing", value); }
+        public int NumberForm { get => P.I("NumberForm"); set => P.Set("NumberForm", value); }
+        public int StylisticSet { get => P.I("StylisticSet"); set => P.Set("StylisticSet", value); }
         public Shading Shading => new ShadingImpl(P);
         public void Reset() => P.Reset();
     }
@@ -280,6 +286,9 @@ namespace Microsoft.Office.Interop.Word.Impl
         public int AddSpaceBetweenFarEastAndAlpha { get => p.I("AddSpaceBetweenFarEastAndAlpha"); set => p.Set("AddSpaceBetweenFarEastAndAlpha", value); }
         public int AddSpaceBetweenFarEastAndDigit { get => p.I("AddSpaceBetweenFarEastAndDigit"); set => p.Set("AddSpaceBetweenFarEastAndDigit", value); }
         public WdBaselineAlignment BaseLineAlignment { get => (WdBaselineAlignment)p.I("BaseLineAlignment"); set => p.Set("BaseLineAlignment", (int)value); }
+        // Word 2007's, which the add-in reads and sets by name (TextboxTightWrap as a WdTextboxTightWrap int).
+        public int MirrorIndents { get => p.I("MirrorIndents"); set => p.Set("MirrorIndents", value); }
+        public int TextboxTightWrap { get => p.I("TextboxTightWrap"); set => p.Set("TextboxTightWrap", value); }
         public TabStops TabStops
         {
             get => r == null ? null : new TabStopsImpl(r, this);

@@ -40,6 +40,7 @@ namespace Microsoft.Office.Interop.Word.Model
         static readonly string[] TabAligns = "left center right decimal bar".Split(' ');
         static readonly string[] Leaders = "none dot hyphen underscore heavy middleDot".Split(' ');
         static readonly string[] Emphasis = "none dot comma circle underDot".Split(' ');
+        static readonly string[] TightWraps = "none allLines firstAndLastLine firstLineOnly lastLineOnly".Split(' ');
 
         static int ColorOf(string hex)
         {
@@ -446,6 +447,8 @@ namespace Microsoft.Office.Interop.Word.Model
                         case "keepLines": v["KeepTogether"] = On(c); break;
                         case "pageBreakBefore": v["PageBreakBefore"] = On(c); break;
                         case "widowControl": v["WidowControl"] = On(c); break;
+                        case "mirrorIndents": v["MirrorIndents"] = On(c); break;
+                        case "textboxTightWrap": v["TextboxTightWrap"] = Math.Max(0, Array.IndexOf(TightWraps, val)); break;
                         case "outlineLvl": v["OutlineLevel"] = int.Parse(val, Inv) + 1; break;
                         case "tabs":
                             v["Tabs"] = string.Join(";", c.Elements(W + "tab").Where(t => At(t, "val") != "clear").Select(t =>
@@ -880,7 +883,9 @@ namespace Microsoft.Office.Interop.Word.Model
                     els.Add(new XElement(W + "ind", new XAttribute(W + "left", tw("LeftIndent")), new XAttribute(W + "right", tw("RightIndent")),
                         new XAttribute(W + (fl < 0 ? "hanging" : "firstLine"), Math.Abs(fl))));
                 }
+                if (diff("MirrorIndents")) els.Add(On("mirrorIndents", true.Equals(p.Get("MirrorIndents", true))));
                 if (diff("Alignment")) els.Add(val("jc", Aligns[Math.Max(0, Math.Min(4, (int)p.Get("Alignment", true)))]));
+                if (diff("TextboxTightWrap")) els.Add(val("textboxTightWrap", TightWraps[Math.Max(0, Math.Min(4, (int)p.Get("TextboxTightWrap", true)))]));
                 if (diff("OutlineLevel") && (int)p.Get("OutlineLevel", true) < 10) els.Add(val("outlineLvl", (int)p.Get("OutlineLevel", true) - 1));
                 if (mark != null) els.Add(mark);
                 if (p["SectPr"] is XElement sect) els.Add(new XElement(sect));

@@ -27,6 +27,7 @@ namespace Microsoft.Office.Interop.Word.Model
             ["Emboss"] = false, ["Engrave"] = false, ["CharStyle"] = "",
             ["NameFarEast"] = "", ["SizeBi"] = 11f, ["DisableCharacterSpaceGrid"] = false,
             ["ShadingTexture"] = 0, ["ShadingFore"] = Auto, ["ShadingBack"] = Auto,
+            ["ContextualAlternates"] = false, ["Ligatures"] = 0, ["NumberSpacing"] = 0, ["NumberForm"] = 0, ["StylisticSet"] = 0,
         };
 
         /// <summary>Paragraph keys (Word's ParagraphFormat names, Style, Tabs as "pos:align:leader;...") and the
@@ -46,7 +47,7 @@ namespace Microsoft.Office.Interop.Word.Model
             ["AddSpaceBetweenFarEastAndDigit"] = true, ["BaseLineAlignment"] = 4, ["Orientation"] = 0,
             ["ShadingTexture"] = 0, ["ShadingFore"] = Auto, ["ShadingBack"] = Auto,
             ["PreferredWidth"] = 0f, ["PreferredWidthType"] = 1, ["Alignment.Row"] = 0, ["LeftIndent.Row"] = 0f,
-            ["TopPadding"] = 0f, ["BottomPadding"] = 0f,
+            ["TopPadding"] = 0f, ["BottomPadding"] = 0f, ["MirrorIndents"] = false, ["TextboxTightWrap"] = 0,
         };
 
         PropSet canon;
