@@ -114,8 +114,10 @@ namespace MinoVel
 			if (_checkType == PfcCheckType.ParagraphFormatVariations)
 				_grid.Cols[1].Text = string.Format(Properties.Resources.PreFlightChecker_Results_VarParas_Title_Tpl, _grid.Rows.Count);
 			// A list without matches shows only its header; the base's height rule would give it the
-			// full 250 pixels and push the lists with matches out of sight.
-			Height = (_hasResults ? CalculateRequiredGridHeight(_grid) : _grid.Header.Height + 4) + (_pnlShowList?.Height ?? 0);
+			// full 250 pixels and push the lists with matches out of sight. The paragraph-variation
+			// list's columns are wider than the pane: its scroll bar is left room below the header.
+			int emptyHeight = _grid.Header.Height + 4 + (_checkType == PfcCheckType.ParagraphFormatVariations ? SystemInformation.HorizontalScrollBarHeight : 0);
+			Height = (_hasResults ? CalculateRequiredGridHeight(_grid) : emptyHeight) + (_pnlShowList?.Height ?? 0);
 		}
 
 		public override void ClearResults() { ClearMatchesList(_grid); }
