@@ -140,10 +140,12 @@ namespace WordHost
         }
 
         /// <summary>Each mark line by line: highlight as a fill with the text written again over it, hidden text as a
-        /// dotted underline (painting the same pixels each time, as Mono paints again without clearing).</summary>
+        /// dotted underline (painting the same pixels each time, as Mono paints again without clearing). The selected
+        /// characters are left to the text box, which shows them selected.</summary>
         private void PaintMarks(Graphics g)
         {
-            int lineHeight = Font.Height, length = _shownText.Length;
+            int length = _shownText.Length;
+            int selStart = SelectionStart, selEnd = SelectionStart + SelectionLength;
             foreach (var mark in _marks)
             {
                 int end = Math.Min(mark.Item2, length);
@@ -152,29 +154,51 @@ namespace WordHost
                     int line = GetLineFromCharIndex(a);
                     int next = GetFirstCharIndexFromLine(line + 1);
                     int b = next <= a ? end : Math.Min(end, next);
-                    Point p = GetPositionFromCharIndex(a), q = GetPositionFromCharIndex(b - 1);
-                    if (p.Y + lineHeight >= 0 && p.Y <= ClientSize.Height)
+                    if (mark.Item3.IsEmpty || selEnd <= a || selStart >= b)
                     {
-                        int right = q.X + TextRenderer.MeasureText(_shownText.Substring(b - 1, 1), Font).Width - 4;
-                        if (mark.Item3.IsEmpty)
-                        {
-                            using (var pen = new Pen(Color.Gray) { DashStyle = DashStyle.Dot })
-                            {
-                                g.DrawLine(pen, p.X, p.Y + lineHeight - 1, right, p.Y + lineHeight - 1);
-                            }
-                        }
-                        else
-                        {
-                            using (var brush = new SolidBrush(mark.Item3))
-                            using (var pen = new SolidBrush(mark.Item5))
-                            {
-                                g.FillRectangle(brush, p.X, p.Y, Math.Max(2, right - p.X), lineHeight);
-                                string segment = _shownText.Substring(a, b - a).TrimEnd('\n').Replace('\t', ' ');
-                                g.DrawString(segment, mark.Item4, pen, p.X, p.Y, StringFormat.GenericTypographic);
-                            }
-                        }
+                        PaintMark(g, mark, a, b, line);
+                    }
+                    else
+                    {
+                        PaintMark(g, mark, a, Math.Max(a, selStart), line);
+                        PaintMark(g, mark, Math.Min(b, selEnd), b, line);
                     }
                     a = b;
+                }
+            }
+        }
+
+        /// <summary>Paints a mark over the characters a to b of one line; a highlight ends where the next character
+        /// starts, so that it covers none of it.</summary>
+        private void PaintMark(Graphics g, Tuple<int, int, Color, Font, Color> mark, int a, int b, int line)
+        {
+            if (a >= b)
+            {
+                return;
+            }
+            int lineHeight = Font.Height;
+            Point p = GetPositionFromCharIndex(a), q = GetPositionFromCharIndex(b - 1);
+            if (p.Y + lineHeight < 0 || p.Y > ClientSize.Height)
+            {
+                return;
+            }
+            int right = b < _shownText.Length && _shownText[b - 1] != '\n' && GetLineFromCharIndex(b) == line ? GetPositionFromCharIndex(b).X
+                : q.X + TextRenderer.MeasureText(g, _shownText.Substring(b - 1, 1), Font, Size.Empty, TextFormatFlags.NoPadding).Width;
+            if (mark.Item3.IsEmpty)
+            {
+                using (var pen = new Pen(Color.Gray) { DashStyle = DashStyle.Dot })
+                {
+                    g.DrawLine(pen, p.X, p.Y + lineHeight - 1, right, p.Y + lineHeight - 1);
+                }
+            }
+            else
+            {
+                using (var brush = new SolidBrush(mark.Item3))
+                using (var pen = new SolidBrush(mark.Item5))
+                {
+                    g.FillRectangle(brush, p.X, p.Y, Math.Max(2, right - p.X), lineHeight);
+                    string segment = _shownText.Substring(a, b - a).TrimEnd('\n').Replace('\t', ' ');
+                    g.DrawString(segment, mark.Item4, pen, p.X, p.Y, StringFormat.GenericTypographic);
                 }
             }
         }
