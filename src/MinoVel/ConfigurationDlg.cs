@@ -125,7 +125,7 @@ namespace MinoVel
             {
                 var cmd = command;
                 var label = new Label { AutoSize = true, Anchor = AnchorStyles.Left, Text = Properties.Resources.ResourceManager.GetString("ConfigurationDlg_ParamLabel_" + cmd) };
-                var box = new TextBox { ReadOnly = true, Dock = DockStyle.Fill };
+                var box = new TextBox { ReadOnly = true, Anchor = AnchorStyles.Left | AnchorStyles.Right };
                 var button = new Button { AutoSize = true, Text = Properties.Resources.ConfigurationDlg_Button_ShortcutSet };
                 button.Click += (sender, args) => OnSetShortcutClick(cmd);
                 _hotKeyBoxes.Add(cmd, box);
@@ -139,6 +139,8 @@ namespace MinoVel
             tabGeneral.Padding = new Padding(8);
             tabGeneral.Controls.Add(grpAccessibility);
             tabOptions.TabPages.Add(tabGeneral);
+            // The window gets its size first: the anchored tab control would grow with a later resize.
+            ClientSize = new Size(480, 260);
             tabOptions.SetBounds(8, 8, 464, 200);
             tabOptions.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
@@ -155,7 +157,6 @@ namespace MinoVel
             Controls.Add(pnlButtons);
             AcceptButton = btnSave;
             CancelButton = btnCancel;
-            ClientSize = new Size(480, 260);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;

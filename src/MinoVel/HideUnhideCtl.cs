@@ -51,6 +51,8 @@ namespace MinoVel
             cboFormatting.SelectedIndex = 0;
             chkBody.Checked = true;
             ColorSelectorHelpers.SelectHighlightColor(foundColorSelector, Microsoft.Office.Interop.Word.WdColorIndex.wdYellow);
+            colorSelector.SelectedColors = new List<SelectedColor> { new SelectedColor(ColorSelectorColorType.NormalColor,
+                WordColorIndexToColor((int)Microsoft.Office.Interop.Word.WdColorIndex.wdYellow)) };
             UpdateOptionPanels();
         }
 
@@ -181,7 +183,8 @@ namespace MinoVel
             pnlContent.Visible = hide && optByContent.Checked;
             pnlFoundText.Visible = hide && optByText.Checked;
             btnTableOptions.Enabled = chkTables.Checked;
-            btnApply.Text = hide ? Resources.HideUnhide_Button_Hide : Resources.HideUnhide_Button_Unhide;
+            // The texts mark their access key with '_'; a WinForms button marks it with '&'.
+            btnApply.Text = (hide ? Resources.HideUnhide_Button_Hide : Resources.HideUnhide_Button_Unhide).Replace('_', '&');
         }
 
         private void OnColorTypeChanged(object sender, EventArgs e)

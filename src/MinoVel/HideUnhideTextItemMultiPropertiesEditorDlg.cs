@@ -16,7 +16,7 @@ namespace MinoVel
         {
             InitializeComponent();
 
-            Text = Resources.HideUnhide_ItemEditor_Title;
+            Text = Resources.MultipleReplace_ItemEditor_Multiple_Title;
             lblType.Text = Resources.FindReplace_ItemEditor_Type;
             cboType.Items.AddRange(new object[] { Resources.FindReplace_ItemEditor_Mixed_DifferentValues,
                 Resources.FindReplace_ItemEditor_TypeText, Resources.FindReplace_ItemEditor_TypeRegex });

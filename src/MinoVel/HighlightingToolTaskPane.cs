@@ -35,7 +35,7 @@ namespace MinoVel
             FindControl.FindRemoveButtonClick += (sender, e) => FindNext(AppHelpers.WordApp);
             RemoveControl.FindRemoveButtonClick += (sender, e) => HideUnhideWizardTaskPane.ShowResult(RemoveHighlighting(AppHelpers.WordApp));
 
-            var tabs = new TabControl { Dock = DockStyle.Fill };
+            var tabs = new TabControl { Dock = DockStyle.Fill, Multiline = true };
             tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_ApplyTool_Caption, ApplyControl));
             tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_FindTool_Caption, FindControl));
             tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_RemoveTool_Caption, RemoveControl));

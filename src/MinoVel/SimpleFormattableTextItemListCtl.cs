@@ -39,7 +39,10 @@ namespace MinoVel
             btnListRefresh.Text = Resources._SearchExpressionListSelector_Refresh;
             btnManageLists.Text = Resources._SearchExpressionListSelector_Manage;
             btnAdd.Text = Resources.Grid_ButtonText_AddText;
-            btnAddMultiple.Text = Resources.Grid_ButtonText_AddMultipleText;
+            // The text is markup for a rich-text button: "4", the arrow of the Marlett font, then
+            // "more..." in italics. A plain button shows the arrow as a character and drops the tags.
+            btnAddMultiple.Text = System.Text.RegularExpressions.Regex.Replace(Resources.Grid_ButtonText_AddMultipleText, "^4|<[^>]*>",
+                m => m.Value == "4" ? "\u25B8 " : "");
             btnEdit.Text = Resources.Grid_ButtonText_EditText;
             btnRemove.Text = Resources.Grid_ButtonText_RemoveText;
             btnImport.Text = Resources.Grid_ButtonText_ImportText;

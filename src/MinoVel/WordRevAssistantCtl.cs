@@ -61,6 +61,8 @@ namespace MinoVel
             Controls.Add(_table);
 
             _outputManager.ManageGrid(_grid);
+            // The output manager writes its own header rows; the grid's column header would stay blank.
+            _grid.Header.Visible = false;
             _btnCount.Click += (sender, e) => Run(CountRevisions);
             _btnExport.Click += (sender, e) => Run(Export);
             _btnConvert.Click += (sender, e) => Run(ConvertFormatting);
@@ -104,6 +106,9 @@ namespace MinoVel
                     DistinctDeletions = counter.DistinctDeletions,
                     DistinctMoves = counter.DistinctMoves
                 });
+                // Each column as wide as its texts, so that none is cut in the pane's width.
+                foreach (iGCol col in _grid.Cols)
+                    col.AutoWidth();
                 _btnExport.Enabled = true;
             }
             finally

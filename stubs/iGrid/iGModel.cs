@@ -69,6 +69,7 @@ namespace TenTec.Windows.iGridLib
 			set { Column.MinimumWidth = Math.Max(2, value); if (Width < Column.MinimumWidth) Width = Column.MinimumWidth; }
 		}
 		public int Width { get => Column.Width; set => Grid.SetColWidth(this, value); }
+		public void AutoWidth() => Grid.AutoWidthCol(this);
 	}
 
 	public class iGColCollection : IEnumerable

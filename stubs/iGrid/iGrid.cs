@@ -890,11 +890,15 @@ namespace TenTec.Windows.iGridLib
 				OnColWidthEndChange(new iGColWidthEventArgs());
 		}
 
-		/// <summary>Fits the column to its widest cell text (or custom-drawn width).</summary>
 		protected override void OnColumnDividerDoubleClick(DataGridViewColumnDividerDoubleClickEventArgs e)
 		{
 			e.Handled = true;
-			iGCol col = Cols[e.ColumnIndex];
+			AutoWidthCol(Cols[e.ColumnIndex]);
+		}
+
+		/// <summary>Fits the column to its widest cell text (or custom-drawn width).</summary>
+		internal void AutoWidthCol(iGCol col)
+		{
 			int width = TextRenderer.MeasureText(col.Text, Font).Width + 8;
 			foreach (iGRow row in Rows)
 			{

@@ -524,7 +524,7 @@ namespace JaldeNia.UI
                 text = "\u2713 " + text;
             }
 
-            DrawEntry(e, entry, text, !(_multipleColors && isEdit), Enabled);
+            DrawEntry(e, entry, text, !(_multipleColors && isEdit) || _selected.Count == 1, Enabled);
         }
 
         /// <summary>
