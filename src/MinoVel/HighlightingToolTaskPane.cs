@@ -35,10 +35,11 @@ namespace MinoVel
             FindControl.FindRemoveButtonClick += (sender, e) => FindNext(AppHelpers.WordApp);
             RemoveControl.FindRemoveButtonClick += (sender, e) => HideUnhideWizardTaskPane.ShowResult(RemoveHighlighting(AppHelpers.WordApp));
 
-            var tabs = new TabControl { Dock = DockStyle.Fill, Multiline = true };
-            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_ApplyTool_Caption, ApplyControl));
-            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_FindTool_Caption, FindControl));
-            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_RemoveTool_Caption, RemoveControl));
+            // The tabs bear the short names of their buttons, which fit the pane's width side by side.
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_ApplyTool_Button, ApplyControl));
+            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_FindTool_Button, FindControl));
+            tabs.TabPages.Add(Page(Properties.Resources.HighlightingTool_RemoveTool_Button, RemoveControl));
             Controls.Add(tabs);
         }
 

@@ -37,10 +37,10 @@ namespace MinoVel
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            ClientSize = new Size(560, 400);
+            ClientSize = new Size(620, 400);
             MinimumSize = new Size(420, 320);
 
-            grdExpressions.SetBounds(12, 12, 420, 270);
+            grdExpressions.SetBounds(12, 12, 410, 270);
             grdExpressions.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             grdExpressions.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             grdExpressions.RowHeadersWidth = 24;
@@ -59,7 +59,7 @@ namespace MinoVel
             var options = new Control[] { optText, optRegex, chkMatchCase, chkWholeWords, chkWildcards };
             for (int i = 0; i < options.Length; i++)
             {
-                options[i].SetBounds(12 + (i < 2 ? i * 150 : (i - 2) * 150), 292 + (i < 2 ? 0 : 26), 145, 24);
+                options[i].SetBounds(12 + (i < 2 ? i * 200 : (i - 2) * 200), 292 + (i < 2 ? 0 : 26), 195, 24);
                 options[i].Anchor = AnchorStyles.Left | AnchorStyles.Bottom;
             }
             optText.Checked = true;
@@ -70,11 +70,11 @@ namespace MinoVel
             };
 
             btnOK.Text = Resources.Button_OK;
-            btnOK.SetBounds(392, 363, 75, 25);
+            btnOK.SetBounds(452, 363, 75, 25);
             btnOK.Click += OnOk;
             btnCancel.Text = Resources.Button_Cancel;
             btnCancel.DialogResult = DialogResult.Cancel;
-            btnCancel.SetBounds(473, 363, 75, 25);
+            btnCancel.SetBounds(533, 363, 75, 25);
             btnOK.Anchor = btnCancel.Anchor = AnchorStyles.Right | AnchorStyles.Bottom;
             CancelButton = btnCancel;
 
@@ -85,7 +85,7 @@ namespace MinoVel
         private void SetButton(Button button, string text, int top, EventHandler onClick)
         {
             button.Text = text;
-            button.SetBounds(440, top, 108, 26);
+            button.SetBounds(430, top, 178, 26);
             button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             button.Click += onClick;
             Controls.Add(button);
