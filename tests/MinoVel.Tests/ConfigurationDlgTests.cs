@@ -49,5 +49,29 @@ namespace MinoVel.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void SetShortcutButtonsLieInsideTheWindow()
+		{
+			using (var module = new ADXAddinModule())
+			using (var dlg = new ConfigurationDlg(new BuiltInShortcutManager(module,
+				Enumerable.Range(0, 5).Select(i => new ADXKeyboardShortcut(module.GetContainer())).ToList())))
+			{
+				dlg.Show();
+				Application.DoEvents();
+				var buttons = Descendants(dlg).OfType<Button>().Where(b => b.Text == Properties.Resources.ConfigurationDlg_Button_ShortcutSet).ToList();
+				Assert.NotEmpty(buttons);
+				foreach (var button in buttons)
+				{
+					var bounds = dlg.RectangleToClient(button.RectangleToScreen(button.ClientRectangle));
+					Assert.True(dlg.ClientRectangle.Contains(bounds), bounds + " outside " + dlg.ClientRectangle);
+				}
+			}
+		}
+
+		private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+		}
 	}
 }
