@@ -141,6 +141,7 @@ namespace MinoVel.Tests
 		public void FindButtonSelectsTheNextMatchOfTheSelectedItem()
 		{
 			Application app = NewApp("Codes AB-1234, fox, CD-5678.");
+			AppHelpers.WordApp = app; // the pane takes Word's application when it is created
 			using (var pane = new HideUnhideWizardTaskPane())
 			{
 				pane.ToolControl.AddTextItems(new[] { Item("fox"), Item(@"[A-Z]{2}-\d{4}", regex: true) });
