@@ -75,6 +75,7 @@ namespace MinoVel
             this.cboLists.SelectedIndex = 0;
             this.cboFormatting.SelectedIndex = (int)MultipleReplaceFormattingOptions.ItemFormatting;
             this.cboHighlight.SelectedIndex = (int)MultipleReplaceFormattingOptions.ItemFormatting;
+            ColorSelectorHelpers.SelectHighlightColor(this.ctlHighlightColor, WdColorIndex.wdYellow);
             UpdateListStatus();
             UpdateFormattingControls();
 
