@@ -219,6 +219,10 @@ namespace MinoVel
                 _updatingLists = false;
                 return;
             }
+            // Saving a new list first adds and selects it; the list chosen is shown again.
+            _updatingLists = true;
+            this.cboLists.SelectedItem = list;
+            _updatingLists = false;
             _selectedList = list;
             this.AfterListSelected?.Invoke(this, EventArgs.Empty);
         }

@@ -275,10 +275,10 @@ namespace MinoVel
 		/// <returns>System.Boolean.</returns>
 		private bool SaveChangesToCurrentList(bool prompt = true)
 		{
-			// A missing or NewList selection returns false, which callers treat as cancel. This
-			// happens before any prompt, so the NewList branch below is never reached from here.
+			// A missing or uninitialized selection has nowhere to save to and returns false, which
+			// callers treat as cancel. A NewList is named and saved in the branch below.
 			ToolItemList selList = _ctl.SelectedList;
-			if ((selList == null) || (selList.Type == ToolItemListType.NewList))
+			if ((selList == null) || (selList.Type == ToolItemListType.NotInitialized))
 			{
 				return false;
 			}
