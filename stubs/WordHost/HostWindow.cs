@@ -43,6 +43,9 @@ namespace WordHost
             _text.SelectionChanged += (s, e) => SelectionFromView();
             _text.KeyPress += TypeIntoDocument;
             _text.KeyDown += DeleteInDocument;
+            // A click into the text gives it the focus, as in Word: after a modal dialogue the focus is nowhere
+            // (Mono leaves re-activating the owner to a window manager) and key presses reached no shortcut.
+            _text.MouseDown += (s, e) => _text.Focus();
             var status = new StatusStrip();
             status.Items.AddRange(new ToolStripItem[] { _hostStatus, _addinStatus });
             Controls.Add(_text);

@@ -69,7 +69,7 @@ namespace MinoVel.Tests
 			}
 		}
 
-		private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+		internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
 		{
 			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 		}

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using AddinExpress.MSO;
+using AddinExpress.WD;
+using JaldeNia.UI;
 using Microsoft.Office.Interop.Word;
 using Xunit;
 
@@ -66,6 +69,49 @@ namespace MinoVel.Tests
 			Assert.Equal(WdColorIndex.wdYellow, table.Rows[2].Cells[2].Range.HighlightColorIndex);
 			Assert.Equal(WdColorIndex.wdYellow, table.Rows[1].Cells[2].Range.HighlightColorIndex);
 			Assert.Equal(WdColorIndex.wdNoHighlight, table.Rows[2].Cells[1].Range.HighlightColorIndex);
+		}
+
+		[Fact]
+		public void HotKeySavedInThePaneRunsItsToolAtOnce()
+		{
+			Application app = NewApp("One.\rTwo.");
+			var module = new AddinModule();
+			module.Startup(app);
+			WordDualLanguageAssistantTaskPane pane = null;
+			try
+			{
+				module.GetComponents<ADXRibbonButton>().First(b => b.Caption == Properties.Resources.Tool_DualLanguageAssistant_Title_Short).PerformClick();
+				pane = (WordDualLanguageAssistantTaskPane)module.GetComponents<ADXWordTaskPanesCollectionItem>()
+					.First(i => i.TaskPaneClassName == typeof(WordDualLanguageAssistantTaskPane).FullName).CurrentTaskPaneInstance;
+				using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+				{
+					timer.Tick += (sender, e) =>
+					{
+						foreach (var dlg in System.Windows.Forms.Application.OpenForms.OfType<SetHotKeySimpleDlg>().ToList())
+						{
+							dlg.HotKey = new HotKey("Ctrl+Alt+T");
+							dlg.DialogResult = System.Windows.Forms.DialogResult.OK;
+						}
+					};
+					timer.Start();
+					// The table tool's Modify Hot Key button, the first of the two.
+					ConfigurationDlgTests.Descendants(pane).OfType<System.Windows.Forms.Button>()
+						.First(b => b.Text == Properties.Resources.DualLangAssistant_Button_ModifyHotKey).PerformClick();
+				}
+
+				Assert.True(module.PressShortcut("Ctrl+Alt+T"));
+				Assert.Equal(2, app.ActiveDocument.Tables[1].Rows.Count);
+			}
+			finally
+			{
+				// The key is saved in the user's Default profile: cleared again for the next pane.
+				if (pane != null)
+				{
+					pane.SettingsControl.TableToolHotKey = HotKey.Empty;
+					pane.SaveDefaultProfile();
+				}
+				module.Shutdown();
+			}
 		}
 
 		[Fact]
