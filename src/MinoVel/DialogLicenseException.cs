@@ -269,12 +269,16 @@ namespace MinoVel
 
             this.lnkCopy.Top = this.lblExceptionDetails.Top;
             this.lnkCopy.Left = this.txtExceptionMessage.Right - this.lnkCopy.Width;
+            ControlLayoutHelpers.SetMaximumWidth(
+                this.lblExceptionDetails, this.lnkCopy.Left - this.lblExceptionDetails.Left);
+            FitWrappedLabelHeight(this.lblExceptionDetails);
 
             ControlLayoutHelpers.OffsetDownFromControlEdge(
                 this.txtExceptionMessage, this.lblExceptionDetails, 0);
 
             ControlLayoutHelpers.SetMaximumWidth(
                 this.lnkInstructions, this.ClientSize.Width - this.lnkInstructions.Left * 2);
+            FitWrappedLabelHeight(this.lnkInstructions);
             ControlLayoutHelpers.OffsetDownFromControlEdge(
                 this.lnkInstructions, this.txtExceptionMessage, 10);
 
