@@ -48,8 +48,14 @@ namespace TenTec.Windows.iGridLib
 			_toolTipTimer.Tick += (sender, e) =>
 			{
 				_toolTipTimer.Stop();
-				if (!string.IsNullOrEmpty(_toolTipText))
-					_toolTip.Show(_toolTipText, this, PointToClient(MousePosition + new Size(0, 20)), 5000);
+				if (string.IsNullOrEmpty(_toolTipText))
+					return;
+				// Kept on the screen (Mono's ToolTip.Show does not move it): the tip is its text plus a border.
+				Point at = MousePosition + new Size(0, 20);
+				Size size = TextRenderer.MeasureText(_toolTipText, DefaultFont) + new Size(4, 3);
+				Rectangle screen = Screen.FromPoint(at).WorkingArea;
+				at = new Point(Math.Max(screen.Left, Math.Min(at.X, screen.Right - size.Width)), at.Y + size.Height > screen.Bottom ? MousePosition.Y - size.Height : at.Y);
+				_toolTip.Show(_toolTipText, this, PointToClient(at), 5000);
 			};
 			EditMode = DataGridViewEditMode.EditProgrammatically;
 			RowHeadersVisible = false;
@@ -866,6 +872,10 @@ namespace TenTec.Windows.iGridLib
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			HideToolTip();
+			// A right-click on a selected row keeps the selection for the context menu (Mono's grid selects the clicked cell alone).
+			HitTestInfo hit = HitTest(e.X, e.Y);
+			if (e.Button == MouseButtons.Right && hit.Type == DataGridViewHitTestType.Cell && Rows[hit.RowIndex].Selected)
+				return;
 			base.OnMouseDown(e);
 		}
 

@@ -242,5 +242,26 @@ namespace MinoVel.Tests
 				Assert.Equal("The color, the grey; the hue, the gray.\r", doc.Content.Text);
 			}
 		}
+
+		[Fact]
+		public void UncheckSelectedFromARightClickOnASelectedResultUnchecksEverySelectedResult()
+		{
+			Document doc = NewDocument("The colour, the colour, the colour.");
+			using (var ctl = new WordMultipleReplaceCtl())
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] { new WordMultipleReplaceTextItem { FindText = "colour", ReplacementText = "color" } });
+				Answering(() => Click(ctl, "btnFindAll"));
+
+				var grid = (TenTec.Windows.iGridLib.iGrid)typeof(WordMultipleReplaceCtl).GetField("grdResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+				grid.Rows[0].Selected = grid.Rows[1].Selected = true;
+				System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(1, 1, false);
+				typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+					new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
+				var uncheck = (System.Windows.Forms.ToolStripItem)typeof(WordMultipleReplaceCtl).GetField("mnuUnCheckSelected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+				uncheck.PerformClick();
+				Assert.Equal(new[] { ctl.Results[2] }, ctl.CheckedResults);
+			}
+		}
 	}
 }
