@@ -82,15 +82,16 @@ namespace MinoVel {
             this.cboLists.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboLists.Location = new System.Drawing.Point(3, 4);
             this.cboLists.Name = "cboLists";
-            this.cboLists.Size = new System.Drawing.Size(103, 28);
+            this.cboLists.Size = new System.Drawing.Size(87, 28);
             this.cboLists.TabIndex = 0;
             // 
             // btnListSave
             // 
             this.btnListSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnListSave.Location = new System.Drawing.Point(109, 3);
+            this.btnListSave.AutoSize = true;
+            this.btnListSave.Location = new System.Drawing.Point(93, 3);
             this.btnListSave.Name = "btnListSave";
-            this.btnListSave.Size = new System.Drawing.Size(44, 30);
+            this.btnListSave.Size = new System.Drawing.Size(60, 30);
             this.btnListSave.TabIndex = 1;
             this.btnListSave.Text = global::MinoVel.Properties.Resources._ToolItemList_Save;
             this.toolTip.SetToolTip(this.btnListSave, global::MinoVel.Properties.Resources.Grid_ButtonTooltip_Save);
