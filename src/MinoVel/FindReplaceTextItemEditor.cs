@@ -1671,6 +1671,7 @@ namespace MinoVel
             // 
             // btnFindWhatInsert
             // 
+            this.btnFindWhatInsert.AutoSize = true;
             this.btnFindWhatInsert.Location = new System.Drawing.Point(374, 71);
             this.btnFindWhatInsert.Name = "btnFindWhatInsert";
             this.btnFindWhatInsert.Size = new System.Drawing.Size(69, 23);
@@ -1703,6 +1704,7 @@ namespace MinoVel
             this.chkFindWhatFormatting.TabIndex = 5;
             this.chkFindWhatFormatting.Text = "Find text with specific formatting";
             this.chkFindWhatFormatting.UseVisualStyleBackColor = true;            
+            this.btnReplaceWithInsert.AutoSize = true;
             this.btnReplaceWithInsert.Location = new System.Drawing.Point(374, 316);
             this.btnReplaceWithInsert.Name = "btnReplaceWithInsert";
             this.btnReplaceWithInsert.Size = new System.Drawing.Size(69, 23);

@@ -656,7 +656,9 @@ namespace MinoVel
         {
             if (txtFindWhat.Text.Trim() == String.Empty)
             {
-                MessageBox.Show(Resources.Warning_EmptyTextbox, Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                // The text is markup naming the field: a plain message box drops the tags and breaks the line at <br/>.
+                MessageBox.Show(Regex.Replace(String.Format(Resources.Warning_EmptyTextbox, lblFindWhat.Text.TrimEnd(':')), "<[^>]*>",
+                    m => m.Value == "<br/>" ? Environment.NewLine : ""), Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 txtFindWhat.Focus();
 				return;
 			}
@@ -1034,6 +1036,7 @@ namespace MinoVel
             // 
             // btnInsert
             // 
+            btnInsert.AutoSize = true;
             btnInsert.Location = new System.Drawing.Point(373, 56);
             btnInsert.Name = "btnInsert";
             btnInsert.Size = new System.Drawing.Size(69, 23);

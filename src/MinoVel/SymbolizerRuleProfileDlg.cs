@@ -1028,6 +1028,7 @@ namespace MinoVel
             {
                 System.IO.File.Delete(fn);
             }
+            _changesMade = true;
 
             try
             {

@@ -234,6 +234,7 @@ namespace MinoVel
                     MinimizeReplacedTextLength = _ctl.MinimizeReplacedTextLength
                 };
                 processor.Process(new List<WordMultipleReplaceRangeMatch> { _currentMatch }, null, CancellationToken.None);
+                _ctl.RefreshResults();
                 if (processor.MatchSkippedFieldOverlapCount > 0)
                 {
                     MessageBox.Show(Properties.Resources.MultipleReplace_Prompt_ReplacementImpossibleFieldOverlap,
@@ -278,6 +279,7 @@ namespace MinoVel
             }
 
             IDocumentProcessingResult result = processor.Process(app.ActiveDocument, null);
+            _ctl.RefreshResults();
             MessageBox.Show(result.DetailedInformation, Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
             AppFindReplaceHelpers.ShowSearchItemListErrors(processor.FailedItemsInfo, true);
         }

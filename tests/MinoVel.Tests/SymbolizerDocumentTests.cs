@@ -13,8 +13,8 @@ namespace MinoVel.Tests
 {
 	/// <summary>
 	/// The symbolizer's job on a document in the Word stand-in: the default profile's rule matches
-	/// found over the document and corrected, as the pane's control does it; a profile edited in the
-	/// profile manager opened from the pane.
+	/// found over the document and corrected, as the pane's control does it; a profile edited or
+	/// removed in the profile manager opened from the pane.
 	/// </summary>
 	public class SymbolizerDocumentTests
 	{
@@ -107,6 +107,56 @@ namespace MinoVel.Tests
 
 					Assert.Equal(name, ctl.SelectedProfileName);
 					Assert.False(ctl.Profiles.Single(p => p.Name == name).IsRuleActive(SymbolizerRuleType.GlobalSymbolsEllipsis));
+				}
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void AProfileRemovedInTheManagerOpenedFromThePaneIsNoLongerListedByThePane()
+		{
+			string name = "test-" + Guid.NewGuid().ToString("N");
+			SymbolizerProfile saved = new SymbolizerDefaultProfileFactory { UseFile = false }.Create();
+			saved.Name = name;
+			string path = Path.Combine(SymbolizerHelpers.GetProfileFolderPath(), name + "." + SymbolizerHelpers.GetProfileFileExtension());
+			new SymbolizerProfileReaderWriter { FilePath = path }.Write(saved);
+			try
+			{
+				var ctl = new WordSymbolizerCtl();
+				new WordSymbolizerCtlUiManager(ctl);
+				Assert.Contains(ctl.Profiles, p => p.Name == name);
+
+				using (var form = new Form())
+				using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+				{
+					form.Controls.Add(ctl);
+					form.Show();
+					bool removed = false;
+					timer.Tick += (sender, e) =>
+					{
+						var forms = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList();
+						Form question = forms.FirstOrDefault(f => f.Modal && !(f is SymbolizerRuleProfileDlg));
+						SymbolizerRuleProfileDlg dlg = forms.OfType<SymbolizerRuleProfileDlg>().FirstOrDefault();
+						if (question != null)
+							question.DialogResult = DialogResult.Yes;
+						else if (dlg != null && !removed)
+						{
+							removed = true;
+							dlg.SetSelectedProfile(name);
+							// Clicked outside the tick: Mono fires no tick of a timer while its handler runs.
+							dlg.BeginInvoke((Action)((Button)dlg.Controls.Find("btnRemoveProfile", true)[0]).PerformClick);
+						}
+						else if (dlg != null)
+							((Button)dlg.Controls.Find("btnClose", true)[0]).PerformClick();
+					};
+					timer.Start();
+					((Button)ctl.Controls["btnManageProfiles"]).PerformClick();
+
+					Assert.False(File.Exists(path));
+					Assert.DoesNotContain(ctl.Profiles, p => p.Name == name);
 				}
 			}
 			finally
