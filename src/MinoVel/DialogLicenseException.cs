@@ -197,15 +197,18 @@ namespace MinoVel
             }
             else
             {
+                // The template is markup: a plain link label drops its tags (<b>..</b>).
+                string template = System.Text.RegularExpressions.Regex.Replace(InstructionsTemplate, "<[^>]*>", "");
+
                 // The instructions text contains a placeholder for the support email. Need to discover
                 // where that placeholder is so we can make it a link.
-                int index = InstructionsTemplate.IndexOf(
+                int index = template.IndexOf(
                     "{0}",
                     StringComparison.Ordinal);
 
                 if (index >= 0)
                 {
-                    this.lnkInstructions.Text = string.Format(InstructionsTemplate, "support@helpdesk.example");
+                    this.lnkInstructions.Text = string.Format(template, "support@helpdesk.example");
 
                     this.lnkInstructions.LinkArea =
                         new LinkArea(index, "support@helpdesk.example".Length);
@@ -214,7 +217,7 @@ namespace MinoVel
                 }
                 else
                 {
-                    this.lnkInstructions.Text = InstructionsTemplate;
+                    this.lnkInstructions.Text = template;
                 }
             }
 
