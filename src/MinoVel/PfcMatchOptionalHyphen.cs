@@ -22,6 +22,11 @@ namespace MinoVel
             // The text is captured at creation so that a later verification can tell whether the
             // user has edited the range.
             _verificationText = workingRange.Text;
+            // The context is the hyphen's word, so that a results list shows where it is.
+            object wdWord = Word.WdUnits.wdWord, wdMove = 0, wdExtend = 1;
+            _contextRange = workingRange.Duplicate;
+            _contextRange.StartOf(ref wdWord, ref wdMove);
+            _contextRange.EndOf(ref wdWord, ref wdExtend);
         }
 
         public override JaldeNia.RangeOffsets SortingRangeOffsets

@@ -43,16 +43,16 @@ namespace MinoVel
 
         /// <summary>
         /// Replaces the results lists with one list per check active in the profile, each holding
-        /// that check's matches.
+        /// that check's matches (found in the document of app, which the lists select them in).
         /// </summary>
-        public void ShowResults(PfcProfile profile, List<PfcMatchRecord> foundIssues)
+        public void ShowResults(PfcProfile profile, List<PfcMatchRecord> foundIssues, Microsoft.Office.Interop.Word.Application app)
         {
             ClearResults();
             foreach (PfcCheckType checkType in (profile.ChecksOrder.Count > 0) ? profile.ChecksOrder : PfcHelpers.GetAvailableChecks())
             {
                 if (!profile.IsCheckActive(checkType))
                     continue;
-                var list = new PfcResultsListCtl(checkType, profile.GetCheckSettings(checkType).Parameters) { Dock = DockStyle.Top };
+                var list = new PfcResultsListCtl(checkType, profile.GetCheckSettings(checkType).Parameters, app) { Dock = DockStyle.Top };
                 list.AddResults(foundIssues.FindAll(record => record.Match.CheckType == checkType));
                 ResultLists.Add(list);
                 this.pnlResults.Controls.Add(list);

@@ -60,7 +60,7 @@ namespace MinoVel
 			_checkedSelectionStart = AppObject.Selection.Start;
 			_checkedSelectionEnd = AppObject.Selection.End;
 			PfcDocumentContentReport report = analyzer.Analyze(_checkedDocument, AppObject.Selection, null);
-			_ctl.ShowResults(profile, analyzer.FoundIssues);
+			_ctl.ShowResults(profile, analyzer.FoundIssues, AppObject);
 			foreach (PfcResultsListCtl list in _ctl.ResultLists)
 			{
 				list.ShowListButtonClicked += (sender, e) => RunGuarded(() => ShowList((PfcResultsListCtl)sender));

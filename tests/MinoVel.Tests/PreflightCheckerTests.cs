@@ -184,7 +184,8 @@ namespace MinoVel.Tests
 				Assert.Equal(new[] { PfcCheckType.TabCharacters, PfcCheckType.ExcessiveSpaces, PfcCheckType.FootnoteShiftAfterPunctuation },
 					ctl.ResultLists.Where(l => l.HasResults).Select(l => l.CheckType).ToArray());
 				manager.CorrectDocument();
-				Assert.Equal("One two. Three hid high hyphen end X.\u0002\r", doc.Content.Text);
+				// Tabs are listed unticked by default (their check's DefaultUncheckAll).
+				Assert.Equal("One two.\tThree hid high hyphen end X.\u0002\r", doc.Content.Text);
 				Assert.Equal(0, R(doc, 15, 18).Font.Hidden);
 				Assert.Equal(WdColorIndex.wdNoHighlight, R(doc, 19, 23).HighlightColorIndex);
 				Assert.Empty(ctl.ResultLists);
@@ -209,10 +210,39 @@ namespace MinoVel.Tests
 				PfcResultsListCtl list = ctl.ResultLists.Single();
 				// The check counts the hidden passages; by default it lists none of them.
 				Assert.Equal(new object[] { 2, false }, new object[] { list.GetFoundIssueCount(), list.HasResults });
-				System.Windows.Forms.Button showList = list.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single();
+				System.Windows.Forms.Button showList = list.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<System.Windows.Forms.Button>()).Single();
 				Assert.Equal(Properties.Resources.PreflightChecker_Settings_HiddenText_ShowList, showList.Text);
 				showList.PerformClick();
-				Assert.Equal(new[] { "two", "four" }, list.GetProcessingScope().Matches.Select(m => m.MatchRecord.Match.WorkingRange.Text).ToArray());
+				TenTec.Windows.iGridLib.iGrid grid = list.Controls.OfType<TenTec.Windows.iGridLib.iGrid>().Single();
+				Assert.Equal(new[] { "two", "four" }, grid.Rows.Cast<TenTec.Windows.iGridLib.iGRow>().Select(r => ((PfcMatchRecord)r.Cells[0].AuxValue).Match.WorkingRange.Text).ToArray());
+				// The list reports what the check's action does to the whole document; Ignore does nothing.
+				Assert.Null(list.GetProcessingScope());
+			}
+		}
+
+		[Fact]
+		public void AListOfAnUncheckAllCheckStartsUntickedAndCorrectsATickedRowWithTheActionAndColourChosenInIt()
+		{
+			Document doc = NewDoc(out Application app, "\tOne two\tthree");
+			using (var ctl = new WordPreflightCheckerCtl())
+			{
+				var manager = new WordPreflightCheckerCtlUiManager(ctl) { AppObject = app };
+				var profile = Profile(PfcCheckType.TabCharacters);
+				Params<PfcCheckParamsTabs>(profile, PfcCheckType.TabCharacters).DefaultUncheckAll = true;
+				ctl.Profiles = new System.Collections.Generic.List<PfcProfile> { profile };
+				manager.CheckDocument();
+				PfcResultsListCtl list = ctl.ResultLists.Single();
+				TenTec.Windows.iGridLib.iGrid grid = list.Controls.OfType<TenTec.Windows.iGridLib.iGrid>().Single();
+				Assert.Equal(new object[] { false, false }, grid.Rows.Cast<TenTec.Windows.iGridLib.iGRow>().Select(r => r.Cells[0].Value).ToArray());
+				// The second tab would be replaced with a space: the list's Action box makes it highlighted, in the colour of its colour box.
+				var boxes = list.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<System.Windows.Forms.ComboBox>()).ToList();
+				System.Windows.Forms.ComboBox action = boxes.Single(b => !(b is JaldeNia.UI.WordColorPickerComboBox));
+				action.SelectedItem = PfcModificationOptionLibrary.Instance.StandardOptionHighlightInColor;
+				boxes.OfType<JaldeNia.UI.WordColorPickerComboBox>().Single().SelectedColors = new JaldeNia.UI.WordColorPickerComboBox.SelectedColor(JaldeNia.UI.ColorSelectorColorType.NormalColor, JaldeNia.UI.ColorSelector.WordColorIndexToColor((int)WdColorIndex.wdTurquoise));
+				grid.Rows[1].Cells[0].Value = true;
+				manager.CorrectDocument();
+				Assert.Equal("\tOne two\tthree\r", doc.Content.Text);
+				Assert.Equal(new[] { WdColorIndex.wdNoHighlight, WdColorIndex.wdTurquoise }, new[] { R(doc, 0, 2).HighlightColorIndex, R(doc, 7, 10).HighlightColorIndex });
 			}
 		}
 

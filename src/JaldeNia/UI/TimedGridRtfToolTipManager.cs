@@ -8,8 +8,8 @@ namespace JaldeNia.UI
     /// <summary>
     /// Shows a rich text tooltip for the cells of one grid column: once the mouse has rested on
     /// such a cell for TooltipInterval milliseconds, the RTF from GenerateRtf appears in a small
-    /// borderless window at GetTooltipSuggestedDisplayLocation, until the mouse moves to another
-    /// cell or leaves the grid.
+    /// borderless window at GetTooltipSuggestedDisplayLocation (kept on the screen), until the
+    /// mouse moves to another cell or leaves the grid.
     /// </summary>
     internal abstract class TimedGridRtfToolTipManager : IGridRtfToolTipManager
     {
@@ -107,7 +107,12 @@ namespace JaldeNia.UI
             _tipBox.Rtf = rtf;
             Size size = TextRenderer.MeasureText(_tipBox.Text, _tipBox.Font, new Size(500, 0), TextFormatFlags.WordBreak);
             _tipWindow.Size = new Size(System.Math.Min(520, size.Width + 24), System.Math.Min(400, size.Height + 16));
-            _tipWindow.Location = GetTooltipSuggestedDisplayLocation(_grid, _hoveredCell);
+            // The suggested place is moved left or up as far as the tooltip would leave its screen.
+            Point location = GetTooltipSuggestedDisplayLocation(_grid, _hoveredCell);
+            Rectangle screen = Screen.FromPoint(location).WorkingArea;
+            location.X = System.Math.Max(screen.Left, System.Math.Min(location.X, screen.Right - _tipWindow.Width));
+            location.Y = System.Math.Max(screen.Top, System.Math.Min(location.Y, screen.Bottom - _tipWindow.Height));
+            _tipWindow.Location = location;
             _tipWindow.Show();
         }
 
