@@ -435,10 +435,10 @@ namespace JaldeNia.IO
 			}
 			// Waits at most attemptCount + 1 times; with the defaults that is up to 6 waits of 500
 			// ms before one final delete attempt.
-			for (int i = 0; IsFileLocked(filePath) && i <= attemptCount; i++) {
-				System.Threading.Thread.Sleep(timeOutMs);
-			}
 			try {
+				for (int i = 0; IsFileLocked(filePath) && i <= attemptCount; i++) {
+					System.Threading.Thread.Sleep(timeOutMs);
+				}
 				File.Delete(filePath);
 				return true;
 			}
@@ -446,6 +446,9 @@ namespace JaldeNia.IO
 				// Can be one of two errors:
 				//   HRESULT: 0x80070020 (ERROR_SHARING_VIOLATION);
 				//	 HRESULT: 0x80070091 (ERROR_DIR_NOT_EMPTY);
+			}
+			catch (UnauthorizedAccessException) {
+				// Read-only or access-protected file.
 			}
 			return false;
 		}
