@@ -36,9 +36,8 @@ namespace JaldeNia.IO
             _lineReaderWriter;
 
         /// <summary>
-        /// The no-dot extension is used only for listing folder files and is never updated by the
-        /// FileExtension setter, so setting a new extension changes the file names built for load
-        /// and save but not which files are found.
+        /// The no-dot extension is used only for listing folder files and is kept in step with
+        /// the dotted extension by the FileExtension setter.
         /// </summary>
         private string
             _fileExtension = ".txt",          // default extension with leading dot
@@ -74,6 +73,7 @@ namespace JaldeNia.IO
                 // If extension has no leading dot, add it:
                 if (_fileExtension.Substring(0, 1) != ".")
                     _fileExtension = "." + _fileExtension;
+                _fileExtensionNoDot = _fileExtension.Substring(1);
             }
         }
         #endregion Public properties
@@ -228,9 +228,8 @@ namespace JaldeNia.IO
                             // Instruction section.
                             string instructionString = line.Substring(1, line.Length - 2);
 
-                            // Split on every colon, so a header holding more than one colon yields
-                            // more than two parts and is ignored as a whole.
-                            string[] instructionNameValue = instructionString.Split(_instructionNameValueSeparators);
+                            // Split on the first colon only, so a colon in a value stays part of it.
+                            string[] instructionNameValue = instructionString.Split(_instructionNameValueSeparators, 2);
                             // The "options" keyword is matched case-insensitively; other bracketed
                             // instructions are skipped.
                             if (instructionNameValue.Length == 2 && string.Compare(instructionNameValue[0].Trim(), "options", System.StringComparison.OrdinalIgnoreCase) == 0)
@@ -302,8 +301,7 @@ namespace JaldeNia.IO
 
             List<TabulatedDataManagerSection<T>> loadedSections = new List<TabulatedDataManagerSection<T>>();
 
-            // Only files with the default extension without the dot are listed, whatever
-            // FileExtension was set to.
+            // Only files with the current extension without the dot are listed.
             List<string> filePaths =
                 FileFolderHelpers.GetDirectoryFilesSimple(folderPath, _fileExtensionNoDot);
             
@@ -417,12 +415,12 @@ namespace JaldeNia.IO
                         }
                     }
                 }
-            }
-            finally
-            {
                 // Finally, if temporary file was created succesfully, move the temporary file
                 // to the destination path and rename it accordingly.
                 File.Copy(tempFilePath, sectionFilePath, true);
+            }
+            finally
+            {
                 File.Delete(tempFilePath);
             }
 
@@ -462,12 +460,12 @@ namespace JaldeNia.IO
                         sw.WriteLine(_lineReaderWriter.WriteLine(item));
                     }
                 }
-            }
-            finally
-            {
                 // Finally, if temporary file was created succesfully, move the temporary file
                 // to the destination path and rename it accordingly.
                 File.Copy(tempFilePath, filePath, true);
+            }
+            finally
+            {
                 File.Delete(tempFilePath);
             }
 
@@ -534,7 +532,7 @@ namespace JaldeNia.IO
                             // Instruction section.
                             string instructionString = line.Substring(1, line.Length - 2);
 
-                            string[] instructionNameValue = instructionString.Split(_instructionNameValueSeparators);
+                            string[] instructionNameValue = instructionString.Split(_instructionNameValueSeparators, 2);
                             if (instructionNameValue.Length == 2 && string.Compare(instructionNameValue[0].Trim(), "options", System.StringComparison.OrdinalIgnoreCase) == 0)
                             {
                                 string[] parameters = instructionNameValue[1].Trim().Split(_parameterSeparators);
