@@ -183,9 +183,8 @@ namespace JaldeNia.IO
             
         private string _fileExtension = ".txt";
         /// <summary>
-        /// The file listing uses this fixed extension, without the dot, and not FileExtension.
-        /// Changing FileExtension alone changes how paths are built, but not which files are
-        /// listed.
+        /// The file listing uses this extension, without the dot. It is kept in step with
+        /// FileExtension, so the files listed match how paths are built.
         /// </summary>
         private string _fileExtensionNoDot = "txt";
 
@@ -232,6 +231,7 @@ namespace JaldeNia.IO
                 // extension always have a dot.
                 if (!_fileExtension.StartsWith("."))
                     _fileExtension = "." + _fileExtension;
+                _fileExtensionNoDot = _fileExtension.Substring(1);
             }
         }
         #endregion
@@ -406,10 +406,9 @@ namespace JaldeNia.IO
                         {
                             // Only a bracketed line with no tab counts as an options line. An item
                             // line that happens to be bracketed still holds a tab from the written
-                            // separators, so it stays an item. The inner text must split on ':'
-                            // into exactly two parts, so a description holding ':' makes the whole
-                            // options line ignored.
-                            string[] optionTexts = line.Substring(1, line.Length - 2).Split(_instructionNameValueSeparators);
+                            // separators, so it stays an item. The inner text is split on the
+                            // first ':' only, so a description holding ':' keeps it.
+                            string[] optionTexts = line.Substring(1, line.Length - 2).Split(_instructionNameValueSeparators, 2);
                             if (optionTexts.Length == 2 && string.Compare(optionTexts[0].Trim(), "options", StringComparison.OrdinalIgnoreCase) == 0)
                             {
                                 // Options are separated by ';', and each one is either
@@ -485,7 +484,7 @@ namespace JaldeNia.IO
 
             List<TabulatedFileDataManagerSection<T>> sections = new List<TabulatedFileDataManagerSection<T>>();
 
-            // Only files with the fixed "txt" extension are listed. Each one becomes a section
+            // Only files with the current extension are listed. Each one becomes a section
             // named after its file.
             List<string> filesInfo = FileFolderHelpers.GetDirectoryFilesSimple(folderPath, _fileExtensionNoDot);
             if (filesInfo == null || filesInfo.Count == 0)
@@ -587,7 +586,7 @@ namespace JaldeNia.IO
                     {
                         if (optionSData != string.Empty)
                             optionSData += "; ";
-                        // Brackets, ';' and '=' in the description become '_', so the written
+                        // Tabs, brackets, ';' and '=' in the description become '_', so the written
                         // options line still splits the same way when read.
                         optionSData += string.Format("description={0}", RemoveIllegalCharactersOptionString(section.Description));
                     }
@@ -617,11 +616,11 @@ namespace JaldeNia.IO
 
                     }
                 }
+                File.Copy(tempFilePath, filePath, true);
             }
             finally
             {
-                // The target is overwritten, and the temporary file is removed afterwards.
-                File.Copy(tempFilePath, filePath, true);
+                // The target is overwritten once the write completes, and the temporary file is removed afterwards.
                 File.Delete(tempFilePath);
             }
 
@@ -660,10 +659,10 @@ namespace JaldeNia.IO
                         sWriter.WriteLine(_lineReaderWriter.WriteLine(item));
                     }
                 }
+                File.Copy(tempFilePath, filePath, true);
             }
             finally
             {
-                File.Copy(tempFilePath, filePath, true);
                 File.Delete(tempFilePath);
             }
 
@@ -734,7 +733,7 @@ namespace JaldeNia.IO
                         //We need to be as options line (only)! no tabs...
                         if (line.Length > 2 && line[0] == '[' && line[line.Length - 1] == ']' && line.IndexOf('\t') == -1)
                         {
-                            string[] optionTexts = line.Substring(1, line.Length - 2).Split(_instructionNameValueSeparators);
+                            string[] optionTexts = line.Substring(1, line.Length - 2).Split(_instructionNameValueSeparators, 2);
                             if (optionTexts.Length == 2 && 
                                 string.Compare(optionTexts[0].Trim(), "options", StringComparison.OrdinalIgnoreCase) == 0)
                             {
@@ -809,8 +808,9 @@ namespace JaldeNia.IO
         /// <returns>The cleared string.</returns>
         private string RemoveIllegalCharactersOptionString(string text)
         {
-            // Tabs and ':' are not replaced.
+            // Tabs are replaced as well.
             StringBuilder sb = new StringBuilder(text);
+            sb.Replace('\t', '_');
             sb.Replace('[', '_');
             sb.Replace(']', '_');
             sb.Replace(';', '_');
