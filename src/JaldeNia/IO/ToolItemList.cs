@@ -44,7 +44,9 @@ namespace JaldeNia.IO
 				if (obj1.Type == ToolItemListType.ConfigurationList) {
 					return -1;
 				}
-				return 1;
+				if (obj2.Type == ToolItemListType.ConfigurationList) {
+					return 1;
+				}
 			}
 			// Items of the same type are ordered by the name shown to the user, falling back to
 			// Name.
