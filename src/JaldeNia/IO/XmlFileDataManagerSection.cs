@@ -312,9 +312,8 @@ namespace JaldeNia.IO
 			}
 			List<XmlFileDataManagerSection<T>> sections = new List<XmlFileDataManagerSection<T>>();
 			// Passes the extension without its dot because the matcher compares extensions with
-			// the dot stripped; a changed FileExtension is not used here and listing stays on
-			// "xml".
-			List<string> files = FileFolderHelpers.GetDirectoryFilesSimple(folderPath, _fileExtensionNoDot);
+			// the dot stripped.
+			List<string> files = FileFolderHelpers.GetDirectoryFilesSimple(folderPath, FileExtension.TrimStart('.'));
 			// An unreadable folder yields null from the helper and is treated as having no
 			// sections.
 			if (files == null || files.Count == 0) {
@@ -389,11 +388,10 @@ namespace JaldeNia.IO
 			string tempFilePath = Path.GetTempFileName();
 			try {
 				InternalWriteSectionToFilePath(tempFilePath, section);
+				File.Copy(tempFilePath, filePath, true);
 			}
 			finally {
-				// This copy also runs when writing failed, so the target may be overwritten with a
-				// partial or empty temporary file before the exception propagates.
-				File.Copy(tempFilePath, filePath, true);
+				// The temporary file is removed whether or not writing succeeded.
 				File.Delete(tempFilePath);
 			}
 			return true;
@@ -423,9 +421,9 @@ namespace JaldeNia.IO
 			section.Items.AddRange(items);
 			try {
 				InternalWriteSectionToFilePath(tempFilePath, section);
+				File.Copy(tempFilePath, filePath, true);
 			}
 			finally {
-				File.Copy(tempFilePath, filePath, true);
 				File.Delete(tempFilePath);
 			}
 			return true;
