@@ -132,7 +132,7 @@ namespace JaldeNia.Office.Word
 
 		public WdFieldType FieldType
 		{
-			get { return GetFieldType(_name); }
+			get { return GetFieldType(Name); }
 		}
 
 		public List<IWordFieldCodeElement> Elements
