@@ -329,11 +329,11 @@ namespace JaldeNia.Office.Word
                 {
                     var fieldBounds = boundsList[fIndex];
 
-                    // The condition keeps the largest RealStart seen so far, not the smallest,
-                    // despite the variable name; startBoundIndex follows whichever field set it.
-                    // Example: fields starting at 10 and 40 leave minStart at 40 and
-                    // startBoundIndex at 1.
-                    if (minStart == -1 || minStart < fieldBounds.RealStart)
+                    // The condition keeps the smallest RealStart seen so far;
+                    // startBoundIndex follows whichever field set it.
+                    // Example: fields starting at 10 and 40 leave minStart at 10 and
+                    // startBoundIndex at 0.
+                    if (minStart == -1 || minStart > fieldBounds.RealStart)
                     {
                         minStart = fieldBounds.RealStart;
                         startBoundIndex = fIndex;
