@@ -142,14 +142,17 @@ namespace JaldeNia.Office.Word
 				}
 
 				intTemp = rangeFont.DoubleStrikeThrough;
-				// A mixed double strikethrough sets no flag of its own. It is read per run only
-				// because it sits under the Strikethrough flag; if strikethrough is uniform it
-				// stays unread.
+				// A mixed double strikethrough raises the Strikethrough flag it shares with
+				// StrikeThrough, so both are read per run.
 				if (intTemp != (int)Word.WdConstants.wdUndefined)
 				{
 					coreFormatting.DoubleStrikeThrough = intTemp == (int)Word.WdTrueFalse.wdTrue
 						? MixedBoolean.True
 						: MixedBoolean.False;
+				}
+				else
+				{
+					mixedFormatting |= WordFindReplaceFontFormattingEnum.Strikethrough;
 				}
 
 				intTemp = rangeFont.Subscript;
@@ -165,13 +168,17 @@ namespace JaldeNia.Office.Word
 				}
 
 				intTemp = rangeFont.Superscript;
-				// Superscript shares the Position flag with Subscript. A mixed superscript alone
-				// adds no flag here.
+				// Superscript shares the Position flag with Subscript. A mixed superscript raises
+				// it as well.
 				if (intTemp != (int)Word.WdConstants.wdUndefined)
 				{
 					coreFormatting.Superscript = intTemp == (int)Word.WdTrueFalse.wdTrue
 						? MixedBoolean.True
 						: MixedBoolean.False;
+				}
+				else
+				{
+					mixedFormatting |= WordFindReplaceFontFormattingEnum.Position;
 				}
 
 				intTemp = rangeFont.SmallCaps;
@@ -187,13 +194,17 @@ namespace JaldeNia.Office.Word
 				}
 
 				intTemp = rangeFont.AllCaps;
-				// AllCaps shares the Caps flag with SmallCaps, which is the only one that raises
+				// AllCaps shares the Caps flag with SmallCaps; either one raises
 				// it.
 				if (intTemp != (int)Word.WdConstants.wdUndefined)
 				{
 					coreFormatting.AllCaps = intTemp == (int)Word.WdTrueFalse.wdTrue
 						? MixedBoolean.True
 						: MixedBoolean.False;
+				}
+				else
+				{
+					mixedFormatting |= WordFindReplaceFontFormattingEnum.Caps;
 				}
 
 				intTemp = rangeFont.Hidden;
