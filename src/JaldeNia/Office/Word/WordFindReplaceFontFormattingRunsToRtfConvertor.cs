@@ -162,7 +162,7 @@ namespace JaldeNia.Office.Word
 		/// <summary>
 		/// AddColor adds a new RGB colour to the collection of colours if it cannot be
 		/// found in the collection and returns the index of the colour in the colour
-		/// collection (starting at 1).
+		/// collection (counted after the default colour, so starting at 2).
 		/// </summary>
 		/// <returns>The index of the colour in the RTF.</returns>
 		/// <param name="red">Red.</param>
@@ -176,14 +176,14 @@ namespace JaldeNia.Office.Word
 		/// <summary>
 		/// AddColor adds a new RGB colour to the collection of colours if it cannot
 		/// be found in the collection and returns the index of the colour in the
-		/// colour collection (starting at 1).
+		/// colour collection (counted after the default colour, so starting at 2).
 		/// </summary>
 		/// <returns>The index of the colour in the RTF.</returns>
 		/// <param name="color">Color.</param>
 		public int AddColor(Color color)
 		{
 			ThrowIfGeneratorIsNull();
-			return GetInternalColorIndex(color);
+			return GetInternalColorIndex(color) + 1;
 		}
 
 		/// <summary>
