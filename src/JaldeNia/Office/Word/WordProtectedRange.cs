@@ -214,11 +214,12 @@ namespace JaldeNia.Office.Word
             {
                 // MoveEnd can move fewer characters than requested near the story end, so the
                 // returned count is what gets stored.
+                int orgEnd = _range.End;
                 endOffset = _range.MoveEnd(Word.WdUnits.wdCharacter, endOffset);
                 _protectionEndOffset = endOffset;
-                // When the padded End reaches the story length, Unprotect sets End back to
-                // StoryLength instead of moving it back by the stored count.
-                if (_range.End == _range.StoryLength)
+                // An unmoved End means the range already ended at the story end. Unprotect
+                // then sets End to StoryLength instead of moving it back by the stored count.
+                if (orgEnd == _range.End)
                 {
                     _isAtStoryEnd = true;
                 }
