@@ -152,11 +152,12 @@ namespace JaldeNia.UI
             {
                 indexes.Add(row.Index);
             }
+            indexes.Sort();
 
 			bool ret = false;
 
             // Removing from the last collected index backwards keeps the earlier indexes valid,
-            // provided SelectedRows lists rows in ascending order.
+            // since the collected indexes are sorted in ascending order.
             for (int i = indexes.Count - 1; i >= 0; --i)
             {
                 grid.Rows.RemoveAt(indexes[i]);
@@ -182,7 +183,7 @@ namespace JaldeNia.UI
 
 			// Btw, if we're not in RowMode, SelectedRows can return duplicate rows since a row
 			// can have more than one cell selected. If RowMode, this won't happen.
-			List<int> ret = grid.SelectedRows.Cast<iGRow>().Select(row => row.Index).ToList();
+			List<int> ret = grid.SelectedRows.Cast<iGRow>().Select(row => row.Index).OrderBy(index => index).ToList();
 
 			return ret;
 		}
@@ -211,8 +212,8 @@ namespace JaldeNia.UI
 
 			if (delta < 0)
 			{
-				// indexes are taken in selection order; this check assumes indexes[0] is the
-				// topmost and the last entry the bottommost selected row.
+				// indexes are in ascending order; this check relies on indexes[0] being the
+				// topmost and the last entry being the bottommost selected row.
 				if (indexes[0] + delta < 0)
 				{
 					grid.Focus();
