@@ -124,10 +124,13 @@ namespace JaldeNia.UI
             if (!Clipboard.ContainsText()) return;
             // The caret ends up right after the inserted text. With caret 5 and 3 pasted
             // characters, it ends at 8.
+            // The inserted length is read back from the control, which may store a line break as
+            // one character or two.
             var caret = this.SelectionStart;
+            var keptLength = this.TextLength - this.SelectionLength;
             var text = Clipboard.GetText(TextDataFormat.UnicodeText);
             this.SelectedText = text;
-            this.SelectionStart = caret + text.Length;
+            this.SelectionStart = caret + this.TextLength - keptLength;
         }
 
         /// <summary>
