@@ -289,10 +289,12 @@ namespace MinoVel
             var resultList = new List<AuthorAnonymizerDocumentAnalysisResult>();
 
             // Only files still present after GetProcessableDocuments are analyzed, in
-            // SelectedFiles order, and path matching ignores case.
-            HashSet<string> normalizedProcessableDocuments = new HashSet<string>(GetProcessableDocuments(), StringComparer.OrdinalIgnoreCase);
+            // SelectedFiles order (or the active document in current-document mode), and path
+            // matching ignores case.
+            List<string> processableDocuments = GetProcessableDocuments();
+            HashSet<string> normalizedProcessableDocuments = new HashSet<string>(processableDocuments, StringComparer.OrdinalIgnoreCase);
 
-            foreach (string filePath in ctlFileSelector.SelectedFiles)
+            foreach (string filePath in optCurrentDocument.Checked ? processableDocuments : ctlFileSelector.SelectedFiles)
             {
                 if (!normalizedProcessableDocuments.Contains(filePath))
                 {
@@ -374,9 +376,26 @@ namespace MinoVel
                 {
                     documents = wordApp.Documents;
 
+                    // A document already open in the main Word is analyzed as it is and left open.
+                    bool alreadyOpen = false;
+                    foreach (Document openDocument in documents)
+                    {
+                        if (document == null &&
+                            string.Equals(WordHelpers.GetFullDocumentPath(openDocument), documentPath, StringComparison.OrdinalIgnoreCase))
+                        {
+                            document = openDocument;
+                            alreadyOpen = true;
+                        }
+                        else
+                        {
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(openDocument);
+                        }
+                    }
+
                     try
                     {
-                        document = documents.Open(documentPath, ReadOnly: true);
+                        if (document == null)
+                            document = documents.Open(documentPath, ReadOnly: true);
 
                     }
                     catch (Exception ex)
@@ -398,7 +417,7 @@ namespace MinoVel
                         AuthorAnonymizerDocumentAnalysisResult result = AnalyzeDocumentObjectForRemovePersonalInfoOnSaveSetting(document, documentPath);
 
                         // If this was the last document open, Word might exit. To avoid this, add a new document
-                        if (documents.Count == 1)
+                        if (!alreadyOpen && documents.Count == 1)
                         {
                             try
                             {
@@ -411,7 +430,8 @@ namespace MinoVel
                             }
                         }
 
-                        document.Close(false);
+                        if (!alreadyOpen)
+                            document.Close(false);
 
                         return result;
                     }
