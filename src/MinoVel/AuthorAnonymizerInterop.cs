@@ -319,7 +319,7 @@ namespace MinoVel
                 {
                     // Reuses ProcessAuthorValue, so comments are collected with the same trimming
                     // rules as revisions.
-                    if (ProcessAuthorValue(comment.Author))
+                    if (comment.Author != null && ProcessAuthorValue(comment.Author))
                     {
                         commentsCountForCurrentPart++;
                     }
