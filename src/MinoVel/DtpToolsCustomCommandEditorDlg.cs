@@ -738,7 +738,9 @@ namespace MinoVel
                     return rv2;
 
                 case WordFormattingType.ParagraphLineSpacing:
-                    var og = _valueConvertor.ConvertParagraphLineSpacingToWord((WordParagraphLineSpacingValue)currentUserValue);
+                    // currentUserValue holds only the multiple-spacing float, so the full line
+                    // spacing value is read from the editor for the conversion.
+                    var og = _valueConvertor.ConvertParagraphLineSpacingToWord((WordParagraphLineSpacingValue)GetPropertyParameters(formattingType).Item1);
                     // Only multiple line spacing produces an entry. Other spacing kinds fall
                     // through to the null return, and callers skip null.
                     if (og.Item1 == WdLineSpacing.wdLineSpaceMultiple)
