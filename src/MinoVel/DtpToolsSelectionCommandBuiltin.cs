@@ -165,8 +165,7 @@ namespace MinoVel
     {
       int code = 17;
       code = code * 23 + Type.GetHashCode();
-      code = code * 23 + (Id == null ? 0 : Id.GetHashCode());
-      code = code * 23 + HotKey.GetHashCode();
+      code = code * 23 + (Id == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Id));
 
       return code;
     }
