@@ -1636,7 +1636,8 @@ namespace MinoVel
                                };
 
                 case WordFormattingType.ParagraphLineSpacing:
-                    var tuple = _valueConvertor.ConvertParagraphLineSpacingToWord((WordParagraphLineSpacingValue)currentUserValue);
+                    var tuple = _valueConvertor.ConvertParagraphLineSpacingToWord(
+                        new WordParagraphLineSpacingValue((float)currentUserValue, WordMeasurementUnit.Characters, WordParagraphLineSpacingType.Multiple));
                     // Only a multiple yields a real value. For other line-spacing rules, the
                     // method falls through to return null.
                     if (tuple.Item1 == WdLineSpacing.wdLineSpaceMultiple)
