@@ -781,8 +781,8 @@ namespace MinoVel
         /// <param name="firstActionType">Type of the first action that should be checked.</param>
         /// <param name="secondActionType">Type of the second action that should be checked.</param>
         /// <returns>Returns null if one of the actions is missing or inactive. Otherwise returns the first
-        /// action type if its setting is enabled, else the second action type if its setting is enabled,
-        /// and null if neither setting is enabled.</returns>
+        /// action type if the second action's setting is enabled, else the second action type if the first
+        /// action's setting is enabled, and null if neither setting is enabled.</returns>
         private WordFormattingType? GetSkippableMutuallyExclusiveActionType(DtpToolsSelectionCommandCustom command,
             WordFormattingType firstActionType, WordFormattingType secondActionType)
         {
@@ -802,11 +802,11 @@ namespace MinoVel
             bool secondIsEnabled = secondAction.Settings != null && (bool)secondAction.Settings;
 
             // if one of action types is checked, return that one
-            if (firstIsEnabled)
+            if (secondIsEnabled)
             {
                 return firstActionType;
             }
-            else if (secondIsEnabled)
+            else if (firstIsEnabled)
             {
                 return secondActionType;
             }
@@ -938,7 +938,8 @@ namespace MinoVel
                         break;
 
                     case WordFormattingType.ParagraphLineSpacing:
-                        updateRealValue = (float)currentUserValue == (float)realValue.ConvertedValue;
+                        updateRealValue = ((WordParagraphLineSpacingValue)currentUserValue).Value.Value ==
+                            (float)realValue.ConvertedValue;
                         break;
 
                     case WordFormattingType.ParagraphTabs:
