@@ -2446,7 +2446,7 @@ namespace MinoVel
 					}
 
 					if (options.HideOriginalText)
-						HideRange(selRange);
+						HideRange(options.TranslationSide == DualLangAssistantTranslationSide.Left ? tempRange : selRange);
 
 					// Spacing is set only when the separator started a new paragraph. It is
 					// applied to the paragraph on the translation side.
