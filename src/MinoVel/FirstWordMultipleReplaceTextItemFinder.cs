@@ -448,14 +448,9 @@ namespace MinoVel
 
                         if (checkIfRangeInSelection)
                         {
+                            // A match outside the selection is skipped and the search goes on,
+                            // since a later match in the paragraph may still fall inside it.
                             addMatch = selection.InSelection(range, out var isOverlapping);
-
-                            // A non-overlapping match lies wholly outside the selection; since
-                            // Find moves forward, no later match can fall inside it either.
-                            if (!isOverlapping)
-                            {
-                                break;
-                            }
                         }
                         else
                         {
@@ -484,7 +479,7 @@ namespace MinoVel
                     }
 
                     // The Find moved forward without taking a usable match (empty text, or outside
-                    // the selection but overlapping it); collapse to the end of the found range
+                    // the selection); collapse to the end of the found range
                     // and search again. If the range does not move forward past the match end, or
                     // the match is empty, the loop stops so it cannot repeat the same find
                     // forever.
@@ -541,9 +536,7 @@ namespace MinoVel
                         return null;
                     }
 
-                    Match searchItemMatch = findItem.CompiledRegex.Match(text);
-
-                    if (searchItemMatch.Success)
+                    for (Match searchItemMatch = findItem.CompiledRegex.Match(text); searchItemMatch.Success; searchItemMatch = searchItemMatch.NextMatch())
                     {
                         WordMultipleReplaceRangeMatch matchInfo = null;
 
