@@ -71,8 +71,8 @@ namespace MinoVel
 
                 int index = 0;
                 bool found = false;
-                // The scan expects items in case-insensitive ascending order and stops at the
-                // first larger one. With Arial, Calibri and value "Bahnschrift", index ends as 1.
+                // The scan checks every item for a case-insensitive match and places a new name
+                // after the last smaller one. With Arial, Calibri and value "Bahnschrift", index ends as 1.
                 for (int i = 0; i < Items.Count; i++)
                 {
                     int comparison = string.Compare(Items[i].ToString(), fontName, StringComparison.OrdinalIgnoreCase);
@@ -89,7 +89,7 @@ namespace MinoVel
                     }
                     else
                     {
-                        break;
+                        continue;
                     }
                 }
                 if (!found)
@@ -178,7 +178,12 @@ namespace MinoVel
                 int selectedIndex = 0;
                 if (selectedFontName != string.Empty)
                 {
-                    int index = fontList.BinarySearch(selectedFontName, StringComparer.OrdinalIgnoreCase);
+                    int priorityCount = _priorityFonts != null ? _priorityFonts.Count : 0;
+                    int index = fontList.FindIndex(0, priorityCount, f => string.Equals(f, selectedFontName, StringComparison.OrdinalIgnoreCase));
+                    if (index < 0)
+                    {
+                        index = fontList.BinarySearch(priorityCount, fontList.Count - priorityCount, selectedFontName, StringComparer.OrdinalIgnoreCase);
+                    }
                     if (index < 0)
                     {
                         // The complement of a negative result is the insertion point, so -3 gives
