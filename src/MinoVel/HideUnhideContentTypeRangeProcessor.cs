@@ -849,11 +849,12 @@ namespace MinoVel
 				HideUnhideTableColumnWithIndexRange edgeCond = condition as HideUnhideTableColumnWithIndexRange;
 				if (edgeCond != null)
 				{
-					// Index ranges are not capped at columnCount, unlike single indexes. Indexes
-					// beyond the table simply never match any cell.
+					// Index ranges are capped at columnCount, like single indexes, because indexes
+					// beyond the table never match any cell.
 					if (edgeCond.StartIndex > 0 && edgeCond.EndIndex >= edgeCond.StartIndex)
 					{
-						for (int i = edgeCond.StartIndex; i <= edgeCond.EndIndex; i++)
+						int endIndex = Math.Min(edgeCond.EndIndex, columnCount);
+						for (int i = edgeCond.StartIndex; i <= endIndex; i++)
 						{
 							processableColumnIndexes.Add(i);
 						}
