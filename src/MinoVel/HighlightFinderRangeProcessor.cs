@@ -350,6 +350,10 @@ namespace MinoVel
 
                                         newE = rng.End;
                                     }
+                                    else if (newS != -1)
+                                    {
+                                        break;
+                                    }
                                 }
                                 else if (foundColor == null)
                                 {
