@@ -69,9 +69,9 @@ namespace MinoVel
                     // no event fires, for example when the option is already checked.
                     _isFormLoaded = true;
 
-                    // Runs before the option choice below. With no lists added, this leaves the
-                    // combo holding only the 'New list' item, so Items.Count is 1 and the
-                    // 'Existing list' option is still offered.
+                    // Runs before the option choice below. For Save with no lists added, this
+                    // leaves the combo holding only the 'New list' item, so Items.Count is 1 and
+                    // the 'Existing list' option is still offered.
                     AddNewListItem();
 
                     if (cboExistingList.Items.Count > 0)
@@ -347,11 +347,12 @@ namespace MinoVel
 
         private void AddNewListItem()
         {
-            if (_showConfigurationListOption &&
+            if (_operation == ListCopyOperation.Save &&
+                _showConfigurationListOption &&
                 _showNewConfigurationListOption &&
-                cboExistingList.Items.Count == 0)
+                !IsNewListItemExists())
             {
-                cboExistingList.Items.Add(_newListItem);
+                cboExistingList.Items.Insert(0, _newListItem);
             }
         }
 
