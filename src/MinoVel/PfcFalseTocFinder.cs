@@ -358,11 +358,11 @@ namespace MinoVel
                                 else if (element.Type == WordFieldElementType.ParameterizedSwitch)
                                 {
                                     WordFieldElementParameterizedSwitch s = element as WordFieldElementParameterizedSwitch;
-                                    // \n with a level range also sets ntsPresent, not nPresent, so
+                                    // \n with a level range sets neither ntsPresent nor nPresent, so
                                     // a partial page-number omission still needs PAGEREF fields.
                                     if (s != null && string.Equals(s.Name, "n", StringComparison.OrdinalIgnoreCase))
                                     {
-                                        ntsPresent = true;
+                                        continue;
                                     }
                                 }
                             }
