@@ -710,6 +710,7 @@ namespace MinoVel
 				
 				do
 				{
+					testRange.Collapse(WdCollapseDirection.wdCollapseEnd);
 					iterationStart = testRange.End;
 					// Takes up to 5 separator or space characters after the current mark run. The
 					// regex on the next line then demands exactly one separator from
