@@ -158,7 +158,7 @@ namespace MinoVel
         private int _storyIndex = 0;
         public override bool Process(Range range, WordDocumentSelection selection)
         {
-            int oldFoundCount = _foundHiddenRangesCount;
+            int oldFoundCount = AccumulateResults ? _foundHiddenRangesCount : 0;
 
             _storyIndex++;
             Search(range, selection, _storyIndex);
