@@ -160,7 +160,7 @@ namespace MinoVel
         private int _storyIndex = 0;
         public override bool Process(Range range, WordDocumentSelection selection)
         {
-            int oldFoundCount = _foundHighlightedRangesCount;
+            int oldFoundCount = AccumulateResults ? _foundHighlightedRangesCount : 0;
 
             _storyIndex++;
             Search(range, selection, _storyIndex);
@@ -292,9 +292,8 @@ namespace MinoVel
 
                                     lastEnd = range.End;
 
-                                    // If the first run was beyond the limit, match still points at
-                                    // the last recorded entry, so this may extend an earlier match
-                                    // rather than the current one.
+                                    // If the first run was beyond the limit, match is null and no
+                                    // recorded entry is extended.
                                     if (_recordHighlightedTextRanges && match != null)
                                     {
                                         // Amend previous result.
@@ -306,6 +305,7 @@ namespace MinoVel
                                 {
                                     _foundHighlightedRangesCount++;
                                     lastEnd = range.End;
+                                    match = null;
 
                                     // Matches past the limit are counted but not kept, which is
                                     // what HasMoreHighlightedTextRanges reports.
