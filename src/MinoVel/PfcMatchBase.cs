@@ -124,7 +124,7 @@ namespace MinoVel {
 
         protected string GetContextRangeText() {
             try {
-                return this._contextRange.Text;
+                return (this._contextRange ?? this._workingRange).Text;
             }
             catch (COMException) {
             }
