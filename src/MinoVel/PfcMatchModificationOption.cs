@@ -135,7 +135,6 @@ namespace MinoVel
                 // gives 17 * 23 + 2 = 393.
                 int hash = 17;
                 hash = hash * 23 + this.Type.GetHashCode();
-                hash = hash * 23 + this.Prompt.GetHashCode();
 
                 return hash;
             }
