@@ -56,8 +56,8 @@ namespace MinoVel
         
         
         /// <summary>
-        /// When this is true, VerifyMatchRange and OutputDebugReport still walk the merged-row
-        /// list. If no merged cell was ever added, that list is null and the loop throws.
+        /// When this is true, OutputDebugReport still walks the merged-row list. If no merged
+        /// cell was ever added, that list is null and that loop throws.
         /// </summary>
         private bool _hasMissingVmergeFixedHeightRowCells = false;
         
@@ -439,7 +439,7 @@ namespace MinoVel
             {
                 // The match counts as valid if at least one merged-row cell is still alive in the
                 // document. Otherwise the check falls back to the first appended cell.
-                foreach (FixedHeightRowFirstCellInfo c in this._vmergeFixedHeightRowFirstCells)
+                foreach (FixedHeightRowFirstCellInfo c in this._vmergeFixedHeightRowFirstCells ?? Enumerable.Empty<FixedHeightRowFirstCellInfo>())
                 {
                     if (c.Cell != null && app.IsObjectValid[c.Cell])
                     {
