@@ -373,6 +373,10 @@ namespace MinoVel
                     }
                     else if (optionDiffs == PfcVarParaFormattingDiffs.NameAndColor)
                     {
+                        if ((_differences & optionDiffs) == optionDiffs)
+                        {
+                            return GetOptionForFormattingDiffs(optionDiffs);
+                        }
                         if ((_differences & PfcVarParaFormattingDiffs.Name) == PfcVarParaFormattingDiffs.Name)
                         {
                             return GetOptionForFormattingDiffs(PfcVarParaFormattingDiffs.Name);
@@ -384,6 +388,10 @@ namespace MinoVel
                     }
                     else if (optionDiffs == PfcVarParaFormattingDiffs.SizeAndColor)
                     {
+                        if ((_differences & optionDiffs) == optionDiffs)
+                        {
+                            return GetOptionForFormattingDiffs(optionDiffs);
+                        }
                         if ((_differences & PfcVarParaFormattingDiffs.Size) == PfcVarParaFormattingDiffs.Size)
                         {
                             return GetOptionForFormattingDiffs(PfcVarParaFormattingDiffs.Size);
@@ -395,6 +403,10 @@ namespace MinoVel
                     }
                     else if (optionDiffs == PfcVarParaFormattingDiffs.SizeAndName) 
                     {
+                        if ((_differences & optionDiffs) == optionDiffs)
+                        {
+                            return GetOptionForFormattingDiffs(optionDiffs);
+                        }
                         if ((_differences & PfcVarParaFormattingDiffs.Size) == PfcVarParaFormattingDiffs.Size)
                         {
                             return GetOptionForFormattingDiffs(PfcVarParaFormattingDiffs.Size);
