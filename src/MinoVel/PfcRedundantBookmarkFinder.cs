@@ -301,11 +301,12 @@ namespace MinoVel
         /// </summary>
         /// <param name="document">Document object.</param>
         /// <param name="scopeBookmarks">The bookmarks collected in the overall scope.</param>
-        /// <param name="extractedBookmarks">Extracted list of referenced bookmarks.</param>
+        /// <param name="extractedBookmarks">Receives the table-of-contents bookmarks that no table of contents references.</param>
         private void ProcessTocBookmarks(Document document, HashSet<string> scopeBookmarks, HashSet<string> extractedBookmarks)
         {
             TablesOfContents worddocTables = null;
             TableOfContents worddocTable = null;
+            var tocReferencedBookmarks = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
             try
             {
@@ -354,7 +355,7 @@ namespace MinoVel
                                     // but are still released.
                                     if (fieldType == WdFieldType.wdFieldHyperlink || fieldType == WdFieldType.wdFieldPageRef)
                                     {
-                                        PfcHelpers.ExtractReferencedBookmarksFromParsedField(WordFieldParser.Parse(field), fieldType, scopeBookmarks, extractedBookmarks);
+                                        PfcHelpers.ExtractReferencedBookmarksFromParsedField(WordFieldParser.Parse(field), fieldType, scopeBookmarks, tocReferencedBookmarks);
                                     }
                                     // Each COM object is released as soon as it has been used and
                                     // the local is cleared, so the finally block releases only an
@@ -411,7 +412,7 @@ namespace MinoVel
             {
                 if (bm.StartsWith(BKM_TOC_PREFIX, StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!scopeBookmarks.Contains(bm))
+                    if (!tocReferencedBookmarks.Contains(bm))
                     {
                         extractedBookmarks.Add(bm);
                     }
