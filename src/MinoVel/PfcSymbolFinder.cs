@@ -167,7 +167,7 @@ namespace MinoVel
                   if (inRange)
                   {
                      String activeText = storyClone.Text;
-                     Char startChar = activeText[0];
+                     Char startChar = activeText.Length > 0 ? activeText[0] : '\0';
                      // A length of 1 confirms the range is a single character of the kind searched
                      // for, and not hidden text or a field result.
                      if (activeText.Length == 1)
