@@ -486,7 +486,8 @@ namespace MinoVel
                             // Whole tables are selected by their combined row rule first. Mixed
                             // tables (9999999) are checked per row.
                             if (tableRowHeight == WdRowHeightRule.wdRowHeightExactly ||
-                                (int) tableRowHeight == 9999999) {
+                                (int) tableRowHeight == 9999999 ||
+                                CountNestedTables(nativeTable) > 0) {
                                 FindRowsInTable_FixedHeightPartlyInvisible(
                                     nativeTable, i.ToString(), storyIndex, foundRows, selection,
                                     ref canContinueLocal, inSelectionResult);
@@ -494,7 +495,8 @@ namespace MinoVel
                         }
                         else {
                             if ((int) tableRowHeight == 9999999 ||
-                                IsCellRowScopeValid(tableRowHeight)) {
+                                IsCellRowScopeValid(tableRowHeight) ||
+                                CountNestedTables(nativeTable) > 0) {
                                 FindRowsInTable_FixedOrMinHeight(
                                     nativeTable, i.ToString(), storyIndex, foundRows, selection,
                                     ref canContinueLocal, inSelectionResult, tableRowHeight);
@@ -793,7 +795,8 @@ namespace MinoVel
                             // 9999999 appears where the rows of a table do not share one height
                             // rule. Such tables are scanned cell by cell.
                             if ((int) rowHeight == 9999999 ||
-                                IsCellRowScopeValid(rowHeight)) {
+                                IsCellRowScopeValid(rowHeight) ||
+                                CountNestedTables(subTable) > 0) {
                                 FindRowsInTable_FixedOrMinHeight(
                                     subTable, tableIndex + "-" + i, storyIndex, foundRows,
                                     selection, ref canContinue, tableRangeInSelection,
@@ -1048,7 +1051,8 @@ namespace MinoVel
                             WdRowHeightRule rowHeight =
                                 GetTableRowHeightRule(subTable);
                             if (rowHeight == WdRowHeightRule.wdRowHeightExactly ||
-                                (int) rowHeight == 9999999) { // Fixed height
+                                (int) rowHeight == 9999999 ||
+                                CountNestedTables(subTable) > 0) { // Fixed height
                                 FindRowsInTable_FixedHeightPartlyInvisible(
                                     subTable, tableIndex + "-" + i, storyIndex, foundRows,
                                     selection, ref canContinue, tableRangeInSelection);
