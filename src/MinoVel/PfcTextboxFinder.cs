@@ -72,12 +72,12 @@ namespace MinoVel
                return NoOverflow;
             }
 
-            // Calculate a safety margin instead of relying on textframe.Overflowing
+            // Overflow reported by Word is certain; otherwise calculate a safety margin
             // Most easily done by seeing how close the last character is to the boundary
             // of the text frame.
-            if (!textframe.Overflowing)
+            if (textframe.Overflowing)
             {
-               return NoOverflow;
+               return CertainOverflow;
             }
 
             textrange = textframe.TextRange;
