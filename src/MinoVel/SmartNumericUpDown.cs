@@ -148,14 +148,15 @@ namespace MinoVel
             try
             {
                 // An off-grid value snaps down to a multiple, e.g. Increment 5: 7 becomes 5, 5
-                // becomes 0; for -7 this yields -5.
+                // becomes 0; for -7 this yields -10.
                 if (previousValue % Increment == 0)
                 {
                     return Constrain(previousValue - Increment);
                 }
                 else
                 {
-                    return Constrain(previousValue - (previousValue % Increment));
+                    decimal Remainder = previousValue % Increment;
+                    return Constrain(previousValue - (Remainder < 0 ? Remainder + Increment : Remainder));
                 }
             }
             catch (OverflowException)
