@@ -579,7 +579,7 @@ namespace MinoVel
         // The indent is changed before the spaces are deleted, so the measured offsets still
         // describe the layout that existed when they were taken.
         subParaFormat.FirstLineIndent = 
-          indentBefore + (endOffset - beginOffset);
+          indentBefore + (beginOffset - endOffset);
         
         WordRangeReplacer.ReplaceRange(spaceRange, string.Empty);
       }
