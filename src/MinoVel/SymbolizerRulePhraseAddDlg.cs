@@ -736,7 +736,7 @@ namespace MinoVel
                 iGCellStyle boolCheck = new iGCellStyle(true);
                 boolCheck.Type = iGCellType.Check;
                 boolCheck.ImageAlign = iGContentAlignment.MiddleCenter;
-                boolCheck.ReadOnly = iGBool.True;
+                boolCheck.ReadOnly = iGBool.False;
                 boolCheck.SingleClickEdit = iGBool.False;
                 #endregion
 
