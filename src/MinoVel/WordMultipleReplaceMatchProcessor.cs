@@ -196,6 +196,9 @@ namespace MinoVel {
                 WdColorIndex? customHighlightColor;
                 this.GetCustomFormattingSettings(out useCustomFormatting, out customFormatting, out useCustomColor, out customHighlightColor);
                 foreach (var item in matches) {
+                    if (cancellationToken.IsCancellationRequested) {
+                        break;
+                    }
                     var result = FormatRange(item.Match, useCustomFormatting, customFormatting, useCustomColor, customHighlightColor);
                     HandleReplacementResult(result);
                     if (reportProgress) {
@@ -221,6 +224,9 @@ namespace MinoVel {
                         // Matches are handled in list order, and the adjacency check assumes that
                         // each later match lies after the current one in the document.
                         for (var i = 0; i < matches.Count; i++) {
+                            if (cancellationToken.IsCancellationRequested) {
+                                break;
+                            }
                             var reportedRecord = matches[i];
                             int nextMatchIndex = -1;
                             // Finds the next match that still has a valid range, skipping invalid
@@ -240,7 +246,8 @@ namespace MinoVel {
                                 // this range could pull the new text into the next range or shift
                                 // its start; the protector keeps that boundary in place until the
                                 // replacement is done.
-                                if (nextRecord.Match.Range.Start == reportedRecord.Match.Range.End) {
+                                if (reportedRecord.Match.Range != null
+                                    && nextRecord.Match.Range.Start == reportedRecord.Match.Range.End) {
                                     linkProtector = new JaldeNia.Office.Word.WordMatchProtector(nextRecord.Match);
                                 }
                             }
@@ -307,6 +314,9 @@ namespace MinoVel {
                 this.GetCustomFormattingSettings(out useCustomFormatting, out customFormatting, out useCustomColor, out customHighlightColor);
 
                 foreach (var match in matches) {
+                    if (cancellationToken.IsCancellationRequested) {
+                        break;
+                    }
                     var result = FormatRange(match, useCustomFormatting, customFormatting, useCustomColor, customHighlightColor);
                     HandleReplacementResult(result);
                     if (reportProgress) {
@@ -326,6 +336,9 @@ namespace MinoVel {
 
                     {
                         for (var i = 0; i < matches.Count; i++) {
+                            if (cancellationToken.IsCancellationRequested) {
+                                break;
+                            }
                             var match = matches[i];
                             int nextMatchIndex = -1;
                             for (var j = i + 1; j < matches.Count; j++) {
@@ -340,7 +353,7 @@ namespace MinoVel {
                                 var nextMatch = matches[nextMatchIndex];
                                 // Protects a directly adjacent following match, as in the record
                                 // overload.
-                                if (nextMatch.Range.Start == match.Range.End) {
+                                if (match.Range != null && nextMatch.Range.Start == match.Range.End) {
                                     linkProtector = new JaldeNia.Office.Word.WordMatchProtector(nextMatch);
                                 }
                             }
