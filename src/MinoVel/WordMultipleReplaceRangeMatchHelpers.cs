@@ -187,9 +187,7 @@ namespace MinoVel {
             // Same as the custom-formatting variant, but the formatting test uses the rule's own
             // formatting and highlight.
             if (!isRepText) {
-                if (se.HasReplacementFormatting || se.HighlightColor != WdColorIndex.wdNoHighlight) {
-                    isRepText = true;
-                }
+                isRepText = !(se.HasReplacementFormatting || se.HighlightColor != WdColorIndex.wdNoHighlight);
             }
 
             if (!isRepText) {
@@ -315,8 +313,9 @@ namespace MinoVel {
                     continue;
                 }
 
-                // Strictly greater: a match starting exactly at the kept match's end is dropped
-                // here, unlike in SortAndFilterAllMatchesEx.
+                // Strictly greater: here MatchEnd is the index of the last matched character, so a
+                // match starting exactly at the kept match's end overlaps it by that character and
+                // is dropped, unlike in SortAndFilterAllMatchesEx.
                 if (matches[i].MatchStart > matches[firstValidMatchIndex].MatchEnd) {
                     matches[i].IsValid = true;
                     firstValidMatchIndex = i;
