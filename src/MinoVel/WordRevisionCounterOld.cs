@@ -497,10 +497,10 @@ namespace MinoVel
                     {
                         break;
                     }
-                    // Collapsing to the start lets the next NextRevision call search from this
-                    // point again. The seen-position set is what ends the loop if the search finds
-                    // the same spot.
-                    selection.Collapse(WdCollapseDirection.wdCollapseStart);
+                    // Collapsing to the end lets the next NextRevision call search past this
+                    // invalid revision. The seen-position set is what ends the loop if the search
+                    // finds the same spot.
+                    selection.Collapse(WdCollapseDirection.wdCollapseEnd);
                 }
                 // Collapsing to the end puts the search just past the valid revision that was
                 // found.
@@ -535,14 +535,14 @@ namespace MinoVel
 
 
                 // Resume just after the last revision counted by the enumerator pass. With no
-                // successful revision, the search starts from the end of the range.
+                // successful revision, the search starts from the start of the range.
                 if (_lastSuccessfulRev != null)
                 {
                     workingRange.SetRange(_lastSuccessfulRev.Item2, _lastSuccessfulRev.Item2);
                 }
                 else
                 {
-                    workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                    workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
                 }
                 // NextRevision exists only on Selection, so the working range has to be selected.
                 // This changes the user's visible selection in the document.
@@ -561,6 +561,10 @@ namespace MinoVel
                 {
                     revision = selection.NextRevision(false);
                     if (revision == null)
+                    {
+                        break;
+                    }
+                    if (selection.Start >= range.End)
                     {
                         break;
                     }
@@ -1789,10 +1793,10 @@ namespace MinoVel
             try
             {
                 workingRange = range.Duplicate;
-                workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
+                workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
                 do
                 {
-                    workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                    workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
                     // Each pass examines the one character just before the collapsed point. A
                     // return of 0 means the story start was reached, which ends the loop.
                     shrinkReturn = workingRange.MoveStart(WdUnits.wdCharacter, -1);
@@ -1835,10 +1839,10 @@ namespace MinoVel
                 try
                 {
                     workingRange = returnVal.Duplicate;
-                    workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                    workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
                     do
                     {
-                        workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
+                        workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
                         // Each pass examines the one character after the collapsed point. A return
                         // of 0 means the story end was reached.
                         shrinkReturn = workingRange.MoveEnd(WdUnits.wdCharacter, 1);
