@@ -1059,6 +1059,7 @@ namespace MinoVel
 							rest.SetRange(gapStart, currentEnd);
 							ranges.Add(new FoundRange(rest, ranges[current].FormattingType, ranges[current].RevisionType));
 						}
+						break;
 					}
 					else
 					{
