@@ -158,6 +158,10 @@ namespace MinoVel
             {
                 foreach (var sRuleMatchRec in matches)
                 {
+                    if (cancellationToken.IsCancellationRequested)
+                    {
+                        break;
+                    }
                     WordSymbolizerMatchProcessingResult result = FormatRange(sRuleMatchRec.MatchRecord);
                     HandleCorrectionResult(result);
 
@@ -201,7 +205,7 @@ namespace MinoVel
 
                 // When no correctable match was found, i equals the count and the loop does not
                 // run.
-                while (i >= 0 && i < matches.Count)
+                while (i >= 0 && i < matches.Count && !cancellationToken.IsCancellationRequested)
                 {
                     int nextIdx = -1;
                     // Finds the next correctable match before correcting the current one. The
