@@ -233,8 +233,8 @@ namespace MinoVel
       if (!this.DefaultTabStop.Equals(other.DefaultTabStop))
         return false;
 
-      // Tabs are compared regardless of order, but GetHashCode combines them in list order, so two
-      // settings that are Equal may hash differently when their tabs are ordered differently.
+      // Tabs are compared regardless of order, and GetHashCode combines them without regard to
+      // order, so two settings that are Equal hash alike even when their tabs are ordered differently.
       if (!JaldeNia.Collections.CollectionHelpers.ScrambledEquals(this.CustomTabs, other.CustomTabs))
         return false;
 
@@ -271,10 +271,12 @@ namespace MinoVel
         hash = hash * 23 + this.SetDefaultTabStops.GetHashCode();
         hash = hash * 23 + this.DefaultTabStop.GetHashCode();
 
+        int tabsHash = 0;
         foreach (var tab in this._customTabs)
         {
-          hash = hash * 23 + tab.GetHashCode();
+          tabsHash += tab.GetHashCode();
         }
+        hash = hash * 23 + tabsHash;
 
         return hash;
       }
