@@ -123,7 +123,7 @@ namespace MinoVel
         public static void ShowDialog(VersionCheckResult latestVersionInfo, bool showDoNotCheckUpdatesControls)
             {
             // Switches the calling thread's DPI awareness for the dialogue; the continuation
-            // restores the saved context before calling here.
+            // restores the saved context after it returns.
             DpiAwareness.SetCorrectThreadDpiAwarenessContext();
 
             VersionCheckDlg dlg = new VersionCheckDlg();
@@ -184,6 +184,7 @@ namespace MinoVel
             if (compResult >= 0) { return; } // no new updates for this product
 
             ShowDialog(latestVersionInfo, true);
+            RestoreThreadDpiAwarenessContextIfChanged();
             }
 
         private void RestoreThreadDpiAwarenessContextIfChanged()
