@@ -130,9 +130,9 @@ namespace MinoVel
                 }
                 else
                 {
-                    // With a negative value the remainder is negative, e.g. -7 % 5 = -2, so -7
-                    // goes to -5 + 5 = 0.
-                    return Constrain(((previousValue - (previousValue % Increment)) + Increment));
+                    // A negative remainder is moved up by Increment, so -7 goes to -10 + 5 = -5.
+                    decimal Remainder = previousValue % Increment;
+                    return Constrain(((previousValue - (Remainder < 0 ? Remainder + Increment : Remainder)) + Increment));
                 }
             }
             catch (OverflowException)
