@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using JaldeNia.IO;
 using Xunit;
 
@@ -30,6 +33,26 @@ namespace MinoVel.Tests
 			Assert.NotEqual(0, a.CompareTo(b));
 			b.UseWordWildcards = false;
 			Assert.False(a.SearchSortIsEqualTo(b));
+		}
+
+		[Fact]
+		public void ListOptionsWithAColonInTheDescriptionStillMakeTheListReadOnly()
+		{
+			string name = "units-" + Guid.NewGuid().ToString("N");
+			string path = Path.Combine(SimpleFormattableTextItemHelpers.GetListFolderPath(), name + ".txt");
+			File.WriteAllLines(path, new[] { "[Options: readonly=yes; internal=yes; description=Units: metric]", "kg\tweights\t" });
+			try
+			{
+				ToolItemList list = SimpleFormattableTextItemHelpers.GetConfigLists().Single(l => l.Name == name);
+				Assert.Equal(new object[] { true, true, "Units: metric" }, new object[] { list.IsReadOnly, list.IsInternal, list.Description });
+				Assert.False(SimpleFormattableTextItemHelpers.CanOverwriteStandardList(name));
+				var section = SimpleFormattableTextItemHelpers.CreateManager().LoadSectionFromConfigurationFolder(SimpleFormattableTextItemHelpers.GetListFolderPath(), name);
+				Assert.Equal(new object[] { true, "Units: metric", 1 }, new object[] { section.IsReadOnly, section.Description, section.Items.Count });
+			}
+			finally
+			{
+				File.Delete(path);
+			}
 		}
 	}
 }
