@@ -71,6 +71,18 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void ReplacementFormattingOfAMatchEndingTheDocumentStopsAtTheMatch()
+		{
+			Document doc = NewDocument("Weight: 5 kg");
+			var bold = Regex(@"(\d+) kg", "$1kg");
+			bold.ReplacementFormatting = new WordFindReplaceFontFormatting { Bold = MixedBoolean.True };
+			ReplaceAll(doc, null, bold);
+			Assert.Equal("Weight: 5kg\r", doc.Content.Text);
+			Assert.Equal(-1, Find(doc, "5kg").Font.Bold);
+			Assert.Equal(0, doc.Range(doc.Content.End - 1, doc.Content.End).Font.Bold);
+		}
+
+		[Fact]
 		public void RegularExpressionsReplaceWithTheirGroupsAndCase()
 		{
 			// Without case the replacement takes the case of what it replaces.
