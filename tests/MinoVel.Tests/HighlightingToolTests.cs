@@ -89,6 +89,20 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void FindingAnyColourStopsAtTheEndOfTheFirstColour()
+		{
+			Application app = HideUnhideToolTests.NewApp("A foxfrogfox.");
+			using (var pane = Highlight(app, "fox", "frog"))
+			{
+				pane.FindControl.SelectedColors = Colors();
+				pane.FindControl.StartFromBeginning = true;
+				Range found = pane.FindHighlighting(app);
+				Assert.Equal("fox", found.Text);
+				Assert.Equal(2, found.Start);
+			}
+		}
+
+		[Fact]
 		public void ApplyingSkipsDisabledItemsAndHighlightsRegexMatches()
 		{
 			Application app = HideUnhideToolTests.NewApp("Call 555 or 777 now.");

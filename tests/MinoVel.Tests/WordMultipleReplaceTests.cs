@@ -204,6 +204,23 @@ namespace MinoVel.Tests
 			}
 		}
 
+		[Fact]
+		public void FindNextTakesALaterMatchOfARegularExpressionWhenTheFirstLacksItsFindFormatting()
+		{
+			Document doc = NewDocument("Rooms 12 and 34.");
+			Find(doc, "34").Font.Bold = -1;
+			_app.Selection.SetRange(0, 0);
+			var item = Regex(@"\d+", "N");
+			item.FindFormatting = new WordFindReplaceFontFormatting { Bold = MixedBoolean.True };
+			using (var ctl = new WordMultipleReplaceCtl())
+			{
+				new WordMultipleReplaceCtlUiManager(ctl) { AppObject = _app };
+				ctl.AddTextItems(new[] { item });
+				Answering(() => Click(ctl, "btnFindNext"));
+				Assert.Equal("34", _app.Selection.Range.Text);
+			}
+		}
+
 		// Runs an action while a timer answers the windows it opens: the replacement editor takes
 		// the given text and OK, anything else (the count and report messages) is closed.
 		private static void Answering(Action action, string replacement = null)
