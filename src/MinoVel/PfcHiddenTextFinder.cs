@@ -272,9 +272,8 @@ namespace MinoVel
 
                                     lastEnd = range.End;
 
-                                    // If the first run was past the limit, match still points at
-                                    // the last recorded entry, so this may extend an earlier
-                                    // match.
+                                    // If the first run was past the limit, match is null and no
+                                    // recorded entry is extended.
                                     if (_recordHiddenTextRanges && match != null)
                                     {
                                         // Amend previous result.
@@ -286,6 +285,7 @@ namespace MinoVel
                                 {
                                     _foundHiddenRangesCount++;
                                     lastEnd = range.End;
+                                    match = null;
 
                                     // Matches past the limit are counted but not stored.
                                     if (_recordHiddenTextRanges && _foundHiddenRangesCount <= HiddenTextRangeLimit)
