@@ -149,7 +149,7 @@ namespace MinoVel
 		/// <returns>Returns true if optional hyphens were found, and false if no optional hyphens were found.</returns>
 		public override bool Process(Range range, WordDocumentSelection selection)
 		{
-			int oldFoundHyphenCount = _foundOptionalHyphenCount;
+			int oldFoundHyphenCount = AccumulateResults ? _foundOptionalHyphenCount : 0;
 
 			// Each call gets the next story number, starting at 1; the counter is never reset,
 			// even by reconfiguration.
