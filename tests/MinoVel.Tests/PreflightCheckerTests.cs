@@ -115,6 +115,37 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void ARunOfThreeFootnoteMarksMovesAfterThePunctuationAsOne()
+		{
+			Document doc = NewDoc(out Application app, "One.");
+			foreach (int at in new[] { 3, 4, 5 })
+				WordStandIn.ModelOf(doc).AddNote(WordStandIn.ModelOf(R(doc, at, at)), 2, "n");
+			R(doc, 4, 4).InsertAfter(",");
+			R(doc, 6, 6).InsertAfter(",");
+			Assert.Equal("One\u0002,\u0002,\u0002.\r", doc.Content.Text);
+			var profile = Profile(PfcCheckType.FootnoteShiftAfterPunctuation);
+			Params<PfcCheckParamsFootnoteShiftAfter>(profile, PfcCheckType.FootnoteShiftAfterPunctuation).PunctuationMarks = ".";
+			var found = Check(app, doc, profile);
+			Assert.Equal("One.\u0002,\u0002,\u0002\r", Fix(app, doc, profile, found));
+		}
+
+		[Fact]
+		public void ATableOfContentsWithPageReferencesThatOmitsSomeLevelsPageNumbersIsNotFalse()
+		{
+			Document doc = NewDoc(out Application app, "\u0013TOC \\o \\n 2-3\u0014Intro\t\u0013PAGEREF _Toc1\u00141\u0015\r\u0015Body");
+			Assert.Empty(Check(app, doc, Profile(PfcCheckType.FalseTocs)));
+		}
+
+		[Fact]
+		public void AHiddenZeroWidthSpaceIsSkippedAndALaterVisibleOneFound()
+		{
+			Document doc = NewDoc(out Application app, "a\u200Bb\u200Bc");
+			R(doc, 1, 2).Font.Hidden = -1;
+			var found = Check(app, doc, Profile(PfcCheckType.ZeroWidthSpaces));
+			Assert.Equal(new[] { 3 }, found.Select(r => r.Match.WorkingRange.Start).ToArray());
+		}
+
+		[Fact]
 		public void ARunWhoseFontDiffersFromItsParagraphIsNormalizedToTheMajority()
 		{
 			Document doc = NewDoc(out Application app, "Aaaa bbbb cccc dddd.\rNext");
@@ -129,6 +160,22 @@ namespace MinoVel.Tests
 			Assert.Single(found);
 			Fix(app, doc, profile, found);
 			Assert.Equal(new object[] { majority, R(doc, 0, 4).Font.Size }, new object[] { R(doc, 5, 9).Font.Name, R(doc, 5, 9).Font.Size });
+		}
+
+		[Fact]
+		public void ADefaultToNormalizeFontAndColourNormalizesBothWhereTheSizeDiffersToo()
+		{
+			Document doc = NewDoc(out Application app, "Aaaa bbbb cccc dddd.\rNext");
+			string majority = R(doc, 0, 4).Font.Name;
+			R(doc, 5, 9).Font.Name = "Odd Sans";
+			R(doc, 5, 9).Font.Size = R(doc, 0, 4).Font.Size + 1;
+			R(doc, 5, 9).Font.Color = (WdColor)255;
+			var profile = Profile(PfcCheckType.ParagraphFormatVariations);
+			var p = Params<PfcCheckParamsVarParas>(profile, PfcCheckType.ParagraphFormatVariations);
+			p.DefaultAction = PfcDefaultVarParasAction.NormalizeFontAndColor;
+			p.FontSizeNormalization = PfcFontSizeNormalization.NormalizeOnePointDiff;
+			Fix(app, doc, profile, Check(app, doc, profile));
+			Assert.Equal(new object[] { majority, R(doc, 0, 4).Font.Color, R(doc, 0, 4).Font.Size + 1 }, new object[] { R(doc, 5, 9).Font.Name, R(doc, 5, 9).Font.Color, R(doc, 5, 9).Font.Size });
 		}
 
 		[Fact]
