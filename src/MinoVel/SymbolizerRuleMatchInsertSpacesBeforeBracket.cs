@@ -196,7 +196,7 @@ namespace MinoVel {
 						// for comparison with the inserted space.
 						return new RangeCorrectionInfo(_workingRange.Duplicate, _workingRange.Text);
 					} else {
-						return new RangeCorrectionInfo(_workingRange.Duplicate, (option == 4112 ? " " : Strings.Nbsp));
+						return new RangeCorrectionInfo(_workingRange.Duplicate, (option == 4112 ? " " : Strings.Nbsp) + _workingRange.Text);
 					}
 				default:
 					return null;
