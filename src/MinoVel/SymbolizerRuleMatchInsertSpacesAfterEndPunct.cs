@@ -203,7 +203,7 @@ namespace MinoVel {
 						// for comparison with the inserted space.
 						return new RangeCorrectionInfo(_workingRange.Duplicate, _workingRange.Text);
 					} else {
-						return new RangeCorrectionInfo(_workingRange.Duplicate, (option == 4112 ? " " : Strings.Nbsp));
+						return new RangeCorrectionInfo(_workingRange.Duplicate, _workingRange.Text + (option == 4112 ? " " : Strings.Nbsp));
 					}
 				default:
 					return null;
