@@ -18,9 +18,9 @@ namespace MinoVel.Tests
 	/// </summary>
 	public class SymbolizerDocumentTests
 	{
-		private static List<SymbolizerRuleMatchRecord> FindMatches(Application app, Document doc)
+		private static List<SymbolizerRuleMatchRecord> FindMatches(Application app, Document doc, SymbolizerProfile profile = null)
 		{
-			SymbolizerProfile profile = new SymbolizerDefaultProfileFactory().Create();
+			profile = profile ?? new SymbolizerDefaultProfileFactory().Create();
 			var finder = new SymbolizerRangeProcessor(string.Empty, 16) { AppObject = app };
 			finder.ConfigureFromProfile(profile, profile.GetLanguageSpecificRuleLanguageCodes());
 			new WordDocumentProcessor { RangeProcessor = finder, StoryFilter = WordDocumentStoryTypeFilter.All }.ProcessDocument(doc);
@@ -47,6 +47,41 @@ namespace MinoVel.Tests
 			Assert.True(corrector.Process(ByDefaultOptions(matches), null, CancellationToken.None));
 			Assert.Equal(7, corrector.MatchSuccessCount);
 			Assert.Equal("Made by us \u00A9 2020, wait\u2026 Size 10\u00D720\u00A0m. It was 25\u00A0\u00B0C. The end\r", doc.Content.Text);
+		}
+
+		[Fact]
+		public void LeadingSpacesReplacedByAnIndentWidenTheFirstLineIndentByTheirWidth()
+		{
+			Application app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = "   Indented";
+			SymbolizerProfile profile = new SymbolizerDefaultProfileFactory().Create();
+			profile.SetRuleSettings(SymbolizerRuleType.GlobalRemoveSpacesIndentLine, new SymbolizerRuleSettings { IsActive = true });
+			var match = Assert.Single(FindMatches(app, doc, profile));
+
+			var corrector = new WordSymbolizerMatchProcessor { AppObject = app, Action = WordSymbolizerMatchProcessorAction.Correct };
+			Assert.True(corrector.Process(new List<SymbolizerRuleMatchRecordProcessingInfo> { new SymbolizerRuleMatchRecordProcessingInfo {
+				MatchRecord = match, ModificationOption = SymbolizerModificationOptionLibrary.OPTION_TYPE_REPLACE_WITH_SINGLE_INDENT } }, null, CancellationToken.None));
+			Assert.Equal("Indented\r", doc.Content.Text);
+			Assert.Equal(18f, doc.Content.ParagraphFormat.FirstLineIndent);
+		}
+
+		[Fact]
+		public void ACancelledRunNeitherHighlightsNorCorrects()
+		{
+			Application app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = "Wait... It was 25 oC.";
+			var matches = FindMatches(app, doc);
+			var processor = new WordSymbolizerMatchProcessor { AppObject = app, ConfidentColor = WdColorIndex.wdYellow, UncertainColor = WdColorIndex.wdYellow };
+			foreach (var action in new[] { WordSymbolizerMatchProcessorAction.Highlight, WordSymbolizerMatchProcessorAction.Correct })
+			{
+				processor.Action = action;
+				Assert.False(processor.Process(ByDefaultOptions(matches), null, new CancellationToken(true)));
+				Assert.Equal(0, processor.MatchSuccessCount);
+			}
+			Assert.Equal("Wait... It was 25 oC.\r", doc.Content.Text);
+			Assert.Equal(WdColorIndex.wdNoHighlight, doc.Content.HighlightColorIndex);
 		}
 
 		[Fact]
