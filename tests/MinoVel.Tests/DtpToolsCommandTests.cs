@@ -230,5 +230,19 @@ namespace MinoVel.Tests
 				Assert.Equal(2 * 72 / 2.54f, dlg.TabEditingSettings.DefaultTabStop, 3);
 			}
 		}
+
+		[Fact]
+		public void CommandEditorGivesWordsValueForAMultipleLineSpacingEnteredInIt()
+		{
+			var app = WordStandIn.CreateApplication();
+			using (var dlg = new DtpToolsCustomCommandEditorDlg(new AddinModule()) { WordApp = app })
+			{
+				dlg.SetPropertyParameters(WordFormattingType.ParagraphLineSpacing,
+					new WordParagraphLineSpacingValue(1.5f, WordMeasurementUnit.Characters, WordParagraphLineSpacingType.Multiple), CheckState.Checked);
+
+				var lineSpacing = dlg.GetRealValues().Single(v => v.FormattingType == WordFormattingType.ParagraphLineSpacing);
+				Assert.Equal(new object[] { 1.5f, 18f }, new object[] { lineSpacing.ConvertedValue, lineSpacing.WordValue });
+			}
+		}
 	}
 }
