@@ -72,6 +72,28 @@ namespace MinoVel.Tests
 			}
 		}
 
+		/// <summary>
+		/// Calls the dialogue's ExtractAuthorNames (the "add from documents" step) on the file and
+		/// returns the names and the error stored for the document.
+		/// </summary>
+		private static string[] ExtractAuthorNames(string path, AuthorAnonymizerUpdateScope scope, out Exception error)
+		{
+			Type dlgType = typeof(AuthorAnonymizerDlg);
+			Type infoType = dlgType.GetNestedType("DocumentProcessingInfo", BindingFlags.NonPublic);
+			object info = Activator.CreateInstance(infoType, true);
+			infoType.GetProperty("OriginalFilePath").SetValue(info, path);
+			var queue = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(infoType));
+			queue.Add(info);
+			Type paramsType = dlgType.GetNestedType("ExtractAuthorNamesMethodParameters", BindingFlags.NonPublic);
+			object parameters = Activator.CreateInstance(paramsType, true);
+			paramsType.GetProperty("ProcessingQueue").SetValue(parameters, queue);
+			paramsType.GetProperty("ProcessingScope").SetValue(parameters, scope);
+			object result = dlgType.GetMethod("ExtractAuthorNames", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(
+				FormatterServices.GetUninitializedObject(dlgType), new[] { parameters });
+			error = (Exception)infoType.GetProperty("Exception").GetValue(info);
+			return ((HashSet<string>)result.GetType().GetProperty("ExtractedAuthors").GetValue(result)).OrderBy(a => a).ToArray();
+		}
+
 		private class ReadBack
 		{
 			public string[] Insertions;
@@ -147,6 +169,73 @@ namespace MinoVel.Tests
 				Assert.True(ProcessFile(path, null, "X", "", AuthorAnonymizerUpdateScope.DocAuthor | AuthorAnonymizerUpdateScope.DocLastSavedBy));
 				doc = new ReadBack(path);
 				Assert.Equal(new[] { "X", "X", "X" }, new[] { doc.Author, doc.LastSavedBy, doc.Company });
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		/// <summary>
+		/// Runs the check that the dialogue's Next on its first page makes, in current-document mode.
+		/// </summary>
+		private static bool[] RemoveOnSaveOfActiveDocument(Microsoft.Office.Interop.Word.Application app)
+		{
+			using (var dlg = new AuthorAnonymizerDlg { AppObject = app })
+			{
+				Type dlgType = typeof(AuthorAnonymizerDlg);
+				((System.Windows.Forms.RadioButton)dlgType.GetField("optCurrentDocument", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Checked = true;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+				return ((System.Threading.Tasks.Task<List<AuthorAnonymizerDocumentAnalysisResult>>)dlgType.GetMethod(
+					"AnalyzeFilesForRemovePersonalInfoOnSaveSetting", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null))
+					.Result.Select(a => a.RemovePersonalInfoOnSave).ToArray();
+			}
+		}
+
+		[Fact]
+		public void CurrentDocumentModeChecksTheActiveDocumentAndLeavesItOpen()
+		{
+			string path = MakeDocx(true);
+			// A format the add-in reads through Word (the stand-in reads the file as .docx).
+			string rtfPath = Path.ChangeExtension(path, ".rtf");
+			File.Copy(path, rtfPath);
+			try
+			{
+				var app = Microsoft.Office.Interop.Word.WordStandIn.CreateApplication();
+				app.Documents.Open(path);
+				Assert.Equal(new[] { true }, RemoveOnSaveOfActiveDocument(app));
+
+				var rtf = app.Documents.Open(rtfPath);
+				rtf.RemovePersonalInformation = true;
+				rtf.Content.InsertAfter("edited");
+				Assert.Equal(new[] { true }, RemoveOnSaveOfActiveDocument(app));
+				Assert.Equal(2, app.Documents.Count);
+				Assert.EndsWith("edited", app.ActiveDocument.Content.Text.TrimEnd('\r'));
+			}
+			finally
+			{
+				File.Delete(path);
+				File.Delete(rtfPath);
+			}
+		}
+
+		[Fact]
+		public void AuthorsAreGatheredPastACommentWithoutAnAuthor()
+		{
+			string path = MakeDocx();
+			try
+			{
+				using (var doc = WordprocessingDocument.Open(path, true))
+				{
+					Comments comments = doc.MainDocumentPart.WordprocessingCommentsPart.Comments;
+					comments.Descendants<Comment>().Single().Author = null;
+					comments.Save();
+				}
+
+				Exception error;
+				string[] authors = ExtractAuthorNames(path, AuthorAnonymizerUpdateScope.Revisions | AuthorAnonymizerUpdateScope.Comments, out error);
+				Assert.Null(error);
+				Assert.Equal(new[] { "Anna Smith", "Bob Jones" }, authors);
 			}
 			finally
 			{
