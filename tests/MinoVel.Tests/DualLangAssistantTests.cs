@@ -200,6 +200,18 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void HideOriginalHidesTheCopyThatIsNotOnTheTranslationSide()
+		{
+			Document right = ToText("One.", new DualLangAssistantTextOptions
+				{ Separator = DualLangAssistantSeparator.Paragraph, HideOriginalText = true });
+			Assert.Equal(new[] { -1, 0 }, new[] { Part(right, 0, 4).Font.Hidden, Part(right, 5, 9).Font.Hidden });
+
+			Document left = ToText("One.", new DualLangAssistantTextOptions
+				{ Separator = DualLangAssistantSeparator.Paragraph, TranslationSide = DualLangAssistantTranslationSide.Left, HideOriginalText = true });
+			Assert.Equal(new[] { 0, -1 }, new[] { Part(left, 0, 4).Font.Hidden, Part(left, 5, 9).Font.Hidden });
+		}
+
+		[Fact]
 		public void ParagraphsOfTheChosenTypeGetNoCopy()
 		{
 			Assert.Equal("One. / One.\r12\r•\rTwo. / Two.\r", ToText("One.\r12\r•\rTwo.", new DualLangAssistantTextOptions()).Content.Text);
