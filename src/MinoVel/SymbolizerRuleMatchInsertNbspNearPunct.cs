@@ -242,8 +242,7 @@ namespace MinoVel
                     nearbyRange = GetPrecedingSpacesRange();
                 }
 
-                // If there are no spaces next to the point, this yields null and the method falls
-                // through to Fail.
+                // If there are no spaces next to the point, this yields a collapsed range.
                 if (nearbyRange != null)
                 {
                     // The space run must not overlap a Word field, since replacing inside one

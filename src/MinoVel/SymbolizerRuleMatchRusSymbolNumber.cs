@@ -272,8 +272,8 @@ namespace MinoVel
                             HighlightRange(highlightRange, options);
                         }
 
-                        // The trailing spaces are part of the replaced range but nothing is
-                        // written for them, so the output is identical to option 1.
+                        // The trailing spaces are part of the replaced range and nothing is
+                        // written for them, so no space is left after the sign (option 1 keeps it).
                         WordRangeReplacer.ReplaceRangeWithFormatting(currentRange, ReplacementPhrase);
                         return SymbolizerMatchCorrectionResponse.OK;
                     }

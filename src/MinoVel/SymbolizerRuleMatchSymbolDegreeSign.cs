@@ -373,9 +373,9 @@ namespace MinoVel
                 Word.Range highlightRange = null;
                 try
                 {
-                    // The preceding spaces are included in the range that gets replaced, yet the
-                    // replacement adds no space; this branch and option 1 both write the same
-                    // text.
+                    // The preceding spaces are included in the range that gets replaced, and the
+                    // replacement adds no space, so no space is left before the degree sign
+                    // (option 1 keeps the spacing).
                     currentRange = GetMatchRangeCopyWithPrecedingSpaces();
                     if (currentRange != null)
                     {
