@@ -457,6 +457,74 @@ namespace MinoVel
             {               
             }
 
+            /// <summary>
+            /// Collects the names of the document's bookmarks, hidden ones included, that lie in
+            /// the range, or with a selection in the selection.
+            /// </summary>
+            public override bool Process(Microsoft.Office.Interop.Word.Range range, WordDocumentSelection selection)
+            {
+                Document document = null;
+                Bookmarks bookmarks = null;
+                try
+                {
+                    document = range.Document;
+                    bookmarks = document.Bookmarks;
+                    bool origShowHidden = bookmarks.ShowHidden;
+                    try
+                    {
+                        bookmarks.ShowHidden = true;
+                        if (bookmarks.Count > 0 && this.IsProgressObjectEnabled())
+                        {
+                            this._progressObject.SetCurrentStepTotal(bookmarks.Count);
+                            this._progressObject.SetOptimumStepNotificationSize();
+                        }
+
+                        foreach (Bookmark bookmark in bookmarks)
+                        {
+                            Microsoft.Office.Interop.Word.Range bookmarkRange = bookmark.Range;
+                            bool canContinue;
+                            if (selection == null ? bookmarkRange.InRange(range) : selection.InSelection(bookmarkRange, out canContinue))
+                            {
+                                this._foundBookmarks.Add(bookmark.Name);
+                            }
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarkRange);
+                            JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmark);
+
+                            if (this.IsProgressObjectEnabled())
+                            {
+                                this._progressObject.Increment();
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        bookmarks.ShowHidden = origShowHidden;
+                    }
+                }
+                catch (System.Runtime.InteropServices.COMException)
+                {
+                }
+                finally
+                {
+                    if (bookmarks != null)
+                    {
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(bookmarks);
+                    }
+                    if (document != null)
+                    {
+                        JaldeNia.Office.OfficeHelpers.ReleaseComObject(document);
+                    }
+                }
+
+                if (this.IsProgressObjectEnabled())
+                {
+                    this._progressObject.IncrementToEnd();
+                    this._progressObject.NextStep();
+                }
+
+                return true;
+            }
+
             public HashSet<string> FoundBookmarks
             {
                 get

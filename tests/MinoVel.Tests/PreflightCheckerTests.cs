@@ -294,6 +294,17 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void CheckDocumentListsUnreferencedAndStrayBookmarksButNotOneAFieldRefersTo()
+		{
+			Document doc = NewDoc(out Application app, "\u0013REF Used \\h\u0014x\u0015 Text");
+			doc.Bookmarks.Add("Used", R(doc, 15, 17));
+			doc.Bookmarks.Add("Spare", R(doc, 17, 19));
+			doc.Bookmarks.Add("OLE_LINK1", R(doc, 19, 20));
+			var found = Check(app, doc, Profile(PfcCheckType.RedundantBookmarks));
+			Assert.Equal(new[] { "OLE_LINK1", "Spare" }, found.Select(r => ((PfcMatchRedundantBookmark)r.Match).BookmarkName).ToArray());
+		}
+
+		[Fact]
 		public void RedundantBookmarksAreDeletedByNameAndAMissingOneIsCounted()
 		{
 			Application app = WordStandIn.CreateApplication();
