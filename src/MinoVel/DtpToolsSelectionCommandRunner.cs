@@ -276,7 +276,7 @@ namespace MinoVel
                 case WordFormattingType.ParagraphTightWrap:
                     // Tight wrap and mirror indents are set only when the version number is at
                     // least 12; on lower versions the action is skipped silently.
-                    if (wordVersion >= 12)
+                    if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2007)
                     {
                         SetParagraphTightWrap(paraFormat, (WordParagraphTightWrap)action.Settings);
                     }
@@ -341,7 +341,7 @@ namespace MinoVel
                     break;
 
                 case WordFormattingType.ParagraphMirrorIndents:
-                    if (wordVersion >= 12)
+                    if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2007)
                     {
                         SetMirrorIndents(paraFormat, (bool)action.Settings);
                     }
@@ -604,14 +604,14 @@ namespace MinoVel
                     case WordFormattingType.FontUseContextualAlternates:
                         // The OpenType font properties below are set only when the version number
                         // is at least 14; on lower versions these actions do nothing.
-                        if (wordVersion >= 14)
+                        if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2010)
                         {
                             SetSpecialFontProperty(font, "ContextualAlternates", BoolToOfficeBool((bool)action.Settings));
                         }
                         break;
 
                     case WordFormattingType.FontLigatures:
-                        if (wordVersion >= 14)
+                        if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2010)
                         {
                             SetSpecialFontProperty(font, "Ligatures", 
                                 _valueConvertor.ConvertFontLigaturesToWord((WordFontLigatures)action.Settings));
@@ -619,7 +619,7 @@ namespace MinoVel
                         break;
 
                     case WordFormattingType.FontNumberSpacing:
-                        if (wordVersion >= 14)
+                        if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2010)
                         {
                             SetSpecialFontProperty(font, "NumberSpacing",
                                 _valueConvertor.ConvertFontNumberSpacingToWord((WordFontNumberSpacing)action.Settings));
@@ -627,7 +627,7 @@ namespace MinoVel
                         break;
 
                     case WordFormattingType.FontNumberForms:
-                        if (wordVersion >= 14)
+                        if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2010)
                         {
                             SetSpecialFontProperty(font, "NumberForm",
                                 _valueConvertor.ConvertFontNumberFormToWord((WordFontNumberForms)action.Settings));
@@ -635,7 +635,7 @@ namespace MinoVel
                         break;
 
                     case WordFormattingType.FontStylisticSets:
-                        if (wordVersion >= 14)
+                        if (wordVersion >= JaldeNia.Office.Word.WordConstants.Word2010)
                         {
                             SetSpecialFontProperty(font, "StylisticSet",
                                 _valueConvertor.ConvertFontStylisticSetToWord((WordFontStylisticSets)action.Settings));

@@ -147,7 +147,7 @@ namespace MinoVel
 
             WordHelpers.EnableHiddenTextInRange(range);
             // Content controls are unlocked only on Word version 12 or later, where they exist.
-            if (UnlockContentControls && WordVersion >= 12)
+            if (UnlockContentControls && WordVersion >= WordConstants.Word2007)
                 InternalUnlockContentControls(range, selection);
 
             // Sets the base state first. For HideExceptText the whole range is hidden and the

@@ -198,7 +198,7 @@ namespace MinoVel
 			WordHelpers.EnableHiddenTextInRange(range);
 
 			// Version 12 or higher means Word 2007 or later.
-			if (UnlockContentControls && WordVersion >= 12)
+			if (UnlockContentControls && WordVersion >= WordConstants.Word2007)
 			{
 				// Content controls are supported starting with Word 2007.
 				InternalUnlockContentControls(range, selection);

@@ -123,7 +123,7 @@ namespace MinoVel
 
             // Version 12 and above selects the Word2007 palette; anything older gets Word2003.
             // With no AppObject the palette is left unchanged.
-            if (WordHelpers.GetVersion(app) >= 12)
+            if (WordHelpers.GetVersion(app) >= WordConstants.Word2007)
             {
                 // 2007 or newer
                 _ctl.ColorSelectorPalette = ColorPalette.Word2007;

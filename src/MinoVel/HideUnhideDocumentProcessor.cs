@@ -641,7 +641,7 @@ namespace MinoVel
             }
 
             // minimum supported version
-            if (_wordVersion < 9)
+            if (_wordVersion < WordConstants.Word2000)
             {
                 return false;
             }

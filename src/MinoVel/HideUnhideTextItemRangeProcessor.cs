@@ -245,7 +245,7 @@ namespace MinoVel
 				return false;
 			}
 			// Word versions below 9 are not supported.
-			return _wordVersion >= 9;
+			return _wordVersion >= WordConstants.Word2000;
 		}
 
 		public void Test()
@@ -284,7 +284,7 @@ namespace MinoVel
 				_progressObject.SetOptimumStepNotificationSize();
 			}
 			// Content controls are unlocked only for Word version 12 and later.
-			if (UnlockContentControls && WordVersion >= 12)
+			if (UnlockContentControls && WordVersion >= WordConstants.Word2007)
 			{
 				InternalUnlockContentControls(range, selection);
 			}

@@ -47,7 +47,7 @@ namespace MinoVel
 
         public override bool Validate()
         {
-            return _textItems.Count > 0 && HighlightColor > 0 && WordVersion >= 9;
+            return _textItems.Count > 0 && HighlightColor > 0 && WordVersion >= WordConstants.Word2000;
         }
 
         public override bool Process(Range range, WordDocumentSelection selection)

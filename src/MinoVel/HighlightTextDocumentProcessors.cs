@@ -75,7 +75,7 @@ namespace MinoVel
 					return false;
 				// Configurations for a Word version below 9, including the default 0 when
 				// WordVersion was never set, are rejected.
-				if (_wordVersion < 9)
+				if (_wordVersion < WordConstants.Word2000)
 					return false;
 				return true;
 			}

@@ -25,7 +25,7 @@ namespace MinoVel
     {
       if (appObject == null)
         throw new ArgumentNullException("appObject");
-      if (appVersion < 11)
+      if (appVersion < WordConstants.Word2003)
         throw new ArgumentOutOfRangeException("appVersion");
 
       AppObject = appObject;
@@ -477,7 +477,7 @@ namespace MinoVel
     {
       if (appObject == null)
         throw new ArgumentNullException("appObject");
-      if (appVersion < 11)
+      if (appVersion < WordConstants.Word2003)
         throw new ArgumentOutOfRangeException("appVersion");
 
       // Both finders start switched off; only ConfigureFromProfile can turn them on.

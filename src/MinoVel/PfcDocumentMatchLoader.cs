@@ -41,7 +41,7 @@ namespace MinoVel
             if (appObject == null) throw new ArgumentNullException("appObject");
             // Versions below 11 are rejected here, so the finders always receive a version of at
             // least 11.
-            if (appVersion < 11) throw new ArgumentOutOfRangeException("appVersion");
+            if (appVersion < WordConstants.Word2003) throw new ArgumentOutOfRangeException("appVersion");
             this.AppObject = appObject;
             this.AppVersion = appVersion;
 

@@ -54,7 +54,7 @@ namespace MinoVel
 			if (document == null)
 				throw new ArgumentNullException("document");
 			// Versions below 11 are rejected.
-			if (appVersion < 11)
+			if (appVersion < WordConstants.Word2003)
 				throw new ArgumentOutOfRangeException("appVersion");
 
 			AppObject = appObject;

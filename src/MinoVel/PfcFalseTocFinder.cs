@@ -21,7 +21,7 @@ namespace MinoVel
                 throw new ArgumentNullException("appObject");
             }
             // Versions below 11 are rejected.
-            if (appVersion < 11)
+            if (appVersion < WordConstants.Word2003)
             {
                 throw new ArgumentOutOfRangeException("appVersion");
             }

@@ -26,7 +26,7 @@ namespace MinoVel
         public PfcMatchProcessor(Microsoft.Office.Interop.Word.Application appObject, int appVersion)
         {
             if (appObject == null) throw new System.ArgumentNullException("appObject");
-            if (appVersion < 11) throw new System.ArgumentOutOfRangeException("appVersion");
+            if (appVersion < WordConstants.Word2003) throw new System.ArgumentOutOfRangeException("appVersion");
 
             AppObject = appObject;
             AppVersion = appVersion;

@@ -48,7 +48,7 @@ namespace MinoVel
             }
 
             // Versions below 11 are rejected.
-            if (appVersion < 11)
+            if (appVersion < WordConstants.Word2003)
             {
                 throw new ArgumentOutOfRangeException("appVersion");
             }

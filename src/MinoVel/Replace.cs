@@ -115,7 +115,7 @@ namespace MinoVel
             if (appObject == null)
                 throw new ArgumentNullException("appObject");
             // Word versions below 11 are rejected.
-            if (appVersion < 11)
+            if (appVersion < JaldeNia.Office.Word.WordConstants.Word2003)
                 throw new ArgumentOutOfRangeException("appVersion");
 
             this.AppObject  = appObject;
@@ -780,7 +780,7 @@ namespace MinoVel
         {
             if (appObject == null)
                 throw new ArgumentNullException( "appObject" );
-            if (appVersion < 11)
+            if (appVersion < JaldeNia.Office.Word.WordConstants.Word2003)
                 throw new ArgumentOutOfRangeException( "appVersion" );
 
             _spaceFinder = new PfcExcessiveSpaceFinder( appObject, appVersion );

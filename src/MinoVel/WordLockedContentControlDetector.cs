@@ -35,7 +35,7 @@ namespace MinoVel
         /// <summary>True when a content control of the range has LockContents set (Word 2007 and later).</summary>
         public override bool Process(Word.Range range, WordDocumentSelection selection)
         {
-            if (range == null || _wordVersion < 12)
+            if (range == null || _wordVersion < WordConstants.Word2007)
                 return false;
 
             object controls = null;

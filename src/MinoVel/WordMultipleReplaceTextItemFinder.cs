@@ -203,7 +203,7 @@ namespace MinoVel
 			if (_textItems == null)
 				return false;
 			
-			if (_wordVersion < 9)
+			if (_wordVersion < WordConstants.Word2000)
 				return false;
 			
 			return true;

@@ -251,7 +251,7 @@ namespace MinoVel
       }
 
       // Word versions below 9 are rejected, so WordVersion must be set before Validate is called.
-      if (_wordVersion < 9)
+      if (_wordVersion < WordConstants.Word2000)
       {
         return false;
       }

@@ -153,7 +153,7 @@ namespace MinoVel
                 paraFormat.CharacterUnitFirstLineIndent = 0;
                 // MirrorIndents is set by late binding and only from version 12, because older
                 // object models lack the member.
-                if (wordVersion >= 12) SetMirrorIndents(paraFormat, false);
+                if (wordVersion >= WordConstants.Word2007) SetMirrorIndents(paraFormat, false);
 
                 // Spacing Before/After
                 paraFormat.SpaceBefore = 0;
@@ -245,7 +245,7 @@ namespace MinoVel
 
                 // These OpenType properties exist only from version 14, so they are set by name
                 // through late binding.
-                if (wordVersion >= 14)
+                if (wordVersion >= WordConstants.Word2010)
                 {
                     SetSpecialFontProperty(font, "Ligatures", 0);
                     SetSpecialFontProperty(font, "NumberSpacing", 0);

@@ -181,7 +181,7 @@ namespace JaldeNia.Office.Word
 		private bool CanUseWordOpenXmlDelegate()
 		{
 			if (WordOpenXmlProcessor == null) return false;
-			if (this._wordVersion < 12) return false;
+			if (this._wordVersion < WordConstants.Word2007) return false;
 			return this.StoryFilter == WordDocumentStoryTypeFilter.All;
 		}
 	}

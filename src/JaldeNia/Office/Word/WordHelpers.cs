@@ -337,10 +337,10 @@ namespace JaldeNia.Office.Word
         public static IntPtr GetActiveWordWindowHandle(Microsoft.Office.Interop.Word.Application wordApp)
         {
             // Word 2013 and newer versions expose the window handle directly.
-            int word15Version = JaldeNia.Office.Word.WordHelpers.GetVersion(wordApp);
+            int wordVersion = JaldeNia.Office.Word.WordHelpers.GetVersion(wordApp);
             // From version 15 on, the window handle is read from the Window.Hwnd property,
             // late-bound. Focus-based detection is not used for these versions.
-            if (word15Version >= 15) // Word 2013.
+            if (wordVersion >= WordConstants.Word2013)
             {
                 object activeWindow = null;
                 try
@@ -478,8 +478,8 @@ namespace JaldeNia.Office.Word
         public static bool IsWordDocumentFocused(Microsoft.Office.Interop.Word.Application wordApp)
         {
             // Word 2013 and newer versions expose the window handle directly.
-            int word15Version = JaldeNia.Office.Word.WordHelpers.GetVersion(wordApp);
-            if (word15Version >= 15) // Word 2013.
+            int wordVersion = JaldeNia.Office.Word.WordHelpers.GetVersion(wordApp);
+            if (wordVersion >= WordConstants.Word2013)
             {
                 bool result = false;
                 object activeWindow = null;
@@ -2649,7 +2649,7 @@ namespace JaldeNia.Office.Word
             if (range == null)
                 throw new ArgumentNullException("range");
 
-            if (JaldeNia.Office.Word.WordHelpers.GetVersion(app) < 12) // Word 2007.
+            if (JaldeNia.Office.Word.WordHelpers.GetVersion(app) < WordConstants.Word2007)
                 return false;
 
             Microsoft.Office.Interop.Word.Range curRange = null;
@@ -5546,7 +5546,7 @@ namespace JaldeNia.Office.Word
             if (range == null)
                 throw new ArgumentNullException("range");
             // Content controls exist only from version 12 on. Older versions always return false.
-            if (wordVersion < 12)
+            if (wordVersion < WordConstants.Word2007)
                 return false;
 
             object contentControls = null;

@@ -166,7 +166,7 @@ namespace JaldeNia.Office.Word
 
 					// Word 9, i.e. Word 2000
 					_wordVersion = WordHelpers.GetVersion(wordApp);
-					if (_wordVersion == 9)
+					if (_wordVersion == WordConstants.Word2000)
 					{
 						// Word 2000 has no RevisionsMode, so ShowRevisions is recorded as balloon
 						// (true) or inline (false). On restore, ShowRevisions is switched back on
@@ -311,10 +311,10 @@ namespace JaldeNia.Office.Word
 			if (window == null)
 				throw new ArgumentNullException(nameof(window));
 
-			if (_wordVersion <= 9)
+			if (_wordVersion <= WordConstants.Word2000)
 				return;
 
-			if (_wordVersion == 9)
+			if (_wordVersion == WordConstants.Word2000)
 			{
 				// Ensure revisions are not shown.
 				if (document.ShowRevisions)
@@ -400,7 +400,7 @@ namespace JaldeNia.Office.Word
 			{
 				// _wordVersion comes from the latest UpdateRevisionDisplay call and is used for
 				// every tracked window.
-				if (_wordVersion == 9)
+				if (_wordVersion == WordConstants.Word2000)
 				{
 					// Word 2000
 					if (window.OriginalRevisionMode == wdBalloonRevisions)

@@ -107,7 +107,7 @@ namespace JaldeNia.Office.Word
 
                 // Version 9 only has the document's ShowRevisions flag. Its value is recorded in
                 // originalMode, where balloon means true and inline means false.
-                if (_wordVersion == 9)
+                if (_wordVersion == WordConstants.Word2000)
                 {
                     originalMode = document.ShowRevisions ? WdRevisionsMode.wdBalloonRevisions : WdRevisionsMode.wdInLineRevisions;
                     if (document.ShowRevisions == true)
@@ -267,7 +267,7 @@ namespace JaldeNia.Office.Word
 
             try
             {
-                if (_wordVersion == 9)
+                if (_wordVersion == WordConstants.Word2000)
                 {
                     // In version 9, ShowRevisions is turned back on only if it was on originally.
                     if (window.OriginalRevisionMode == WdRevisionsMode.wdBalloonRevisions)

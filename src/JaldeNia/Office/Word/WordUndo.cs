@@ -19,7 +19,7 @@ namespace JaldeNia.Office.Word
         {
             // Custom undo records are used only on version 14 or later. Below that, every method
             // returns at once and no arguments are checked.
-            _enabled = WordHelpers.GetVersion(app) >= 14;
+            _enabled = WordHelpers.GetVersion(app) >= WordConstants.Word2010;
         }
 
         /// <summary>
