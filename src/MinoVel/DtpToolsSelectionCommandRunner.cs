@@ -660,7 +660,7 @@ namespace MinoVel
                 // if font is not present on system, the Word does not allow us to change '.Name' property
                 // when we try this Com exception error 0x8001A154 is raised - this is not an error, it's expected
                 // error will occur if the specified font for some reason does not exist on a system 
-                if (e.ErrorCode != -2146822444)
+                if (e.ErrorCode != JaldeNia.Office.Word.WordConstants.ErrorCodeFontPropCouldNotBeSet)
                 {
                     throw;
                 }

@@ -841,15 +841,15 @@ namespace MinoVel
         // skipped in later searches.
         switch (comEx.ErrorCode)
         {
-        case -2146822728: // "Star (*) and question mark (?) wildcard characters must be at the beginning or end of a string",
-        case -2146822698: // "Wildcards are not in VBA Syntax or syntax of version of Word prior to Word 97"
+        case WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid: // "Star (*) and question mark (?) wildcard characters must be at the beginning or end of a string",
+        case WordConstants.ErrorCodeFindWhatRangeInvalid: // "Wildcards are not in VBA Syntax or syntax of version of Word prior to Word 97"
           findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
 
           // Set flag of failed items (to show error dialog after a long process).
           _hasFailedItems = true;
           return true; // Error handled
 
-        case -2146822434: // "Search text can contain no more than 255 characters",
+        case WordConstants.ErrorCodeFindWhatTooLong: // "Search text can contain no more than 255 characters",
           findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
 
           // Set flag of failed items (to show error dialog after a long process).

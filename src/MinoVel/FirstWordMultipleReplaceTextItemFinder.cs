@@ -1057,15 +1057,15 @@ namespace MinoVel
                 switch (errorCode)
                 {
                     // Invalid pattern
-                    case -2146822698:
-                    case -2146822728:
+                    case WordConstants.ErrorCodeFindWhatRangeInvalid:
+                    case WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid:
                         findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
                         _hasFailedItems = true;
 
                         return true;
 
                     // Too long pattern
-                    case -2146822434:
+                    case WordConstants.ErrorCodeFindWhatTooLong:
                         findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
                         _hasFailedItems = true;
 

@@ -1046,13 +1046,13 @@ namespace MinoVel
 				int errorCode = ex2.ErrorCode;
 				// Both codes are recorded as a syntax error in the search text; the item is kept
 				// and is reported through FailedItemsInfo.
-				if (errorCode == -2146822728 || errorCode == -2146822698)
+				if (errorCode == WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid || errorCode == WordConstants.ErrorCodeFindWhatRangeInvalid)
 				{
 					findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
 					_hasFailedItems = true;
 					return true;
 				}
-				if (errorCode == -2146822434)
+				if (errorCode == WordConstants.ErrorCodeFindWhatTooLong)
 				{
 					findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
 					_hasFailedItems = true;

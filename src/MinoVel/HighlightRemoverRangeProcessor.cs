@@ -496,7 +496,7 @@ namespace MinoVel
         private bool IsHighlightColorDisabledException(COMException comEx)
         {
             // The Word COM error code raised when the highlight setting is not allowed.
-            return comEx.ErrorCode == unchecked((int)0x800A1221);
+            return comEx.ErrorCode == WordConstants.ErrorCodeHighlightingDisabled;
         }
 
         #endregion

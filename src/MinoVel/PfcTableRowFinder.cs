@@ -1105,7 +1105,7 @@ namespace MinoVel
                     firstNativeRow = rows[1];
                 }
                 catch (COMException comEx) {
-                    if (comEx.ErrorCode == unchecked((int) 0x800A1767)) {
+                    if (comEx.ErrorCode == WordConstants.ErrorCodeVerticallyMergedCells) {
                         isOldWord = true;
                     }
                 }

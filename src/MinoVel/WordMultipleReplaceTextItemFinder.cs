@@ -983,13 +983,13 @@ namespace MinoVel
 					
 					// These Word COM error codes mark the item as having invalid find syntax or
 					// find text that is too long, and the search goes on with the next item.
-					if (hr == -2146822728 || hr == -2146822698)
+					if (hr == WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid || hr == WordConstants.ErrorCodeFindWhatRangeInvalid)
 					{
 						findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
 						_hasFailedItems = true;
 						return true;
 					}
-					else if (hr == -2146822434)
+					else if (hr == WordConstants.ErrorCodeFindWhatTooLong)
 					{
 						findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
 						_hasFailedItems = true;

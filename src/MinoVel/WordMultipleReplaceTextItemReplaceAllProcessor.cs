@@ -1203,14 +1203,14 @@ namespace MinoVel
 
         // Both invalid-syntax codes mark only this item as failed, so the other items are still
         // searched.
-        if (errorCode == unchecked((int)0x800A15B8) || // "The text you entered contains invalid syntax."
-            errorCode == unchecked((int)0x800A15D6))
+        if (errorCode == WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid || // "The text you entered contains invalid syntax."
+            errorCode == WordConstants.ErrorCodeFindWhatRangeInvalid)
         {
           findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
           _hasFailedItems = true;
           return true;
         }
-        else if (errorCode == unchecked((int)0x800A16DE))//"The 'Find What' text must be 255 characters or fewer."
+        else if (errorCode == WordConstants.ErrorCodeFindWhatTooLong)//"The 'Find What' text must be 255 characters or fewer."
         {
           findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
           _hasFailedItems = true;

@@ -5670,7 +5670,7 @@ namespace JaldeNia.Office.Word
             COMException comException = ex as COMException;
             // Only this one COM error code counts as recoverable. Every other exception counts as
             // non-recoverable.
-            if (comException != null && comException.ErrorCode == -2146823683)
+            if (comException != null && comException.ErrorCode == WordConstants.ErrorCodeDocumentProtected)
                 return true;
             return false;
         }

@@ -259,7 +259,7 @@ namespace JaldeNia.Office.Word
             {
                 // Only this COM error maps to the fallback colour; any other error is rethrown
                 // unchanged.
-                if (cex.ErrorCode == -2146823683)
+                if (cex.ErrorCode == WordConstants.ErrorCodeDocumentProtected)
                     return HighlightcolorAny;
                 throw;
             }

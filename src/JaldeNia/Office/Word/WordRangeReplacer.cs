@@ -452,7 +452,7 @@ namespace JaldeNia.Office.Word
                         {
                             // On this COM error the middle-only replacement fails, so the whole
                             // range is replaced instead.
-                            if (ex.ErrorCode == unchecked((int)0x800A178C))
+                            if (ex.ErrorCode == WordConstants.ErrorCodeRangeWasNotDeleted)
                             {
                                 // Word can't remove the last char in tracked changes mode.
                                 changed = WordRangeReplacer.ReplaceRange(range, replacementText);
