@@ -888,7 +888,7 @@ namespace MinoVel
 
             // 9999999 marks a mixed state across the font's range; no single style can describe
             // it, so null is returned for the UI to show as indeterminate.
-            if (font.Bold == 9999999 || font.Italic == 9999999)
+            if (font.Bold == WordConstants.WdUndefined || font.Italic == WordConstants.WdUndefined)
                 return null;
 
             // Word reports true as -1, so only -1 counts as set here; any other value, including

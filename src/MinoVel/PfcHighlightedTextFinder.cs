@@ -233,7 +233,7 @@ namespace MinoVel
                 font = found.Font;
                 // Hidden 0 keeps hidden text out of the matches; the large value is what lets
                 // hidden text match, and it is not a plain true.
-                font.Hidden = (LookInHiddenText ? 9999999 : 0);
+                font.Hidden = (LookInHiddenText ? WordConstants.WdUndefined : 0);
 
                 int lastEnd = -1;
                 PfcMatchHighlightedText match = null;

@@ -486,7 +486,7 @@ namespace MinoVel
                             // Whole tables are selected by their combined row rule first. Mixed
                             // tables (9999999) are checked per row.
                             if (tableRowHeight == WdRowHeightRule.wdRowHeightExactly ||
-                                (int) tableRowHeight == 9999999 ||
+                                (int) tableRowHeight == WordConstants.WdUndefined ||
                                 CountNestedTables(nativeTable) > 0) {
                                 FindRowsInTable_FixedHeightPartlyInvisible(
                                     nativeTable, i.ToString(), storyIndex, foundRows, selection,
@@ -494,7 +494,7 @@ namespace MinoVel
                             }
                         }
                         else {
-                            if ((int) tableRowHeight == 9999999 ||
+                            if ((int) tableRowHeight == WordConstants.WdUndefined ||
                                 IsCellRowScopeValid(tableRowHeight) ||
                                 CountNestedTables(nativeTable) > 0) {
                                 FindRowsInTable_FixedOrMinHeight(
@@ -794,7 +794,7 @@ namespace MinoVel
                                     GetTableRowHeightRule(subTable);
                             // 9999999 appears where the rows of a table do not share one height
                             // rule. Such tables are scanned cell by cell.
-                            if ((int) rowHeight == 9999999 ||
+                            if ((int) rowHeight == WordConstants.WdUndefined ||
                                 IsCellRowScopeValid(rowHeight) ||
                                 CountNestedTables(subTable) > 0) {
                                 FindRowsInTable_FixedOrMinHeight(
@@ -1051,7 +1051,7 @@ namespace MinoVel
                             WdRowHeightRule rowHeight =
                                 GetTableRowHeightRule(subTable);
                             if (rowHeight == WdRowHeightRule.wdRowHeightExactly ||
-                                (int) rowHeight == 9999999 ||
+                                (int) rowHeight == WordConstants.WdUndefined ||
                                 CountNestedTables(subTable) > 0) { // Fixed height
                                 FindRowsInTable_FixedHeightPartlyInvisible(
                                     subTable, tableIndex + "-" + i, storyIndex, foundRows,

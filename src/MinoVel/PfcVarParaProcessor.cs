@@ -2370,7 +2370,7 @@ namespace MinoVel
                 float size = font.Size;
                 // A size that casts to 9999999 is treated as mixed across the paragraph, and only
                 // then is size read per character.
-                if ((int)size != 9999999)
+                if ((int)size != WordConstants.WdUndefined)
                 {
                     runFormatting.FontSize = size;
                 }
@@ -2382,7 +2382,7 @@ namespace MinoVel
                 int color = (int)font.Color;
                 // The same rule applies to colour: 9999999 marks colour as mixed, and colour is
                 // then read per character.
-                if (color != 9999999)
+                if (color != WordConstants.WdUndefined)
                 {
                     runFormatting.FontColor = color;
                 }

@@ -412,7 +412,7 @@ namespace MinoVel
             // Clearing first prevents formatting left from a previous item from being carried into
             // this replacement.
             replacementObj.ClearFormatting();
-            replacementObj.Highlight = 9999999;
+            replacementObj.Highlight = TW.WordConstants.WdUndefined;
 
             // With custom formatting requested, the item's own formatting is ignored, even if the
             // custom formatting is null or empty.
