@@ -245,7 +245,7 @@ namespace MinoVel
 				return false;
 			}
 			// Word versions below 9 are not supported.
-			return _wordVersion >= 9;
+			return _wordVersion >= WordConstants.Word2000;
 		}
 
 		public void Test()
@@ -284,7 +284,7 @@ namespace MinoVel
 				_progressObject.SetOptimumStepNotificationSize();
 			}
 			// Content controls are unlocked only for Word version 12 and later.
-			if (UnlockContentControls && WordVersion >= 12)
+			if (UnlockContentControls && WordVersion >= WordConstants.Word2007)
 			{
 				InternalUnlockContentControls(range, selection);
 			}
@@ -1046,13 +1046,13 @@ namespace MinoVel
 				int errorCode = ex2.ErrorCode;
 				// Both codes are recorded as a syntax error in the search text; the item is kept
 				// and is reported through FailedItemsInfo.
-				if (errorCode == -2146822728 || errorCode == -2146822698)
+				if (errorCode == WordConstants.ErrorCodeFindWhatPatternMatchExpressionInvalid || errorCode == WordConstants.ErrorCodeFindWhatRangeInvalid)
 				{
 					findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatInvalidSyntax);
 					_hasFailedItems = true;
 					return true;
 				}
-				if (errorCode == -2146822434)
+				if (errorCode == WordConstants.ErrorCodeFindWhatTooLong)
 				{
 					findItem.Error = new SearchItemError(SearchItemErrorType.FindWhatTooLong);
 					_hasFailedItems = true;
