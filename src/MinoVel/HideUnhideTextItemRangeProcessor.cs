@@ -65,21 +65,21 @@ namespace MinoVel
 					}
 					if (_uniqueTextItems != null)
 					{
-						foreach (FindItem current in _uniqueTextItems)
+						foreach (FindItem findItem in _uniqueTextItems)
 						{
-							if (current != null && current.Error != null)
+							if (findItem != null && findItem.Error != null)
 							{
-								yield return new Tuple<SimpleFormattableTextItem, SearchItemError>(current.TextItem, current.Error);
+								yield return new Tuple<SimpleFormattableTextItem, SearchItemError>(findItem.TextItem, findItem.Error);
 							}
 						}
 					}
 					if (_uniqueRegexItems != null)
 					{
-						foreach (FindItem current2 in _uniqueRegexItems)
+						foreach (FindItem findItem in _uniqueRegexItems)
 						{
-							if (current2 != null && current2.Error != null)
+							if (findItem != null && findItem.Error != null)
 							{
-								yield return new Tuple<SimpleFormattableTextItem, SearchItemError>(current2.TextItem, current2.Error);
+								yield return new Tuple<SimpleFormattableTextItem, SearchItemError>(findItem.TextItem, findItem.Error);
 							}
 						}
 					}
@@ -265,22 +265,22 @@ namespace MinoVel
 			_regexProcessingStepParaCount = 0;
 			if (IsProgressObjectEnabled())
 			{
-				int num = _uniqueTextItems.Count;
+				int progressUnitCount = _uniqueTextItems.Count;
 				if (_hasValidRegex)
 				{
 					_regexProcessingStepParaCount = WordHelpers.GetParagraphCount(range);
-					num += _regexProcessingStepParaCount;
+					progressUnitCount += _regexProcessingStepParaCount;
 				}
-				if (num > 0)
+				if (progressUnitCount > 0)
 				{
 					// Convert.ToInt32 rounds to even, so 0.5 becomes 0 and 2.5 becomes 2.
-					_preparationStepProgressValue = Convert.ToInt32((double)num*0.05);
-					_postprocessingStepProgressValue = Convert.ToInt32((double)num*0.25);
+					_preparationStepProgressValue = Convert.ToInt32((double)progressUnitCount*0.05);
+					_postprocessingStepProgressValue = Convert.ToInt32((double)progressUnitCount*0.25);
 				}
 				// Progress total is the unit count plus 5% for preparation and 25% for
 				// post-processing. For example, 20 text items and 80 paragraphs give 100 units,
 				// rounded to 5 and 25, for a total of 130.
-				_progressObject.SetCurrentStepTotal(num + _preparationStepProgressValue + _postprocessingStepProgressValue);
+				_progressObject.SetCurrentStepTotal(progressUnitCount + _preparationStepProgressValue + _postprocessingStepProgressValue);
 				_progressObject.SetOptimumStepNotificationSize();
 			}
 			// Content controls are unlocked only for Word version 12 and later.
@@ -327,7 +327,7 @@ namespace MinoVel
 			bool result = false;
 			// Becomes true once the regex pass has changed at least one range, so a run with
 			// regex-only matches still returns true.
-			bool flag = false;
+			bool regexRangesChanged = false;
 			RangeTree<int, WordField> fieldFirstRangeFieldMap = null;
 			try
 			{
@@ -338,9 +338,9 @@ namespace MinoVel
 					result = FindTextMatches(list, range, selection);
 					if (list.Count > 0)
 					{
-						foreach (SimpleRangeMatch current in list)
+						foreach (SimpleRangeMatch match in list)
 						{
-							current.IsValid = true;
+							match.IsValid = true;
 						}
 						rangeTree = SimpleRangeMatchHelpers.GetMatchesRangeTree(list);
 					}
@@ -355,11 +355,11 @@ namespace MinoVel
 				}
 				if (_hasValidRegex)
 				{
-					int num = ProcessRegexMatches(range, selection, highlightColor, fieldFirstRangeFieldMap, rangeTree);
-					if (num > 0)
+					int regexMatchCount = ProcessRegexMatches(range, selection, highlightColor, fieldFirstRangeFieldMap, rangeTree);
+					if (regexMatchCount > 0)
 					{
-						flag = true;
-						_processedCount += num;
+						regexRangesChanged = true;
+						_processedCount += regexMatchCount;
 					}
 					if (IsProgressObjectEnabled())
 					{
@@ -374,21 +374,21 @@ namespace MinoVel
 				SimpleRangeMatchHelpers.SortAndFilterAllMatchesEx(list);
 				try
 				{
-					double num2 = 0.0;
+					double progressPerMatch = 0.0;
 					if (list.Count > 0)
 					{
 						// Spreads the post-processing share evenly over all matches, valid or not.
 						// For example, 25 units over 50 matches is 0.5 per match.
-						num2 = _postprocessingStepProgressValue/(double) list.Count;
+						progressPerMatch = _postprocessingStepProgressValue/(double) list.Count;
 					}
 					// The progress value already reached after the text and regex passes; the
 					// post-processing increments are added on top of it.
-					int num3 = _preparationStepProgressValue + _uniqueTextItems.Count + _regexProcessingStepParaCount;
-					int num4 = 0;
+					int progressBeforeMatches = _preparationStepProgressValue + _uniqueTextItems.Count + _regexProcessingStepParaCount;
+					int visitedMatchCount = 0;
 					CorrectFullFieldRanges(list, fieldFirstRangeFieldMap, null);
-					foreach (SimpleRangeMatch current2 in list)
+					foreach (SimpleRangeMatch match in list)
 					{
-						if (current2.IsValid && current2.Range != null)
+						if (match.IsValid && match.Range != null)
 						{
 							if (IsCancelled)
 							{
@@ -396,35 +396,35 @@ namespace MinoVel
 							}
 							if (_actualTextHighlightColor > 0)
 							{
-								current2.Range.HighlightColorIndex = highlightColor;
+								match.Range.HighlightColorIndex = highlightColor;
 							}
 							// The hide flag is the inverse of the baseline set in Process, so
 							// matches always end up in the opposite state to the surrounding text.
-							HideUnhideRange(current2.Range, _hideUnhideAction == HideUnhideAction.HideText);
+							HideUnhideRange(match.Range, _hideUnhideAction == HideUnhideAction.HideText);
 							_processedCount++;
 						}
 						if (IsProgressObjectEnabled())
 						{
-							num4++;
-							_progressObject.IncrementUpTo(num3 + Convert.ToInt32(num4*num2));
+							visitedMatchCount++;
+							_progressObject.IncrementUpTo(progressBeforeMatches + Convert.ToInt32(visitedMatchCount*progressPerMatch));
 						}
 					}
-					return result || flag;
+					return result || regexRangesChanged;
 				}
 				catch (COMException)
 				{
-					return result || flag;
+					return result || regexRangesChanged;
 				}
 			}
 			finally
 			{
-				foreach (SimpleRangeMatch current3 in list)
+				foreach (SimpleRangeMatch match in list)
 				{
 					try
 					{
-						if (current3.Range != null)
+						if (match.Range != null)
 						{
-							JaldeNia.Office.OfficeHelpers.ReleaseComObject(current3.Range);
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
 						}
 					}
 					catch (COMException)
@@ -442,13 +442,13 @@ namespace MinoVel
 		                                RangeTree<int, WordField> storyFields,
 		                                RangeTree<int, SimpleRangeMatch> textItemMatchRangeTree)
 		{
-			int num = 0;
+			int processedCount = 0;
 			WordHelpers.ChangeRangeTextRetrievalOptions(range, true, null);
 			Paragraphs paragraphs = null;
 			Paragraph paragraph = null;
-			Range range2 = null;
-			bool flag = selection != null;
-			bool inTableSelection = flag && selection.IsTableSelection;
+			Range paraRange = null;
+			bool hasSelection = selection != null;
+			bool inTableSelection = hasSelection && selection.IsTableSelection;
 			try
 			{
 				paragraphs = range.Paragraphs;
@@ -466,37 +466,37 @@ namespace MinoVel
 						{
 							break;
 						}
-						range2 = paragraph.Range;
-						if (range2 != null)
+						paraRange = paragraph.Range;
+						if (paraRange != null)
 						{
 							// A paragraph's range has its own retrieval mode: its text takes in the
 							// hidden text as the story range's does.
-							WordHelpers.ChangeRangeTextRetrievalOptions(range2, true, null);
-							bool flag2;
-							bool inSelection;
-							bool flag3 = true;
-							bool inTableSelection2;
+							WordHelpers.ChangeRangeTextRetrievalOptions(paraRange, true, null);
+							bool rangeInSelection;
+							bool canContinue;
+							bool canContinueAfterSearch = true;
+							bool isShrunk;
 							// With a table selection, each paragraph is searched first and its
-							// position in the selection is checked afterwards, through flag3.
-							if (!inTableSelection && flag)
+							// position in the selection is checked afterwards, through canContinueAfterSearch.
+							if (!inTableSelection && hasSelection)
 							{
-								flag2 = selection.InSelectionShrinkable(range2, out inSelection, out inTableSelection2);
+								rangeInSelection = selection.InSelectionShrinkable(paraRange, out canContinue, out isShrunk);
 							}
 							else
 							{
-								flag2 = true;
-								inSelection = true;
+								rangeInSelection = true;
+								canContinue = true;
 							}
-							if (flag2)
+							if (rangeInSelection)
 							{
-								List<SimpleRangeMatch> list = FindRegexMatchesParagraph(range2);
+								List<SimpleRangeMatch> list = FindRegexMatchesParagraph(paraRange);
 								if (list != null)
 								{
 									if (inTableSelection)
 									{
-										flag2 = selection.InSelectionShrinkable(range2, out flag3, out inTableSelection2);
+										rangeInSelection = selection.InSelectionShrinkable(paraRange, out canContinueAfterSearch, out isShrunk);
 									}
-									if (flag2)
+									if (rangeInSelection)
 									{
 										if (textItemMatchRangeTree != null)
 										{
@@ -506,36 +506,36 @@ namespace MinoVel
 											// between the two kinds.
 											List<SimpleRangeMatch> collection =
 												textItemMatchRangeTree.QueryExclusive(
-													new RangeBounds<int>(range2.Start, range2.End));
-											List<SimpleRangeMatch> list2 = new List<SimpleRangeMatch>(collection.Count + list.Count);
-											list2.AddRange(from m in collection
+													new RangeBounds<int>(paraRange.Start, paraRange.End));
+											List<SimpleRangeMatch> mergedMatches = new List<SimpleRangeMatch>(collection.Count + list.Count);
+											mergedMatches.AddRange(from m in collection
 											               where m.IsValid
 											               select m);
-											list2.AddRange(list);
-											SimpleRangeMatchHelpers.SortAndFilterAllMatchesEx(list2);
+											mergedMatches.AddRange(list);
+											SimpleRangeMatchHelpers.SortAndFilterAllMatchesEx(mergedMatches);
 										}
 										else
 										{
 											SimpleRangeMatchHelpers.SortAndFilterAllMatchesEx(list);
 										}
-										CorrectFullFieldRanges(list, storyFields, range2);
-										foreach (SimpleRangeMatch current in list)
+										CorrectFullFieldRanges(list, storyFields, paraRange);
+										foreach (SimpleRangeMatch match in list)
 										{
-											if (current.IsValid && current.Range != null)
+											if (match.IsValid && match.Range != null)
 											{
 												if (_actualTextHighlightColor > 0)
 												{
-													current.Range.HighlightColorIndex = highlightColor;
+													match.Range.HighlightColorIndex = highlightColor;
 												}
-												HideUnhideRange(current.Range, _hideUnhideAction == HideUnhideAction.HideText);
-												num++;
+												HideUnhideRange(match.Range, _hideUnhideAction == HideUnhideAction.HideText);
+												processedCount++;
 												// Each range is released as soon as it has been
 												// formatted, because one paragraph can yield many
 												// COM ranges.
-												if (current.Range != null)
+												if (match.Range != null)
 												{
-													JaldeNia.Office.OfficeHelpers.ReleaseComObject(current.Range);
-													current.Range = null;
+													JaldeNia.Office.OfficeHelpers.ReleaseComObject(match.Range);
+													match.Range = null;
 												}
 											}
 										}
@@ -544,19 +544,19 @@ namespace MinoVel
 							}
 							// Stops at the first paragraph that is outside the selection, since
 							// later paragraphs cannot be inside it.
-							if (!inSelection)
+							if (!canContinue)
 							{
 								break;
 							}
-							if (!flag3)
+							if (!canContinueAfterSearch)
 							{
 								break;
 							}
 							// The paragraph's COM objects are released on every iteration. The
 							// finally block releases only what a break or an exception left
 							// behind.
-							JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
-							range2 = null;
+							JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
+							paraRange = null;
 						}
 						JaldeNia.Office.OfficeHelpers.ReleaseComObject(paragraph);
 						paragraph = null;
@@ -566,13 +566,13 @@ namespace MinoVel
 						}
 					}
 				}
-				return num;
+				return processedCount;
 			}
 			finally
 			{
-				if (range2 != null)
+				if (paraRange != null)
 				{
-					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(paraRange);
 				}
 				if (paragraph != null)
 				{
@@ -596,7 +596,7 @@ namespace MinoVel
 			{
 				return null;
 			}
-			foreach (FindItem current in from si in _uniqueRegexItems
+			foreach (FindItem findItem in from si in _uniqueRegexItems
 			                              where si != null && si.Error == null && si.CompiledRegex != null
 			                              select si)
 			{
@@ -604,18 +604,18 @@ namespace MinoVel
 				{
 					break;
 				}
-				Match match = current.CompiledRegex.Match(text);
+				Match match = findItem.CompiledRegex.Match(text);
 				while (match.Success)
 				{
 					SimpleRangeMatch simpleRangeMatch = null;
 					// A capturing group index greater than zero reports only that group. An empty
 					// or unmatched group adds no match, but the search still moves to the next
 					// match.
-					if (current.TextItem.RegexCapturingGroupIndex > 0)
+					if (findItem.TextItem.RegexCapturingGroupIndex > 0)
 					{
-						if (match.Groups.Count > current.TextItem.RegexCapturingGroupIndex)
+						if (match.Groups.Count > findItem.TextItem.RegexCapturingGroupIndex)
 						{
-							Group group = match.Groups[current.TextItem.RegexCapturingGroupIndex];
+							Group group = match.Groups[findItem.TextItem.RegexCapturingGroupIndex];
 							if (group.Success && !string.IsNullOrEmpty(group.Value))
 							{
 								simpleRangeMatch = new SimpleRangeMatch
@@ -623,7 +623,7 @@ namespace MinoVel
 								                   		MatchStart = group.Index,
 								                   		MatchEnd = group.Index + group.Length - 1,
 								                   		MatchText = group.Value,
-								                   		SearchItem = current.TextItem,
+								                   		SearchItem = findItem.TextItem,
 								                   		IsValid = true
 								                   	};
 							}
@@ -635,7 +635,7 @@ namespace MinoVel
 							                   		MatchStart = match.Index,
 							                   		MatchEnd = match.Index + match.Length - 1,
 							                   		MatchText = match.Value,
-							                   		SearchItem = current.TextItem,
+							                   		SearchItem = findItem.TextItem,
 							                   		IsValid = true
 							                   	};
 						}
@@ -647,7 +647,7 @@ namespace MinoVel
 						                   		MatchStart = match.Index,
 						                   		MatchEnd = match.Index + match.Length - 1,
 						                   		MatchText = match.Value,
-						                   		SearchItem = current.TextItem,
+						                   		SearchItem = findItem.TextItem,
 						                   		IsValid = true
 						                   	};
 					}
@@ -669,15 +669,15 @@ namespace MinoVel
 			if (list != null && list.Count > 0)
 			{
 				SimpleRangeMatchHelpers.SortRegexMatches(list);
-				foreach (SimpleRangeMatch current2 in list)
+				foreach (SimpleRangeMatch match in list)
 				{
-					current2.IsValid = true;
+					match.IsValid = true;
 				}
-				List<IMatchedTextRangeInfo> list2 = (from r in list
+				List<IMatchedTextRangeInfo> matchInfos = (from r in list
 				                                     select (IMatchedTextRangeInfo) r).ToList();
 				// Converts the character offsets from the regex matches into Word ranges on the
 				// paragraph.
-				ParagraphTextMatchToRangeTranslator.SetMatchRanges(paraRange, AppObject, _wordVersion, list2, false, false, -1,
+				ParagraphTextMatchToRangeTranslator.SetMatchRanges(paraRange, AppObject, _wordVersion, matchInfos, false, false, -1,
 				                                                   -1);
 			}
 			return list;
@@ -688,11 +688,11 @@ namespace MinoVel
 			// Called before any Find, because the baseline step may already have hidden the whole
 			// range.
 			WordHelpers.EnableHiddenTextInRange(range);
-			int num = 0;
-			Range range2 = null;
+			int matchedItemCount = 0;
+			Range searchRange = null;
 			try
 			{
-				foreach (FindItem current in from si in _uniqueTextItems
+				foreach (FindItem findItem in from si in _uniqueTextItems
 				                              where si != null && si.Error == null
 				                              select si)
 				{
@@ -702,35 +702,35 @@ namespace MinoVel
 					}
 					// Each item searches its own duplicate of the range, because the search loop
 					// collapses and moves the range it is given.
-					range2 = range.Duplicate;
+					searchRange = range.Duplicate;
 					try
 					{
-						if (FindTextMatchesForTextItem(current.TextItem, matches, range2, selection))
+						if (FindTextMatchesForTextItem(findItem.TextItem, matches, searchRange, selection))
 						{
-							num++;
+							matchedItemCount++;
 						}
 					}
 					catch (Exception ex)
 					{
-						if (!HandleFindError(ex, current))
+						if (!HandleFindError(ex, findItem))
 						{
 							throw;
 						}
 					}
-					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
-					range2 = null;
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
+					searchRange = null;
 					if (IsProgressObjectEnabled())
 					{
 						_progressObject.Increment();
 					}
 				}
-				return num > 0;
+				return matchedItemCount > 0;
 			}
 			finally
 			{
-				if (range2 != null)
+				if (searchRange != null)
 				{
-					JaldeNia.Office.OfficeHelpers.ReleaseComObject(range2);
+					JaldeNia.Office.OfficeHelpers.ReleaseComObject(searchRange);
 				}
 			}
 		}
@@ -740,7 +740,7 @@ namespace MinoVel
 		{
 			Find find = null;
 			bool result = false;
-			bool flag = selection != null;
+			bool hasSelection = selection != null;
 			try
 			{
 				object wdCollapseStartArg = WdCollapseDirection.wdCollapseStart;
@@ -768,8 +768,8 @@ namespace MinoVel
 					find.MatchCase = item.CaseSensitiveSearchEnabled;
 				}
 				find.Text = item.FindText;
-				bool flag2 = true;
-				while (flag2)
+				bool keepSearching = true;
+				while (keepSearching)
 				{
 					if (IsCancelled)
 					{
@@ -797,19 +797,19 @@ namespace MinoVel
 					{
 						if (!string.IsNullOrEmpty(range.Text))
 						{
-							bool flag3 = true;
-							if (flag)
+							bool inSelection = true;
+							if (hasSelection)
 							{
-								bool flag4;
-								flag3 = selection.InSelection(range, out flag4);
-								// The second flag false means the match lies beyond the selection,
+								bool canContinue;
+								inSelection = selection.InSelection(range, out canContinue);
+								// canContinue false means the match lies beyond the selection,
 								// so no later match of this item can be inside it either.
-								if (!flag4)
+								if (!canContinue)
 								{
 									break;
 								}
 							}
-							if (flag3)
+							if (inSelection)
 							{
 								// The range is duplicated because the search range is collapsed
 								// and reused. MatchEnd here is Range.End, which is exclusive,
@@ -833,31 +833,31 @@ namespace MinoVel
 							range.Collapse(ref wdCollapseEndArg);
 							if (range.Start < end)
 							{
-								flag2 = false;
+								keepSearching = false;
 							}
 						}
 						else if (range.End < range.Start || range.End < 0)
 						{
-							flag2 = false;
+							keepSearching = false;
 						}
 						else if (range.Start != range.End)
 						{
-							int end2 = range.End;
-							object wdCollapseEndArg2 = WdCollapseDirection.wdCollapseEnd;
-							range.Collapse(ref wdCollapseEndArg2);
-							if (range.Start < end2)
+							int end = range.End;
+							object wdCollapseEndArg = WdCollapseDirection.wdCollapseEnd;
+							range.Collapse(ref wdCollapseEndArg);
+							if (range.Start < end)
 							{
-								flag2 = false;
+								keepSearching = false;
 							}
 						}
 						else
 						{
-							flag2 = false;
+							keepSearching = false;
 						}
 					}
 					else
 					{
-						flag2 = false;
+						keepSearching = false;
 					}
 				}
 				return result;
@@ -883,24 +883,24 @@ namespace MinoVel
 			_hasValidRegex = false;
 			_uniqueTextItems = new List<FindItem>(_textItems.Count);
 			_uniqueRegexItems = new List<FindItem>(_textItems.Count);
-			foreach (SimpleFormattableTextItem current in _textItems)
+			foreach (SimpleFormattableTextItem textItem in _textItems)
 			{
-				if (current.Disabled)
+				if (textItem.Disabled)
 				{
 					continue;
 				}
-				if (current.Type == SearchableTextItemType.RegularExpression)
+				if (textItem.Type == SearchableTextItemType.RegularExpression)
 				{
 					_uniqueRegexItems.Add(new FindItem
 					                      	{
-					                      		TextItem = current
+					                      		TextItem = textItem
 					                      	});
 				}
 				else
 				{
 					_uniqueTextItems.Add(new FindItem
 					                     	{
-					                     		TextItem = current
+					                     		TextItem = textItem
 					                     	});
 				}
 			}
@@ -914,7 +914,7 @@ namespace MinoVel
 				do
 				{
 					FindItem findItem = _uniqueTextItems[i];
-					int num = i;
+					int lastEqualIndex = i;
 					for (int j = i + 1; j < _uniqueTextItems.Count; j++)
 					{
 						if (!findItem.TextItem.SearchSortIsEqualTo(_uniqueTextItems[j].TextItem))
@@ -922,9 +922,9 @@ namespace MinoVel
 							break;
 						}
 						_uniqueTextItems[j] = null;
-						num = j;
+						lastEqualIndex = j;
 					}
-					i = num + 1;
+					i = lastEqualIndex + 1;
 				} while (i < _uniqueTextItems.Count - 1);
 			}
 			if (_uniqueRegexItems.Count > 1)
@@ -933,44 +933,44 @@ namespace MinoVel
 				int i = 0;
 				do
 				{
-					FindItem findItem2 = _uniqueRegexItems[i];
-					int num2 = i;
+					FindItem findItem = _uniqueRegexItems[i];
+					int lastEqualIndex = i;
 					for (int k = i + 1; k < _uniqueRegexItems.Count; k++)
 					{
-						if (!findItem2.TextItem.SearchSortIsEqualTo(_uniqueRegexItems[k].TextItem))
+						if (!findItem.TextItem.SearchSortIsEqualTo(_uniqueRegexItems[k].TextItem))
 						{
 							break;
 						}
 						_uniqueRegexItems[k] = null;
-						num2 = k;
+						lastEqualIndex = k;
 					}
-					i = num2 + 1;
+					i = lastEqualIndex + 1;
 				} while (i < _uniqueRegexItems.Count - 1);
 			}
-			foreach (FindItem current2 in _uniqueRegexItems)
+			foreach (FindItem findItem in _uniqueRegexItems)
 			{
-				if (current2 != null && !string.IsNullOrWhiteSpace(current2.TextItem.FindText))
+				if (findItem != null && !string.IsNullOrWhiteSpace(findItem.TextItem.FindText))
 				{
 					try
 					{
-						Regex regex = new Regex(current2.TextItem.FindText,
-						                        current2.TextItem.CaseSensitiveSearchEnabled
+						Regex regex = new Regex(findItem.TextItem.FindText,
+						                        findItem.TextItem.CaseSensitiveSearchEnabled
 							                        ? RegexOptions.Compiled
 							                        : (RegexOptions.Compiled | RegexOptions.IgnoreCase));
-						current2.CompiledRegex = regex;
+						findItem.CompiledRegex = regex;
 						_hasValidRegex = true;
 						// An index that names no group in the pattern is reset to 0, so the whole
 						// match is used. This changes the caller's item.
-						if (current2.TextItem.RegexCapturingGroupIndex > 0 &&
-						    !regex.GetGroupNumbers().Any((int groupIndex) => groupIndex == current2.TextItem.RegexCapturingGroupIndex))
+						if (findItem.TextItem.RegexCapturingGroupIndex > 0 &&
+						    !regex.GetGroupNumbers().Any((int groupIndex) => groupIndex == findItem.TextItem.RegexCapturingGroupIndex))
 						{
-							current2.TextItem.RegexCapturingGroupIndex = 0;
+							findItem.TextItem.RegexCapturingGroupIndex = 0;
 						}
 					}
 					catch (ArgumentException)
 					{
 						_hasFailedItems = true;
-						current2.Error = new SearchItemError(SearchItemErrorType.RegexInvalid);
+						findItem.Error = new SearchItemError(SearchItemErrorType.RegexInvalid);
 					}
 				}
 			}
@@ -1040,10 +1040,10 @@ namespace MinoVel
 			{
 				throw new ArgumentNullException("findItem");
 			}
-			COMException ex2 = ex as COMException;
-			if (ex2 != null)
+			COMException comException = ex as COMException;
+			if (comException != null)
 			{
-				int errorCode = ex2.ErrorCode;
+				int errorCode = comException.ErrorCode;
 				// Both codes are recorded as a syntax error in the search text; the item is kept
 				// and is reported through FailedItemsInfo.
 				if (errorCode == -2146822728 || errorCode == -2146822698)
