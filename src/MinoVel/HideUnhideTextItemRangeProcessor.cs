@@ -776,23 +776,10 @@ namespace MinoVel
 						break;
 					}
 					object missing = Type.Missing;
-					object missing2 = Type.Missing;
-					object missing3 = Type.Missing;
-					object missing4 = Type.Missing;
-					object missing5 = Type.Missing;
-					object missing6 = Type.Missing;
-					object missing7 = Type.Missing;
-					object missing8 = Type.Missing;
-					object missing9 = Type.Missing;
-					object missing10 = Type.Missing;
 					object replace = WdReplace.wdReplaceNone;
-					object missing11 = Type.Missing;
-					object missing12 = Type.Missing;
-					object missing13 = Type.Missing;
-					object missing14 = Type.Missing;
-					find.Execute(ref missing, ref missing2, ref missing3, ref missing4, ref missing5, ref missing6,
-					             ref missing7, ref missing8, ref missing9, ref missing10, ref replace, ref missing11,
-					             ref missing12, ref missing13, ref missing14);
+					find.Execute(ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
+					             ref missing, ref missing, ref missing, ref missing, ref replace, ref missing,
+					             ref missing, ref missing, ref missing);
 					if (find.Found)
 					{
 						if (!string.IsNullOrEmpty(range.Text))

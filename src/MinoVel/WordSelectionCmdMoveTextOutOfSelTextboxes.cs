@@ -161,10 +161,9 @@ namespace MinoVel
                 {
                     if (r != null)
                     {
-                        object missing1 = System.Type.Missing;
-                        object missing2 = System.Type.Missing;
+                        object missing = System.Type.Missing;
                         // Type.Missing for both optional arguments deletes the whole range.
-                        r.Delete(ref missing1, ref missing2);
+                        r.Delete(ref missing, ref missing);
                         JaldeNia.Office.OfficeHelpers.ReleaseComObject(r);
                     }
                 }
