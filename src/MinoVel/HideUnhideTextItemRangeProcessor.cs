@@ -119,7 +119,7 @@ namespace MinoVel
 				}
 				// Zero is rejected even though it is a defined enum value, and Unhide is rejected
 				// too. Only HideText and HideExceptText remain.
-				if ((int)value == 0)
+				if (value == 0)
 				{
 					throw new ArgumentOutOfRangeException("value");
 				}
@@ -240,7 +240,7 @@ namespace MinoVel
 			{
 				return false;
 			}
-			if ((int)_hiddenTextFormatting == 0)
+			if (_hiddenTextFormatting == 0)
 			{
 				return false;
 			}
@@ -274,8 +274,8 @@ namespace MinoVel
 				if (progressUnitCount > 0)
 				{
 					// Convert.ToInt32 rounds to even, so 0.5 becomes 0 and 2.5 becomes 2.
-					_preparationStepProgressValue = Convert.ToInt32((double)progressUnitCount*0.05);
-					_postprocessingStepProgressValue = Convert.ToInt32((double)progressUnitCount*0.25);
+					_preparationStepProgressValue = Convert.ToInt32(progressUnitCount*0.05);
+					_postprocessingStepProgressValue = Convert.ToInt32(progressUnitCount*0.25);
 				}
 				// Progress total is the unit count plus 5% for preparation and 25% for
 				// post-processing. For example, 20 text items and 80 paragraphs give 100 units,
@@ -293,7 +293,7 @@ namespace MinoVel
 			// For HideText with no clearing option, the whole range is unhidden first and the
 			// matches are then hidden. For HideText with a clearing option, the range is left as
 			// it is.
-			if (_hideUnhideAction != HideUnhideAction.HideText || (int)HiddenTextClearingOptions == 0)
+			if (_hideUnhideAction != HideUnhideAction.HideText || HiddenTextClearingOptions == 0)
 			{
 				HideUnhideRange(range, _hideUnhideAction == HideUnhideAction.HideExceptText);
 			}
