@@ -2703,7 +2703,7 @@ namespace MinoVel
 
         private void OnFilesAndOptionsPanelLayoutImpl()
         {
-            var parentContainer = (Panel)this.pnlStepOne;
+            var parentContainer = this.pnlStepOne;
             Point scrollPosition = parentContainer.AutoScrollPosition;
 
             try
@@ -2783,7 +2783,7 @@ namespace MinoVel
             try
             {
                 _layoutInProgress = true;
-                var pagePanel = (Panel)pnlFinish;
+                var pagePanel = pnlFinish;
 
                 lblFinish.Location = new Point(
                     lblFinish.Margin.Left + pagePanel.Padding.Left,
@@ -2811,7 +2811,7 @@ namespace MinoVel
             try
             {
                 _layoutInProgress = true;
-                var pagePanel = (Panel)pnlStepThree;
+                var pagePanel = pnlStepThree;
 
                 chkBackup.Location = new Point(
                     chkBackup.Margin.Left + pagePanel.Padding.Left,
@@ -2834,7 +2834,7 @@ namespace MinoVel
 
         private void OnRemovePersonalInfoPageLayout(object sender, LayoutEventArgs e)
         {
-            var parentContainer = (Panel)pnlStepTwo;
+            var parentContainer = pnlStepTwo;
             Point scrollPosition = parentContainer.AutoScrollPosition;
 
             try

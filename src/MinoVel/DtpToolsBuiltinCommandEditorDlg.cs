@@ -485,7 +485,7 @@ namespace MinoVel
             lblTip.ImageAlign = ContentAlignment.MiddleLeft;
             lblTip.Location = new Point(12, 157);
             lblTip.Name = "lblTip";
-            ((Control)lblTip).Padding = new Padding(20, 0, 0, 0);
+            lblTip.Padding = new Padding(20, 0, 0, 0);
             lblTip.Size = new Size(42, 13);
             lblTip.TabIndex = 7;
             lblTip.Text = "Tip";

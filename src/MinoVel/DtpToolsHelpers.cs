@@ -940,7 +940,7 @@ namespace MinoVel
                 object key2 = keyCode2;
                 object key3 = keyCode3;
 
-                return (int)wordApp.BuildKeyCode(keyCode1, ref key2, ref key3, ref keyCode);
+                return wordApp.BuildKeyCode(keyCode1, ref key2, ref key3, ref keyCode);
             }
             else if (keyCode2 != (Word.WdKey)255)
             {
@@ -948,13 +948,13 @@ namespace MinoVel
 
                 // With two modifiers, the key goes in the third argument and the fourth is left
                 // missing.
-                return (int)wordApp.BuildKeyCode(keyCode1, ref key2, ref keyCode, Type.Missing);
+                return wordApp.BuildKeyCode(keyCode1, ref key2, ref keyCode, Type.Missing);
             }
             else if (keyCode1 != (Word.WdKey)255)
             {
                 // With one modifier, the key goes in the second argument and the rest are left
                 // missing.
-                return (int)wordApp.BuildKeyCode(keyCode1, ref keyCode, Type.Missing, Type.Missing);
+                return wordApp.BuildKeyCode(keyCode1, ref keyCode, Type.Missing, Type.Missing);
             }
 
             // This is reached only when no modifier is set, so a bare key such as F5 with no Alt,

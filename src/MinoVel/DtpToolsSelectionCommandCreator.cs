@@ -484,7 +484,7 @@ namespace MinoVel {
                 // number.
                 if (wordLineSpacingRule == Word.WdLineSpacing.wdLineSpaceMultiple) {
                     // we need to also store the value as provided by Word
-                    dlg.SetRealValue(WordFormattingType.ParagraphLineSpacing, (object)wordLineSpacingValue, v.Value.Value, null);
+                    dlg.SetRealValue(WordFormattingType.ParagraphLineSpacing, wordLineSpacingValue, v.Value.Value, null);
                 }
 
                 dlg.SetPropertyParameters(WordFormattingType.ParagraphLineSpacing, settingsUiValue, Forms.CheckState.Indeterminate);
@@ -494,7 +494,7 @@ namespace MinoVel {
                 WordParagraphLineSpacingValue settingsUiValue = v;
                 if (wordLineSpacingRule == Word.WdLineSpacing.wdLineSpaceMultiple) {
                     // we need to also store the value as provided by Word
-                    dlg.SetRealValue(WordFormattingType.ParagraphLineSpacing, (object)wordLineSpacingValue, v.Value.Value, null);
+                    dlg.SetRealValue(WordFormattingType.ParagraphLineSpacing, wordLineSpacingValue, v.Value.Value, null);
                 }
 
                 dlg.SetPropertyParameters(WordFormattingType.ParagraphLineSpacing, settingsUiValue, Forms.CheckState.Unchecked);

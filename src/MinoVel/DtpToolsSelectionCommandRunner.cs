@@ -1007,7 +1007,7 @@ namespace MinoVel
                         {
                             FormattingType = formattingType,
                             ConvertedValue = currentUserValue,
-                            WordValue = (float)spacingVal.Item2
+                            WordValue = spacingVal.Item2
                         };
                     }
                     break;

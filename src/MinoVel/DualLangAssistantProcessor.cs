@@ -1479,7 +1479,7 @@ namespace MinoVel
 
 				// Indentation only applies to left-aligned rows.
 				if (options.Alignment == Microsoft.Office.Interop.Word.WdRowAlignment.wdAlignRowLeft)
-					rows.LeftIndent = (float)options.Indentation;
+					rows.LeftIndent = options.Indentation;
 
 				if (_progress != null)
 					_progress.Increment();

@@ -648,7 +648,7 @@ namespace MinoVel
 
                             matchInterfaces = new List<IMatchedTextRangeInfo>(1)
                                 {
-                                    (IMatchedTextRangeInfo)matches[0]
+                                    matches[0]
                                 };
                         }
 

@@ -3424,7 +3424,7 @@ TextMatcher(TextMatcherType.Exact, phrase.AnchorWord, phrase.Phrase.CaseSensitiv
                 return 0;
             }
 
-            CharComparer comparer = caseSensitive ? (CharComparer)CharComparer.Ordinal : CharComparer.OrdinalIgnoreCase;
+            CharComparer comparer = caseSensitive ? CharComparer.Ordinal : CharComparer.OrdinalIgnoreCase;
             int normalizedNeedleLength = normalizedNeedle.Length;
             int currentIternalInputTextIndex = inputTextStartIndex;
             int currentNeedleIndex = 0;
@@ -3502,7 +3502,7 @@ TextMatcher(TextMatcherType.Exact, phrase.AnchorWord, phrase.Phrase.CaseSensitiv
                 return 0;
             }
 
-            CharComparer comparer = caseSensitive ? (CharComparer)CharComparer.Ordinal : CharComparer.OrdinalIgnoreCase;
+            CharComparer comparer = caseSensitive ? CharComparer.Ordinal : CharComparer.OrdinalIgnoreCase;
             int currentIternalInputTextIndex = inputTextStartIndex;
             int currentNeedleIndex = normalizedNeedle.Length - 1;
 

@@ -289,7 +289,7 @@ namespace MinoVel
     {
       get
       {
-        return (byte) 100;
+        return 100;
       }
     }
 

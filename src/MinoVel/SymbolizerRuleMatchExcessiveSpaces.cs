@@ -294,7 +294,7 @@ namespace MinoVel
     {
       get
       {
-        return (byte) 100;
+        return 100;
       }
     }
 

@@ -173,7 +173,7 @@ namespace MinoVel {
 					return 35;
 				}
 
-				return ((byte)100);
+				return 100;
 			}
 		}
 

@@ -112,7 +112,7 @@ namespace MinoVel {
 
 		public override byte Certainty {
 			get {
-				return ((byte)100);
+				return 100;
 			}
 		}
 

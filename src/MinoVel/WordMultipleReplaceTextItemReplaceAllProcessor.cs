@@ -466,7 +466,7 @@ namespace MinoVel
                 // neighbouring range.
                 if(retainedMatch.Range.Start == rangeMatch.Range.End)
                 {
-                  retainingRangeMatchProtect = new WordMatchProtector((IMatchedTextRangeInfo)retainedMatch);
+                  retainingRangeMatchProtect = new WordMatchProtector(retainedMatch);
                 }
               }
 
@@ -616,7 +616,7 @@ namespace MinoVel
                     // replacements run, so their ranges survive edits made next to them.
                     foreach (WordMultipleReplaceRangeMatch other in overlappingMatches.Where(m => m.IsValid && m.Range != null))
                     {
-                      otherMatchesProtect.Add(new WordMatchProtector((IMatchedTextRangeInfo)other));
+                      otherMatchesProtect.Add(new WordMatchProtector(other));
                     }
                   }
                   else
@@ -654,7 +654,7 @@ namespace MinoVel
                         WordMultipleReplaceRangeMatch retainedMatch = paraRangeMatches[overlappingIndex];
                         if (retainedMatch.Range.Start == rangeMatch.Range.End)
                         {
-                          retainingRangeMatchProtect = new WordMatchProtector((IMatchedTextRangeInfo)retainedMatch);
+                          retainingRangeMatchProtect = new WordMatchProtector(retainedMatch);
                         }
                       }
 
