@@ -169,7 +169,7 @@ namespace MinoVel {
 
             if (app == null) { throw new ArgumentNullException("app"); }
 
-            if (options.UpdateOption == 0) { return PfcMatchUpdateResponse.NoChange; }
+            if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE) { return PfcMatchUpdateResponse.NoChange; }
 
             if (this._workingRange == null) { return PfcMatchUpdateResponse.Fail; }
 

@@ -176,7 +176,7 @@ namespace MinoVel
             }
             
             // We check for no modification early, because we know that we don't have to verify the field
-            if (options.UpdateOption == 0)
+            if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
             {
                 return PfcMatchUpdateResponse.NoChange;
             }
@@ -207,7 +207,7 @@ namespace MinoVel
                 return PfcMatchUpdateResponse.OK;
             }
             
-            if (options.UpdateOption == 1002)
+            if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR)
             {
                 
                 PfcCheckParamsFalseTocs extraParams = options.ExtraOptions as PfcCheckParamsFalseTocs;

@@ -199,7 +199,7 @@ namespace MinoVel
 				throw new ArgumentNullException("app");
 
 			// Option 0 leaves the document unchanged and skips verification.
-			if (options.UpdateOption == 0)
+			if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
 				return PfcMatchUpdateResponse.NoChange;
 
 			// Do nothing on null working ranges
@@ -236,7 +236,7 @@ namespace MinoVel
 						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
-			else if (options.UpdateOption == 1002)
+			else if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR)
 			{
 				// Highlight, if needed
 				PfcCheckParamsFootnoteShiftAfter extraOptions = options.ExtraOptions as PfcCheckParamsFootnoteShiftAfter;
@@ -286,7 +286,7 @@ namespace MinoVel
 				Word.Range workingRange = GetCorrectWorkingRange();
 				return new RangeCorrectionInfo(workingRange, workingRange.Text);
 			}
-			else if (option == 1002 || option == 0)
+			else if (option == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR || option == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
 			{
 				Word.Range workingRange = GetCorrectWorkingRange();
 				return new RangeCorrectionInfo(workingRange, workingRange.Text);

@@ -195,7 +195,7 @@ namespace MinoVel
 			if (app == null)
 				throw new ArgumentNullException("app");
 
-			if (options.UpdateOption == 0)
+			if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
 				return PfcMatchUpdateResponse.NoChange;
 
 			// Do nothing on null working ranges
@@ -233,7 +233,7 @@ namespace MinoVel
 						JaldeNia.Office.OfficeHelpers.ReleaseComObject(workingRange);
 				}
 			}
-			else if (options.UpdateOption == 1002)
+			else if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR)
 			{
 				// Highlight, if needed
 				PfcCheckParamsFootnoteShiftBefore extraOptions = options.ExtraOptions as PfcCheckParamsFootnoteShiftBefore;
@@ -282,7 +282,7 @@ namespace MinoVel
 				Word.Range workingRange = GetCorrectWorkingRange();
 				return new RangeCorrectionInfo(workingRange, workingRange.Text);
 			}
-			else if (option == 1002 || option == 0)
+			else if (option == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR || option == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
 			{
 				Word.Range workingRange = GetCorrectWorkingRange();
 				return new RangeCorrectionInfo(workingRange, workingRange.Text);

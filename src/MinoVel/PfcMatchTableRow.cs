@@ -493,7 +493,7 @@ namespace MinoVel
             }
             
             // We check for no modification early, because we know that we don't have to verify cells
-            if (options.UpdateOption == 0)
+            if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_IGNORE)
             {
                 return PfcMatchUpdateResponse.NoChange;
             }
@@ -519,7 +519,7 @@ namespace MinoVel
                     return PfcMatchUpdateResponse.OK;
                 }
             }
-            else if (options.UpdateOption == 1002 && _cellsInfo != null)
+            else if (options.UpdateOption == PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR && _cellsInfo != null)
             {
                 PfcCheckParamsRowHeights extraParams = options.ExtraOptions as PfcCheckParamsRowHeights;
                 if (extraParams != null)

@@ -239,9 +239,9 @@ namespace MinoVel
             _standardOptionIgnore = new PfcMatchModificationOption(OPTION_IGNORE, Properties.Resources.PreflightChecker_StandardAction_Ignore);
             // Ids 1001 to 1054 are plain identifiers, not bit flags. All of them are below 2048,
             // so none sets the 2048, 4096 or 8192 bits used by the normalize options.
-            _standardOptionRemove = new PfcMatchModificationOption(1001, Properties.Resources.PreflightChecker_StandardAction_Remove);
-            _standardOptionHighlightInColor = new PfcMatchModificationOption(1002, Properties.Resources.PreflightChecker_StandardAction_HighlightInColor);
-            _standardOptionReplaceWithRegularSpace = new PfcMatchModificationOption(1011, Properties.Resources.PreflightChecker_StandardAction_ReplaceWithRegularSpace);
+            _standardOptionRemove = new PfcMatchModificationOption(PfcMatchModificationOption.STANDARD_OPT_ID_REMOVE, Properties.Resources.PreflightChecker_StandardAction_Remove);
+            _standardOptionHighlightInColor = new PfcMatchModificationOption(PfcMatchModificationOption.STANDARD_OPT_ID_HIGHLIGHT_COLOR, Properties.Resources.PreflightChecker_StandardAction_HighlightInColor);
+            _standardOptionReplaceWithRegularSpace = new PfcMatchModificationOption(PfcMatchModificationOption.STANDARD_OPT_ID_REPLACE_WITH_SPACE, Properties.Resources.PreflightChecker_StandardAction_ReplaceWithRegularSpace);
             _standardOptionReplaceWithNbsp = new PfcMatchModificationOption(1012, Properties.Resources.PreflightChecker_StandardAction_ReplaceWithNbsp);
             _standardOptionUnhide = new PfcMatchModificationOption(1021, Properties.Resources.PreflightChecker_StandardAction_Unhide);
             _standardOptionClearHighlight = new PfcMatchModificationOption(1031, Properties.Resources.PreflightChecker_StandardAction_ClearHighlight);
@@ -251,16 +251,16 @@ namespace MinoVel
 
             // Size, color and font each own one bit: 2048 (0x800), 4096 (0x1000) and 8192
             // (0x2000).
-            _standardOptionNormalizeSize = new PfcMatchModificationOption(2048, Properties.Resources.PreflightChecker_StandardAction_NormalizeSize);
-            _standardOptionNormalizeColor = new PfcMatchModificationOption(4096, Properties.Resources.PreflightChecker_StandardAction_NormalizeColor);
-            _standardOptionNormalizeFont = new PfcMatchModificationOption(8192, Properties.Resources.PreflightChecker_StandardAction_NormalizeFont);
+            _standardOptionNormalizeSize = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeSize, Properties.Resources.PreflightChecker_StandardAction_NormalizeSize);
+            _standardOptionNormalizeColor = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeColor, Properties.Resources.PreflightChecker_StandardAction_NormalizeColor);
+            _standardOptionNormalizeFont = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeFont, Properties.Resources.PreflightChecker_StandardAction_NormalizeFont);
 
             // The bits do not overlap, so each sum equals their bitwise OR. Size+font+color is
             // 14336, size+font is 10240, size+color is 6144, and font+color is 12288.
-            _standardOptionNormalizeSizeFontAndColor = new PfcMatchModificationOption(2048 + 4096 + 8192, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeFontAndColor);
-            _standardOptionNormalizeSizeAndFont = new PfcMatchModificationOption(2048 + 8192, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeAndFont);
-            _standardOptionNormalizeSizeAndColor = new PfcMatchModificationOption(2048 + 4096, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeAndColor);
-            _standardOptionNormalizeFontAndColor = new PfcMatchModificationOption(4096 + 8192, Properties.Resources.PreflightChecker_StandardAction_NormalizeFontAndColor);
+            _standardOptionNormalizeSizeFontAndColor = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeSizeFontAndColor, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeFontAndColor);
+            _standardOptionNormalizeSizeAndFont = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeSizeAndFont, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeAndFont);
+            _standardOptionNormalizeSizeAndColor = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeSizeAndColor, Properties.Resources.PreflightChecker_StandardAction_NormalizeSizeAndColor);
+            _standardOptionNormalizeFontAndColor = new PfcMatchModificationOption(PfcCheckerMatchAction.NormalizeFontAndColor, Properties.Resources.PreflightChecker_StandardAction_NormalizeFontAndColor);
 
             _standardOptionShiftBeforePunct = new PfcMatchModificationOption(1053, Properties.Resources.PreflightChecker_StandardAction_FootnoteShiftBefore);
             _standardOptionShiftAfterPunct = new PfcMatchModificationOption(1054, Properties.Resources.PreflightChecker_StandardAction_FootnoteShiftAfter);
