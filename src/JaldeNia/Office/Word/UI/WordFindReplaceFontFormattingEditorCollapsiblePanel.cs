@@ -78,17 +78,13 @@ namespace JaldeNia.Office.Word.UI
         }
 
         /// <summary>
-        /// The formatting; null when nothing is set.
+        /// The formatting; its IsNull is true when nothing is set.
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public WordFindReplaceFontFormatting Value
         {
-            get
-            {
-                WordFindReplaceFontFormatting value = ctlEditor.Value;
-                return value.IsNull ? null : value;
-            }
+            get { return ctlEditor.Value; }
             set { ctlEditor.Value = value; }
         }
 
