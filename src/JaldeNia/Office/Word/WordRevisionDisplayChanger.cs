@@ -483,13 +483,17 @@ namespace JaldeNia.Office.Word
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
-			// The restore runs at most once, whether reached from Dispose or from the finalizer.
+			// The restore runs at most once, and only from Dispose: the finalizer thread must not
+			// touch Word's COM objects, which may already be released.
 			if (_disposed)
 			{
 				return;
 			}
 
-            RestoreOldViewSettingsInAllTrackedWindows();
+			if (disposing)
+			{
+				RestoreOldViewSettingsInAllTrackedWindows();
+			}
 
 			_disposed = true;
 		}
