@@ -465,9 +465,8 @@ namespace MinoVel
                 }
             }
 
-            // Both branches below read AreTextboxesProcessed, but only from the text and color
-            // processors. A content-type processor never matches either cast, so it never triggers
-            // the shape-anchor pass.
+            // Each branch below reads AreTextboxesProcessed from the processor chosen above for its
+            // hiding option (text, color or content type).
             if (result && _hideUnhideAction != HideUnhideAction.Unhide)
             {
                 bool processTextboxes = false;
@@ -489,10 +488,10 @@ namespace MinoVel
                 }
                 else
                 {
-                    var hideUnhideColorRangeProcessor = processorObject as HideUnhideColorRangeProcessor;
-                    if (hideUnhideColorRangeProcessor != null)
+                    var hideByContentProcessor = processorObject as HideUnhideContentTypeRangeProcessor;
+                    if (hideByContentProcessor != null)
                     {
-                        processTextboxes = hideUnhideColorRangeProcessor.AreTextboxesProcessed;
+                        processTextboxes = hideByContentProcessor.AreTextboxesProcessed;
                     }
                 }
 

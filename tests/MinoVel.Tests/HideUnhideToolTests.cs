@@ -212,5 +212,25 @@ namespace MinoVel.Tests
 				Assert.Equal("NameNotepenblue", Hidden(app).Replace("\a", "").Replace("\r", ""));
 			}
 		}
+
+		[Fact]
+		public void HidingAllButTextBoxesLeavesTheAnchorOfATextBoxShown()
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".docx");
+			using (var docx = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+				docx.AddMainDocumentPart().Document = new DocumentFormat.OpenXml.Wordprocessing.Document("<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:v=\"urn:schemas-microsoft-com:vml\"><w:body><w:p>"
+					+ "<w:r><w:pict><v:shape><v:textbox><w:txbxContent><w:p><w:r><w:t>box</w:t></w:r></w:p></w:txbxContent></v:textbox></v:shape></w:pict></w:r><w:r><w:t>body</w:t></w:r></w:p></w:body></w:document>");
+			Application app = WordStandIn.CreateApplication();
+			app.Documents.Open(path);
+			using (var pane = new HideUnhideWizardTaskPane())
+			{
+				pane.ToolControl.HidingOption = HidingOption.HideByContent;
+				pane.ToolControl.HideByContentType = HideByContentType.Textboxes;
+				pane.ToolControl.SelectedAction = HideUnhideAction.HideExceptText;
+				pane.Apply(app);
+				Assert.Equal("body", Hidden(app).TrimEnd('\r'));
+				Assert.Equal(0, app.ActiveDocument.Content.ShapeRange.Cast<Shape>().Single().Anchor.Font.Hidden);
+			}
+		}
 	}
 }
