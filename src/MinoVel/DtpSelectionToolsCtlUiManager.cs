@@ -1311,8 +1311,6 @@ namespace MinoVel
 				_ctl.RefocusOpenListButton();
 			}
 
-			// remove existing items
-			_ctl.ClearCommands();
 			try
 			{
 				// load items
@@ -1322,6 +1320,9 @@ namespace MinoVel
 				{
 					return;
 				}
+
+				// remove existing items
+				_ctl.ClearCommands();
 
 				// configure new list to represent
 				ToolItemList newList = new ToolItemList();

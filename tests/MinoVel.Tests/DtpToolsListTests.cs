@@ -118,5 +118,42 @@ namespace MinoVel.Tests
 				Assert.Equal(commands, Saved(name));
 			}, other, name);
 		}
+
+		[Fact]
+		public void OpeningAFileThatIsNotAListKeepsTheSelectedListAndItsCommands()
+		{
+			string name = "Saved " + Guid.NewGuid().ToString("N"), notAList = Path.GetTempFileName();
+			File.WriteAllText(notAList, "not a list");
+			var commands = new DtpToolsSelectionCommandBase[] { new DtpToolsSelectionCommandCustom("Heading", "", new HotKey()) };
+			WithPaneOnANewList(Word.WordStandIn.CreateApplication(), commands, ctl =>
+			{
+				Answering(name, ((Button)ctl.Controls.Find("btnListSave", true).Single()).PerformClick);
+				ToolItemList saved = ctl.SelectedList;
+				// The file dialogue is given the file; the error message is closed.
+				using (var timer = new Timer { Interval = 50 })
+				{
+					timer.Tick += (sender, e) =>
+					{
+						foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+						{
+							ComboBox fileName = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+							if (fileName == null)
+								form.Close();
+							else if (fileName.Text != notAList)
+							{
+								fileName.Text = notAList;
+								((Button)form.AcceptButton).PerformClick();
+							}
+						}
+					};
+					timer.Start();
+					((Button)ctl.Controls.Find("btnListOpen", true).Single()).PerformClick();
+				}
+				File.Delete(notAList);
+
+				Assert.Equal(new object[] { saved, false }, new object[] { ctl.SelectedList, ctl.IsDirty });
+				Assert.Equal(commands, ctl.Commands);
+			}, name);
+		}
 	}
 }
