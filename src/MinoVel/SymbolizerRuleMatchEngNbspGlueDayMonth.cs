@@ -74,11 +74,11 @@ namespace MinoVel
       // whole phrase.
       if (dayAfterMonth)
       {
-        _workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
+        _workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
       }
       else
       {
-        _workingRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+        _workingRange.Collapse(WdCollapseDirection.wdCollapseStart);
       }
 
       // Offsets are cached as integers now, so sorting does not need to query the range again

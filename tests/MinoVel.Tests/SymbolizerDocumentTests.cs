@@ -110,6 +110,20 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void AnEnglishDayIsGluedToTheMonthWhetherItFollowsOrPrecedesIt()
+		{
+			Application app = WordStandIn.CreateApplication();
+			Document doc = app.Documents.Add();
+			doc.Content.Text = "It was June 18 and 18th June.";
+			var matches = FindMatches(app, doc);
+			Assert.Equal(new[] { SymbolizerRuleType.EngNbspGlueDayMonth, SymbolizerRuleType.EngNbspGlueDayMonth }, matches.Select(m => m.Match.Rule).ToArray());
+
+			var corrector = new WordSymbolizerMatchProcessor { AppObject = app, Action = WordSymbolizerMatchProcessorAction.Correct };
+			Assert.True(corrector.Process(ByDefaultOptions(matches), null, CancellationToken.None));
+			Assert.Equal("It was June\u00A018 and 18th\u00A0June.\r", doc.Content.Text);
+		}
+
+		[Fact]
 		public void AProfileEditedAndSavedFromThePaneIsWhatThePaneLoadsAfterwards()
 		{
 			string name = "test-" + Guid.NewGuid().ToString("N");
