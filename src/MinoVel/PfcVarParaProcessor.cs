@@ -2619,8 +2619,9 @@ namespace MinoVel
                             if (tempRangeStart < intersectingRanges[intersectIndex].RangeBounds.Start)
                             {
                                 CopyToNextAvailableTextRun(runs[runIndex], paraRange, tempRangeStart, intersectingRanges[intersectIndex].RangeBounds.Start);
-                                rangeStartIndex = intersectingRanges[intersectIndex].RangeBounds.End;
                             }
+
+                            rangeStartIndex = intersectingRanges[intersectIndex].RangeBounds.End;
 
                             // The hidden span goes beyond this run, so the run has no further
                             // visible text and the sweep moves to the next run while keeping the
