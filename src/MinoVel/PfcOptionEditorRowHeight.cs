@@ -525,12 +525,11 @@ namespace MinoVel
 			}
 
 			this.IsActivated = checkSettings.IsActive;
+			// The row scope is set before the action. The cboRowType handler may then rebuild the
+			// action list for that scope, so the action is selected in the list that offers it.
+			this.RowScope = parameters.RowScope;
 			this.DefaultAction = parameters.DefaultAction;
 			this.HighlightColor = parameters.HighlightColor;
-			// The row scope is set after the action. The cboRowType handler may then rebuild the
-			// action list, and that rebuild reselects the action set just above when the new list
-			// still offers it.
-			this.RowScope = parameters.RowScope;
 			this.DefaultUncheckAll = parameters.DefaultUncheckAll;
 		}
 

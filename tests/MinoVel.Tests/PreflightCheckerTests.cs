@@ -222,6 +222,27 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
+		public void TheRowHeightEditorShowingTheFixedAndMinimumScopeReadsAndWritesBackAFixedScopeWithItsFixedToMinimumAction()
+		{
+			PfcCheckSettings Settings(PfcDefaultRowHeightScope scope, PfcDefaultRowHeightAction action)
+			{
+				PfcCheckSettings s = Profile(PfcCheckType.RowHeights).GetCheckSettings(PfcCheckType.RowHeights);
+				((PfcCheckParamsRowHeights)s.Parameters).RowScope = scope;
+				((PfcCheckParamsRowHeights)s.Parameters).DefaultAction = action;
+				return s;
+			}
+			using (var editor = new PfcOptionEditorRowHeight())
+			{
+				editor.ReadFrom(Settings(PfcDefaultRowHeightScope.FixedAndMinHeight, PfcDefaultRowHeightAction.Highlight));
+				editor.ReadFrom(Settings(PfcDefaultRowHeightScope.FixedHeight, PfcDefaultRowHeightAction.FixedHeightToMinHeight));
+				PfcCheckSettings written = Settings(PfcDefaultRowHeightScope.FixedAndMinHeight, PfcDefaultRowHeightAction.Ignore);
+				editor.WriteTo(written);
+				var p = (PfcCheckParamsRowHeights)written.Parameters;
+				Assert.Equal(new object[] { PfcDefaultRowHeightScope.FixedHeight, PfcDefaultRowHeightAction.FixedHeightToMinHeight }, new object[] { p.RowScope, p.DefaultAction });
+			}
+		}
+
+		[Fact]
 		public void HiddenTextSetToHighlightIsHighlightedDocumentWideAndStaysHidden()
 		{
 			Document doc = NewDoc(out Application app, "One two three");
