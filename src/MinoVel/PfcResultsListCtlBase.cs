@@ -779,10 +779,6 @@ namespace MinoVel
 					{
 						tag.Match.ReleaseComObjects();
 					}
-
-					// As in ClearMatchesList, AuxValue is set to null after release, so GetMatch
-					// returns null for this row afterwards.
-					row.Cells[COL_INDEX_CORRECT].AuxValue = null;
 				}
 			}
 		}
