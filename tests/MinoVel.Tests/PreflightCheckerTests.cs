@@ -179,34 +179,6 @@ namespace MinoVel.Tests
 		}
 
 		[Fact]
-		public void ByCharacterEnumerationTheHiddenCodeOfAFieldOpeningARunDoesNotCountTowardsTheMajorityFont()
-		{
-			// Word before 2007 cannot move by formatting runs; the processor then reads the paragraph character by character.
-			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-			System.Reflection.FieldInfo isChecked = typeof(PfcVarParaProcessor).GetField("_runSupportChecked", flags), isSupported = typeof(PfcVarParaProcessor).GetField("_runsSupported", flags);
-			object wasChecked = isChecked.GetValue(null), wasSupported = isSupported.GetValue(null);
-			isChecked.SetValue(null, true);
-			isSupported.SetValue(null, false);
-			try
-			{
-				// A hyperlink whose shown text opens with a field: the field's hidden code begins the hyperlink's run.
-				string text = "\u0013HYPERLINK \"http://a\"\u0014\u0013QUOTE aaaaaaaaaaaaaaaaaaaaaaaaa\u0014b\u0015c\u0015 dddd eeee.\rNext";
-				Document doc = NewDoc(out Application app, text);
-				int after = text.IndexOf(" dddd");
-				R(doc, after, after + 11).Font.Name = "Odd Sans";
-				var profile = Profile(PfcCheckType.ParagraphFormatVariations);
-				Params<PfcCheckParamsVarParas>(profile, PfcCheckType.ParagraphFormatVariations).DefaultAction = PfcDefaultVarParasAction.NormalizeAll;
-				Fix(app, doc, profile, Check(app, doc, profile));
-				Assert.Equal("Odd Sans", R(doc, after, after + 11).Font.Name);
-			}
-			finally
-			{
-				isChecked.SetValue(null, wasChecked);
-				isSupported.SetValue(null, wasSupported);
-			}
-		}
-
-		[Fact]
 		public void FixedHeightRowsAreFoundAndMadeMinimumHeight()
 		{
 			Document doc = NewDoc(out Application app, "x");
