@@ -129,6 +129,7 @@ namespace MinoVel.Tests
 			{
 				Answering(name, ((Button)ctl.Controls.Find("btnListSave", true).Single()).PerformClick);
 				ToolItemList saved = ctl.SelectedList;
+				bool inFolder = false;
 				// The file dialogue is given the file; the error message is closed.
 				using (var timer = new Timer { Interval = 50 })
 				{
@@ -141,8 +142,10 @@ namespace MinoVel.Tests
 								form.Close();
 							else if (fileName.Text != notAList)
 							{
-								fileName.Text = notAList;
-								((Button)form.AcceptButton).PerformClick();
+								// the file's folder is opened first, as the dialogue may start in one that is gone
+								fileName.Text = !inFolder ? Path.GetDirectoryName(notAList) : notAList;
+								inFolder = true;
+								form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
 							}
 						}
 					};
